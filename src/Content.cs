@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Collections.Generic;
+
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace Politics
+{
+	public static class Content
+	{
+		[Serializable] public class _Data
+		{
+			public int Version;
+			public int Build;
+			internal List<_Party> Parties;
+			internal List<_Country> Countries;
+			internal List<_Law> Laws;
+		}
+
+		internal static _Data Data;
+
+		internal static string Path
+		{
+			get { return Main.PersistentPath + "/content.locmod"; }
+		}
+		internal static void Save()
+		{
+			_Thread.Run(() => {
+			using(var stream = File.Open(Path, FileMode.Create))
+			{
+				var f = new BinaryFormatter();
+				f.Serialize(stream, Data);
+			}
+			});
+		}
+		internal static void Load()
+		{
+			if(File.Exists(Path))
+			{
+				using(var stream = File.Open(Path, FileMode.Open))
+				{
+					try
+					{
+						var f = new BinaryFormatter();
+						Data = (_Data)f.Deserialize(stream);
+
+						if(Data.Version < 7)
+						{
+							Log.WARNING("PARTIES MANUAL RESET");
+							Create();
+						}
+						else
+						{
+							foreach(var i in Lib.Parties)
+							{
+								if(!Data.Parties.Any(x => x.ID == i.ID))
+									Data.Parties.Add(new _Party(i, i.Country.ID));
+							}
+						}
+					}
+					catch(Exception e)
+					{
+						Log.WARNING("PARTIES RESET | " + e);
+						Create();
+					}
+				}
+			}
+			else
+			{
+				Create();
+			}
+			Save();
+		}
+		internal static void Create()
+		{
+			Data = new _Data();
+			Data.Version   = 7;
+			Data.Build     = Main.Build.Version;
+			Data.Parties   = new List<_Party>();
+			Data.Countries = new List<_Country>();
+			Data.Laws      = new List<_Law>();
+		}
+		public static void Delete()
+		{
+			if(File.Exists(Path))
+				File.Delete(Path);
+		}
+	}
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Politics
+{
+    public class UIAlerts : MonoBehaviour
+    {
+        public UIAlertsElement Element;
+        public Transform Directory;
+        public Transform Preview;
+
+        [NonSerialized]
+        int previewCount;
+
+        [NonSerialized]
+        internal List<UIAlertsElement> Elements;
+
+        /// <summary>
+        /// Rebuilds the tray from the party's alerts. Null entries are removed, and alerts that are
+        /// still animating (Routine set) are skipped, because Move adds them when it finishes.
+        /// </summary>
+        internal void Initialize()
+        {
+            if(Elements != null)
+            {
+                foreach(UIAlertsElement x in Elements)
+                    Destroy(x.gameObject);
+            }
+
+            Elements = new List<UIAlertsElement>();
+
+            try
+            {
+                Instance.Party.Alerts.RemoveAll(x => x == null);
+                foreach(_Alert x in Instance.Party.Alerts.FindAll(x => x.Routine == null))
+                {
+                    UIAlertsElement Object = Instantiate(Element, Directory, false);
+                    Object.Initialize(x);
+                    Elements.Add(Object);
+                    // Each new element goes first among its siblings, so the last alert in the
+                    // list appears at the front.
+                    Object.transform.SetAsFirstSibling();
+                }
+            } catch(Exception ex) { Log.ERROR(10,ex); }
+        }
+
+        internal void Refresh(_Alert a)
+        {
+            if(Elements.Any(delegate(UIAlertsElement x){ return x.Alert == a;}))
+            {
+                Elements.Find(x => x.Alert == a).Initialize(a);
+            }
+        }
+
+        /// <summary>
+        /// Removes the alert from the party data only when the tray shows it, so an alert still
+        /// sliding in is left alone.
+        /// </summary>
+        internal void Remove(_Alert a)
+        {
+            if(Elements.Any(delegate(UIAlertsElement x){ return x.Alert == a;}))
+            {
+                Instance.Party.Alerts.Remove(a);
+                UIAlertsElement Object = Elements.Find(x => x.Alert == a);
+                Elements.Remove(Object);
+                Destroy(Object.gameObject);
+            }
+        }
+
+        internal void RemoveAll()
+        {
+            // Goes backwards because Remove takes items out of Elements.
+            for(int a = Elements.Count-1; a >= 0; a--)
+            {
+                Remove(Elements[a].Alert);
+            }
+        }
+
+        /// <summary>
+        /// Slides a new alert icon across the preview strip into the tray while fading it in. When
+        /// it arrives it moves under Directory and Routine is cleared.
+        /// </summary>
+        internal IEnumerator Move(_Alert a)
+        {
+            UIAlertsElement instance = Instantiate(Element, Preview, false);
+            instance.Button.interactable = false;
+            instance.Initialize(a);
+
+            RectTransform InstanceTransform = instance.GetComponent<RectTransform>();
+            float width = 720;
+
+            float speed = width * 2;
+
+            float pos = InstanceTransform.localPosition.x;
+
+            instance.GetComponent<LayoutElement>().minHeight = UI.sizeAlerts;
+            instance.GetComponent<LayoutElement>().minWidth = UI.sizeAlerts;
+            instance.GetComponent<LayoutElement>().preferredHeight = UI.sizeAlerts;
+            instance.GetComponent<LayoutElement>().preferredWidth = UI.sizeAlerts;
+            instance.GetComponent<RectTransform>().sizeDelta = new Vector2(UI.sizeAlerts, UI.sizeAlerts);
+
+            // When other icons are already moving, this one stays hidden for about one icon width
+            // of travel per earlier icon, so the icons arrive one after another.
+            if(previewCount > 0)
+            {
+                instance.gameObject.SetActive(false);
+                float delay = 0;
+                while(delay < InstanceTransform.rect.width * previewCount)
+                {
+                    yield return null;
+                    delay += Time.smoothDeltaTime * speed;
+                }
+                instance.gameObject.SetActive(true);
+            }
+
+            previewCount++;
+
+            // The stop point is the strip width minus one icon width for every tray element and
+            // moving icon. Example: strip 720, icon 60, 3 in tray and 1 moving gives 720 - 240 =
+            // 480.
+            float target = Preview.GetComponent<RectTransform>().rect.width - (previewCount + Elements.Count) * InstanceTransform.rect.width;
+            target = pos + target;
+
+            float alpha = 0;
+            instance.Icon.color = new Color(1,1,1,alpha);
+            while(InstanceTransform.localPosition.x < target)
+            {
+                yield return null;
+                InstanceTransform.localPosition = new Vector3(InstanceTransform.localPosition.x + Time.smoothDeltaTime * speed, InstanceTransform.localPosition.y, 0);
+                if(alpha < 1)
+                {
+                    // At speed 1440 the alpha rises by about 7.2 per second, so the fade is over
+                    // in roughly a seventh of a second.
+                    alpha += Time.smoothDeltaTime * speed * 0.005f;
+                    instance.Icon.color = new Color(1,1,1,alpha);
+                }
+            }
+            instance.Icon.color = new Color(1,1,1,1);
+
+            instance.transform.SetParent(Directory, false);
+            instance.Button.interactable = true;
+            previewCount--;
+            Elements.Add(instance);
+            a.Routine = null;
+        }
+    }
+}

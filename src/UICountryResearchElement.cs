@@ -1,0 +1,1 @@
+namespace Politics{using UnityEngine;using UnityEngine.UI;/**UICountryResearchElement*/public class UICountryResearchElement:MonoBehaviour{/**Name*/public Text Name;/**Icon*/public Image Icon;/**Value*/public Text Value;/**ResearchIcon*/public Image ResearchIcon;}}

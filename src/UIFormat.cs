@@ -1,0 +1,203 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+namespace Politics {
+/// <summary>
+/// Lays out text mixed with inline icons, wrapping the pieces into horizontal lines that fit the
+/// width of Vertical.
+/// </summary>
+public class UIFormat : MonoBehaviour {
+	public RectTransform Vertical;
+	public GameObject Line;
+	public GameObject Text;
+	public GameObject Image;
+	public RectOffset LinePadding;
+    public Text ExampleText;
+    List<GameObject> Elements;
+	internal void Set(string text, string replace = "") {
+		Reset();
+		List<float> Distances = new List<float>();
+		GameObject Element = null;
+		// Splits on single whitespace characters, so two spaces in a row produce an empty token,
+		// which then becomes an empty text element.
+		List<string> SplitText = Regex.Split(text, @"\s").ToList();
+		// For languages that subdivide, tokens are cut into chunks of at most 7 characters, e.g. a
+		// 16-character token becomes 7, 7 and 2.
+		if (Language.Current.Subdivide) {
+			List<string> SubdivisionText = new List<string>();
+			foreach(string String in SplitText) {
+				string S = String;
+				while(S.Length > 7) {
+					SubdivisionText.Add(S.Substring(0, 7));
+					S = S.Remove(0, 7);
+				}
+				SubdivisionText.Add(S);
+            }
+			SplitText = SubdivisionText;
+		}
+		foreach (string s in SplitText) {
+            // Tokens that start with '$' are markers: i = sprite by number pair, c = territory,
+            // m/w = party man or woman, p = party by ID, x = the replace text. Any other letter is
+            // shown as plain text.
+            if (s.Length > 1 && s[0] == '$') {
+				int j = 2;
+				string number = "";
+				string number_A = "";
+                switch (s[1]) {
+					case 'i':
+						while (s.Length > j) {
+							if (Char.IsDigit(s[j])) {
+								number += s[j];
+							} else {
+								break;
+							}
+							j++;
+						}
+						if(s[j] == '.') {
+							j++;
+							while (s.Length > j) {
+								if (Char.IsDigit(s[j])) {
+									number_A += s[j];
+								} else {
+									break;
+								}
+								j++;
+							}
+						}
+						Element = GameObject.Instantiate(Image, Vertical, false);
+						Element.GetComponent<Image>().sprite = UI.Sprite(int.Parse(number), int.Parse(number_A));
+						Distances.Add(50);
+						Elements.Add(Element);
+						continue;
+					case 'c':
+						Element = GameObject.Instantiate(Image, Vertical, false);
+						Element.GetComponent<Image>().sprite = Instance.Country.Data.Territory;
+						Distances.Add(50);
+						Elements.Add(Element);
+						continue;
+					case 'm':
+						Element = GameObject.Instantiate(Image, Vertical, false);
+						Element.GetComponent<Image>().sprite = Instance.Party.Data.Color.Man;
+						Distances.Add(50);
+						Elements.Add(Element);
+						continue;
+					case 'w':
+						Element = GameObject.Instantiate(Image, Vertical, false);
+						Element.GetComponent<Image>().sprite = Instance.Party.Data.Color.Woman;
+						Distances.Add(50);
+						Elements.Add(Element);
+						continue;
+					case 'p':
+						while (s.Length > j) {
+							if (char.IsDigit(s[j])) {
+								number_A += s[j];
+							}
+							j++;
+						}
+						Element = GameObject.Instantiate(Image, Vertical, false);
+						if(Instance.Country.Parties.Any(x => x.ID == int.Parse(number_A))) {
+							Element.GetComponent<Image>().sprite = Instance.Country.Parties.Find(x => x.ID == int.Parse(number_A)).ColorData.Party;
+						} else {
+							Element.GetComponent<Image>().sprite = UI.Sprite(0, 0);
+						}
+						// Party icons reserve 80 units of width; the other icons reserve 50.
+						Distances.Add(80);
+						Elements.Add(Element);
+						continue;
+					case 'x':
+						Element = GameObject.Instantiate(Text, Vertical, false);
+						Element.GetComponent<Text>().text = replace;
+						Distances.Add(Element.GetComponent<Text>().preferredWidth);
+						Elements.Add(Element);
+						continue;
+				}
+			}
+			Element = GameObject.Instantiate(Text, Vertical, false);
+			Element.GetComponent<Text>().text = s;
+			Distances.Add(Element.GetComponent<Text>().preferredWidth);
+			Elements.Add(Element);
+		}
+        // Text styling is copied from ExampleText and the widths are measured again, because a
+        // different font or size changes preferredWidth.
+        if (ExampleText != null) {
+            for (int i = 0; i < Elements.Count; i++) {
+                if (Elements[i].GetComponent<Text>()) {
+                    Elements[i].GetComponent<Text>().font = ExampleText.font;
+                    Elements[i].GetComponent<Text>().fontSize = ExampleText.fontSize;
+                    Elements[i].GetComponent<Text>().color = ExampleText.color;
+                    Distances[i] = Elements[i].GetComponent<Text>().preferredWidth;
+                }
+            }
+        }
+        float maxDistance = Vertical.sizeDelta.x;
+		float distance = 0;
+		RectTransform line = GameObject.Instantiate(Line, Vertical, false).GetComponent<RectTransform>();
+		line.GetComponent<HorizontalLayoutGroup>().padding.top = LinePadding.top;
+		line.GetComponent<HorizontalLayoutGroup>().padding.bottom = LinePadding.bottom;
+		for (int i = 0; i < Elements.Count; i++) {
+			Elements[i].transform.SetParent(line);
+			// Each piece adds its width plus the group spacing plus 2 units.
+			distance += Distances[i] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
+			// When a piece overflows, it starts a new line; if that piece is an icon, the piece
+			// before it moves too, so an icon stays beside its word.
+			if (distance >= maxDistance) {
+				line = GameObject.Instantiate(Line, Vertical, false).GetComponent<RectTransform>();
+				line.GetComponent<HorizontalLayoutGroup>().padding.top = LinePadding.top;
+				line.GetComponent<HorizontalLayoutGroup>().padding.bottom = LinePadding.bottom;
+				distance = 0;
+				if (Elements[i].GetComponent<Image>() && i > 0) {
+					Elements[i - 1].transform.SetParent(line);
+					distance += Distances[i - 1] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
+				}
+				Elements[i].transform.SetParent(line);
+				distance += Distances[i] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
+            }
+		}
+	}
+	internal void Reset() {
+		foreach (Transform t in Vertical) {
+			Destroy(t.gameObject);
+		}
+		Elements = new List<GameObject>();
+	}
+	/// <summary>
+	/// Returns the plain words without any '$' marker tokens, each followed by a space.
+	/// </summary>
+	internal static string Remove(string text) {
+		string[] split = Regex.Split(text, @"\s");
+		string s = "";
+		foreach(string t in split) {
+			if(t.Length > 0 && t[0] != '$') {
+				s += t + " ";
+			}
+		}
+		return s;
+	}
+	/// <summary>
+	/// Groups consecutive plain words into one string and keeps each '$' marker as its own entry,
+	/// preserving order.
+	/// </summary>
+	internal static string[] Split(string text) {
+		string[] split = Regex.Split(text, @"\s");
+		List<string> a = new List<string>();
+		string b = "";
+		foreach (string s in split) {
+			if(s.Length > 0 && s[0] == '$') {
+				if(b != "") {
+					a.Add(b);
+					b = "";
+				}
+				a.Add(s);
+			} else {
+				b += s + " ";
+			}
+		}
+		if (b != "")
+			a.Add(b);
+		return a.ToArray();
+	}
+}
+}

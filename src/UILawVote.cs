@@ -1,0 +1,1 @@
+namespace Politics{using UnityEngine;using UnityEngine.UI;/**UILawVote*/public class UILawVote:UIElement{/**Icon*/public Image Icon;/**Vote*/public Image Vote;/**Layout*/public LayoutElement Layout;/**Size*/internal void Size(int a){Layout.minWidth=a;Layout.minHeight=a;Layout.preferredHeight=a;Layout.preferredWidth=a;}}}

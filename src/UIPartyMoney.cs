@@ -1,0 +1,199 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+namespace Politics
+{
+	/// <summary>
+	/// Money tab: income and costs by source, one row per party bank, money events, and a one-time
+	/// ad reward.
+	/// </summary>
+	public class UIPartyMoney : UIElement
+	{
+		public UIParty Window;
+		public Text Name;
+		public Image Button;
+		public Text ActivistsDescription;
+		public Image ActivistsIcon;
+		public Text ActivistsValue;
+		public Image ActivistsImage;
+		public Text LawsDescription;
+		public Text LawsValue;
+		public Image LawsImage;
+		public Text LoansDescription;
+		public Text LoansValue;
+		public Image LoansImage;
+		public GameObject WatchObject;
+		public Button WatchButton;
+		public Text WatchName;
+		public Transform BankDirectory;
+		[System.NonSerialized] private List<UIBankElement> Banks;
+		public UIModel2 Model2;
+		public Transform EventDirectory;
+		[System.NonSerialized] private List<UIModel2> Events;
+
+		internal override void RefreshStart()
+		{
+			// Bank and event rows are made with Instantiate and removed with Destroy, not pooled
+			// like other tabs.
+			if (Banks != null)
+			{
+				foreach (UIBankElement Bank in Banks)
+				{
+					Object.Destroy(Bank.gameObject);
+				}
+			}
+
+			Banks = new List<UIBankElement>();
+
+			foreach (_BankData i in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Party))
+			{
+				// A bank with an existing credit shows that credit; otherwise a fresh _Bank is
+				// shown for it.
+				if (Window.Party.Credits.Any(x => x.ID == i.ID))
+					Add(Window.Party.Credits.Find(x => x.ID == i.ID));
+				else
+					Add(new _Bank(i));
+			}
+
+			ActivistsIcon.sprite = Window.Party.ColorData.Man;
+
+			if (Events != null)
+			{
+				foreach (UIModel2 _Event in Events)
+				{
+					Object.Destroy(_Event.gameObject);
+				}
+			}
+
+			Events = new List<UIModel2>();
+			// Only events that change money are listed.
+			foreach (_Event _Event in Window.Party.Country.Events.FindAll(x => x.money != 0))
+			{
+				UIModel2 Model2 = Object.Instantiate(this.Model2, EventDirectory, false);
+				Model2.Image.sprite = UI.Sprite(16, 1);
+				Model2.Name.text = Language.Events[_Event.ID].Name;
+				// The amount is shown unsigned; the icon from _Icon.Money carries its direction.
+				Model2.Value.text = Mathf.Abs(_Event.money).ToString();
+				Model2.Icon.sprite = _Icon.Money(_Event.money);
+				// Each event row is placed at sibling index 2, so later events end up above
+				// earlier ones.
+				Model2.transform.SetSiblingIndex(2);
+				Events.Add(Model2);
+			}
+
+			Refresh();
+		}
+
+		internal override void Refresh()
+		{
+			// Settings.Data.Ad2 is set after the reward, so the button stays off once used.
+			if (Settings.Data.Ad2) WatchButton.interactable = false; else WatchButton.interactable = true;
+
+			// A zero amount shows an empty value and hides its image.
+			if (Window.Party.MoneyLawmakers == 0)
+			{
+				ActivistsValue.text = "";
+				ActivistsImage.enabled = false;
+			}
+			else
+			{
+				ActivistsValue.text = Mathf.Abs(Window.Party.MoneyLawmakers).ToString();
+				ActivistsImage.enabled = true;
+			}
+
+			if (Window.Party.MoneyLaws == 0)
+			{
+				LawsValue.text = "";
+				LawsImage.enabled = false;
+			}
+			else
+			{
+				LawsValue.text = Mathf.Abs(Window.Party.MoneyLaws).ToString();
+				LawsImage.sprite = _Icon.Money(Window.Party.MoneyLaws);
+				LawsImage.enabled = true;
+			}
+
+			if (Window.Party.MoneyCredit == 0)
+			{
+				LoansValue.text = "";
+				LoansImage.enabled = false;
+			}
+			else
+			{
+				LoansValue.text = Mathf.Abs(Window.Party.MoneyCredit).ToString();
+				LoansImage.enabled = true;
+			}
+
+			foreach (UIBankElement Bank in Banks)
+			{
+				Bank.Refresh();
+			}
+
+			// Adds rows for party banks that have none yet; existing rows are only refreshed.
+			foreach (_BankData i in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Party))
+			{
+				if (!Banks.Any(x => x.Bank.ID == i.ID)) Add(new _Bank(i));
+			}
+		}
+
+		internal override void RefreshLanguage()
+		{
+			Name.text = Language.System.Money;
+			Name.font = Language.Bold;
+			ActivistsDescription.text = Language.System.Lawmakers;
+			LawsDescription.text = Language.System.Laws;
+			LoansDescription.text = Language.System.Loans;
+			WatchName.text = Language.Description.Watch;
+
+			if (Banks != null)
+			{
+				foreach (UIBankElement Bank in Banks)
+				{
+					Bank.RefreshLanguage();
+				}
+			}
+			
+		}
+
+		/// <summary>
+		/// On completion, the reward adds 40 money, marks the ad as used, saves the setting and
+		/// redraws the tab.
+		/// </summary>
+		public void Watch()
+		{
+			_Ads.Show("rewardedVideo2", () =>
+			{
+				Instance.Party.AddMoney(40);
+				Settings.Data.Ad2 = true;
+				Settings.Save();
+				Refresh();
+			});
+		}
+
+		internal void Add(_Bank bank)
+		{
+			UIBankElement Box = Object.Instantiate(Lib.Prefab.BankElement, BankDirectory, false).GetComponent<UIBankElement>();
+			Box.Mode = 0;
+			Box.Bank = bank;
+			Box.RefreshStart();
+			Banks.Add(Box);
+		}
+
+		internal override void Focus()
+		{
+			Window.SetHelp(22);
+			Button.rectTransform.sizeDelta = new Vector3(95, 0, 0);
+			Button.sprite = Window.Selected;
+			if (!RefreshStarted) RefreshStart(); else Refresh();
+		}
+
+		internal override void Unfocus()
+		{
+			Button.rectTransform.sizeDelta = new Vector3(80, 0, 0);
+			Button.sprite = Window.Normal;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+namespace Politics
+{
+    [Serializable]
+    public class _Icon
+    {
+        public int ID;
+        public int Position;
+        /// <summary>
+        /// Looked up on every read from the sheet ID and the position within it.
+        /// </summary>
+        public Sprite Sprite { get { return UI.Sprite(ID, Position); } }
+
+        /// <summary>
+        /// Zero gives the neutral sprite, and positive and negative get their own; the other
+        /// helpers treat zero as positive.
+        /// </summary>
+        internal static Sprite Happiness(float a) { return a == 0 ? UI.Sprite(2, 1) : a > 0 ? UI.Sprite(2, 0) : UI.Sprite(2, 2); }
+        internal static Sprite Budget(float a) { return a >= 0 ? UI.Sprite(1, 0) : UI.Sprite(1, 1); }
+        internal static Sprite Research(float a) { return a >= 0 ? UI.Sprite(18, 1) : UI.Sprite(18, 2); }
+        internal static Sprite Money(float a) { return a >= 0 ? UI.Sprite(14, 2) : UI.Sprite(14, 4); }
+
+        public _Icon(int a, int b)
+        {
+            ID = a;
+            Position = b;
+        }
+    }
+}
