@@ -1,5 +1,4 @@
 using System;
-using pp.Events;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Object = UnityEngine.Object;

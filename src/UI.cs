@@ -10,7 +10,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 using Politics;
-using Lib = Politics.Libraries;
 using _Math = Politics._Math;
 
 namespace Politics

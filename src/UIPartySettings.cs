@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Commander;
 namespace Politics {
 	/// <summary>
 	/// Editor for one party's name, acronym, colour, ideology weights, size and founding year.

@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Engine;
-using Commander;
 namespace Politics {
 	/// <summary>
 	/// In-game pause menu: shows country, party and difficulty, quick toggles on mobile, and exits

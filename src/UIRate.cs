@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Commander;
 namespace Politics {
 	/// <summary>
 	/// Prompt asking the player to rate the game; either choice returns to the game.

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Commander;
 namespace Politics {
 	/// <summary>
 	/// One saved-game row in the load list. Mode1 is the normal view and Mode2 the delete

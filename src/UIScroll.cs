@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Politics;
-using Lib = Politics.Libraries;
 using _Math = Politics._Math;
 
 namespace Politics

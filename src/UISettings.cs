@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Engine;
-using Commander;
 namespace Politics {
 	/// <summary>
 	/// Settings window. Mobile shows inline toggles; desktop links to the general, video, audio and

@@ -1,4 +1,3 @@
-using pp.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

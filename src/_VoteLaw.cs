@@ -1,11 +1,8 @@
-using Hextant;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using UnityEngine;
-using Vexe.Runtime.Extensions;
-using static Game;
 using static Politics._Parliament;
 
 namespace Politics
