@@ -30,4 +30,15 @@ public enum _Status {
 	Alpha,
 	Test
 }
+
+/// <summary>
+/// The build asset: its number and how it is released.
+/// </summary>
+public class Build : UnityEngine.ScriptableObject {
+	public int Version;
+	public _Store Store;
+	public _Status Status;
+	public _Distribution Distribution;
+	public _Platform Platform;
+}
 }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 namespace Politics
 {
@@ -139,7 +138,7 @@ namespace Politics
                 Save();
             }
 
-            internal void Complete(_Status type, int id, int[] data)
+            internal void Complete(_Status type, int id, params int[] data)
             {
                 switch (type)
                 {

@@ -536,7 +536,7 @@ namespace Politics {
 						element.Button.targetGraphic.raycastTarget = false;
 						Event = element.Event;
 						Event.Settings = new _ElementSettings();
-						Event.Settings.Icon = new _Icon(_IconKeys.AddMoney, 0);
+						Event.Settings.Icon = new _Icon(14, 0);
 						switch (Event.ID)
 						{		
 							// For events 9 and 20 the slider sets a chance, from the country's

@@ -162,7 +162,7 @@ namespace Politics
 			RefreshAlways();
 		}
 
-		internal override void Open(UIWindow parent)
+		internal override void Open(UIWindow parent = null)
 		{
 			base.Open(Instance.Game);
 
@@ -179,7 +179,7 @@ namespace Politics
 		{
 			base.Close();
 
-			Instance.Game.Default();
+			Instance.Game.Default(0);
 			if(UI.Mode == _Mode.Mobile)
 			{
 				Instance.Game.WindowsDirectory.offsetMin = new Vector2(0,130);

@@ -51,7 +51,7 @@ namespace Politics
 		public void Open()
 		{
 			// In single-window mode, no new window opens while any window is already open.
-			if( UI.Mode == _UIMode.Single && Instance.Game.Windows.Count > 0 ) return;
+			if( UI.Mode == _Mode.Mobile && Instance.Game.Windows.Count > 0 ) return;
 
 			foreach( var w in Instance.Game.Windows.Where( x => x is UIPerson ) )
 			{

@@ -652,8 +652,8 @@ namespace Politics
         /// </summary>
         internal void RefreshTurn()
         {
-            // StatusID above 0 means the game has ended. A status other than victory, defeat or
-            // resignation falls through to the normal choice.
+            // StatusID above 0 means the game has ended. Victory shows its sprite; defeat and
+            // failure share the other.
             if (Instance.Data.StatusID > 0 && !Instance.Data.Continue)
             {
                 switch (Instance.Data.Status)
@@ -662,7 +662,7 @@ namespace Politics
                         TurnImage.sprite = UI.Sprite(19, 1);
                         return;
                     case Instance._Status.Defeat:
-                    case Instance._Status.Resignation:
+                    case Instance._Status.Failure:
                         TurnImage.sprite = UI.Sprite(20, 1);
                         return;
                 }
@@ -705,9 +705,9 @@ namespace Politics
                 }
             }
             Instance._Mode gameMode = Instance.Data.Mode;
-            // Tutorial and scenario games block every later hotkey while navigation is locked. In
+            // Tutorial games block every later hotkey while navigation is locked. In
             // other modes the window keys still work when locked.
-            if ((gameMode == Instance._Mode.Tutorial || gameMode == Instance._Mode.Scenario) && UI.Navigation.Locked)
+            if ((gameMode == Instance._Mode.Tutorial) && UI.Navigation.Locked)
             {
                 return;
             }
@@ -1088,7 +1088,7 @@ namespace Politics
             },
             {"20", () =>
             {
-                Instance.Data.Complete(Instance._Status.Victory, Instance._Victory.Sandbox, new int[] { Instance.Country.ID });
+                Instance.Data.Complete(Instance._Status.Victory, 4, new int[] { Instance.Country.ID });
             }
             },
             {"21", () =>

@@ -56,7 +56,7 @@ namespace Politics
             {
                 switch (Window.Party.Type)
                 {
-                    case _Party._Type.Normal:
+                    case _Party._Type.Real:
 
                         Window.Party.Time = Window.Party.Data.Time;
                         Window.Party.Size = Window.Party.Data.Size;
@@ -76,14 +76,14 @@ namespace Politics
 
             switch (Window.Party.Type)
             {
-                case _Party._Type.Normal:
+                case _Party._Type.Real:
 
                     FoundedValue.text = Window.Party.Time.startYear.ToString();
 
                     break;
 
                 case _Party._Type.Custom:
-                case _Party._Type.Color:
+                case _Party._Type.Random:
 
                     FoundedValue.text = Window.Party.Time.startYear.ToString();
 

@@ -253,7 +253,7 @@ namespace Politics {
 			});
 		}
 		public void Help () {
-			_Tutorial.Open(55, _Tutorial._Type.Information);
+			_Tutorial.Open(55, _Tutorial._Type.Information, _Tutorial._Option.Normal, this);
 		}
 		#endregion
 	}

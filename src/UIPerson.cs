@@ -121,7 +121,7 @@ namespace Politics
             {
                 case _Person._Degree.Activist:
                 case _Person._Degree.Lawmaker:
-                case _Person._Degree.Presidential:
+                case _Person._Degree.Minister:
                 case _Person._Degree.President:
                     Party.text = Person.Party.Fullname;
                     break;

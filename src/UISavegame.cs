@@ -44,16 +44,16 @@ namespace Politics {
 			Rank.text			= (1 + Lib.UI.Loadgame.Elements.OrderBy(x => x.Data.Date).ToList().FindIndex(x => x.Data.ID == Data.ID)) + ".";
 			Date.text			= Data.Date.ToString("dd/MM/yyyy   HH:mm");
 			DifficultyValue.text= Data.Difficulty.Value.ToString();
-			// A StatusID above 0 marks a finished game; won and death outcomes get different
+			// A StatusID above 0 marks a finished game; won and lost outcomes get different
 			// icons.
 			if (Data.StatusID > 0) {
 				Complete.gameObject.SetActive(true);
 				switch (Data.Status) {
-					case Instance._Status.Won :
+					case Instance._Status.Victory :
 						Complete.sprite = UI.Sprite(19, 1);
 						break;
-					case Instance._Status.Executed :
-					case Instance._Status.Assasinated :
+					case Instance._Status.Defeat :
+					case Instance._Status.Failure :
 						Complete.sprite = UI.Sprite(20, 1);
 						break;
 				}

@@ -85,7 +85,7 @@ public class UIWindow : MonoBehaviour {
 	/// Registers this window as a child before opening, so closing the parent also closes it. A
 	/// null parent opens it stand-alone.
 	/// </summary>
-	internal virtual void Open(UIWindow parent) {
+	internal virtual void Open(UIWindow parent = null) {
 		if (parent) {
 			Parent = parent;
 			Parent.Windows.Add(this);

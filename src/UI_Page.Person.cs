@@ -38,16 +38,16 @@ namespace Politics
         {
             VotePerson = element;
 
-            // The Voters2 amendment decides the layout. Borda and contingent voting show result
+            // The amendment of law 65 decides the layout. Borda and contingent voting show result
             // bars and turnout, and every other setting shows per-candidate vote buttons.
-            switch (Instance.Country.CheckAmendment(_Amendment._ID.Voters2))
+            switch (Instance.Country.CheckAmendment(65))
             {
                 default:
-                    Window.SetTutorial(_Tutorial._Type.PoliticalVote);
+                    Window.SetTutorial(35);
                     break;
-                case _Amendment._ID.VotersBorda:
-                case _Amendment._ID.VotersContingent:
-                    Window.SetTutorial(_Tutorial._Type.PoliticalAmendment);
+                case 16:
+                case 28:
+                    Window.SetTutorial(32);
                     break;
             }
 
@@ -63,7 +63,7 @@ namespace Politics
 
                     if (VotePerson.Candidates.Count > 0)
                     {
-                        switch (Instance.Country.CheckAmendment(_Amendment._ID.Voters2))
+                        switch (Instance.Country.CheckAmendment(65))
                         {
                             default:
                                 // With direct voting the window opens further down, to fit the
@@ -118,8 +118,8 @@ namespace Politics
                                 }
                                 break;
 
-                            case _Amendment._ID.VotersBorda:
-                            case _Amendment._ID.VotersContingent:
+                            case 16:
+                            case 28:
 
                                 Turnout.SetActive(true);
 
@@ -152,11 +152,11 @@ namespace Politics
                                 }
 
                                 // Only page 4 is the finished state. Setting displayStatus to
-                                // Ready makes Refresh show final totals and percentages instead of
+                                // 1 (ready) makes Refresh show final totals and percentages instead of
                                 // the animated values.
                                 if (ID == 4)
                                 {
-                                    VotePerson.displayStatus = _VotePerson._DisplayStatus.Ready;
+                                    VotePerson.displayStatus = 1;
                                     Refresh();
                                 }
                                 break;
@@ -187,7 +187,7 @@ namespace Politics
                         PersonEntries = new List<UICalendarPersonElement>();
                         // Contingent voting lists every active party's leader, sorted by voters.
                         // Every other setting lists only the two largest parties.
-                        var parties = Instance.Country.CheckAmendment(_Amendment._ID.Voters2) == _Amendment._ID.VotersContingent ? Instance.Country.PartiesActive.OrderByDescending(x => x.Voters).ToList() :
+                        var parties = Instance.Country.CheckAmendment(65) == 28 ? Instance.Country.PartiesActive.OrderByDescending(x => x.Voters).ToList() :
                                                                                                                             Instance.Country.PartiesActive.OrderByDescending(x => x.Voters).Take(2).ToList();
                         for (int i = 0; i < parties.Count; i++)
                         {
@@ -218,7 +218,7 @@ namespace Politics
         {
             if (VotePerson.Data.Count > 0)
             {
-                switch (Instance.Country.CheckAmendment(_Amendment._ID.Voters2))
+                switch (Instance.Country.CheckAmendment(65))
                 {
                     default:
                         for (int i = 0; i < VotePerson.Candidates.Count; i++)
@@ -226,8 +226,8 @@ namespace Politics
                             PersonEntries[i].Vote.Count.text = VotePerson.displayValues[i].ToString();
                         }
                         break;
-                    case _Amendment._ID.VotersBorda:
-                    case _Amendment._ID.VotersContingent:
+                    case 16:
+                    case 28:
                         Turnout.SetActive(true);
                         // sum feeds the percentages and sumMax scales the bars, so the leading
                         // candidate always fills the full 380 units. For example, with 300 votes
@@ -239,9 +239,9 @@ namespace Politics
 
                         switch (VotePerson.displayStatus)
                         {
-                            // None is the counting animation. It reads the interim displayValues
+                            // 0 is the counting animation. It reads the interim displayValues
                             // and displayTurnout, with no percentages.
-                            case _VotePerson._DisplayStatus.None:
+                            case 0:
                                 TurnoutValue.text = VotePerson.displayTurnout.ToString("F0");
                                 for (int i = 0; i < VotePerson.Candidates.Count; i++)
                                 {
@@ -249,7 +249,7 @@ namespace Politics
                                     PersonEntries[i].Bar.Set(VotePerson.displayValues[i] / sumMax * barMax);
                                 }
                                 break;
-                            case _VotePerson._DisplayStatus.Ready:
+                            case 1:
                                 TurnoutValue.text = VotePerson.Turnout.ToString("F0");
                                 TurnoutPercentage.gameObject.SetActive(true);
                                 // Turnout is shown as a share of Suffrage. For example, 4500 of

@@ -59,7 +59,7 @@ namespace Politics
             switch (ID)
             {
                 case 1:
-                    Window.SetTutorial(_Tutorial._Type.PoliticalPollPrepare);
+                    Window.SetTutorial(33);
 
                     Prepare.SetActive(true);
                     View.SetActive(false);
@@ -81,7 +81,7 @@ namespace Politics
 
                     switch (Poll.ID)
                     {
-                        case _Poll._ID.Parties:
+                        case 1:
                             Elements = new List<UICalendarPollElement>();
                             // Each intData row holds a party ID at index 0, followed by one value
                             // per ideology in ascending ideology ID order. Element.Values and
@@ -109,13 +109,13 @@ namespace Politics
                                 Elements.Add(element);
                             }
                             break;
-                        case _Poll._ID.Gender:
+                        case 2:
                             Window.openEnd = new Vector2(0, -280);
                             Graph.gameObject.SetActive(true);
                             Graph.Set(Poll.floatData[0]);
                             break;
 
-                        case _Poll._ID.Preferences:
+                        case 3:
                             Elements = new List<UICalendarPollElement>();
                             // floatData[i] is the percentage for the party whose ID is
                             // intData[i][0], so both lists must match in length. These elements
@@ -129,7 +129,7 @@ namespace Politics
                                 element.Percentage.text = Poll.floatData[i].ToString("F1") +"%";
                             }
                             break;
-                        case _Poll._ID.LawsFor:
+                        case 4:
                             for (int i = 0; i < Poll.intData.Count; i++)
                             {
                                 // Each listed law is shown from a new _Law wrapped around
@@ -140,7 +140,7 @@ namespace Politics
                             }
                             Window.openEnd = new Vector2(0, -280);
                             break;
-                        case _Poll._ID.LawsAgainst:
+                        case 5:
                             for (int i = 0; i < Poll.intData.Count; i++)
                             {
                                 lawbox = Instantiate(Lib.Prefab.LawBox, viewDirectory, false);
@@ -149,13 +149,13 @@ namespace Politics
                             }
                             Window.openEnd = new Vector2(0, -280);
                             break;
-                        case _Poll._ID.Age:
+                        case 6:
                             Range.SetActive(true);
                             RangeValue.text = Poll.intData[0][0].ToString();
                             Window.openEnd = new Vector2(0, -280);
                             break;
 
-                        case _Poll._ID.Ideologies:
+                        case 7:
                             IconObject.SetActive(true);
                             // First throws if no ideology with the polled ID exists.
                             IconName.text = Lib.Ideologies.First(x => x.ID == Poll.intData[0][0]).Name;
@@ -187,11 +187,11 @@ namespace Politics
                     viewTitle.text = Poll.GetName(Instance.Country.ID);
                     switch (Poll.ID)
                     {
-                        case _Poll._ID.Gender:
+                        case 2:
                             Graph.BackgroundName.text = Language.System.Man;
                             Graph.OvergroundName.text = Language.System.Woman;
                             break;
-                        case _Poll._ID.Age:
+                        case 6:
                             RangeName.text = Language.System.Age;
                             break;
                     }

@@ -67,17 +67,17 @@ namespace Politics
                     switch (Element.Mode)
                     {
                         case _Law._Mode.Write:
-                            Window.SetTutorial(_Tutorial._Type.PoliticalRefereundumWrite);
+                            Window.SetTutorial(17);
                             break;
                         case _Law._Mode.Remove:
-                            Window.SetTutorial(_Tutorial._Type.PoliticalRefereundumRemove);
+                            Window.SetTutorial(18);
                             break;
                     }
                     break;
                 case 2:
                 case 4:
                     Window.openEnd = new Vector2(0, -150);
-                    Window.SetTutorial(_Tutorial._Type.PoliticalRefereundumVote);
+                    Window.SetTutorial(35);
                     VoteObject.SetActive(true);
 
                     // The law box is created only once and reused on later initialisations, so

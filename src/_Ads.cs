@@ -12,9 +12,13 @@ namespace Politics
 
 		internal void Initialize()
 		{
+			Advertisement.AddListener(this);
+			Advertisement.Initialize("ADS_GAME_ID");
 		}
 		internal static void Show(string id, Action action)
 		{
+			Ads[id] = action;
+			Advertisement.Show(id);
 		}
 		public void OnUnityAdsReady(string placementId)
 		{

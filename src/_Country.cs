@@ -579,19 +579,19 @@ namespace Politics
             Parties.Add(party);
             party.Initialize(this);
             // The player's party gets starting funds by mode. Sandbox only matters in modes other
-            // than Normal and Hard.
+            // than Standard and Random.
             switch (Instance.Party == party)
             {
                 case true:
                     {
                         switch (Instance.Data.Mode)
                         {
-                            case Instance._Mode.Normal:
+                            case Instance._Mode.Standard:
                                 party.Money = 250;
                                 party.Black = 100;
                                 break;
 
-                            case Instance._Mode.Hard:
+                            case Instance._Mode.Random:
                                 party.Money = 250;
                                 party.Black = 100;
                                 break;
@@ -873,7 +873,7 @@ namespace Politics
                                 {
                                     switch (p.Status)
                                     {
-                                        case _Person._Status.Normal:
+                                        case _Person._Status.Active:
                                             p.Status = _Person._Status.Retired;
                                             break;
                                     }
@@ -1687,7 +1687,7 @@ namespace Politics
         {
             get
             {
-                return Lib.Events.Where(x => (int)x.Type == (int)_Event._Type.COUNTRY && x.Countries.Any(y => y.ID == this.ID) && Researches.Any(y => y.ID == x.Science.ID)).ToList();
+                return Lib.Events.Where(x => (int)x.Type == (int)_Event._Type.System && x.Countries.Any(y => y.ID == this.ID) && Researches.Any(y => y.ID == x.Science.ID)).ToList();
             }
         }
     internal List<_EventData> AvailableEventsParty
@@ -2357,7 +2357,7 @@ namespace Politics
             {
                 _Person person = new _Person(null, Data);
                 person.Degree = _Person._Degree.None;
-                person.Initialize();
+                person.Initialize(0);
                 this.AvailableCitizens.Add(person);
             }
         }
@@ -2837,11 +2837,11 @@ namespace Politics
                         switch (this.PersonsScandal[index][1] <= 0)
                         {
                             case true:
-                                // The scandal outcome applies only to people still in Normal
+                                // The scandal outcome applies only to people still in Active
                                 // status. The entry is removed either way.
                                 switch (person.Status)
                                 {
-                                    case _Person._Status.Normal:
+                                    case _Person._Status.Active:
                                         person.ScandalOutcome();
                                         person.createScandal = false;
                                         break;

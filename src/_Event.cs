@@ -24,7 +24,7 @@ namespace Politics
         internal int ID;
         internal int ChildID;
 
-        public _Event(_EventData data, int childID)
+        public _Event(_EventData data, int childID = 0)
         {
             ID = data.ID;
             ChildID = childID;

@@ -2000,7 +2000,7 @@ namespace Politics
                         {
                             if (_Random.Probability(0.8f))
                             {
-                                Members[i].Scandal();
+                                Members[i].Scandal(0);
                                 continue;
                             }
                             else
@@ -2149,7 +2149,7 @@ namespace Politics
                 AddActivist(mode);
             }
         }
-        internal void AddActivist(int mode)
+        internal void AddActivist(int mode = 1)
         {
 
             _Person p = new _Person(this, Country.Data);

@@ -149,13 +149,12 @@ namespace Politics {
 			if (Instance.Game.Calendar.currentWindow != null)
 				Instance.Game.Calendar.currentWindow.Close();
 			switch (Instance.Data.Mode) {
-				case Instance._Mode.Regular:
-				case Instance._Mode.CountryCustom:
-				case Instance._Mode.RegionCustom:
-				case Instance._Mode.Campaign:
+				case Instance._Mode.Standard:
+				case Instance._Mode.Advanced:
+				case Instance._Mode.Random:
 					// Counts down one per week, so the rating prompt fires exactly once, when the
 					// counter reaches zero.
-					if (Main.Build.Status == _Build._Status.Regular && Main.rate && Settings.Data.Rate > 0) {
+					if (Main.Build.Status == _Status.Release && Main.rate && Settings.Data.Rate > 0) {
 						Settings.Data.Rate--;
 						if (Settings.Data.Rate == 0) {
 							Instance.Game.ButtonRate();
@@ -335,8 +334,8 @@ namespace Politics {
 				case 71: _Analytics.Add("game_year70"); break;
 			}
 			switch (Instance.Data.Mode) {
-				case Instance._Mode.Regular:
-				case Instance._Mode.Campaign:
+				case Instance._Mode.Standard:
+				case Instance._Mode.Random:
 					Statistics.Data.Difficulties.Add(Instance.Data.Difficulty.Value);
 					break;
 			}

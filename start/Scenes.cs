@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Politics.Start
+{
+	/// <summary>
+	/// What Unity's editor and engine did at start: the two scenes' objects, the content and the build asset.
+	/// </summary>
+	public static class Scenes
+	{
+		static Build build;
+
+		/// <summary>
+		/// The box each pool's callers take from it (Lib.Pool.X.Take(...).GetComponent&lt;Box&gt;()).
+		/// </summary>
+		static readonly Dictionary<string, Type> boxes = new Dictionary<string, Type> {
+			{ "Rank", typeof(UIWorldRankElement) }, { "Yearbook", typeof(UIYearbookBox) }, { "Laws", typeof(UILawBox) },
+			{ "Researches", typeof(UIResearchBox) }, { "Persons", typeof(UIPersonBox) }, { "Containers", typeof(UIContainer) },
+			{ "Relations", typeof(UIRelationElement) }, { "Missions", typeof(UIMissionBox) }, { "Messages", typeof(UIMessageBox) } };
+
+		/// <summary>
+		/// Arrays that the code indexes by number, with the size that it indexes.
+		/// </summary>
+		static readonly (Type type, string field, Func<Lib, int> size)[] sizes = {
+			(typeof(LibSprites), "Achievements", l => l.LibAchievements.Length),
+			(typeof(LibSprites), "AchievementsComplete", l => l.LibAchievements.Length),
+			(typeof(UIControls), "Elements", l => 11),
+			(typeof(UIStandard), "DifficultyImages", l => Enum.GetValues(typeof(_Difficulty._Main)).Length),
+			(typeof(UIStandard), "DifficultyValues", l => Enum.GetValues(typeof(_Difficulty._Main)).Length),
+			(typeof(UIPartySettings), "Colors", l => l.LibColors.Length),
+			(typeof(UICalendar), "Elements", l => 52), // the weeks of a year
+			(typeof(UICalendarLaw), "Votes", l => 3),
+			(typeof(UICalendarResearch), "Votes", l => 3),
+			(typeof(UICalendarResearch), "Researches", l => 3),
+			(typeof(UICalendarResearch), "ResearchesObject", l => 3),
+			(typeof(UICalendarEvent), "StealValue", l => 2),
+			(typeof(UICalendarPollElement), "Values", l => l.LibIdeologies.Length),
+			(typeof(UICalendarPollElement), "Sprites", l => l.LibIdeologies.Length),
+			(typeof(UIPartyMain), "ideologyValues", l => l.LibIdeologies.Length),
+			(typeof(UIPartyMain), "ideologyOutline", l => l.LibIdeologies.Length),
+			(typeof(UIPartyMain), "ideologyIcon", l => l.LibIdeologies.Length),
+			(typeof(UIRelationElement), "Ideology", l => 2) };
+
+		/// <summary>
+		/// Sets the persistent data path and registers scene 0 (Loading) and scene 1 (the Engine, its Lib and the UI).
+		/// </summary>
+		public static void Register(string dataDir)
+		{
+			Host.PersistentDataPath = Directory.CreateDirectory(dataDir).FullName;
+			build = new Build { Version = 5065, Status = _Status.Release, Store = _Store.Generic, Platform = _Platform.Linux, Distribution = _Distribution.Demo };
+			Host.RegisterScene(0, "Loading", () => {
+				var root = new GameObject("Loading");
+				root.AddComponent<Loading>().Build = build;
+				Host.Fill(root);
+			});
+			Host.RegisterScene(1, "Main", BuildMain);
+		}
+
+		static void BuildMain()
+		{
+			var root = new GameObject("Engine");
+			var engine = root.AddComponent<Engine>();
+			var lib = engine.Lib = root.AddComponent<Lib>();
+			foreach (var f in Fields(typeof(Lib), typeof(Component))) f.SetValue(lib, Add(root, f.FieldType));
+
+			var data = Path.Combine(AppContext.BaseDirectory, "Data");
+			JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(data, "content.json")), lib);
+			lib.LibLanguages[0].File = new TextAsset(File.ReadAllText(Path.Combine(data, "Languages", "English.xml")));
+			engine.Changelog = new TextAsset(File.ReadAllText(Path.Combine(data, "Changelog.txt")));
+			engine.Build = build;
+			// Input is taken once Engine.LateAwake turns the EventSystem on.
+			engine.EventSystem = Child(root, "EventSystem").AddComponent<EventSystem>();
+			engine.EventSystem.enabled = false;
+
+			// The canvas: menu windows under MenuCanvas (hidden in game), the game's under GameCanvas, the tutorial under TutorialCanvas.
+			var ui = lib.LibUI;
+			var canvas = Child(root, "Canvas");
+			engine.Canvas = ui.Canvas = canvas.AddComponent<Canvas>();
+			ui.CanvasScaler = canvas.AddComponent<CanvasScaler>();
+			engine.GraphicRaycaster = canvas.AddComponent<GraphicRaycaster>();
+			ui.CanvasTransform = (RectTransform)canvas.transform;
+			var menu = Child(canvas, "Menu");
+			var game = Child(canvas, "Game");
+			var tutorial = Child(canvas, "Tutorial");
+			ui.MenuCanvas = menu.AddComponent<CanvasGroup>();
+			ui.GameCanvas = game.AddComponent<CanvasGroup>();
+			ui.TutorialCanvas = tutorial.AddComponent<CanvasGroup>();
+			foreach (var f in Fields(typeof(LibUI), typeof(MonoBehaviour)).Where(f => f.FieldType.Namespace == "Politics"))
+			{
+				var parent = f.Name == "Tutorial" ? tutorial : new[] { "Game", "Genuine", "Benchmarking" }.Contains(f.Name) ? game : new[] { "Desktop", "Overlay", "Debug" }.Contains(f.Name) ? canvas : menu;
+				var window = Child(parent, f.Name);
+				// Open at start: the desktop frame and the windows around the menu; UI.Initialize opens the main menu.
+				window.SetActive(new[] { "Desktop", "System", "Overlay" }.Contains(f.Name));
+				f.SetValue(ui, Add(window, f.FieldType));
+			}
+			// The desktop settings' tabs are Lib.UI's windows.
+			var settings = ui.SettingsDesktop;
+			foreach (var tab in new UIWindow[] { ui.General, ui.Video, ui.Audio, ui.Controls }) tab.transform.SetParent(settings.transform, false);
+			(settings.General, settings.Video, settings.Audio, settings.Controls) = (ui.General, ui.Video, ui.Audio, ui.Controls);
+
+			// Prefabs sit under an inactive object: they never run, their copies are made active.
+			var prefabs = Child(root, "Prefabs");
+			prefabs.SetActive(false);
+			foreach (var f in Fields(typeof(LibPrefabs), typeof(Component)))
+			{
+				var prefab = Add(Child(prefabs, f.Name), f.FieldType);
+				if (prefab is UIWindow window) window.Type = UIWindow._Type.Popup;
+				f.SetValue(lib.LibPrefab, prefab);
+			}
+			var pools = Child(root, "Pools");
+			foreach (var f in Fields(typeof(LibPool), typeof(Pool)))
+			{
+				var pool = Child(pools, f.Name).AddComponent<Pool>();
+				pool.Element = Child(prefabs, f.Name);
+				Add(pool.Element, boxes[f.Name]);
+				f.SetValue(lib.LibPool, pool);
+			}
+
+			Host.Fill(root);
+			Size(root.transform, lib);
+			Host.Fill(root);
+			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
+			foreach (var window in new UIWindow[] { ui.Game.World, ui.Game.Party, ui.Game.Country, ui.Game.Calendar }) window.Type = UIWindow._Type.Game;
+		}
+
+		static void Size(Transform t, Lib lib)
+		{
+			foreach (var (type, field, size) in sizes)
+			{
+				var c = (Component)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(t.gameObject, null);
+				var f = type.GetField(field);
+				if (c != null && ((Array)f.GetValue(c)).Length < size(lib)) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), size(lib)));
+			}
+			foreach (Transform child in t) Size(child, lib);
+		}
+
+		static IEnumerable<FieldInfo> Fields(Type owner, Type type)
+		{
+			return owner.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => type.IsAssignableFrom(f.FieldType));
+		}
+
+		static Component Add(GameObject go, Type type)
+		{
+			return (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform, false);
+			return go;
+		}
+	}
+}

@@ -1,0 +1,32 @@
+// Stands in for Unity's UnityEngine.Events (UnityAction, UnityEvent): listeners added at runtime run on Invoke.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	// Runtime listeners are not serialized, so a copied object starts without them, as in Unity.
+	[Serializable]
+	public class UnityEvent
+	{
+		[NonSerialized] List<UnityAction> calls;
+		List<UnityAction> Calls => calls ?? (calls = new List<UnityAction>());
+		public void AddListener(UnityAction call) { Calls.Add(call); }
+		public void RemoveListener(UnityAction call) { Calls.Remove(call); }
+		public void RemoveAllListeners() { Calls.Clear(); }
+		public void Invoke() { foreach (var call in Calls.ToArray()) call(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0>
+	{
+		[NonSerialized] List<UnityAction<T0>> calls;
+		List<UnityAction<T0>> Calls => calls ?? (calls = new List<UnityAction<T0>>());
+		public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
+		public void RemoveAllListeners() { Calls.Clear(); }
+		public void Invoke(T0 arg0) { foreach (var call in Calls.ToArray()) call(arg0); }
+	}
+}
