@@ -43,11 +43,11 @@ namespace Politics
             switch (Instance.Country.CheckAmendment(65))
             {
                 default:
-                    Window.SetTutorial(35);
+                    Window.SetTutorial(32);
                     break;
                 case 16:
                 case 28:
-                    Window.SetTutorial(32);
+                    Window.SetTutorial(19);
                     break;
             }
 

@@ -48,6 +48,28 @@ namespace Politics.Start
 			(typeof(UIRelationElement), "Ideology", l => 2) };
 
 		/// <summary>
+		/// Components that the code gets from an element or template object with GetComponent (null: the object itself).
+		/// </summary>
+		static readonly (Type type, string field, Type component)[] companions = {
+			(typeof(UICalendarElement), null, typeof(Button)),
+			(typeof(UIAlertsElement), null, typeof(LayoutElement)),
+			(typeof(UIFormat), "Line", typeof(HorizontalLayoutGroup)),
+			(typeof(UIFormat), "Text", typeof(Text)),
+			(typeof(UIFormat), "Image", typeof(Image)) };
+
+		/// <summary>
+		/// Fields that the code copies with Instantiate: like prefabs they stay out of the scene.
+		/// </summary>
+		static readonly (Type type, string fields)[] templates = {
+			(typeof(UIAchievements), "Element"), (typeof(UIAlerts), "Element"), (typeof(UICalendarSimple), "Element"),
+			(typeof(UICountryHappiness), "Element Model2"), (typeof(UICountryPopulation), "Element"), (typeof(UICountryBudget), "Model2"),
+			(typeof(UICountryResearch), "Model2"), (typeof(UIPartyMoney), "Model2"), (typeof(UICountries), "Country"),
+			(typeof(UICalendarElection), "ElementPrefab"), (typeof(UICalendarFundraise), "ElementPrefab"), (typeof(UICalendarPoll), "ElementPrefab"),
+			(typeof(UICalendarPerson), "PersonElement"), (typeof(UIFormat), "Line Text Image"), (typeof(UILanguages), "Language"),
+			(typeof(UILaw), "UILawVote"), (typeof(UILoadgame), "Savegame"), (typeof(UINews), "News"), (typeof(UIPartySettings), "Ideology"),
+			(typeof(UIGame), "Seat Panel"), (typeof(UICalendarWindow), "Election Event Law Person Research Interview Poll Referendum Fundraise") };
+
+		/// <summary>
 		/// Sets the persistent data path and registers scene 0 (Loading) and scene 1 (the Engine, its Lib and the UI).
 		/// </summary>
 		public static void Register(string dataDir)
@@ -103,6 +125,17 @@ namespace Politics.Start
 			var settings = ui.SettingsDesktop;
 			foreach (var tab in new UIWindow[] { ui.General, ui.Video, ui.Audio, ui.Controls }) tab.transform.SetParent(settings.transform, false);
 			(settings.General, settings.Video, settings.Audio, settings.Controls) = (ui.General, ui.Video, ui.Audio, ui.Controls);
+			// The game's panels are closed game windows (Space closes them); the calendar strip is beside the calendar.
+			foreach (var f in Fields(typeof(UIGame), typeof(UIWindow)).Where(f => f.DeclaringType == typeof(UIGame)))
+			{
+				var panel = Child(ui.Game.gameObject, f.Name);
+				panel.SetActive(false);
+				var window = (UIWindow)Add(panel, f.FieldType);
+				window.Type = UIWindow._Type.Game;
+				f.SetValue(ui.Game, window);
+			}
+			ui.Game.Calendar.Simple = Child(ui.Game.gameObject, "Simple").AddComponent<UICalendarSimple>();
+			ui.Game.Calendar.Simple.Calendar = ui.Game.Calendar;
 
 			// Prefabs sit under an inactive object: they never run, their copies are made active.
 			var prefabs = Child(root, "Prefabs");
@@ -122,22 +155,50 @@ namespace Politics.Start
 				f.SetValue(lib.LibPool, pool);
 			}
 
+			// Fill, then size the arrays and add the companions of what Fill made, twice (elements of sized arrays are new objects).
+			for (int i = 0; i < 2; i++)
+			{
+				Host.Fill(root);
+				Walk(root.transform, go => Complete(go, lib));
+			}
 			Host.Fill(root);
-			Size(root.transform, lib);
-			Host.Fill(root);
+			Walk(root.transform, go => {
+				foreach (var (type, fields) in templates)
+					if (Get(go, type) is Component c)
+						foreach (var field in fields.Split(' '))
+						{
+							var template = type.GetField(field).GetValue(c);
+							((template as Component)?.transform ?? ((GameObject)template).transform).SetParent(prefabs.transform, false);
+						}
+			});
 			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
-			foreach (var window in new UIWindow[] { ui.Game.World, ui.Game.Party, ui.Game.Country, ui.Game.Calendar }) window.Type = UIWindow._Type.Game;
 		}
 
-		static void Size(Transform t, Lib lib)
+		static void Complete(GameObject go, Lib lib)
 		{
 			foreach (var (type, field, size) in sizes)
 			{
-				var c = (Component)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(t.gameObject, null);
+				var c = Get(go, type);
 				var f = type.GetField(field);
 				if (c != null && ((Array)f.GetValue(c)).Length < size(lib)) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), size(lib)));
 			}
-			foreach (Transform child in t) Size(child, lib);
+			foreach (var (type, field, component) in companions)
+			{
+				var c = Get(go, type);
+				var target = c == null ? null : field == null ? c.gameObject : (GameObject)type.GetField(field).GetValue(c);
+				if (target != null && Get(target, component) == null) Add(target, component);
+			}
+		}
+
+		static void Walk(Transform t, Action<GameObject> action)
+		{
+			action(t.gameObject);
+			foreach (Transform child in t) Walk(child, action);
+		}
+
+		static Component Get(GameObject go, Type type)
+		{
+			return (Component)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(go, null);
 		}
 
 		static IEnumerable<FieldInfo> Fields(Type owner, Type type)
