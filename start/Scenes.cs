@@ -53,6 +53,8 @@ namespace Politics.Start
 		static readonly (Type type, string field, Type component)[] companions = {
 			(typeof(UICalendarElement), null, typeof(Button)),
 			(typeof(UIAlertsElement), null, typeof(LayoutElement)),
+			(typeof(UIChair), null, typeof(Image)),
+			(typeof(UICountries), "Country", typeof(UICountriesElement)),
 			(typeof(UIFormat), "Line", typeof(HorizontalLayoutGroup)),
 			(typeof(UIFormat), "Text", typeof(Text)),
 			(typeof(UIFormat), "Image", typeof(Image)) };
@@ -68,6 +70,11 @@ namespace Politics.Start
 			(typeof(UICalendarPerson), "PersonElement"), (typeof(UIFormat), "Line Text Image"), (typeof(UILanguages), "Language"),
 			(typeof(UILaw), "UILawVote"), (typeof(UILoadgame), "Savegame"), (typeof(UINews), "News"), (typeof(UIPartySettings), "Ideology"),
 			(typeof(UIGame), "Seat Panel"), (typeof(UICalendarWindow), "Election Event Law Person Research Interview Poll Referendum Fundraise") };
+
+		/// <summary>
+		/// Objects hidden at start: the lock of a country to choose, the covers of a paused game.
+		/// </summary>
+		static readonly (Type type, string fields)[] hidden = { (typeof(UICountriesElement), "Lock"), (typeof(UIGame), "Lock"), (typeof(UITutorial), "Lock") };
 
 		/// <summary>
 		/// Sets the persistent data path and registers scene 0 (Loading) and scene 1 (the Engine, its Lib and the UI).
@@ -155,22 +162,20 @@ namespace Politics.Start
 				f.SetValue(lib.LibPool, pool);
 			}
 
-			// Fill, then size the arrays and add the companions of what Fill made, twice (elements of sized arrays are new objects).
-			for (int i = 0; i < 2; i++)
+			// Fill, then size the arrays and add the companions of what Fill made, until Fill makes nothing new.
+			for (int i = 0; i < 3; i++)
 			{
 				Host.Fill(root);
 				Walk(root.transform, go => Complete(go, lib));
 			}
 			Host.Fill(root);
 			Walk(root.transform, go => {
-				foreach (var (type, fields) in templates)
-					if (Get(go, type) is Component c)
-						foreach (var field in fields.Split(' '))
-						{
-							var template = type.GetField(field).GetValue(c);
-							((template as Component)?.transform ?? ((GameObject)template).transform).SetParent(prefabs.transform, false);
-						}
+				// Only the game's panels and popups have a drag handle, in the part of the window that moves.
+				if (Get(go, typeof(UIWindow)) is UIWindow window && window.Type != UIWindow._Type.Game && window.Type != UIWindow._Type.Popup) window.Drag = null;
+				foreach (var o in Objects(go, hidden)) o.SetActive(false);
 			});
+			Walk(root.transform, go => { foreach (var template in Objects(go, templates)) template.transform.SetParent(prefabs.transform, false); });
+			lib.LibPrefab.CalendarWindow.Drag.transform.SetParent(lib.LibPrefab.CalendarWindow.Animation, false);
 			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
 		}
 
@@ -188,6 +193,24 @@ namespace Politics.Start
 				var target = c == null ? null : field == null ? c.gameObject : (GameObject)type.GetField(field).GetValue(c);
 				if (target != null && Get(target, component) == null) Add(target, component);
 			}
+			// A button comes with its image as target graphic, as the editor makes it.
+			if (Get(go, typeof(Button)) is Button button && !(button.targetGraphic is Image)) button.targetGraphic = (Image)(Get(go, typeof(Image)) ?? Add(go, typeof(Image)));
+		}
+
+		/// <summary>
+		/// The objects held in the listed fields of the components on go.
+		/// </summary>
+		static List<GameObject> Objects(GameObject go, (Type type, string fields)[] list)
+		{
+			var result = new List<GameObject>();
+			foreach (var (type, fields) in list)
+				if (Get(go, type) is Component c)
+					foreach (var field in fields.Split(' '))
+					{
+						var value = type.GetField(field).GetValue(c);
+						result.Add((value as Component)?.gameObject ?? (GameObject)value);
+					}
+			return result;
 		}
 
 		static void Walk(Transform t, Action<GameObject> action)
