@@ -61,7 +61,7 @@ namespace Politics.Start
 		/// The player can act: the main scene takes input (its EventSystem is on, Engine.LateAwake) and no
 		/// window move runs (UI.Navigation.Move drops clicks meanwhile); after 5 s the next command runs anyway.
 		/// </summary>
-		static bool Ready()
+		public static bool Ready()
 		{
 			var engine = UnityEngine.Object.FindObjectsOfType<Engine>().FirstOrDefault();
 			return engine != null && engine.EventSystem.enabled && moving.GetValue(null) == null;

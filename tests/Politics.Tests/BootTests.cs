@@ -1,5 +1,3 @@
-using System.IO;
-using Politics.Start;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -14,14 +12,20 @@ namespace Politics.Tests
 		[Fact]
 		public void BootOpensTheMainMenu()
 		{
-			Host.Reset();
-			Scenes.Register(Directory.CreateTempSubdirectory("politics").FullName);
-			Host.LoadScene(0);
-			for (int i = 0; i < 600 && (Lib.UI == null || !Lib.UI.Main.gameObject.activeInHierarchy); i++) Host.Frame();
+			Play.Boot();
 
 			Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 			Assert.True(Lib.UI.Main.gameObject.activeInHierarchy);
 			Assert.Contains(Application.version, Lib.UI.Main.Version.text);
+		}
+
+		[Fact]
+		public void StandardGameStarts()
+		{
+			Play.Standard();
+
+			Assert.Equal(Instance._Mode.Standard, Instance.Data.Mode);
+			Assert.False(Lib.UI.Main.gameObject.activeInHierarchy);
 		}
 	}
 }

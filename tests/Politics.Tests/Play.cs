@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Politics.Start;
+using UnityEngine;
+using Xunit;
+
+namespace Politics.Tests
+{
+	/// <summary>
+	/// Plays the game through the start's own scenes and commands, as a player at the start program does.
+	/// </summary>
+	public static class Play
+	{
+		public static string Data;
+		public static readonly List<string> Output = new List<string>();
+
+		/// <summary>
+		/// A fresh process: the scenes built on a data folder (a new one unless given), run to the main menu.
+		/// </summary>
+		public static void Boot(string data = null)
+		{
+			Host.Reset();
+			Output.Clear();
+			Host.Output = Output.Add;
+			Data = data ?? Directory.CreateTempSubdirectory("politics").FullName;
+			Scenes.Register(Data);
+			Host.LoadScene(0);
+			Until(() => Lib.UI != null && Lib.UI.Main.gameObject.activeInHierarchy && Commands.Ready());
+		}
+
+		/// <summary>
+		/// Runs each command line as the start program does, once the game takes input, then a frame.
+		/// </summary>
+		public static void Do(params string[] lines)
+		{
+			foreach (var line in lines)
+			{
+				Until(Commands.Ready, 300, false);
+				var before = Output.Count;
+				Commands.Run(line);
+				Host.Frame();
+				var errors = Output.Skip(before).Where(x => x.Contains("Exception") || x.StartsWith("No ")).ToList();
+				Assert.True(errors.Count == 0, line + ": " + string.Join("\n", errors));
+			}
+		}
+
+		public static void Frames(int count)
+		{
+			for (int i = 0; i < count; i++) Host.Frame();
+		}
+
+		public static void Until(Func<bool> done, int frames = 1200, bool must = true)
+		{
+			for (int i = 0; i < frames && !done(); i++) Host.Frame();
+			if (must) Assert.True(done(), "not reached in " + frames + " frames");
+		}
+
+		/// <summary>
+		/// Boots and starts a Standard game, skipping the tutorial of the first game.
+		/// </summary>
+		public static void Standard()
+		{
+			Boot();
+			Do("call UIMain.ButtonNewgame", "call UINewgame.ButtonStandard", "call UIStandard.ButtonStart");
+			Until(() => Lib.UI.Game.gameObject.activeInHierarchy);
+			if (Lib.UI.Tutorial.gameObject.activeInHierarchy) Do("call UITutorial.SkipTutorial");
+		}
+	}
+}
