@@ -464,6 +464,8 @@ namespace Politics
                     reportSending = false;
                     if (success)
                     {
+                        SentText = text;
+                        SentFile = files[0];
                         Main.Engine.StopAnimation(Politics.Lib.UI.Feedback.SendImage.rectTransform);
                         Politics.Lib.UI.Feedback.SendImage.sprite = Politics.Lib.UI.Feedback.CompleteSprite;
                         Log.EDITOR("sending success!");

@@ -38,6 +38,7 @@ namespace Politics
 			if (a == null || a.Completed)
 				return;
 			a.Completed = true;
+			Statistics.Save();
 			_Alert.Add(a);
 		}
 

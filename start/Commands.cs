@@ -14,7 +14,8 @@ namespace Politics.Start
 {
 	/// <summary>
 	/// The host's commands, one a line: a KeyCode name presses it for one frame; hold KEY / release KEY;
-	/// call Type[.index].Method [args] does what a click on a button wired to it does; show prints the open
+	/// type TEXT types the text into the input field that has the focus;
+	/// call Type[.index][.Field].Method [args] does what a click on a button wired to it does; show prints the open
 	/// windows with their visible texts; wait [seconds] lets the game run before the next command; quit ends.
 	/// </summary>
 	public static class Commands
@@ -83,6 +84,7 @@ namespace Politics.Start
 					case "call": Call(words[1], words.Skip(2).ToArray()); break;
 					case "hold": Host.Hold(Key(words[1]), true); break;
 					case "release": Host.Hold(Key(words[1]), false); break;
+					case "type": UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<InputField>().text = line.Substring(line.IndexOf(' ') + 1); break;
 					case "wait": Wait = (int)Math.Round((words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f) / Host.FrameTime); break;
 					default: Host.Press(Key(words[0])); break;
 				}
@@ -99,19 +101,31 @@ namespace Politics.Start
 		}
 
 		/// <summary>
-		/// Calls a public method of the index-th active component of the type, with the arguments converted to
-		/// its parameters (numbers, strings, bools, enum names); an object parameter left out is the
-		/// component's own field of that type, as a button wired with it passes.
+		/// Calls a public (or static) method of the index-th active component of the type, with the arguments converted to
+		/// its parameters (numbers, strings, bools, enum names, a component field's name); an object parameter
+		/// left out is the component's own field of that type, as a button wired with it passes.
 		/// </summary>
 		static void Call(string target, string[] args)
 		{
 			var parts = target.Split('.');
 			var type = typeof(Engine).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t))
 				?? throw new ArgumentException("No component type " + parts[0]);
-			var index = parts.Length > 2 ? int.Parse(parts[1]) : 0;
+			var index = parts.Length > 2 && int.TryParse(parts[1], out var n) ? n : 0;
 			var component = Active(type).Skip(index).FirstOrDefault() ?? throw new ArgumentException("No active " + parts[0] + (index > 0 ? "." + index : ""));
+			// Type[.index].Field.Method acts on the control in that field of the window (TimeSlider.set_value 2005 drags
+			// the slider, TimeInput.Select puts the focus on the field).
+			if (parts.Length > 3 || parts.Length == 3 && !int.TryParse(parts[1], out _)) type = (component = (Component)type.GetField(parts[parts.Length - 2]).GetValue(component)).GetType();
 			var name = parts[parts.Length - 1];
-			foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == name && m.GetParameters().Length >= args.Length))
+			// A click on a button that is off or hidden does nothing: the button wired to the method, found by its name
+			// (ButtonFire: Fire, Watch: WatchButton, Button: ButtonObject).
+			var bare = name.StartsWith("Button") && name.Length > 6 ? name.Substring(6) : name;
+			var wired = new[] { name, name + "Button", name + "Object", bare, bare + "Button" }.Select(n => type.GetField(n)).FirstOrDefault(f => f?.FieldType == typeof(Button));
+			if (wired?.GetValue(component) is Button button && !(button.interactable && button.gameObject.activeInHierarchy))
+			{
+				Host.Output(type.Name + "." + wired.Name + " is off: the click does nothing");
+				return;
+			}
+			foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name && m.GetParameters().Length >= args.Length))
 			{
 				object[] values;
 				try { values = method.GetParameters().Select((p, i) => Value(component, p, i < args.Length ? args[i] : null)).ToArray(); }
@@ -132,16 +146,18 @@ namespace Politics.Start
 				return f.GetValue(owner);
 			}
 			if (t.IsEnum) return Enum.Parse(t, arg, true);
+			// An object parameter given by name is the component's field of that name (a tab button wired with its page).
+			if (typeof(Component).IsAssignableFrom(t)) return owner.GetType().GetField(arg).GetValue(owner);
 			return Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
-		/// Prints each open window (and the desktop frame around the menus) with the texts active in it, in
+		/// Prints each open window (and the desktop frame around the menus, the debug panel) with the texts active in it, in
 		/// hierarchy order; an index follows the type when several are open, as call takes it.
 		/// </summary>
 		static void Show()
 		{
-			var windows = Active(typeof(MonoBehaviour)).Where(m => m is UIWindow || m is UIDesktop).ToList();
+			var windows = Active(typeof(MonoBehaviour)).Where(m => m is UIWindow || m is UIDesktop || m is UIDebug).ToList();
 			foreach (var window in windows)
 			{
 				var same = windows.Where(x => x.GetType() == window.GetType()).ToList();
@@ -155,7 +171,7 @@ namespace Politics.Start
 		{
 			for (var t = c.transform; t != null; t = t.parent)
 			{
-				var owner = (Component)t.GetComponent<UIWindow>() ?? t.GetComponent<UIDesktop>();
+				var owner = (Component)t.GetComponent<UIWindow>() ?? (Component)t.GetComponent<UIDesktop>() ?? t.GetComponent<UIDebug>();
 				if (owner != null) return owner;
 			}
 			return null;

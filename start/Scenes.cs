@@ -45,7 +45,8 @@ namespace Politics.Start
 			(typeof(UIPartyMain), "ideologyValues", l => l.LibIdeologies.Length),
 			(typeof(UIPartyMain), "ideologyOutline", l => l.LibIdeologies.Length),
 			(typeof(UIPartyMain), "ideologyIcon", l => l.LibIdeologies.Length),
-			(typeof(UIRelationElement), "Ideology", l => 2) };
+			(typeof(UIRelationElement), "Ideology", l => 2),
+			(typeof(UILaw), "Values", l => 4), (typeof(UILaw), "Sprites", l => 4) }; // a law's changes shown
 
 		/// <summary>
 		/// Components that the code gets from an element or template object with GetComponent (null: the object itself).
@@ -72,9 +73,18 @@ namespace Politics.Start
 			(typeof(UIGame), "Seat Panel"), (typeof(UICalendarWindow), "Election Event Law Person Research Interview Poll Referendum Fundraise") };
 
 		/// <summary>
-		/// Objects hidden at start: the lock of a country to choose, the covers of a paused game.
+		/// Objects hidden at start: the lock of a country to choose, the covers of a paused game, the tutorial choice (OpenChoice shows it), the tabs' pages (Open shows one).
 		/// </summary>
-		static readonly (Type type, string fields)[] hidden = { (typeof(UICountriesElement), "Lock"), (typeof(UIGame), "Lock"), (typeof(UITutorial), "Lock") };
+		static readonly (Type type, string fields)[] hidden = { (typeof(UICountriesElement), "Lock"), (typeof(UIGame), "Lock"), (typeof(UITutorial), "Lock Selection"),
+			(typeof(UICountry), "Main Constitution Laws Happiness Population Budget Research Events"), (typeof(UIWorld), "Main Rank Happiness Population Yearbook"), (typeof(UILaw), "Suspend Democracy Lawmaker ConfirmObject"),
+			(typeof(UIParty), "Main Money Black Members Relations Missions Messages"),
+			(typeof(UIPerson), "Free Flyer ScandalButton Commemorate Absence Scandal Terms TermsLawmaker TermsPresident"),
+			(typeof(UIMission), "AcceptObject DeclineObject RewardTextObject RewardMoney RewardBlack") };
+
+		/// <summary>
+		/// Windows whose labels sit in the button or panel they are named after (BuyValue in Buy, TermsName in Terms).
+		/// </summary>
+		static readonly Type[] nested = { typeof(UIPerson), typeof(UILaw) };
 
 		/// <summary>
 		/// Sets the persistent data path and registers scene 0 (Loading) and scene 1 (the Engine, its Lib and the UI).
@@ -82,6 +92,8 @@ namespace Politics.Start
 		public static void Register(string dataDir)
 		{
 			Host.PersistentDataPath = Directory.CreateDirectory(dataDir).FullName;
+			// The project's folder that Engine.Screenshot writes into.
+			Directory.CreateDirectory(Path.Combine(Host.DataPath, "Screenshot"));
 			build = new Build { Version = 5065, Status = _Status.Release, Store = _Store.Generic, Platform = _Platform.Linux, Distribution = _Distribution.Demo };
 			Host.RegisterScene(0, "Loading", () => {
 				var root = new GameObject("Loading");
@@ -173,10 +185,28 @@ namespace Politics.Start
 				// Only the game's panels and popups have a drag handle, in the part of the window that moves.
 				if (Get(go, typeof(UIWindow)) is UIWindow window && window.Type != UIWindow._Type.Game && window.Type != UIWindow._Type.Popup) window.Drag = null;
 				foreach (var o in Objects(go, hidden)) o.SetActive(false);
+				Nest(go);
 			});
 			Walk(root.transform, go => { foreach (var template in Objects(go, templates)) template.transform.SetParent(prefabs.transform, false); });
 			lib.LibPrefab.CalendarWindow.Drag.transform.SetParent(lib.LibPrefab.CalendarWindow.Animation, false);
 			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
+			// The debug console reads what is typed into its field.
+			ui.Debug.InputConsole.onValueChanged.AddListener(_ => ui.Debug.ConsoleInput());
+			ui.General.DebugToggle.onValueChanged.AddListener(_ => ui.General.Debug(ui.General.DebugToggle));
+			// The setup's year slider spans the years a game may start in; it and the name fields report their changes.
+			(ui.Standard.TimeSlider.minValue, ui.Standard.TimeSlider.maxValue) = (1990, 2040);
+			ui.Standard.TimeSlider.onValueChanged.AddListener(_ => ui.Standard.RefreshSlider());
+			ui.Standard.TimeInput.onValueChanged.AddListener(_ => ui.Standard.OnValueChanged());
+			ui.PartySettings.InputName.onValueChanged.AddListener(_ => ui.PartySettings.NameCorrection());
+			ui.PartySettings.InputAcronym.onValueChanged.AddListener(_ => ui.PartySettings.AcronymCorrection());
+			// The tutorial choice's button names are on its buttons.
+			foreach (var name in new[] { ui.Tutorial.StartName, ui.Tutorial.ResumeName }) name.transform.SetParent(ui.Tutorial.Selection.transform, false);
+			// The settings' and the Advanced setup's toggles report their changes; the desktop tabs' hints and sound go to the settings window's handlers.
+			foreach (var (toggle, handler) in new (Toggle, Action<Toggle>)[] { (ui.General.HintsToggle, ui.Settings.Hint), (ui.Audio.SoundToggle, ui.Settings.Sound),
+				(ui.Settings.HintToggle, ui.Settings.Hint), (ui.Settings.SoundToggle, ui.Settings.Sound), (ui.Settings.VibrationToggle, ui.Settings.Vibration),
+				(ui.Video.FullscreenToggle, ui.Video.Fullscreen), (ui.Video.VSyncToggle, ui.Video.VSync), (ui.Advanced.EventsToggle, ui.Advanced.Events),
+				(ui.Advanced.ResearchToggle, ui.Advanced.Research), (ui.Advanced.SandboxToggle, ui.Advanced.Sandbox), (ui.Advanced.HardcoreToggle, ui.Advanced.Hardcore) })
+				toggle.onValueChanged.AddListener(_ => handler(toggle));
 		}
 
 		static void Complete(GameObject go, Lib lib)
@@ -195,6 +225,21 @@ namespace Politics.Start
 			}
 			// A button comes with its image as target graphic, as the editor makes it.
 			if (Get(go, typeof(Button)) is Button button && !(button.targetGraphic is Image)) button.targetGraphic = (Image)(Get(go, typeof(Image)) ?? Add(go, typeof(Image)));
+		}
+
+		static void Nest(GameObject go)
+		{
+			foreach (var c in nested.Select(t => Get(go, t)).Where(c => c != null))
+			{
+				var fields = c.GetType().GetFields();
+				var owners = fields.Where(f => f.FieldType == typeof(Button) || f.FieldType == typeof(GameObject)).ToList();
+				foreach (var label in fields.Where(f => f.FieldType == typeof(Text)))
+				{
+					var owner = owners.Where(f => label.Name.StartsWith(f.Name)).OrderByDescending(f => f.Name.Length).FirstOrDefault();
+					var o = owner?.GetValue(c);
+					if (o != null) ((Text)label.GetValue(c)).transform.SetParent(((o as Component)?.gameObject ?? (GameObject)o).transform, false);
+				}
+			}
 		}
 
 		/// <summary>

@@ -210,6 +210,7 @@ namespace UnityEngine
             Time.time = 0;
             Input.Reset();
             Screen.Reset();
+            Advertisements.Advertisement.Reset();
             SceneManager.scenes.Clear();
             SceneManager.active = new Scene { name = "", buildIndex = -1 };
         }

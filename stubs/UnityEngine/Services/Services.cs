@@ -47,6 +47,7 @@ namespace UnityEngine.Advertisements
 		public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
 		public static void AddListener(IUnityAdsListener listener) { listeners.Add(listener); }
 		public static void RemoveListener(IUnityAdsListener listener) { listeners.Remove(listener); }
+		internal static void Reset() { listeners.Clear(); }
 		public static bool IsReady(string placementId) { return isInitialized; }
 		public static void Show(string placementId)
 		{

@@ -1,0 +1,215 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Politics.Start;
+using Xunit;
+
+namespace Politics.Tests
+{
+	/// <summary>
+	/// Files, settings and the meta screens (G1-G8): saves, settings, language, statistics, achievements,
+	/// credits, feedback, the rate prompt and the unlock/genuine screens.
+	/// </summary>
+	public class MetaTests
+	{
+		[Fact]
+		public void SavedGameLoadsAfterRestartAndIsDeleted()
+		{
+			Play.Standard();
+			Turn();
+			var file = Path.Combine(Play.Data, "Saves", Instance.Data.ID + ".locgame");
+
+			Play.Boot(Play.Data);
+			Play.Do("call UIMain.ButtonLoadgame", "call UISavegame.Load");
+			Play.Until(() => Lib.UI.Game.gameObject.activeInHierarchy && Instance.Data != null);
+			Assert.Equal(2, Instance.Turn);
+
+			Play.Boot(Play.Data);
+			Play.Do("call UIMain.ButtonLoadgame", "call UISavegame.Delete", "call UISavegame.DeleteConfirm");
+			Play.Until(() => Lib.UI.Main.gameObject.activeInHierarchy);
+			Assert.False(File.Exists(file));
+			// With no save left, the load button is off: the click opens no empty list.
+			Play.Do("call UIMain.ButtonLoadgame");
+			Assert.False(Lib.UI.Loadgame.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void SettingsAreKeptAcrossRestart()
+		{
+			Play.Boot();
+			Written("call UIMain.ButtonSettings", "call UIGeneral.HintsToggle.set_isOn False",
+				"call UISettingsDesktop.ButtonVideo", "call UIVideo.RemoveResolution", "call UIVideo.FullscreenToggle.set_isOn False",
+				"call UIVideo.VSyncToggle.set_isOn True", "call UIVideo.RemoveQuality", "call UIVideo.RemoveAntialising", "call UIVideo.AddScale",
+				"call UISettingsDesktop.ButtonAudio", "call UIAudio.RemoveVolume",
+				"call UISettingsDesktop.ButtonControls", "call UIControls.StartInput 0", "K");
+			Play.Until(() => Settings.Data.Keyboard.Party.key == KeyCode.K);
+			Written();
+
+			Play.Boot(Play.Data);
+			var s = Settings.Data;
+			Assert.Equal((false, 1600, false, true, Settings._Quality.Medium, 2, 105, 9), (s.Help, s.ResolutionWidth, s.Fullscreen, s.VSync, s.Quality, s.Antialiasing, (int)Math.Round(s.Zoom * 100), s.Volume));
+			Play.Do("call UIMain.ButtonSettings", "call UISettingsDesktop.ButtonControls");
+			Assert.Equal("K", Lib.UI.Controls.Elements[0].Key.text);
+			Play.Do("call UIControls.Default");
+			Assert.Equal(KeyCode.P, Settings.Controls.Party.key);
+		}
+
+		[Fact]
+		public void ChosenLanguageLoadsItsFile()
+		{
+			Play.Boot();
+			var before = Language.System;
+			Play.Do("call UIMain.ButtonLanguages", "call UILanguagesElement.Select");
+			Play.Until(() => Lib.UI.Main.gameObject.activeInHierarchy);
+
+			Assert.NotSame(before, Language.System);
+			Assert.Equal(1, Settings.Data.Language);
+			Assert.Same(Lib.Languages[0], Language.Current);
+		}
+
+		[Fact]
+		public void StatisticsAreShownAndReset()
+		{
+			Play.Standard();
+			Turn();
+
+			Play.Boot(Play.Data);
+			Play.Do("call UIMain.ButtonStatistics");
+			var window = Lib.UI.Statistics;
+			Assert.Equal(("1", "1"), (window.TotalTurnsNumber.text, window.GamesPlayedValue.text));
+			Play.Do("call UIStatistics.ButtonReset");
+			Written();
+			Assert.Equal(("0", "0"), (window.TotalTurnsNumber.text, window.GamesPlayedValue.text));
+
+			Play.Boot(Play.Data);
+			Assert.Equal(0, Statistics.Data.Games);
+		}
+
+		[Fact]
+		public void AchievementIsAlertedAndListed()
+		{
+			Play.Standard();
+			Play.Do(Console("achievement 1"));
+			Play.Do("call UIGeneral.DebugToggle.set_isOn False", "call UISettingsDesktop.Back", "call UIPause.Resume", "call UIAlertsElement.Open");
+			var alert = UnityEngine.Object.FindObjectsOfType<UIAchievement>().Single();
+			Assert.Equal(1, alert.Achievement.ID);
+			Assert.Equal("1/" + (Lib.Achievements.Count - 1), alert.Number.text);
+			Written();
+			File.WriteAllLines("/tmp/meta/out.txt", Play.Output);
+			try { Play.Boot(Play.Data); } catch (Exception) {
+				var eng = UnityEngine.Object.FindObjectsOfType<Engine>().FirstOrDefault();
+				File.WriteAllText("/tmp/meta/diag.txt", $"ui={Lib.UI != null} main={Lib.UI?.Main.gameObject.activeInHierarchy} eng={eng != null} es={eng?.EventSystem.enabled} route={typeof(UI.Navigation).GetField("Routine", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)} scene={UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex} rload={Instance.RLoad} out={string.Join("|", Play.Output)}");
+				throw; }
+			Play.Do("call UIMain.ButtonAchievements");
+			Assert.Contains("(1/", Lib.UI.Achievements.Description.text);
+		}
+
+		[Fact]
+		public void SandboxGameAwardsNoAchievement()
+		{
+			Play.Boot();
+			Play.Do("call UIMain.ButtonNewgame", "call UINewgame.ButtonAdvanced", "call UIAdvanced.SandboxToggle.set_isOn True", "call UIAdvanced.ButtonStart");
+			Play.Until(() => Lib.UI.Game.gameObject.activeInHierarchy);
+			if (Lib.UI.Tutorial.gameObject.activeInHierarchy) Play.Do("call UITutorial.SkipTutorial");
+			Assert.True(Instance.Data.sandbox);
+			Play.Do(Console("achievement 1"));
+
+			Assert.DoesNotContain(Statistics.Data.Achievements, x => x.Completed);
+			Assert.Empty(Instance.Party.Alerts.OfType<_Achievement>());
+		}
+
+		[Fact]
+		public void CreditsOpenTheirLinks()
+		{
+			Play.Boot();
+			Play.Do("call UIMain.ButtonCredits", "call UICredits.Home", "call UICredits.Facebook", "call UICredits.Twitter",
+				"call UICredits.Privacy", "call UICredits.Rate", "call UICredits.Contributors", "call UIContributors.Back");
+
+			Assert.Equal(5, Play.Output.Count(x => x.StartsWith("https://") || x.StartsWith("market://")));
+			Assert.True(Lib.UI.Credits.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void FeedbackMailsOrReportsWithTheFiles()
+		{
+			Play.Standard();
+			Turn();
+			Play.Do("Escape", "call UIPause.Feedback", "call UIFeedback.ButtonSend");
+			Assert.Contains(Play.Output, x => x.StartsWith("mailto:"));
+
+			Play.Do("call UIFeedback.SavegameToggle.set_isOn True", "call UIFeedback.ButtonSend");
+			Play.Until(() => !Engine.reportSending);
+			// The same report sent twice is stored once.
+			Play.Do("call UIFeedback.ButtonSend");
+			Play.Frames(10);
+
+			var reports = Directory.GetDirectories(Path.Combine(Play.Data, "Reports"));
+			var files = Directory.GetFiles(reports.Single()).Select(Path.GetFileName).OrderBy(x => x);
+			Assert.Equal(new[] { Instance.Data.ID + ".locgame", "parties.locparty", "report.txt", "settings.locsettings", "version.locv" }, files);
+			Assert.Same(Lib.UI.Feedback.CompleteSprite, Lib.UI.Feedback.SendImage.sprite);
+		}
+
+		[Fact]
+		public void RatePromptAfterCountdownAndUnlockScreens()
+		{
+			Play.Standard();
+			// The genuine check stays in force: it reports at start.
+			Assert.Contains(Play.Output, x => x.Contains("isn't genuine"));
+			Settings.Data.Rate = 1;
+			Play.Do("call UIGame.ButtonTurn");
+			Play.Until(() => Lib.UI.Rate.gameObject.activeInHierarchy);
+			Play.Do("call UIRate.ButtonRate");
+			Play.Until(() => !Lib.UI.Rate.gameObject.activeInHierarchy);
+			Assert.Equal(0, Settings.Data.Rate);
+
+			// Both screens are opened from the developer console.
+			Play.Do(Console("tester", "belaueidl", "65"));
+			Play.Until(() => Lib.UI.Unlock.gameObject.activeInHierarchy);
+			Play.Do("call UIUnlock.ButtonUnlock", "call UIUnlock.ButtonResume", "type 57", "call UIDebug.ConsoleConfirm");
+			Play.Until(() => Lib.UI.Genuine.gameObject.activeInHierarchy);
+			Play.Do("call UIGenuine.ButtonUnlock");
+
+			Assert.Equal(3, Play.Output.Count(x => x.StartsWith("market://")));
+		}
+
+		/// <summary>
+		/// Ends the week and waits for it, the autosave and the statistics to be written.
+		/// </summary>
+		static void Turn()
+		{
+			Play.Do("call UIGame.ButtonTurn");
+			Play.Until(() => Instance.RTurn == null && Statistics.Data.Turns > 0);
+			Written();
+		}
+
+		/// <summary>
+		/// Runs the lines, letting each background write (settings, statistics, save) finish: a save asked for
+		/// while one is running is dropped.
+		/// </summary>
+		static void Written(params string[] lines)
+		{
+			var busy = new[] { typeof(Settings), typeof(Statistics), typeof(Instance) }.Select(t => t.GetField("RSave", BindingFlags.NonPublic | BindingFlags.Static)).ToArray();
+			foreach (var line in lines.Append(null))
+			{
+				if (line != null) Play.Do(line);
+				for (int i = 0; i < 400 && busy.Any(f => f.GetValue(null) is true || f.GetValue(null) is System.Collections.IEnumerator); i++)
+				{
+					Thread.Sleep(5);
+					Play.Frames(1);
+				}
+			}
+		}
+
+		/// <summary>
+		/// In game: the debug console opened through Pause -> Settings -> General -> Debug, each command typed and confirmed.
+		/// </summary>
+		static string[] Console(params string[] commands)
+		{
+			return new[] { "Escape", "call UIPause.ButtonSettings", "call UIGeneral.DebugToggle.set_isOn True", "call UIDebug.InputConsole.Select" }
+				.Concat(commands.SelectMany(c => new[] { "type " + c, "call UIDebug.ConsoleConfirm" })).ToArray();
+		}
+	}
+}
