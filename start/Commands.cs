@@ -117,12 +117,15 @@ namespace Politics.Start
 			if (parts.Length > 3 || parts.Length == 3 && !int.TryParse(parts[1], out _)) type = (component = (Component)type.GetField(parts[parts.Length - 2]).GetValue(component)).GetType();
 			var name = parts[parts.Length - 1];
 			// A click on a button that is off or hidden does nothing: the button wired to the method, found by its name
-			// (ButtonFire: Fire, Watch: WatchButton, Button: ButtonObject).
+			// (ButtonFire: Fire, Watch: WatchButton, Button: ButtonObject, a list box's Select: its Button).
 			var bare = name.StartsWith("Button") && name.Length > 6 ? name.Substring(6) : name;
-			var wired = new[] { name, name + "Button", name + "Object", bare, bare + "Button" }.Select(n => type.GetField(n)).FirstOrDefault(f => f?.FieldType == typeof(Button));
-			if (wired?.GetValue(component) is Button button && !(button.interactable && button.gameObject.activeInHierarchy))
+			var wired = new[] { name, name + "Button", name + "Object", bare, bare + "Button", name == "Select" ? "Button" : name }.Select(n => type.GetField(n)).FirstOrDefault(f => f?.FieldType == typeof(Button));
+			// Or the hidden object holding the button (Accept: AcceptObject).
+			var holder = type.GetField(name + "Object");
+			var hidden = wired == null && holder?.GetValue(component) is GameObject held && !held.activeInHierarchy;
+			if (hidden || wired?.GetValue(component) is Button button && !(button.interactable && button.gameObject.activeInHierarchy))
 			{
-				Host.Output(type.Name + "." + wired.Name + " is off: the click does nothing");
+				Host.Output(type.Name + "." + (wired ?? holder).Name + " is off: the click does nothing");
 				return;
 			}
 			foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name && m.GetParameters().Length >= args.Length))

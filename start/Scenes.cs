@@ -73,18 +73,20 @@ namespace Politics.Start
 			(typeof(UIGame), "Seat Panel"), (typeof(UICalendarWindow), "Election Event Law Person Research Interview Poll Referendum Fundraise") };
 
 		/// <summary>
-		/// Objects hidden at start: the lock of a country to choose, the covers of a paused game, the tutorial choice (OpenChoice shows it), the tabs' pages (Open shows one).
+		/// Objects hidden at start: the lock of a country to choose, the covers of a paused game, the tutorial choice (OpenChoice shows it), the tabs' pages (Open shows one), the calendar pages' answers (Initialize/Refresh show those that apply).
 		/// </summary>
 		static readonly (Type type, string fields)[] hidden = { (typeof(UICountriesElement), "Lock"), (typeof(UIGame), "Lock"), (typeof(UITutorial), "Lock Selection"),
 			(typeof(UICountry), "Main Constitution Laws Happiness Population Budget Research Events"), (typeof(UIWorld), "Main Rank Happiness Population Yearbook"), (typeof(UILaw), "Suspend Democracy Lawmaker ConfirmObject"),
 			(typeof(UIParty), "Main Money Black Members Relations Missions Messages"),
 			(typeof(UIPerson), "Free Flyer ScandalButton Commemorate Absence Scandal Terms TermsLawmaker TermsPresident"),
-			(typeof(UIMission), "AcceptObject DeclineObject RewardTextObject RewardMoney RewardBlack") };
+			(typeof(UIMission), "AcceptObject DeclineObject RewardTextObject RewardMoney RewardBlack"),
+			(typeof(UICalendarLaw), "Withdraw LawObject Cost Amendment"), (typeof(UICalendarEvent), "DonateButton FixButton StealButton SupressButton"),
+			(typeof(UICalendarInterview), "Media Cost Followers Mission Party Ideology Law Slider ViewPerson ViewMedia ViewMission") };
 
 		/// <summary>
 		/// Windows whose labels sit in the button or panel they are named after (BuyValue in Buy, TermsName in Terms).
 		/// </summary>
-		static readonly Type[] nested = { typeof(UIPerson), typeof(UILaw) };
+		static readonly Type[] nested = { typeof(UIPerson), typeof(UILaw), typeof(UICalendarLaw), typeof(UICalendarInterview) };
 
 		/// <summary>
 		/// Sets the persistent data path and registers scene 0 (Loading) and scene 1 (the Engine, its Lib and the UI).
@@ -190,7 +192,7 @@ namespace Politics.Start
 			Walk(root.transform, go => { foreach (var template in Objects(go, templates)) template.transform.SetParent(prefabs.transform, false); });
 			lib.LibPrefab.CalendarWindow.Drag.transform.SetParent(lib.LibPrefab.CalendarWindow.Animation, false);
 			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
-			// The debug console reads what is typed into its field.
+			// The debug console reads what is typed into its field; the General tab's Debug toggle reports to its handler.
 			ui.Debug.InputConsole.onValueChanged.AddListener(_ => ui.Debug.ConsoleInput());
 			ui.General.DebugToggle.onValueChanged.AddListener(_ => ui.General.Debug(ui.General.DebugToggle));
 			// The setup's year slider spans the years a game may start in; it and the name fields report their changes.
@@ -201,6 +203,9 @@ namespace Politics.Start
 			ui.PartySettings.InputAcronym.onValueChanged.AddListener(_ => ui.PartySettings.AcronymCorrection());
 			// The tutorial choice's button names are on its buttons.
 			foreach (var name in new[] { ui.Tutorial.StartName, ui.Tutorial.ResumeName }) name.transform.SetParent(ui.Tutorial.Selection.transform, false);
+			// The end screen's button names are on its buttons (a victory hides View, a defeat Resume).
+			ui.End.ViewName.transform.SetParent(ui.End.ViewButton.transform, false);
+			ui.End.ResumeName.transform.SetParent(ui.End.ResumeButton.transform, false);
 			// The settings' and the Advanced setup's toggles report their changes; the desktop tabs' hints and sound go to the settings window's handlers.
 			foreach (var (toggle, handler) in new (Toggle, Action<Toggle>)[] { (ui.General.HintsToggle, ui.Settings.Hint), (ui.Audio.SoundToggle, ui.Settings.Sound),
 				(ui.Settings.HintToggle, ui.Settings.Hint), (ui.Settings.SoundToggle, ui.Settings.Sound), (ui.Settings.VibrationToggle, ui.Settings.Vibration),

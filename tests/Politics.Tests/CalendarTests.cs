@@ -2,248 +2,371 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Politics.Tests
 {
+	/// <summary>
+	/// The calendar's actions (jobs D1-D7): planned in a future week from the calendar, carried out in their week.
+	/// </summary>
 	public class CalendarTests
 	{
-		readonly ITestOutputHelper o;
-		public CalendarTests(ITestOutputHelper o) { this.o = o; }
+		static UICalendar Calendar => Lib.UI.Game.Calendar;
+		static UICalendarWindow Window => Calendar.currentWindow;
 
-		[Fact]
-		public void Explore()
+		/// <summary>
+		/// What `call` names for the first active component that matches (the start lists them in hierarchy order).
+		/// </summary>
+		static string At<T>(Func<T, bool> match) where T : Component
 		{
-			Play.Standard();
-			o.WriteLine("lawmakers " + Instance.Party.Lawmakers.Count + " money " + Instance.Party.Money + " turn " + Instance.Turn);
-			for (int w = 1; w < 52; w++) { var e = Instance.Country.Calendar.Year.Weeks[w-1].Element; if (e != null) o.WriteLine(w + " " + e.GetType().Name); }
-			var sw = System.Diagnostics.Stopwatch.StartNew();
-			for (int i = 0; i < 20 && Instance.Party.Lawmakers.Count == 0; i++)
-			{
-				var el = Instance.Country.Calendar.Week.Element;
-				Play.Do("Return");
-				Play.Until(() => Instance.RTurn == null && Instance.Country.Parliament.currentRoutine == null && Commands_Ready(), 3000);
-				o.WriteLine("turn " + Instance.Turn + " el " + el?.GetType().Name + " checked " + el?.Checked + " lawmakers " + Instance.Party.Lawmakers.Count + " t " + sw.ElapsedMilliseconds);
-			}
-			Play.Do("Return"); Play.Until(() => Instance.RTurn == null, 3000);
-			var week = Instance.Country.Calendar.Year.Weeks.First(x => x.Turn > Instance.Turn + 1 && x.Element == null);
-			o.WriteLine("plan week " + week.ID + " money " + Instance.Party.Money);
-			int n0 = Play.Output.Count;
-			Play.Do("call UIGame.ButtonCalendar", "call UICalendarElement." + (week.ID - 1) + ".Open", "call UICalendarWindow.PrepareLaw 0",
-				"call UICalendarLaw.OpenPersons", "call UIPersonBox.Select", "call UICalendarLaw.OpenLaws", "show");
-			Play.Do("call UILawBox.2.Select", "call UILaw.Confirm", "show");
-			o.WriteLine("req " + Lib.UI.Game.Calendar.SelectedRequirements?.Invoke());
-			Play.Do("Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money + " ordinary " + string.Join(",", Instance.Country.Ordinary.Select(x => x.ID)));
-			while (Instance.Turn < week.Turn) { Week(); o.WriteLine("turn " + Instance.Turn); }
-			Play.Do("Return", "show");
-			o.WriteLine("page " + Lib.UI.Game.Calendar.currentWindow?.currentPage?.ID);
-			var vl = (_VoteLaw)week.Element; var cw = Lib.UI.Game.Calendar.currentWindow;
-			o.WriteLine("checked " + vl.Checked + " windows " + cw.Windows.Count + " lawmakers " + Instance.Country.Parliament.Plenary.Lawmakers.Count + " present " + Instance.Country.Parliament.Plenary.Present.Count);
-			Play.Do("Alpha2");
-			o.WriteLine("checked " + vl.Checked + " routine " + Instance.Country.Parliament.currentRoutine);
-			Play.Until(() => Instance.Country.Parliament.currentRoutine == null, 3000);
-			Play.Do("show");
-			o.WriteLine(string.Join(" ", vl.Data.Select(d => d.Mode + ":" + d.Lawmakers.Count + "/" + string.Join(",", d.Parties))) + " mark " + vl.Mark?.Sprite);
-			o.WriteLine("ordinary " + string.Join(",", Instance.Country.Ordinary.Select(x => x.ID)) + " laws active " + string.Join(",", Instance.Country.LawsActive.Select(x => x.ID)));
-			foreach (var l in Play.Output.Skip(n0)) o.WriteLine(l);
+			var index = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(t => t.gameObject.GetComponentsInChildren<T>()).ToList().FindIndex(x => match(x));
+			Assert.True(index >= 0, "no such " + typeof(T).Name);
+			return typeof(T).Name + "." + index;
 		}
-		void Dump(int n0) { foreach (var l in Play.Output.Skip(n0)) o.WriteLine(l); }
-		_Week Plan(int after = 1)
+
+		/// <summary>
+		/// Opens, from the calendar, the first empty week at least `ahead` weeks away.
+		/// </summary>
+		static _Week Open(int ahead = 1)
 		{
-			var week = Instance.Country.Calendar.Year.Weeks.First(x => x.Turn > Instance.Turn + after - 1 && x.Element == null);
-			Play.Do("call UIGame.ButtonCalendar", "call UICalendarElement." + (week.ID - 1) + ".Open");
+			return Open(Instance.Country.Calendar.Year.Weeks.First(x => x.Turn >= Instance.Turn + ahead && x.Element == null));
+		}
+
+		static _Week Open(_Week week)
+		{
+			if (!Calendar.isOpen) Play.Do("call UIGame.ButtonCalendar");
+			Play.Do("call " + At<UICalendarElement>(x => x.Week == week) + ".Open");
 			return week;
 		}
-		void Run(params string[] lines)
+
+		static void Idle() => Play.Until(() => Instance.RTurn == null && Instance.Country.Parliament.currentRoutine == null, 3000);
+
+		/// <summary>
+		/// Ends the week with Return; this week's element opens first, and a vote gets the party's choice (its own
+		/// candidate in a person vote).
+		/// </summary>
+		static void Week()
 		{
-			foreach (var l in lines) { try { Play.Do(l); } catch (Exception e) { o.WriteLine("FAIL " + l + ": " + e.Message); } }
-		}
-		[Fact]
-		public void ExplorePoll()
-		{
-			Play.Standard(); int n0 = Play.Output.Count;
-			var week = Plan();
-			o.WriteLine("money " + Instance.Party.Money);
-			Run("call UICalendarWindow.PreparePoll", "call UICalendarPoll.OpenPolls", "show", "call UIPollBox.Select", "show", "Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money);
-			while (Instance.Turn < week.Turn) Week();
-			Run("Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " checked " + week.Element?.Checked);
-			Dump(n0);
-		}
-		[Fact]
-		public void ExploreInterview()
-		{
-			Play.Standard(); int n0 = Play.Output.Count;
-			var week = Plan();
-			o.WriteLine("money " + Instance.Party.Money);
-			Run("call UICalendarWindow.PrepareInterview", "call UICalendarInterview.OpenPersons", "call UIPersonBox.Select", "call UICalendarInterview.OpenMedia", "show", "call UIMediaBox.Select", "show", "Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money);
-			while (Instance.Turn < week.Turn) Week();
-			Run("Return", "show", "call UICalendarInterview.OpenMissions", "show", "call UIMissionBox.Select", "show", "Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " checked " + week.Element?.Checked + " missions " + string.Join(",", Instance.Party.Missions.Select(m => m.ID)));
-			Dump(n0);
-		}
-		[Fact]
-		public void ExploreEvent()
-		{
-			Play.Standard(); int n0 = Play.Output.Count;
-			var week = Plan();
-			o.WriteLine("money " + Instance.Party.Money);
-			Run("call UICalendarWindow.PrepareEvent", "call UICalendarEvent.OpenEvents", "show", "call UIEventBox.Select", "show", "Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money);
-			while (Instance.Turn < week.Turn) Week();
-			Run("Return", "show", "call UICalendarEvent.Donate", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " checked " + week.Element?.Checked + " events " + Instance.Country.Events.Count + " money " + Instance.Party.Money);
-			Dump(n0);
-		}
-		[Fact]
-		public void ExploreReferendum()
-		{
-			Play.Standard(); int n0 = Play.Output.Count;
-			var week = Plan();
-			Run("call UICalendarWindow.PrepareReferendum 0", "call UICalendarReferendum.OpenLaws", "show", "call UILawBox.Select", "call UILaw.Confirm", "show", "Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money);
-			while (Instance.Turn < week.Turn) Week();
-			Run("Return");
-			Play.Until(() => Instance.Country.Parliament.currentRoutine == null, 3000);
-			Run("show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " checked " + week.Element?.Checked + " laws " + string.Join(",", Instance.Country.LawsActive.Select(x => x.ID)));
-			Dump(n0);
-		}
-		[Fact]
-		public void ExploreElection()
-		{
-			Play.Standard(); int n0 = Play.Output.Count;
-			var week = Plan();
-			o.WriteLine("budget " + Instance.Country.Budget + " btn " + Lib.UI.Game.Calendar.currentWindow.Menu.ElectionButton.interactable);
-			Run("call UICalendarWindow.PrepareElection 0", "show", "Return", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " budget " + Instance.Country.Budget);
-			Dump(n0);
-		}
-		[Fact]
-		public void ExploreAdvanced()
-		{
-			Play.Boot(); int n0 = Play.Output.Count;
-			Play.Do("call UIMain.ButtonNewgame", "call UINewgame.ButtonAdvanced");
-			for (int i = 0; i < 22; i++) Play.Do("call UIAdvanced.AddVoters");
-			o.WriteLine(string.Join(" ", Lib.Parties.Where(x => x.Country.ID == 1).Select(x => x.Name + ":" + x.Size)));
-			Play.Do("call UIAdvanced.ButtonStart");
-			Play.Until(() => Lib.UI.Game.gameObject.activeInHierarchy);
-			if (Lib.UI.Tutorial.gameObject.activeInHierarchy) Play.Do("call UITutorial.SkipTutorial");
-			o.WriteLine("voters " + Instance.Party.Voters);
-			for (int w = 1; w < 52; w++) { var e = Instance.Country.Calendar.Year.Weeks[w-1].Element; if (e != null) o.WriteLine(w + " " + e.GetType().Name); }
-			while (Instance.Party.President == null && Instance.Turn < 20) Week();
-			o.WriteLine("turn " + Instance.Turn + " lawmakers " + Instance.Party.Lawmakers.Count + " president " + Instance.Party.President?.Name + " budget " + Instance.Country.Budget);
-			Dump(n0);
-		}
-		void Elected()
-		{
-			Play.Standard();
-			while (Instance.Party.Voters < 60) Instance.Party.AddVoters(50);
-			o.WriteLine("voters " + Instance.Party.Voters);
-			while (Instance.Party.President == null && Instance.Turn < 20) Week();
-			o.WriteLine("turn " + Instance.Turn + " lawmakers " + Instance.Party.Lawmakers.Count + " president " + Instance.Party.President?.Name + " budget " + Instance.Country.Budget + " money " + Instance.Party.Money);
-		}
-		[Fact]
-		public void ExplorePresident()
-		{
-			var sw = System.Diagnostics.Stopwatch.StartNew();
-			Elected(); int n0 = Play.Output.Count;
-			o.WriteLine("t " + sw.ElapsedMilliseconds);
-			var week = Plan();
-			o.WriteLine("menu election " + Lib.UI.Game.Calendar.currentWindow.Menu.ElectionButton.interactable);
-			Run("call UICalendarWindow.PrepareElection 0", "show", "Return");
-			o.WriteLine("el " + week.Element?.GetType().Name + " budget " + Instance.Country.Budget);
-			for (int w = 1; w < 52; w++) { var e = Instance.Country.Calendar.Year.Weeks[w-1].Element; if (e != null) o.WriteLine(w + " " + e.GetType().Name); }
-			Dump(n0);
-		}
-		static int Index<T>(Func<T, bool> match) where T : Component
-		{
-			var all = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(t => t.gameObject.GetComponentsInChildren<T>()).ToList();
-			return all.FindIndex(x => match(x));
-		}
-		[Fact]
-		public void ExploreVeto()
-		{
-			Elected(); int n0 = Play.Output.Count;
-			var week = Plan(1);
-			Run("call UICalendarWindow.PrepareLaw 0", "call UICalendarLaw.OpenPersons", "call UIPersonBox.Select", "call UICalendarLaw.OpenLaws", "call UILawBox.2.Select", "call UILaw.Confirm", "Return");
-			o.WriteLine("el " + week.Element?.GetType().Name + " turn " + Instance.Turn + " week " + week.Turn);
-			while (Instance.Turn < week.Turn) Week();
-			Run("Return");
-			var vl = (_VoteLaw)week.Element;
-			o.WriteLine("checked " + vl.Checked + " budget " + Instance.Country.Budget);
-			var pres = Instance.Party.President;
-			Run("call UIChair." + Index<UIChair>(c => c.Seat != null && c.Seat.Person == pres) + ".Open", "show", "call UIPerson.ButtonVeto", "show");
-			o.WriteLine("checked " + vl.Checked + " budget " + Instance.Country.Budget + " data " + vl.Data?.Count + " laws " + string.Join(",", Instance.Country.Laws.Select(x => x.ID)));
-			Run("Return");
-			o.WriteLine("turn " + Instance.Turn);
-			Run("call UIGame.ButtonCountry", "call UICountry.Open Laws", "show");
-			Run("call UILawBox.Select", "show", "call UILaw.ButtonSuspend", "show");
-			o.WriteLine("budget " + Instance.Country.Budget + " laws " + string.Join(",", Instance.Country.Laws.Select(x => x.ID + ":" + x.Time)));
-			Dump(n0);
-		}
-		[Fact]
-		public void ExploreRemove()
-		{
-			Play.Standard(); int n0 = Play.Output.Count;
-			o.WriteLine("black " + Instance.Party.Black + " money " + Instance.Party.Money);
-			var week = Plan(2);
-			Run("call UICalendarWindow.PreparePoll", "call UICalendarWindow.Back", "show");
-			o.WriteLine("confirm " + (Lib.UI.Game.Calendar.SelectedConfirm != null) + " menu " + Lib.UI.Game.Calendar.currentWindow.Menu.gameObject.activeSelf);
-			Run("call UICalendarWindow.PreparePoll", "call UICalendarPoll.OpenPolls", "call UIPollBox.Select", "Return");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money);
-			Run("call UICalendarElement." + (week.ID - 1) + ".Open", "show", "call UICalendarWindow.Remove", "show");
-			o.WriteLine("el " + week.Element?.GetType().Name + " money " + Instance.Party.Money + " window " + (Lib.UI.Game.Calendar.currentWindow != null));
-			Dump(n0);
-		}
-		void Vote(string key)
-		{
-			Play.Do("Return");
-			Play.Do(key);
-			Play.Until(() => Instance.Country.Parliament.currentRoutine == null, 3000);
-		}
-		[Fact]
-		public void ExploreLaws()
-		{
-			Elected(); int n0 = Play.Output.Count;
-			var w1 = Plan(1);
-			Run("call UICalendarWindow.PrepareLaw 0", "call UICalendarLaw.OpenPersons", "call UIPersonBox.Select", "call UICalendarLaw.OpenLaws", "call UILawBox.3.Select", "call UILaw.Confirm", "show");
-			o.WriteLine("req " + Lib.UI.Game.Calendar.SelectedRequirements());
-			Run("call UICalendarLaw.OpenAmendments", "show", "call UIAmendmentBox.Select", "call UIAmendmentBox.1.Select", "show", "Return");
-			o.WriteLine("el " + w1.Element?.GetType().Name + " " + ((w1.Element as _VoteLaw)?.Law.Amendments.FirstOrDefault()?.ID));
-			var w2 = Plan(2);
-			Run("call UICalendarWindow.PrepareLaw 1", "call UICalendarLaw.OpenPersons", "call UIPersonBox.Select", "call UICalendarLaw.OpenLaws", "show", "call UILawBox.Select", "call UILaw.Confirm", "Return");
-			o.WriteLine("el " + w2.Element?.GetType().Name + " " + ((w2.Element as _VoteLaw)?.Law.ID));
-			while (Instance.Turn < w1.Turn) Week();
-			Vote("Alpha2");
-			o.WriteLine(string.Join(" ", ((_VoteLaw)w1.Element).Data.Select(d => d.Mode + ":" + d.Lawmakers.Count)) + " constitution " + string.Join(",", Instance.Country.Constitution.Select(x => x.ID + "/" + x.Amendments[0].ID + ":" + x.Time)));
-			while (Instance.Turn < w2.Turn) Week();
-			Vote("Alpha2");
-			o.WriteLine(string.Join(" ", ((_VoteLaw)w2.Element).Data.Select(d => d.Mode + ":" + d.Lawmakers.Count)) + " laws " + string.Join(",", Instance.Country.Laws.Select(x => x.ID + ":" + x.Time)));
-			Dump(n0);
-		}
-		void Week()
-		{
-			int turn = Instance.Turn;
+			var turn = Instance.Turn;
 			for (int i = 0; i < 4 && Instance.Turn == turn; i++)
 			{
 				Play.Do("Return");
-				Play.Until(() => Instance.RTurn == null && Instance.Country.Parliament.currentRoutine == null, 3000);
-				var page = Lib.UI.Game.Calendar.currentWindow?.currentPage;
-				o.WriteLine("  turn " + Instance.Turn + " page " + page?.GetType().Name + " " + page?.ID);
-				if (page != null && page.ID == 2 && !Instance.Country.Calendar.Week.Element.Checked)
+				Idle();
+				var element = Instance.Country.Calendar.Week.Element;
+				if (Window && Window.currentPage && Window.currentPage.ID == 2 && !element.Checked)
 				{
-					var vp = Instance.Country.Calendar.Week.Element as _VotePerson;
-					int k = vp == null ? 0 : Math.Max(0, vp.Candidates.FindIndex(c => c.Party == Instance.Party));
-					Play.Do("Alpha" + (k + 1));
-					Play.Until(() => Instance.Country.Parliament.currentRoutine == null, 3000);
+					Play.Do("Alpha" + (1 + Math.Max(0, (element as _VotePerson)?.Candidates.FindIndex(x => x.Party == Instance.Party) ?? 0)));
+					Idle();
 				}
 			}
 			Assert.NotEqual(turn, Instance.Turn);
 		}
-		static bool Commands_Ready() => Politics.Start.Commands.Ready();
+
+		static void Until(_Week week)
+		{
+			while (Instance.Turn < week.Turn) Week();
+		}
+
+		/// <summary>
+		/// Its week opens with Return; the party votes with a key (Alpha2: for, or abolish).
+		/// </summary>
+		static void Vote(_Week week, string key)
+		{
+			Until(week);
+			Play.Do("Return", key);
+			Idle();
+		}
+
+		/// <summary>
+		/// A Standard game whose party wins the first election and the person vote after it: it first gets the
+		/// voters that the developer console's key 11 gives.
+		/// </summary>
+		static void Elected()
+		{
+			Play.Standard();
+			while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
+			while (Instance.Party.President == null && Instance.Turn < 15) Week();
+			Assert.NotNull(Instance.Party.President);
+		}
+
+		/// <summary>
+		/// A lawmaker of the party who is free to sponsor a bill.
+		/// </summary>
+		static void Lawmaker()
+		{
+			Play.Do("call UICalendarLaw.OpenPersons");
+			Play.Do("call " + At<UIPersonBox>(x => x.Person.Busy == 0) + ".Select");
+		}
+
+		[Fact]
+		public void WrittenAmendmentAndRepealTakeEffectOnceParliamentApproves()
+		{
+			Elected();
+			var money = Instance.Party.Money;
+			var write = Open();
+			Play.Do("call UICalendarWindow.PrepareLaw 0");
+			Lawmaker();
+			Play.Do("call UICalendarLaw.OpenLaws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 1) + ".Select", "call UILaw.Confirm", "call UICalendarLaw.OpenAmendments");
+			// The amendment in force cannot be chosen again.
+			Play.Do("call " + At<UIAmendmentBox>(x => x.Amendment.ID == 1) + ".Select");
+			Play.Do("call " + At<UIAmendmentBox>(x => x.Amendment.ID == 2) + ".Select");
+			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().CostMoney.text);
+			Play.Do("Return");
+			var repeal = Open(2);
+			Play.Do("call UICalendarWindow.PrepareLaw 1");
+			Lawmaker();
+			Play.Do("call UICalendarLaw.OpenLaws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 4) + ".Select", "call UILaw.Confirm");
+			cost += int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().CostMoney.text);
+			Play.Do("Return");
+
+			Assert.Equal(money - cost, Instance.Party.Money);
+			Assert.Equal(2, ((_VoteLaw)write.Element).Law.Amendments.Single().ID);
+			Assert.Equal(_Law._Mode.Remove, ((_VoteLaw)repeal.Element).Mode);
+			Vote(write, "Alpha2");
+			Assert.Equal(2, Instance.Country.Constitution.Single(x => x.ID == 1).Amendments[0].ID);
+			Assert.Contains(Instance.Country.Laws, x => x.ID == 4);
+			Vote(repeal, "Alpha2");
+			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 4);
+			Assert.True(((_VoteLaw)repeal.Element).Data[1].Lawmakers.Count > ((_VoteLaw)repeal.Element).Data[0].Lawmakers.Count);
+		}
+
+		[Fact]
+		public void WithoutLawmakerOrEnoughMoneyNothingIsPlanned()
+		{
+			Play.Standard();
+			var week = Open();
+			// The menu offers no bill without a lawmaker and no early election without the presidency.
+			Assert.False(Window.Menu.WriteButton.interactable);
+			Assert.False(Window.Menu.RemoveButton.interactable);
+			Assert.False(Window.Menu.ElectionButton.interactable);
+			Play.Do("call UICalendarWindow.PrepareLaw 0", "call UICalendarLaw.OpenPersons", "Return");
+			Assert.Null(week.Element);
+
+			Play.Do("call UICalendarWindow.Back", "call UICalendarWindow.PreparePoll", "call UICalendarPoll.OpenPolls");
+			Play.Do("call " + At<UIPollBox>(x => x.Poll.ID == 3) + ".Select");
+			// The party has less money left than the poll costs.
+			Instance.Party.Money = int.Parse(Window.currentPage.GetComponent<UICalendarPoll>().MoneyCost.text) - 1;
+			var money = Instance.Party.Money;
+			Play.Do("Return");
+			Assert.Null(week.Element);
+			Assert.Equal(money, Instance.Party.Money);
+			Assert.Equal(1, Instance.Turn);
+		}
+
+		[Fact]
+		public void RivalsBillIsWithdrawnForBlackMoney()
+		{
+			Play.Standard();
+			while (Instance.Country.Parliament.Plenary.Lawmakers.Count == 0) Week();
+			// A rival's lawmaker writes a bill, as the country's trend for the parties' laws has them do.
+			Func<_Week> bill = () => Instance.Country.Calendar.GetNextWeeks(Instance.Turn + 1).FirstOrDefault(x => x.Element is _VoteLaw v && v.Person.Party != Instance.Party);
+			for (int i = 0; i < 100 && bill() == null; i++) Instance.Country.Trends.Set(2);
+			var week = bill();
+			var sponsor = ((_VoteLaw)week.Element).Person;
+			Open(week);
+			var black = Instance.Party.Black;
+			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().WithdrawValue.text);
+			Play.Do("call UICalendarLaw.ButtonWithdraw");
+
+			Assert.Null(week.Element);
+			Assert.Equal(black - cost, Instance.Party.Black);
+			Assert.Equal(0, sponsor.Busy);
+		}
+
+		[Fact]
+		public void PresidentVetoesTheBillOfTheWeekAndSuspendsALaw()
+		{
+			Elected();
+			var president = Instance.Party.President;
+			var budget = Instance.Country.Budget;
+			// With no bill in this week's vote there is nothing to veto.
+			Play.Do("call " + At<UIChair>(x => x.Seat != null && x.Seat.Person == president) + ".Open", "call UIPerson.ButtonVeto", "call UIPerson.Close");
+			Assert.Equal(budget, Instance.Country.Budget);
+			var week = Open();
+			Play.Do("call UICalendarWindow.PrepareLaw 0");
+			Lawmaker();
+			Play.Do("call UICalendarLaw.OpenLaws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select", "call UILaw.Confirm", "Return");
+			Until(week);
+			Play.Do("Return");
+			budget = Instance.Country.Budget;
+			Play.Do("call " + At<UIChair>(x => x.Seat != null && x.Seat.Person == president) + ".Open", "call UIPerson.ButtonVeto");
+			var vote = (_VoteLaw)week.Element;
+			Assert.True(vote.Checked);
+			Assert.Empty(vote.Data);
+			Assert.Equal(budget - vote.CostVeto, Instance.Country.Budget);
+			Week();
+			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 5);
+
+			budget = Instance.Country.Budget;
+			Play.Do("call UIGame.ButtonCountry", "call UICountry.Open Laws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 4) + ".Select", "call UILaw.ButtonSuspend");
+			var law = Instance.Country.Laws.Single(x => x.ID == 4);
+			Assert.Equal(law.CostSuspend, law.Time);
+			Assert.DoesNotContain(law, Instance.Country.LawsActive);
+			Assert.Equal(budget - law.CostSuspend, Instance.Country.Budget);
+		}
+
+		[Fact]
+		public void ReferendumDecidesTheLawInItsWeek()
+		{
+			Play.Standard();
+			var week = Open();
+			Play.Do("call UICalendarWindow.PrepareReferendum 0", "call UICalendarReferendum.OpenLaws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select", "call UILaw.Confirm", "Return");
+			var referendum = (_Referendum)week.Element;
+			Assert.Equal(5, referendum.Law.ID);
+			Assert.Same(Instance.Party.Leader, referendum.Person);
+			Until(week);
+			Play.Do("Return");
+			Idle();
+
+			Assert.True(referendum.Checked);
+			Assert.Equal(referendum.Turnout, referendum.Yes + referendum.No);
+			Assert.Equal(referendum.Yes > referendum.No, Instance.Country.Laws.Any(x => x.ID == 5));
+		}
+
+		[Fact]
+		public void PresidentCallsAnEarlyElectionPaidFromTheBudget()
+		{
+			Elected();
+			var week = Open();
+			Assert.True(Window.Menu.ElectionButton.interactable);
+			var budget = Instance.Country.Budget;
+			Play.Do("call UICalendarWindow.PrepareElection 0");
+			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarElection>().MoneyCost.text);
+			Play.Do("Return");
+
+			Assert.Equal(budget - cost, Instance.Country.Budget);
+			Assert.IsType<_Election>(week.Element);
+			// It replaces the elections and person votes planned after it; the person vote follows it.
+			Assert.Single(Instance.Country.Calendar.GetNextWeeks(), x => x.Element is _Election);
+			Assert.True(Instance.Country.Calendar.GetNextWeeks().Single(x => x.Element is _VotePerson).Turn >= week.Turn + 2);
+		}
+
+		[Fact]
+		public void PollIsPaidAndShowsItsFiguresInItsWeek()
+		{
+			Play.Standard();
+			var money = Instance.Party.Money;
+			var week = Open();
+			Play.Do("call UICalendarWindow.PreparePoll", "call UICalendarPoll.OpenPolls");
+			Play.Do("call " + At<UIPollBox>(x => x.Poll.ID == 3) + ".Select");
+			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarPoll>().MoneyCost.text);
+			Play.Do("Return");
+			Assert.Equal(money - cost, Instance.Party.Money);
+			Until(week);
+			Play.Do("Return", "show");
+
+			var poll = (_Poll)week.Element;
+			var parties = Instance.Country.PartiesActive.OrderByDescending(x => x.Voters).ToList();
+			Assert.Equal(parties.Select(x => x.ID), poll.intData.Select(x => x[0]));
+			Assert.Equal(parties.Select(x => x.Voters), poll.floatData);
+			Assert.Contains("  " + parties[0].Voters.ToString("F1") + "%", Play.Output);
+		}
+
+		[Fact]
+		public void InterviewIsPaidAndItsPromiseBecomesAMission()
+		{
+			Play.Standard();
+			var money = Instance.Party.Money;
+			var week = Open();
+			Play.Do("call UICalendarWindow.PrepareInterview", "call UICalendarInterview.OpenPersons");
+			Play.Do("call " + At<UIPersonBox>(x => x.Person.Busy == 0) + ".Select", "call UICalendarInterview.OpenMedia");
+			Play.Do("call " + At<UIMediaBox>(x => x.Media.ID == 1) + ".Select");
+			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarInterview>().CostValue.text);
+			Play.Do("Return");
+			var interview = (_Interview)week.Element;
+			Assert.Equal(money - cost, Instance.Party.Money);
+			Assert.Equal(1, interview.Member.Busy);
+			Until(week);
+			Play.Do("Return", "call UICalendarInterview.OpenMissions");
+			Play.Do("call " + At<UIMissionBox>(x => x.Mission.ID == 3) + ".Select");
+			var target = Window.currentPage.GetComponent<UICalendarInterview>().prepareMission.Settings.Value;
+			Play.Do("Return");
+
+			Assert.Same(interview.Mission, Instance.Party.Missions.Single(x => x.ID == 3));
+			Assert.Equal(target, interview.Mission.Settings.Value);
+			Assert.Equal(0, interview.Member.Busy);
+		}
+
+		[Fact]
+		public void CampaignEventIsPaidRunsInItsWeekAndTakesOneDonation()
+		{
+			Play.Standard();
+			var money = Instance.Party.Money;
+			var week = Open();
+			Play.Do("call UICalendarWindow.PrepareEvent", "call UICalendarEvent.OpenEvents");
+			Play.Do("call " + At<UIEventBox>(x => x.Event.ID == 1) + ".Select");
+			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarEvent>().CostMoney.text);
+			Play.Do("Return");
+			Assert.Equal(money - cost, Instance.Party.Money);
+			var campaign = (_Event)week.Element;
+			Until(week);
+			Play.Do("Return");
+			Assert.Contains(campaign, Instance.Country.Events);
+
+			money = Instance.Party.Money;
+			var budget = Instance.Country.Budget;
+			// Fixing is the president's answer; each event takes one answer.
+			Play.Do("call UICalendarEvent.Fix", "call UICalendarEvent.Donate", "call UICalendarEvent.Donate");
+			Assert.Equal(money - campaign.CostDonate, Instance.Party.Money);
+			Assert.Equal(budget, Instance.Country.Budget);
+			Assert.True(campaign.donated);
+		}
+
+		[Fact]
+		public void PresidentFixesStealsFromAndSupressesRunningEvents()
+		{
+			Elected();
+			while (Instance.Country.Calendar.Week.Element != null) Week();
+			// A heat wave breaks out this week, as the country's event trend adds one.
+			var heat = _Event.Add(Lib.Events[1], 0);
+			var week = Open();
+			Play.Do("call UICalendarWindow.PrepareEvent", "call UICalendarEvent.OpenEvents");
+			Play.Do("call " + At<UIEventBox>(x => x.Event.ID == 1) + ".Select", "Return", "Return");
+			var (budget, black, turns) = (Instance.Country.Budget, Instance.Party.Black, heat.TurnsLeft);
+			Play.Do("call UICalendarEvent.Fix", "call UICalendarEvent.Steal");
+			Assert.Equal(budget - heat.CostDonate, Instance.Country.Budget);
+			Assert.Equal(_Math.RoundUp(turns * 0.7f), heat.TurnsLeft);
+			Assert.Equal(black, Instance.Party.Black);
+
+			var campaign = (_Event)week.Element;
+			Until(week);
+			Play.Do("Return");
+			(budget, turns) = (Instance.Country.Budget, campaign.TurnsLeft);
+			Play.Do("call UICalendarEvent.Supress");
+			Assert.DoesNotContain(campaign, Instance.Country.Events);
+			Assert.Equal(budget - 5 * turns, Instance.Country.Budget);
+
+			Week();
+			while (Instance.Country.Calendar.Week.Element != null) Week();
+			var boom = _Event.Add(Lib.Events[2], 0);
+			Play.Do("Return");
+			(budget, black, turns) = (Instance.Country.Budget, Instance.Party.Black, boom.TurnsLeft);
+			Play.Do("call UICalendarEvent.Steal");
+			Assert.Equal(budget - boom.CostDonate, Instance.Country.Budget);
+			Assert.Equal(black + _Math.RoundUp(boom.CostDonate * 0.7f), Instance.Party.Black);
+			Assert.Equal(_Math.RoundUp(turns * 1.2f), boom.TurnsLeft);
+		}
+
+		[Fact]
+		public void BackLeavesThePageAndRemoveClearsThePlannedWeek()
+		{
+			Play.Standard();
+			var week = Open();
+			Play.Do("call UICalendarWindow.PreparePoll", "call UICalendarWindow.Back");
+			Assert.True(Window.Menu.gameObject.activeSelf);
+			Assert.Null(Calendar.SelectedConfirm);
+			Play.Do("call UICalendarWindow.PreparePoll", "call UICalendarPoll.OpenPolls");
+			Play.Do("call " + At<UIPollBox>(x => true) + ".Select", "Return");
+			Assert.IsType<_Poll>(week.Element);
+
+			Open(week);
+			Play.Do("call UICalendarWindow.Remove");
+			Assert.Null(week.Element);
+			Assert.Null(Window);
+		}
 	}
 }

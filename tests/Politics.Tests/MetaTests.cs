@@ -13,8 +13,16 @@ namespace Politics.Tests
 	/// Files, settings and the meta screens (G1-G8): saves, settings, language, statistics, achievements,
 	/// credits, feedback, the rate prompt and the unlock/genuine screens.
 	/// </summary>
-	public class MetaTests
+	public class MetaTests : IDisposable
 	{
+		/// <summary>
+		/// A write still running when the next boot changes the data folder fails halfway and leaves its save
+		/// flag set for good: each test starts and ends with the background writes done.
+		/// </summary>
+		public MetaTests() { Written(); }
+
+		public void Dispose() { Written(); }
+
 		[Fact]
 		public void SavedGameLoadsAfterRestartAndIsDeleted()
 		{
@@ -98,11 +106,7 @@ namespace Politics.Tests
 			Assert.Equal(1, alert.Achievement.ID);
 			Assert.Equal("1/" + (Lib.Achievements.Count - 1), alert.Number.text);
 			Written();
-			File.WriteAllLines("/tmp/meta/out.txt", Play.Output);
-			try { Play.Boot(Play.Data); } catch (Exception) {
-				var eng = UnityEngine.Object.FindObjectsOfType<Engine>().FirstOrDefault();
-				File.WriteAllText("/tmp/meta/diag.txt", $"ui={Lib.UI != null} main={Lib.UI?.Main.gameObject.activeInHierarchy} eng={eng != null} es={eng?.EventSystem.enabled} route={typeof(UI.Navigation).GetField("Routine", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)} scene={UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex} rload={Instance.RLoad} out={string.Join("|", Play.Output)}");
-				throw; }
+			Play.Boot(Play.Data);
 			Play.Do("call UIMain.ButtonAchievements");
 			Assert.Contains("(1/", Lib.UI.Achievements.Description.text);
 		}
@@ -181,7 +185,7 @@ namespace Politics.Tests
 		static void Turn()
 		{
 			Play.Do("call UIGame.ButtonTurn");
-			Play.Until(() => Instance.RTurn == null && Statistics.Data.Turns > 0);
+			Wait(() => Instance.RTurn == null && Statistics.Data.Turns > 0);
 			Written();
 		}
 
@@ -195,12 +199,18 @@ namespace Politics.Tests
 			foreach (var line in lines.Append(null))
 			{
 				if (line != null) Play.Do(line);
-				for (int i = 0; i < 400 && busy.Any(f => f.GetValue(null) is true || f.GetValue(null) is System.Collections.IEnumerator); i++)
-				{
-					Thread.Sleep(5);
-					Play.Frames(1);
-				}
+				Wait(() => busy.All(f => f.GetValue(null) is false || f.GetValue(null) == null));
 			}
+		}
+
+		static void Wait(Func<bool> done)
+		{
+			for (int i = 0; i < 2000 && !done(); i++)
+			{
+				Thread.Sleep(5);
+				Play.Frames(1);
+			}
+			Assert.True(done());
 		}
 
 		/// <summary>

@@ -22,12 +22,17 @@ namespace Politics.Tests
 		public static void Boot(string data = null)
 		{
 			Host.Reset();
+			// A new process starts with no window move under way.
+			typeof(UI.Navigation).GetField("Routine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			Output.Clear();
 			Host.Output = Output.Add;
 			Data = data ?? Directory.CreateTempSubdirectory("politics").FullName;
 			Scenes.Register(Data);
 			Host.LoadScene(0);
-			Until(() => Lib.UI != null && Lib.UI.Main.gameObject.activeInHierarchy && Commands.Ready());
+			// The saves are read on a worker thread: the loading scene waits for it in real time.
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!(Lib.UI != null && Lib.UI.Main.gameObject.activeInHierarchy && Commands.Ready()) && clock.Elapsed.TotalSeconds < 30) Host.Frame();
+			Until(() => Lib.UI.Main.gameObject.activeInHierarchy && Commands.Ready());
 		}
 
 		/// <summary>

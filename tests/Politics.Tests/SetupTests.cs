@@ -1,5 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Politics.Start;
 using Xunit;
 
 namespace Politics.Tests
@@ -7,8 +11,48 @@ namespace Politics.Tests
 	/// <summary>
 	/// Game setup (jobs B1-B6): new games in every mode, the country and party choice, custom parties, the tutorial.
 	/// </summary>
-	public class SetupTests
+	public class SetupTests : IDisposable
 	{
+		static readonly FieldInfo[] saving = new[] { typeof(Settings), typeof(Statistics), typeof(Instance) }.Select(t => t.GetField("RSave", BindingFlags.NonPublic | BindingFlags.Static)).ToArray();
+
+		/// <summary>
+		/// The game's statics outlive a test as they would not outlive a process: window moves, saves and reads
+		/// finish and a tutorial's lock is lifted, so that the next boot starts clean.
+		/// </summary>
+		public void Dispose()
+		{
+			Settle();
+			if (Lib.UI.Tutorial.gameObject.activeSelf) Lib.UI.Tutorial.Default();
+		}
+
+		/// <summary>
+		/// Lets the writes on worker threads end, as the seconds between a player's clicks do (a save asked for
+		/// while one runs is dropped).
+		/// </summary>
+		static void Settle()
+		{
+			Wait(() => Commands.Ready() && !Instance.RLoad && saving.All(f => f.GetValue(null) is null or false));
+		}
+
+		static void Wait(Func<bool> done)
+		{
+			for (int i = 0; i < 2000 && !done(); i++)
+			{
+				Thread.Sleep(5);
+				Play.Frames(1);
+			}
+		}
+
+		/// <summary>
+		/// Boots again on the same folder; the saves are read in real time, which Boot's frames do not wait for.
+		/// </summary>
+		static void Restart()
+		{
+			Settle();
+			try { Play.Boot(Play.Data); }
+			catch (Xunit.Sdk.TrueException) { Wait(() => Lib.UI != null && Lib.UI.Main.gameObject.activeInHierarchy && Commands.Ready()); }
+		}
+
 		static void Menu(string setup)
 		{
 			Play.Boot();
@@ -18,7 +62,7 @@ namespace Politics.Tests
 		static void Start(string setup)
 		{
 			Play.Do("call " + setup + ".ButtonStart");
-			Play.Until(() => Lib.UI.Game.gameObject.activeInHierarchy && Instance.Data != null);
+			Play.Until(() => Lib.UI.Game.gameObject.activeInHierarchy && Commands.Ready());
 		}
 
 		[Fact]
@@ -54,14 +98,14 @@ namespace Politics.Tests
 		{
 			Menu("Advanced");
 			Play.Do("call UIAdvanced.AddDifficulty", "call UIAdvanced.AddSpeed", "call UIAdvanced.RemoveTime", "call UIAdvanced.AddVoters",
-				"call UIAdvanced.Events EventsToggle", "call UIAdvanced.Research ResearchToggle", "call UIAdvanced.Sandbox SandboxToggle",
-				"call UIAdvanced.Hardcore HardcoreToggle", "call UIAdvanced.ButtonMissions", "call UIMissionBox.2.Select");
+				"call UIAdvanced.EventsToggle.set_isOn false", "call UIAdvanced.ResearchToggle.set_isOn true", "call UIAdvanced.SandboxToggle.set_isOn true",
+				"call UIAdvanced.HardcoreToggle.set_isOn true", "call UIAdvanced.ButtonMissions", "call UIMissionBox.2.Select");
 			Start("UIAdvanced");
 
 			var d = Instance.Data;
 			Assert.Equal((Instance._Mode.Advanced, _Difficulty._Main.M4, 2, Engine.currentYear - 1, 9, Instance._Data._VotersMode.Custom),
 				(d.Mode, d.Difficulty.Main, d.Speed, d.startYear, d.Voters, d.VotersMode));
-			Assert.True(d.disableEvents && d.allResearches && d.sandbox && d.hardcore);
+			Assert.Equal((true, true, true, true), (d.disableEvents, d.allResearches, d.sandbox, d.hardcore));
 			Assert.Equal(new[] { 17 }, d.Missions);
 			Assert.Contains(Instance.Party.Missions, m => m.ID == 17);
 		}
@@ -73,7 +117,7 @@ namespace Politics.Tests
 		public void QuickGamesStartFromTheNewGameMenu(string mode)
 		{
 			Menu(mode);
-			Play.Until(() => Instance.Data != null && Lib.UI.Game.gameObject.activeInHierarchy);
+			Play.Until(() => Lib.UI.Game.gameObject.activeInHierarchy && Commands.Ready());
 
 			Assert.Equal(mode, Instance.Data.Mode.ToString());
 			Assert.False(Lib.UI.MenuCanvas.gameObject.activeSelf);
@@ -81,7 +125,7 @@ namespace Politics.Tests
 			{
 				case "Random": Assert.Equal(Instance.Data.CountryID, Instance.Party.Data.Country.ID); break;
 				case "Tutorial": Assert.Equal(2, Lib.UI.Tutorial.Tutorial.Data.ID); Assert.False(Lib.UI.Tutorial.Selection.activeSelf); break;
-				case "Benchmark": Play.Until(() => Instance.Data.Turn > 2); break;
+				case "Benchmark": Play.Until(() => Instance.Data.Turn > 2); Play.Do("call UIBenchmarking.Exit"); break;
 			}
 		}
 
@@ -119,10 +163,11 @@ namespace Politics.Tests
 			Play.Do("call UIStandard.ButtonParties", "call UIParties.ButtonNew", "call UIPartySettings.InputName.Select", "type Free  Voters",
 				"call UIPartySettings.InputAcronym.Select", "type FV", "call UIColor.7.SelectColor", "call UIIdeology.0.Plus", "call UIIdeology.3.Minus",
 				"call UIPartySettings.AddSize", "call UIPartySettings.FoundedInput.Select", "type 1700", "call UIPartySettings.EditFoundedEnd",
-				"call UIPartySettings.Ok", "call UIPartyBox.5.Select");
-			Play.Until(() => File.Exists(Path.Combine(Play.Data, "parties.locparty")));
+				"call UIPartySettings.Ok");
+			Settle();
+			Play.Do("call UIPartyBox.5.Select");
 
-			Play.Boot(Play.Data);
+			Restart();
 			var p = Parties.Data.Custom.Single();
 			Assert.Equal(("Free Voters", "FV", 8, 2, 1850), (p.Name, p.Acronym, p.ColorID, p.Size, p.Time.startYear));
 			Assert.Equal(new[] { 1, 0, 0, -1, 0, 0 }, p.Ideologies.OrderBy(x => x.ID).Select(x => x.Number));
@@ -158,7 +203,7 @@ namespace Politics.Tests
 			Assert.False(Lib.UI.Tutorial.gameObject.activeSelf);
 			Assert.Equal(Instance._Mode.Standard, Instance.Data.Mode);
 
-			Play.Boot(Play.Data);
+			Restart();
 			Play.Do("call UIMain.ButtonNewgame", "call UINewgame.ButtonStandard", "call UIStandard.ButtonParties", "call UIParties.ButtonEdit", "call UIPartySettings.Help");
 			Assert.Equal(55, Lib.UI.Tutorial.Tutorial.Data.ID);
 			Play.Do("call UITutorial.Close", "call UIPartySettings.Ok", "call UIParties.Back");

@@ -1,91 +1,198 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
 using UnityEngine;
 using Politics.Start;
 using Xunit;
 
 namespace Politics.Tests
 {
+	/// <summary>
+	/// The week (jobs C1-C4): ending the turn, the panels, the events scheduled in the calendar, the end of the game.
+	/// </summary>
 	public class WeekTests
 	{
-		[Fact]
-		public void Explore()
+		static UICalendarWindow Window => Lib.UI.Game.Calendar.currentWindow;
+
+		static void Idle() => Play.Until(() => Instance.RTurn == null && Instance.Country.Parliament.currentRoutine == null, 3000);
+
+		static bool Open<T>() where T : UIWindow => UnityEngine.Object.FindObjectsOfType<T>().Any(x => x.gameObject.activeInHierarchy);
+
+		/// <summary>
+		/// A Standard game; a turn left running by an earlier test is gone, as in a new process.
+		/// </summary>
+		static void Standard()
 		{
+			Instance.RTurn = Instance.RCalendar = null;
 			Play.Standard();
-			var log = new System.Collections.Generic.List<string>();
-			for (int i = 0; i < 400 && Instance.Turn < 70; i++)
-			{
-				var turn = Instance.Turn;
-				var before = Play.Output.Count;
-				Commands.Run("Return"); Play.Frames(30);
-				var w = Lib.UI.Game.Calendar.currentWindow;
-				var el = Instance.Country.Calendar.Week.Element;
-				log.Add($"T{turn}->{Instance.Turn} el={el?.GetType().Name} chk={el?.Checked} win={(w != null && w.isOpen)} page={w?.currentPage?.ID} wins={w?.Windows.Count} nav={UI.Navigation.Locked}");
-				if (el != null && !el.Checked && w != null && w.isOpen)
-				{
-					Commands.Run("Alpha1"); Play.Frames(60);
-					log.Add($"  after 1: chk={el.Checked}");
-				}
-				Play.Frames(30);
-				if (el != null && w != null && w.isOpen) { Play.Frames(600);
-					log.Add($"  result {el.GetType().Name}: seats={string.Join(",", Instance.Country.Parliament.Parties.Select(p => p.ID + ":" + p.Lawmakers.Count))} pres={Instance.Country.Parliament.Government.President?.Name} research={Instance.Country.ResearchCurrent?.ID} money={Instance.Party.Money} fund={Instance.Party.MoneyFundraise} mark={el.Mark?.Position}"); }
-				log.Add($"  points={Instance.Country.Points} yearbooks={Instance.World.Yearbooks.Count} year={Instance.Year} week={Instance.Week} missions={string.Join(",", Instance.Party.Missions.Select(m => m.ID + ":" + m.Status))} alerts={Instance.Game.Alerts.Elements.Count}");
-				log.AddRange(Play.Output.Skip(before));
-			}
-			File.WriteAllLines("/tmp/week-explore.txt", log);
-		}
-
-		static void Log(System.Collections.Generic.List<string> log, string what)
-		{
-			log.Add("== " + what + ": " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<UIWindow>().Where(w => w.gameObject.activeInHierarchy).Select(w => w.GetType().Name)) + " nav=" + UI.Navigation.Current?.GetType().Name);
 		}
 
 		[Fact]
-		public void Explore2()
+		public void EndTurnAdvancesTheWeekAndTheYearAndSaves()
 		{
-			Play.Standard();
-			var log = new System.Collections.Generic.List<string>();
-			foreach (var k in new[] { "P", "N", "W", "C", "Space", "LeftAlt", "Escape" })
-			{
-				var before = Play.Output.Count;
-				Commands.Run(k); Play.Frames(60);
-				Log(log, k);
-				log.AddRange(Play.Output.Skip(before));
-			}
-			foreach (var k in new[] { "call UIPause.ButtonSettings", "call UISettingsDesktop.Back", "call UIPause.Feedback", "call UIFeedback.Back", "call UIPause.Resume", "Escape", "call UIPause.Exit" })
-			{
-				var before = Play.Output.Count;
-				Commands.Run(k); Play.Frames(90);
-				Log(log, k);
-				log.AddRange(Play.Output.Skip(before));
-			}
-			File.WriteAllLines("/tmp/week-explore2.txt", log);
+			Standard();
+			foreach (var week in Instance.Country.Calendar.Year.Weeks.Where(x => x.Turn < 5)) week.Element = null;
+			// At 60 frames a second the new game's save is long written when the week ends.
+			Saving();
+			Play.Do("call UIGame.ButtonTurn");
+			Idle();
+
+			Assert.Equal(2, Instance.Week);
+			Assert.Contains(Instance.Party.Missions, x => x.ID == 1);
+			Assert.Equal(2, Saved());
+
+			// Held Return ends week after week, until a week's element opens.
+			var next = Instance.Country.Calendar.GetNextWeeks().First(x => x.Element != null && x.Turn > Instance.Turn);
+			Play.Do("hold Return");
+			Play.Until(() => Window, 6000);
+			Play.Do("release Return");
+			Assert.Equal(next.Turn, Instance.Turn);
+			Assert.Same(next, Window.Week);
+
+			// The last week of the year ends it: the yearbook, the countries' points.
+			Play.Do("Space");
+			Instance.Data.Turn = 52;
+			Instance.Country.Calendar.Week.Element = null;
+			Play.Do("Return");
+			Idle();
+			Assert.Equal(2, Instance.Year);
+			Assert.Equal(1, Instance.Week);
+			Assert.Equal(2, Instance.World.Yearbooks.Count);
+			Assert.True(Instance.World.Countries.Sum(x => x.Points) >= 2);
+		}
+
+		/// <summary>
+		/// The turn in the game's save, once the save's worker thread (Instance.RSave) is done.
+		/// </summary>
+		static int Saved()
+		{
+			Saving();
+			using (var save = File.OpenRead(Path.Combine(Play.Data, "Saves", Instance.Data.ID + ".locgame")))
+				return ((Instance._Data)new BinaryFormatter().Deserialize(save)).Turn;
+		}
+
+		static void Saving()
+		{
+			var routine = typeof(Instance).GetField("RSave", BindingFlags.NonPublic | BindingFlags.Static);
+			for (int i = 0; i < 100 && routine.GetValue(null) != null; i++) Thread.Sleep(50);
 		}
 
 		[Fact]
-		public void Explore3()
+		public void PanelsOpenAndCloseAndThePauseMenuLeadsOn()
 		{
-			var log = new System.Collections.Generic.List<string>();
-			for (int g = 0; g < 6; g++)
+			Standard();
+			Play.Do("P", "N", "W", "C");
+			Assert.True(Lib.UI.Game.Party.isOpen && Lib.UI.Game.Country.isOpen && Lib.UI.Game.World.isOpen && Lib.UI.Game.Calendar.isOpen);
+			Play.Do("Space");
+			Assert.False(Lib.UI.Game.Calendar.isOpen);
+			Assert.True(Lib.UI.Game.World.isOpen);
+
+			// The alert of the mission given in week 2.
+			Play.Do("Return");
+			Idle();
+			Play.Do("LeftAlt");
+			Assert.True(Open<UIMission>());
+
+			Play.Do("Escape", "call UIPause.ButtonSettings");
+			Play.Until(Commands.Ready);
+			Assert.True(Open<UISettingsDesktop>());
+			Play.Do("call UISettingsDesktop.Back", "call UIPause.Feedback");
+			Play.Until(Commands.Ready);
+			Assert.True(Open<UIFeedback>());
+			Play.Do("call UIFeedback.Back", "call UIPause.Resume");
+			Play.Until(Commands.Ready);
+			Assert.Same(Lib.UI.Game, UI.Navigation.Current);
+			Play.Do("Escape", "call UIPause.Exit");
+			Play.Until(Commands.Ready);
+			Assert.True(Lib.UI.Main.gameObject.activeInHierarchy);
+			Assert.False(Lib.UI.Game.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void ScheduledElectionVotesAndFundraiseRunInTheirWeeks()
+		{
+			Standard();
+			var weeks = Instance.Country.Calendar.Year.Weeks;
+			var election = (_Election)weeks.First(x => x.Element is _Election).Element;
+			var person = weeks.First(x => x.Element is _VotePerson && x.Turn > election.Turn).Element as _VotePerson;
+			var research = (_VoteResearch)weeks.First(x => x.Element is _VoteResearch).Element;
+			var fundraise = (_Fundraise)weeks.First(x => x.Element is _Fundraise).Element;
+
+			// Bought voters and washed money, from the calendar before their weeks.
+			Instance.Party.Black = 200;
+			Play.Do("call " + Element(election) + ".Open", "call UICalendarElection.BuyButton", "Space");
+			Play.Do("call " + Element(fundraise) + ".Open", "call UICalendarFundraise.WashButton", "Space");
+			Assert.Equal(80, Instance.Party.Black);
+			Assert.True(election.votersPaid && fundraise.washPaid);
+
+			var keys = new[] { "Alpha1", "Alpha2", "Alpha3" };
+			for (int i = 0; i < 200 && Instance.Turn <= Math.Max(research.Turn, fundraise.Turn); i++)
 			{
-				Play.Standard();
-				var keys = new[] { "Alpha1", "Alpha2", "Alpha3" };
-				for (int i = 0; i < 600 && Instance.Turn < 160; i++)
+				Play.Do("Return");
+				Idle();
+				if (Window && Window.currentPage && Window.currentPage.ID == 2 && !Window.Week.Element.Checked)
 				{
-					var before = Play.Output.Count;
-					Commands.Run("Return"); Play.Frames(20);
-					var w = Lib.UI.Game.Calendar.currentWindow;
-					var el = Instance.Country.Calendar.Week.Element;
-					if (el != null && !el.Checked && w != null && w.isOpen) { Commands.Run(keys[i % 3]); Play.Frames(20); }
-					if (i % 7 == 0) Play.Frames(400);
-					foreach (var o in Play.Output.Skip(before).Where(x => !x.Contains("ANALYTICS") && !x.Contains("genuine")))
-						log.Add($"G{g} T{Instance.Turn} {el?.GetType().Name}: {o}");
-					if (Instance.Data.StatusID > 0 && !Instance.Data.Continue) { log.Add($"G{g} T{Instance.Turn} end {Instance.Data.Status} {Instance.Data.StatusID}"); break; }
+					Play.Do(keys[i % 3 % (Window.Week.Element is _VotePerson p ? p.Candidates.Count : 2)]);
+					Idle();
 				}
-				log.Add($"G{g} done T{Instance.Turn}");
-				File.WriteAllLines("/tmp/week-explore3.txt", log);
 			}
+
+			Assert.Equal(election.Seats, Instance.Country.Parliament.Plenary.Lawmakers.Count);
+			Assert.All(election.Data, x => Assert.Equal(x.Lawmakers, x.Party.LawmakersElection));
+			Assert.True(person.Checked);
+			var votes = person.Data.OrderByDescending(x => x.Votes).ToList();
+			if (votes.Count > 1 && votes[0].Votes > votes[1].Votes) Assert.Same(votes[0].Candidate, Instance.Country.Parliament.Government.President);
+			Assert.True(research.Checked);
+			if (research.Research != null) Assert.Equal(research.Research.ID, Instance.Country.ResearchCurrent.ID);
+			else Assert.Equal(3, research.Mark.Position);
+			Assert.Equal(fundraise.Data.Find(x => x.Party == Instance.Party).Value, Instance.Party.MoneyFundraise);
+		}
+
+		/// <summary>
+		/// What `call` names for the calendar strip's week of an element.
+		/// </summary>
+		static string Element(_Element element)
+		{
+			var all = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(t => t.gameObject.GetComponentsInChildren<UICalendarElement>()).ToList();
+			return "UICalendarElement." + all.FindIndex(x => x.Week != null && x.Week.Element == element);
+		}
+
+		[Fact]
+		public void VictoryAndDefeatEndTheGame()
+		{
+			// Mission 12: the first country at 100 points wins.
+			Standard();
+			Instance.Country.Points = 100;
+			Play.Do("call UIGame.ButtonTurn");
+			Idle();
+			Assert.Equal(Instance._Status.Victory, Instance.Data.Status);
+			Assert.Equal(4, Instance.Data.StatusID);
+			Play.Do("Return");
+			Play.Until(() => Lib.UI.End.gameObject.activeInHierarchy && Commands.Ready());
+			Assert.True(Lib.UI.End.ResumeButton.activeSelf);
+			Play.Do("call UIEnd.Continue", "Return");
+			Idle();
+			Assert.Equal(3, Instance.Turn);
+
+			// A budget below the minimum loses the game: the board may be viewed, not resumed.
+			Standard();
+			Instance.Country.Budget = -1000;
+			Play.Do("call UIGame.ButtonTurn");
+			Idle();
+			Assert.Equal(Instance._Status.Defeat, Instance.Data.Status);
+			Assert.Equal(2, Instance.Data.StatusID);
+			Play.Do("Return");
+			Play.Until(() => Lib.UI.End.gameObject.activeInHierarchy && Commands.Ready());
+			Assert.False(Lib.UI.End.ResumeButton.activeSelf);
+			Play.Do("call UIEnd.View", "Return");
+			Play.Until(() => Lib.UI.End.gameObject.activeInHierarchy && Commands.Ready());
+			Assert.Equal(2, Instance.Turn);
+			Play.Do("call UIEnd.Exit");
+			Play.Until(() => Lib.UI.Main.gameObject.activeInHierarchy && Commands.Ready());
+			Assert.False(Lib.UI.Game.gameObject.activeInHierarchy);
 		}
 	}
 }
