@@ -191,6 +191,7 @@ namespace Politics.Start
 			});
 			Walk(root.transform, go => { foreach (var template in Objects(go, templates)) template.transform.SetParent(prefabs.transform, false); });
 			lib.LibPrefab.CalendarWindow.Drag.transform.SetParent(lib.LibPrefab.CalendarWindow.Animation, false);
+			lib.LibPrefab.Person.ScandalMoney.transform.SetParent(lib.LibPrefab.Person.ScandalButton.transform, false);
 			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
 			// The debug console reads what is typed into its field; the General tab's Debug toggle reports to its handler.
 			ui.Debug.InputConsole.onValueChanged.AddListener(_ => ui.Debug.ConsoleInput());

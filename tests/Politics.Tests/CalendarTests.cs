@@ -85,7 +85,8 @@ namespace Politics.Tests
 			Play.Standard();
 			while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
 			while (Instance.Party.President == null && Instance.Turn < 15) Week();
-			Assert.NotNull(Instance.Party.President);
+			var vp = Instance.Country.Calendar.Year.Weeks.Select(x => x.Element).OfType<_VotePerson>().FirstOrDefault();
+			Assert.True(Instance.Party.President != null, "DBG turn " + Instance.Turn + " lm " + Instance.Party.Lawmakers.Count + " voters " + Instance.Party.Voters + " cands " + string.Join(",", vp?.Candidates.Select(c => c.Party.Acronym + ":" + c.Name) ?? new string[0]) + " data " + string.Join(",", vp?.Data?.Select(d => d.Votes + "/" + d.Lawmakers.Count) ?? new string[0]) + " gov " + Instance.Country.Parliament.Government.President?.Name + " checked " + vp?.Checked + " " + string.Join("|", Play.Output.TakeLast(30)));
 		}
 
 		/// <summary>
@@ -367,6 +368,20 @@ namespace Politics.Tests
 			Play.Do("call UICalendarWindow.Remove");
 			Assert.Null(week.Element);
 			Assert.Null(Window);
+		}
+
+		[Fact]
+		public void ExploreElected()
+		{
+			for (int r = 0; r < 25; r++)
+			{
+				Play.Standard();
+				while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
+				while (Instance.Party.President == null && Instance.Turn < 15) Week();
+				var vp = Instance.Country.Calendar.Year.Weeks.Select(x => x.Element).OfType<_VotePerson>().FirstOrDefault();
+				Console.Error.WriteLine("DBG run " + r + " pres " + (Instance.Party.President != null) + " turn " + Instance.Turn + " lm " + Instance.Party.Lawmakers.Count + " voters " + Instance.Party.Voters
+					+ " cands " + string.Join(",", vp.Candidates.Select(c => c.Party.Acronym + ":" + c.Name)) + " data " + string.Join(",", vp.Data?.Select(d => d.Votes + "/" + d.Lawmakers.Count) ?? new string[0]) + " gov " + Instance.Country.Parliament.Government.President?.Name + " checked " + vp.Checked);
+			}
 		}
 	}
 }

@@ -21,9 +21,16 @@ namespace Politics.Tests
 		/// </summary>
 		public static void Boot(string data = null)
 		{
+			// The last game's writes finish first; then the statics start as in a new process: no window
+			// move or save under way, no saves listed.
+			var writing = System.Diagnostics.Stopwatch.StartNew();
+			while ((Static(typeof(Settings), "RSave").GetValue(null) is true || Static(typeof(Statistics), "RSave").GetValue(null) is true || Static(typeof(Instance), "RSave").GetValue(null) != null) && writing.Elapsed.TotalSeconds < 10) Host.Frame();
 			Host.Reset();
-			// A new process starts with no window move under way.
-			typeof(UI.Navigation).GetField("Routine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			Static(typeof(UI.Navigation), "Routine").SetValue(null, null);
+			Static(typeof(Instance), "RSave").SetValue(null, null);
+			Static(typeof(Settings), "RSave").SetValue(null, false);
+			Static(typeof(Statistics), "RSave").SetValue(null, false);
+			Instance.Saves.Clear();
 			Output.Clear();
 			Host.Output = Output.Add;
 			Data = data ?? Directory.CreateTempSubdirectory("politics").FullName;
@@ -49,6 +56,11 @@ namespace Politics.Tests
 				var errors = Output.Skip(before).Where(x => x.Contains("Exception") || x.StartsWith("No ")).ToList();
 				Assert.True(errors.Count == 0, line + ": " + string.Join("\n", errors));
 			}
+		}
+
+		static System.Reflection.FieldInfo Static(Type type, string name)
+		{
+			return type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 		}
 
 		public static void Frames(int count)

@@ -128,25 +128,34 @@ namespace Politics.Tests
 			Assert.Equal(80, Instance.Party.Black);
 			Assert.True(election.votersPaid && fundraise.washPaid);
 
+			// Each result is taken in its week, once its count has run.
+			int seats = -1, researchID = -1;
+			_Person president = null;
+			void Results()
+			{
+				Idle();
+				if (Instance.Turn == election.Turn && election.Checked) seats = Instance.Country.Parliament.Plenary.Lawmakers.Count;
+				if (Instance.Turn == person.Turn && person.Checked) president = Instance.Country.Parliament.Government.President;
+				if (Instance.Turn == research.Turn && research.Checked) researchID = Instance.Country.ResearchCurrent?.ID ?? 0;
+			}
 			var keys = new[] { "Alpha1", "Alpha2", "Alpha3" };
 			for (int i = 0; i < 200 && Instance.Turn <= Math.Max(research.Turn, fundraise.Turn); i++)
 			{
 				Play.Do("Return");
-				Idle();
+				Results();
 				if (Window && Window.currentPage && Window.currentPage.ID == 2 && !Window.Week.Element.Checked)
 				{
 					Play.Do(keys[i % 3 % (Window.Week.Element is _VotePerson p ? p.Candidates.Count : 2)]);
-					Idle();
+					Results();
 				}
 			}
 
-			Assert.Equal(election.Seats, Instance.Country.Parliament.Plenary.Lawmakers.Count);
+			Assert.Equal(election.Seats, seats);
 			Assert.All(election.Data, x => Assert.Equal(x.Lawmakers, x.Party.LawmakersElection));
-			Assert.True(person.Checked);
 			var votes = person.Data.OrderByDescending(x => x.Votes).ToList();
-			if (votes.Count > 1 && votes[0].Votes > votes[1].Votes) Assert.Same(votes[0].Candidate, Instance.Country.Parliament.Government.President);
-			Assert.True(research.Checked);
-			if (research.Research != null) Assert.Equal(research.Research.ID, Instance.Country.ResearchCurrent.ID);
+			if (votes.Count > 1 && votes[0].Votes > votes[1].Votes) Assert.Same(votes[0].Candidate, president);
+			Assert.True(person.Checked);
+			if (research.Research != null) Assert.Equal(research.Research.ID, researchID);
 			else Assert.Equal(3, research.Mark.Position);
 			Assert.Equal(fundraise.Data.Find(x => x.Party == Instance.Party).Value, Instance.Party.MoneyFundraise);
 		}
