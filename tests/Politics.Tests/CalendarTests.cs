@@ -14,14 +14,19 @@ namespace Politics.Tests
 		static UICalendarWindow Window => Calendar.currentWindow;
 
 		/// <summary>
-		/// What `call` names for the first active component that matches (the start lists them in hierarchy order).
+		/// The first active component that matches, and what `call` names it (the start lists them in hierarchy order).
 		/// </summary>
-		static string At<T>(Func<T, bool> match) where T : Component
+		static T Pick<T>(Func<T, bool> match) where T : Component
 		{
-			var index = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(t => t.gameObject.GetComponentsInChildren<T>()).ToList().FindIndex(x => match(x));
-			Assert.True(index >= 0, "no such " + typeof(T).Name);
-			return typeof(T).Name + "." + index;
+			var found = All<T>().FirstOrDefault(match);
+			Assert.True(found != null, "no such " + typeof(T).Name);
+			return found;
 		}
+
+		static string At<T>(Func<T, bool> match) where T : Component => typeof(T).Name + "." + All<T>().IndexOf(Pick(match));
+
+		static System.Collections.Generic.List<T> All<T>() where T : Component =>
+			UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(t => t.gameObject.GetComponentsInChildren<T>()).ToList();
 
 		/// <summary>
 		/// Opens, from the calendar, the first empty week at least `ahead` weeks away.
@@ -85,8 +90,7 @@ namespace Politics.Tests
 			Play.Standard();
 			while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
 			while (Instance.Party.President == null && Instance.Turn < 15) Week();
-			var vp = Instance.Country.Calendar.Year.Weeks.Select(x => x.Element).OfType<_VotePerson>().FirstOrDefault();
-			Assert.True(Instance.Party.President != null, "DBG turn " + Instance.Turn + " lm " + Instance.Party.Lawmakers.Count + " voters " + Instance.Party.Voters + " cands " + string.Join(",", vp?.Candidates.Select(c => c.Party.Acronym + ":" + c.Name) ?? new string[0]) + " data " + string.Join(",", vp?.Data?.Select(d => d.Votes + "/" + d.Lawmakers.Count) ?? new string[0]) + " gov " + Instance.Country.Parliament.Government.President?.Name + " checked " + vp?.Checked + " " + string.Join("|", Play.Output.TakeLast(30)));
+			Assert.True(Instance.Party.President != null, "no presidency by turn " + Instance.Turn);
 		}
 
 		/// <summary>
@@ -107,28 +111,35 @@ namespace Politics.Tests
 			Play.Do("call UICalendarWindow.PrepareLaw 0");
 			Lawmaker();
 			Play.Do("call UICalendarLaw.OpenLaws");
-			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 1) + ".Select", "call UILaw.Confirm", "call UICalendarLaw.OpenAmendments");
+			// A law of the constitution that no other bill has on the calendar.
+			var law = Pick<UILawBox>(x => x.Button.interactable && x.Law.Data.Type == _Law._Type.CONSTITUTIONAL).Law.ID;
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == law) + ".Select", "call UILaw.Confirm", "call UICalendarLaw.OpenAmendments");
+			var page = Window.currentPage.GetComponent<UICalendarLaw>();
 			// The amendment in force cannot be chosen again.
-			Play.Do("call " + At<UIAmendmentBox>(x => x.Amendment.ID == 1) + ".Select");
-			Play.Do("call " + At<UIAmendmentBox>(x => x.Amendment.ID == 2) + ".Select");
-			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().CostMoney.text);
+			var inForce = Instance.Country.Constitution.Single(x => x.ID == law).Amendments[0].ID;
+			Play.Do("call " + At<UIAmendmentBox>(x => x.Amendment.ID == inForce) + ".Select");
+			Assert.Null(page.prepareAmendment);
+			var amendment = Pick<UIAmendmentBox>(x => x.Button.interactable).Amendment.ID;
+			Play.Do("call " + At<UIAmendmentBox>(x => x.Amendment.ID == amendment) + ".Select");
+			var cost = int.Parse(page.CostMoney.text);
 			Play.Do("Return");
 			var repeal = Open(2);
 			Play.Do("call UICalendarWindow.PrepareLaw 1");
 			Lawmaker();
 			Play.Do("call UICalendarLaw.OpenLaws");
-			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 4) + ".Select", "call UILaw.Confirm");
+			var removed = Pick<UILawBox>(x => x.Button.interactable).Law.ID;
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == removed) + ".Select", "call UILaw.Confirm");
 			cost += int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().CostMoney.text);
 			Play.Do("Return");
 
 			Assert.Equal(money - cost, Instance.Party.Money);
-			Assert.Equal(2, ((_VoteLaw)write.Element).Law.Amendments.Single().ID);
+			Assert.Equal(amendment, ((_VoteLaw)write.Element).Law.Amendments.Single().ID);
 			Assert.Equal(_Law._Mode.Remove, ((_VoteLaw)repeal.Element).Mode);
 			Vote(write, "Alpha2");
-			Assert.Equal(2, Instance.Country.Constitution.Single(x => x.ID == 1).Amendments[0].ID);
-			Assert.Contains(Instance.Country.Laws, x => x.ID == 4);
+			Assert.Equal(amendment, Instance.Country.Constitution.Single(x => x.ID == law).Amendments[0].ID);
+			Assert.Contains(Instance.Country.Laws, x => x.ID == removed);
 			Vote(repeal, "Alpha2");
-			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 4);
+			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == removed);
 			Assert.True(((_VoteLaw)repeal.Element).Data[1].Lawmakers.Count > ((_VoteLaw)repeal.Element).Data[0].Lawmakers.Count);
 		}
 
@@ -188,7 +199,8 @@ namespace Politics.Tests
 			Play.Do("call UICalendarWindow.PrepareLaw 0");
 			Lawmaker();
 			Play.Do("call UICalendarLaw.OpenLaws");
-			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select", "call UILaw.Confirm", "Return");
+			var law = Pick<UILawBox>(x => x.Button.interactable && x.Law.Data.Type != _Law._Type.CONSTITUTIONAL).Law.ID;
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == law) + ".Select", "call UILaw.Confirm", "Return");
 			Until(week);
 			Play.Do("Return");
 			budget = Instance.Country.Budget;
@@ -198,15 +210,15 @@ namespace Politics.Tests
 			Assert.Empty(vote.Data);
 			Assert.Equal(budget - vote.CostVeto, Instance.Country.Budget);
 			Week();
-			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == 5);
+			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == law);
 
 			budget = Instance.Country.Budget;
 			Play.Do("call UIGame.ButtonCountry", "call UICountry.Open Laws");
-			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 4) + ".Select", "call UILaw.ButtonSuspend");
-			var law = Instance.Country.Laws.Single(x => x.ID == 4);
-			Assert.Equal(law.CostSuspend, law.Time);
-			Assert.DoesNotContain(law, Instance.Country.LawsActive);
-			Assert.Equal(budget - law.CostSuspend, Instance.Country.Budget);
+			var suspended = Pick<UILawBox>(x => x.Law.Time == 0).Law;
+			Play.Do("call " + At<UILawBox>(x => x.Law == suspended) + ".Select", "call UILaw.ButtonSuspend");
+			Assert.Equal(suspended.CostSuspend, suspended.Time);
+			Assert.DoesNotContain(suspended, Instance.Country.LawsActive);
+			Assert.Equal(budget - suspended.CostSuspend, Instance.Country.Budget);
 		}
 
 		[Fact]
@@ -368,20 +380,6 @@ namespace Politics.Tests
 			Play.Do("call UICalendarWindow.Remove");
 			Assert.Null(week.Element);
 			Assert.Null(Window);
-		}
-
-		[Fact]
-		public void ExploreElected()
-		{
-			for (int r = 0; r < 25; r++)
-			{
-				Play.Standard();
-				while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
-				while (Instance.Party.President == null && Instance.Turn < 15) Week();
-				var vp = Instance.Country.Calendar.Year.Weeks.Select(x => x.Element).OfType<_VotePerson>().FirstOrDefault();
-				Console.Error.WriteLine("DBG run " + r + " pres " + (Instance.Party.President != null) + " turn " + Instance.Turn + " lm " + Instance.Party.Lawmakers.Count + " voters " + Instance.Party.Voters
-					+ " cands " + string.Join(",", vp.Candidates.Select(c => c.Party.Acronym + ":" + c.Name)) + " data " + string.Join(",", vp.Data?.Select(d => d.Votes + "/" + d.Lawmakers.Count) ?? new string[0]) + " gov " + Instance.Country.Parliament.Government.President?.Name + " checked " + vp.Checked);
-			}
 		}
 	}
 }

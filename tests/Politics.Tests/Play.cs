@@ -22,7 +22,7 @@ namespace Politics.Tests
 		public static void Boot(string data = null)
 		{
 			// The last game's writes finish first; then the statics start as in a new process: no window
-			// move or save under way, no saves listed.
+			// move, turn or save under way, no saves listed.
 			var writing = System.Diagnostics.Stopwatch.StartNew();
 			while ((Static(typeof(Settings), "RSave").GetValue(null) is true || Static(typeof(Statistics), "RSave").GetValue(null) is true || Static(typeof(Instance), "RSave").GetValue(null) != null) && writing.Elapsed.TotalSeconds < 10) Host.Frame();
 			Host.Reset();
@@ -30,6 +30,7 @@ namespace Politics.Tests
 			Static(typeof(Instance), "RSave").SetValue(null, null);
 			Static(typeof(Settings), "RSave").SetValue(null, false);
 			Static(typeof(Statistics), "RSave").SetValue(null, false);
+			Instance.RTurn = Instance.RCalendar = null;
 			Instance.Saves.Clear();
 			Output.Clear();
 			Host.Output = Output.Add;

@@ -21,19 +21,10 @@ namespace Politics.Tests
 
 		static bool Open<T>() where T : UIWindow => UnityEngine.Object.FindObjectsOfType<T>().Any(x => x.gameObject.activeInHierarchy);
 
-		/// <summary>
-		/// A Standard game; a turn left running by an earlier test is gone, as in a new process.
-		/// </summary>
-		static void Standard()
-		{
-			Instance.RTurn = Instance.RCalendar = null;
-			Play.Standard();
-		}
-
 		[Fact]
 		public void EndTurnAdvancesTheWeekAndTheYearAndSaves()
 		{
-			Standard();
+			Play.Standard();
 			foreach (var week in Instance.Country.Calendar.Year.Weeks.Where(x => x.Turn < 5)) week.Element = null;
 			// At 60 frames a second the new game's save is long written when the week ends.
 			Saving();
@@ -83,7 +74,7 @@ namespace Politics.Tests
 		[Fact]
 		public void PanelsOpenAndCloseAndThePauseMenuLeadsOn()
 		{
-			Standard();
+			Play.Standard();
 			Play.Do("P", "N", "W", "C");
 			Assert.True(Lib.UI.Game.Party.isOpen && Lib.UI.Game.Country.isOpen && Lib.UI.Game.World.isOpen && Lib.UI.Game.Calendar.isOpen);
 			Play.Do("Space");
@@ -114,7 +105,7 @@ namespace Politics.Tests
 		[Fact]
 		public void ScheduledElectionVotesAndFundraiseRunInTheirWeeks()
 		{
-			Standard();
+			Play.Standard();
 			var weeks = Instance.Country.Calendar.Year.Weeks;
 			var election = (_Election)weeks.First(x => x.Element is _Election).Element;
 			var person = weeks.First(x => x.Element is _VotePerson && x.Turn > election.Turn).Element as _VotePerson;
@@ -173,7 +164,7 @@ namespace Politics.Tests
 		public void VictoryAndDefeatEndTheGame()
 		{
 			// Mission 12: the first country at 100 points wins.
-			Standard();
+			Play.Standard();
 			Instance.Country.Points = 100;
 			Play.Do("call UIGame.ButtonTurn");
 			Idle();
@@ -187,7 +178,7 @@ namespace Politics.Tests
 			Assert.Equal(3, Instance.Turn);
 
 			// A budget below the minimum loses the game: the board may be viewed, not resumed.
-			Standard();
+			Play.Standard();
 			Instance.Country.Budget = -1000;
 			Play.Do("call UIGame.ButtonTurn");
 			Idle();
