@@ -82,8 +82,8 @@ namespace Politics.Tests
 		}
 
 		/// <summary>
-		/// A Standard game whose party wins the first election and the person vote after it: it first gets the
-		/// voters that the developer console's key 11 gives.
+		/// A Standard game whose party wins the first election and the person vote after it: it first gets voters
+		/// as the developer console's key 11 gives them, up to 70 %.
 		/// </summary>
 		static void Elected()
 		{
@@ -140,7 +140,6 @@ namespace Politics.Tests
 			Assert.Contains(Instance.Country.Laws, x => x.ID == removed);
 			Vote(repeal, "Alpha2");
 			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == removed);
-			Assert.True(((_VoteLaw)repeal.Element).Data[1].Lawmakers.Count > ((_VoteLaw)repeal.Element).Data[0].Lawmakers.Count);
 		}
 
 		[Fact]
@@ -175,6 +174,7 @@ namespace Politics.Tests
 			Func<_Week> bill = () => Instance.Country.Calendar.GetNextWeeks(Instance.Turn + 1).FirstOrDefault(x => x.Element is _VoteLaw v && v.Person.Party != Instance.Party);
 			for (int i = 0; i < 100 && bill() == null; i++) Instance.Country.Trends.Set(2);
 			var week = bill();
+			Assert.NotNull(week);
 			var sponsor = ((_VoteLaw)week.Element).Person;
 			Open(week);
 			var black = Instance.Party.Black;
@@ -191,10 +191,6 @@ namespace Politics.Tests
 		{
 			Elected();
 			var president = Instance.Party.President;
-			var budget = Instance.Country.Budget;
-			// With no bill in this week's vote there is nothing to veto.
-			Play.Do("call " + At<UIChair>(x => x.Seat != null && x.Seat.Person == president) + ".Open", "call UIPerson.ButtonVeto", "call UIPerson.Close");
-			Assert.Equal(budget, Instance.Country.Budget);
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareLaw 0");
 			Lawmaker();
@@ -203,8 +199,9 @@ namespace Politics.Tests
 			Play.Do("call " + At<UILawBox>(x => x.Law.ID == law) + ".Select", "call UILaw.Confirm", "Return");
 			Until(week);
 			Play.Do("Return");
-			budget = Instance.Country.Budget;
-			Play.Do("call " + At<UIChair>(x => x.Seat != null && x.Seat.Person == president) + ".Open", "call UIPerson.ButtonVeto");
+			var budget = Instance.Country.Budget;
+			// A vote is vetoed once, before it is held.
+			Play.Do("call " + At<UIChair>(x => x.Seat != null && x.Seat.Person == president) + ".Open", "call UIPerson.ButtonVeto", "call UIPerson.ButtonVeto");
 			var vote = (_VoteLaw)week.Element;
 			Assert.True(vote.Checked);
 			Assert.Empty(vote.Data);

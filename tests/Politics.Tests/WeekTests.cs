@@ -165,6 +165,8 @@ namespace Politics.Tests
 		{
 			// Mission 12: the first country at 100 points wins.
 			Play.Standard();
+			// Week 2 may hold a fundraiser, whose first Return opens it instead of ending the week.
+			Instance.Country.Calendar.RemoveAll();
 			Instance.Country.Points = 100;
 			Play.Do("call UIGame.ButtonTurn");
 			Idle();
