@@ -31,7 +31,8 @@ namespace Politics.Tests
 			Play.Do("call UIGame.ButtonCountry");
 			Assert.Equal(country.Population.ToString("N0"), window.Main.PopulationValue.text);
 
-			// The laws in force are listed; a law's window tells it.
+			// The laws in force are listed; a law's window tells it (a law is passed, as the year's votes may have repealed all).
+			country.AddLaw(new _Law(Lib.Laws[2]));
 			Play.Do("call UICountry.Open Laws");
 			var laws = country.Ordinary.Select(x => x.GetName(country.ID)).OrderBy(x => x).ToList();
 			Assert.Equal(laws, window.Laws.LawDirectory.GetComponentsInChildren<UILawBox>().Select(x => x.Name.text));
