@@ -69,9 +69,14 @@ namespace Politics.Tests
 			for (int i = 0; i < count; i++) Host.Frame();
 		}
 
+		/// <summary>
+		/// Runs frames until done, for at least the given frames and, as the game's worker threads (turns, saves)
+		/// take real time, for a few seconds on a busy machine.
+		/// </summary>
 		public static void Until(Func<bool> done, int frames = 1200, bool must = true)
 		{
-			for (int i = 0; i < frames && !done(); i++) Host.Frame();
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; (i < frames || must && clock.Elapsed.TotalSeconds < 5) && !done(); i++) Host.Frame();
 			if (must) Assert.True(done(), "not reached in " + frames + " frames");
 		}
 
