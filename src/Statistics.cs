@@ -193,9 +193,9 @@ namespace Politics
                 Difficulties = new List<int>();
 
                 Achievements = new List<_Achievement>();
-                // A new record holds the same achievement objects as Lib.Achievements, not copies.
+                // A new record holds its own copies of the achievements in Lib.Achievements.
                 foreach(_Achievement x in Lib.Achievements.Values)
-                    Achievements.Add(x);
+                    Achievements.Add(x.DeepCloneSerialization());
             }
 
             [OnDeserializing]
@@ -267,14 +267,14 @@ namespace Politics
                         foreach(_Achievement x in Lib.Achievements.Values)
                         {
                             if(!Achievements.Any(delegate(_Achievement a){ return a.ID == x.ID; }))
-                                Achievements.Add(x);
+                                Achievements.Add(x.DeepCloneSerialization());
                         }
                     }
                 } else
                 {
                     Achievements = new List<_Achievement>();
                     foreach(_Achievement x in Lib.Achievements.Values)
-                        Achievements.Add(x);
+                        Achievements.Add(x.DeepCloneSerialization());
                 }
             }
         }

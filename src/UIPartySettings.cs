@@ -108,7 +108,7 @@ namespace Politics {
 			if (Party.Time == null) {
 				switch (Party.Type) {
 					case _Party._Type.Real :
-						Party.Time	= Party.Data.Time;
+						Party.Time	= Party.Data.Time.DeepCloneSerialization();
 						Party.Size	= Party.Data.Size;
 						break;
 					case _Party._Type.Custom :
@@ -207,7 +207,7 @@ namespace Politics {
 						element.Number = Party.Data.Ideologies.First(x => x.ID == element.ID).Number;
 					}
 					Party.Size					= Party.Data.Size;
-					Party.Time					= Party.Data.Time;
+					Party.Time					= Party.Data.Time.DeepCloneSerialization();
 					break;	
 				case _Party._Type.Custom :
 					Party.NameOriginal			= Parties.DefaultName;

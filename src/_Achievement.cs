@@ -23,7 +23,7 @@ namespace Politics
 		{
 			foreach (_Achievement x in Lib.Achievements.Values)
 				if (!Statistics.Data.Achievements.Any(a => a.ID == x.ID))
-					Statistics.Data.Achievements.Add(x);
+					Statistics.Data.Achievements.Add(x.DeepCloneSerialization());
 			Statistics.Data.Achievements = Statistics.Data.Achievements.Where(x => Lib.Achievements.ContainsKey(x.ID)).OrderBy(x => x.ID).ToList();
 		}
 

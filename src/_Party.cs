@@ -177,9 +177,9 @@ namespace Politics
             AcronymOriginal = data.Acronym;
             NameInternational = data.NameInternational;
             AcronymInternational = data.AcronymInternational;
-            Ideologies = data.Ideologies.ToList();
+            Ideologies = data.Ideologies.ToList().DeepCloneSerialization();
             Size = data.Size;
-            Time = data.Time;
+            Time = data.Time.DeepCloneSerialization();
             this.countryID = countryID;
 
         }

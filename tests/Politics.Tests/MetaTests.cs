@@ -112,6 +112,16 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void StatisticsResetClearsTheAchievementsOfThisSession()
+		{
+			Play.Standard();
+			Play.Do(Console("achievement 1"));
+			Written("call UIGeneral.DebugToggle.set_isOn False", "call UISettingsDesktop.Back", "call UIPause.Exit", "call UIMain.ButtonStatistics", "call UIStatistics.ButtonReset");
+			Play.Do("call UIStatistics.Back", "call UIMain.ButtonAchievements");
+			Assert.Contains("(0/", Lib.UI.Achievements.Description.text);
+		}
+
+		[Fact]
 		public void SandboxGameAwardsNoAchievement()
 		{
 			Play.Boot();

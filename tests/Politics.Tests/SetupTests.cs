@@ -179,6 +179,21 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void RevertGivesAnEditedRealPartyItsContentBack()
+		{
+			Menu("Standard");
+			var data = Lib.Parties[0];
+			var (ideologies, founded) = (data.Ideologies.OrderBy(x => x.ID).Select(x => x.Number).ToList(), data.Time.startYear);
+			Play.Do("call UIStandard.ButtonParties", "call UIParties.ButtonEdit", "call UIIdeology.0.Minus", "call UIIdeology.2.Minus",
+				"call UIPartySettings.FoundedInput.Select", "type 1900", "call UIPartySettings.EditFoundedEnd", "call UIPartySettings.Ok");
+			Play.Do("call UIParties.ButtonEdit", "call UIPartySettings.Revert");
+
+			var party = Parties.All.Single(x => x.ID == data.ID);
+			Assert.Equal(ideologies, party.Ideologies.OrderBy(x => x.ID).Select(x => x.Number));
+			Assert.Equal(founded, party.Time.startYear);
+		}
+
+		[Fact]
 		public void FirstGameOffersTheTutorialWhichRunsToItsEnd()
 		{
 			Menu("Standard");
