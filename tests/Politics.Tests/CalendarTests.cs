@@ -82,15 +82,28 @@ namespace Politics.Tests
 		}
 
 		/// <summary>
-		/// A Standard game whose party wins the first election and the person vote after it: it first gets voters
-		/// as the developer console's key 11 gives them, up to 70 %.
+		/// A Standard game whose party wins the first election and the person vote after it: up to that vote it
+		/// keeps 70 % of the voters, as the developer console's key 11 gives them.
 		/// </summary>
 		static void Elected()
 		{
 			Play.Standard();
-			while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
-			while (Instance.Party.President == null && Instance.Turn < 15) Week();
+			var vote = Instance.Country.Calendar.GetNextWeeks().First(x => x.Element is _VotePerson);
+			while (Instance.Party.President == null && Instance.Turn <= vote.Turn)
+			{
+				while (Instance.Party.Voters < 70) Instance.Party.AddVoters(50);
+				Week();
+			}
 			Assert.True(Instance.Party.President != null, "no presidency by turn " + Instance.Turn);
+		}
+
+		/// <summary>
+		/// Every law may be written: no rival's bill is planned and no law waits out its cooldown.
+		/// </summary>
+		static void Free()
+		{
+			foreach (var week in Instance.Country.Calendar.GetNextWeeks().Where(x => x.Element is _VoteLaw)) week.Element = null;
+			Instance.Country.VotesCooldown.Clear();
 		}
 
 		/// <summary>
@@ -106,6 +119,7 @@ namespace Politics.Tests
 		public void WrittenAmendmentAndRepealTakeEffectOnceParliamentApproves()
 		{
 			Elected();
+			Free();
 			var money = Instance.Party.Money;
 			var write = Open();
 			Play.Do("call UICalendarWindow.PrepareLaw 0");
@@ -190,6 +204,7 @@ namespace Politics.Tests
 		public void PresidentVetoesTheBillOfTheWeekAndSuspendsALaw()
 		{
 			Elected();
+			Free();
 			var president = Instance.Party.President;
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareLaw 0");

@@ -130,7 +130,9 @@ namespace Politics.Tests
 				if (Instance.Turn == research.Turn && research.Checked) researchID = Instance.Country.ResearchCurrent?.ID ?? 0;
 			}
 			var keys = new[] { "Alpha1", "Alpha2", "Alpha3" };
-			for (int i = 0; i < 200 && Instance.Turn <= Math.Max(research.Turn, fundraise.Turn); i++)
+			// A fundraiser planned into a taken week sits in the next free one.
+			var last = weeks.Where(x => x.Element == research || x.Element == fundraise).Max(x => x.Turn);
+			for (int i = 0; i < 200 && Instance.Turn <= last; i++)
 			{
 				Play.Do("Return");
 				Results();
