@@ -215,6 +215,8 @@ namespace Politics.Tests
 			Until(week);
 			Play.Do("Return");
 			var budget = Instance.Country.Budget;
+			// A president away this week (StartAbsence) vetoes nothing: he is back, as the absence's end brings him.
+			president.EndAbsence();
 			// A vote is vetoed once, before it is held.
 			Play.Do("call " + At<UIChair>(x => x.Seat != null && x.Seat.Person == president) + ".Open", "call UIPerson.ButtonVeto", "call UIPerson.ButtonVeto");
 			var vote = (_VoteLaw)week.Element;
