@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -26,6 +28,10 @@ namespace UnityEngine
         public static void Hold(KeyCode key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
         /// <summary>Leaves every unset serialized field in root's hierarchy as Unity's serializer would (see Serializer.Blank).</summary>
         public static void Fill(GameObject root) { Serializer.Fill(root); }
+        /// <summary>Wires the event to the target's method with its argument (none, an int or an object), as the editor does in a scene or prefab.</summary>
+        public static void Wire(UnityEvent e, Object target, string method, object argument = null) { e.persistent.Add(new PersistentCall { target = target, method = method, mode = argument is int ? 1 : argument is Object ? 2 : 0, intArgument = argument as int? ?? 0, objectArgument = argument as Object }); }
+        /// <summary>Whether the event is wired to the target's method (with these arguments, unless null).</summary>
+        public static bool Wired(UnityEvent e, Object target, string method, object[] arguments = null) { return e.persistent.Any(c => c.target == target && c.method == method && (arguments == null || c.Arguments.SequenceEqual(arguments))); }
         /// <summary>Destroys every object and forgets scenes, time and input.</summary>
         public static void Reset() { Loop.Reset(); }
     }
