@@ -103,7 +103,8 @@ namespace Politics.Start
 		/// <summary>
 		/// Calls a public (or static) method of the index-th active component of the type, with the arguments converted to
 		/// its parameters (numbers, strings, bools, enum names, a component field's name); an object parameter
-		/// left out is the component's own field of that type, as a button wired with it passes.
+		/// left out is the component's own field of that type, as a button wired with it passes. It goes through the
+		/// button wired to the method where there is one.
 		/// </summary>
 		static void Call(string target, string[] args)
 		{
@@ -123,7 +124,7 @@ namespace Politics.Start
 			// Or the hidden object holding the button (Accept: AcceptObject).
 			var holder = type.GetField(name + "Object");
 			var hidden = wired == null && holder?.GetValue(component) is GameObject held && !held.activeInHierarchy;
-			if (hidden || wired?.GetValue(component) is Button button && !(button.interactable && button.gameObject.activeInHierarchy))
+			if (hidden || wired?.GetValue(component) is Button button && !On(button))
 			{
 				Host.Output(type.Name + "." + (wired ?? holder).Name + " is off: the click does nothing");
 				return;
@@ -133,10 +134,31 @@ namespace Politics.Start
 				object[] values;
 				try { values = method.GetParameters().Select((p, i) => Value(component, p, i < args.Length ? args[i] : null)).ToArray(); }
 				catch (Exception) { continue; }
-				method.Invoke(component, values);
+				// Where the scene wires buttons to the method, the click goes through the one passing these arguments.
+				var buttons = Buttons(component.transform).Where(b => Host.Wired(b.onClick, component, name)).ToList();
+				if (buttons.Count == 0) method.Invoke(component, values);
+				else if (!(buttons.FirstOrDefault(b => Host.Wired(b.onClick, component, name, values)) is Button click)) throw new ArgumentException("No button clicks " + target + " " + string.Join(" ", args));
+				else if (On(click)) click.onClick.Invoke();
+				else Host.Output(click.name + " (" + type.Name + "." + name + ") is off: the click does nothing");
 				return;
 			}
 			throw new ArgumentException("No public method " + type.Name + "." + name + " taking " + string.Join(" ", args));
+		}
+
+		/// <summary>
+		/// A button takes a click while it is on and shown, its image too (a chair without a person hides its icon).
+		/// </summary>
+		static bool On(Button b)
+		{
+			return b.interactable && b.isActiveAndEnabled && (b.targetGraphic == null || b.targetGraphic.isActiveAndEnabled);
+		}
+
+		/// <summary>
+		/// The buttons in the object and under it, shown or not.
+		/// </summary>
+		static IEnumerable<Button> Buttons(Transform t)
+		{
+			return new[] { t.GetComponent<Button>() }.Where(b => b != null).Concat(t.Cast<Transform>().SelectMany(Buttons));
 		}
 
 		static object Value(Component owner, ParameterInfo p, string arg)

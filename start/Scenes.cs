@@ -213,6 +213,27 @@ namespace Politics.Start
 				(ui.Video.FullscreenToggle, ui.Video.Fullscreen), (ui.Video.VSyncToggle, ui.Video.VSync), (ui.Advanced.EventsToggle, ui.Advanced.Events),
 				(ui.Advanced.ResearchToggle, ui.Advanced.Research), (ui.Advanced.SandboxToggle, ui.Advanced.Sandbox), (ui.Advanced.HardcoreToggle, ui.Advanced.Hardcore) })
 				toggle.onValueChanged.AddListener(_ => handler(toggle));
+			// Buttons carry their clicks as the prefabs wire them (the end screen's buttons and the chair's icon become buttons here).
+			var calendar = lib.LibPrefab.CalendarWindow;
+			var clicks = new List<(Component, Component, string, object)> {
+				(calendar.Fundraise.Wash, calendar.Fundraise, "WashButton", null), (calendar.Election.Buy, calendar.Election, "BuyButton", null),
+				(calendar.Menu.ElectionButton, calendar, "PrepareElection", 0), (calendar.Menu.WriteButton, calendar, "PrepareLaw", 0),
+				(calendar.Menu.RemoveButton, calendar, "PrepareLaw", 1), (calendar.Menu.InterviewButton, calendar, "PrepareInterview", null),
+				(ui.End.ResumeButton.transform, ui.End, "Continue", null), (ui.End.ViewButton.transform, ui.End, "View", null), (ui.Game.Seat.Icon, ui.Game.Seat, "Open", null) };
+			// The party window has a tab button for each page (the page's Button where it has one).
+			var party = ui.Game.Party;
+			foreach (var page in new UIElement[] { party.Main, party.Money, party.Black, party.Members, party.Relations, party.Missions, party.Messages })
+			{
+				var tab = (page.GetType().GetField("Button")?.GetValue(page) as Button)?.gameObject ?? new GameObject();
+				tab.name = page.name + "Button";
+				tab.transform.SetParent(party.transform, false);
+				clicks.Add((tab.transform, party, "Open", page));
+			}
+			foreach (var (button, target, method, argument) in clicks)
+			{
+				if (button.GetComponent<Button>() == null) Complete(button.gameObject.AddComponent<Button>().gameObject, lib);
+				Host.Wire(button.GetComponent<Button>().onClick, target, method, argument);
+			}
 		}
 
 		static void Complete(GameObject go, Lib lib)

@@ -151,7 +151,8 @@ namespace Politics.Tests
 			Assert.False(Window.Menu.WriteButton.interactable);
 			Assert.False(Window.Menu.RemoveButton.interactable);
 			Assert.False(Window.Menu.ElectionButton.interactable);
-			Play.Do("call UICalendarWindow.PrepareLaw 0", "call UICalendarLaw.OpenPersons", "Return");
+			Play.Do("call UICalendarWindow.PrepareLaw 0", "call UICalendarWindow.PrepareElection 0");
+			Assert.Equal(2, Play.Output.Count(x => x.EndsWith("is off: the click does nothing")));
 			Assert.Null(week.Element);
 
 			Play.Do("call UICalendarWindow.Back", "call UICalendarWindow.PreparePoll", "call UICalendarPoll.OpenPolls");

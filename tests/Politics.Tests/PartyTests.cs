@@ -264,7 +264,8 @@ namespace Politics.Tests
 
 			_Message.Add(10, p.Leader.ID);
 			_Message.Add(7, p.Leader.ID, 40);
-			Play.Do("call UIParty.Open Messages");
+			// The window, opened again, turns its Messages tab on.
+			Play.Do("P", "P", "call UIParty.Open Messages");
 			Play.Do(Target<UIMessageBox>(b => b.Message.ID == 10) + ".Open");
 			Assert.True(p.Messages.Single(x => x.ID == 10).Red);
 			Assert.Contains(p.Leader.Name, Show());
@@ -279,6 +280,7 @@ namespace Politics.Tests
 		{
 			var p = Start("Main");
 			_Message.Add(10, p.Leader.ID);
+			Play.Do("P", "P");
 			var tabs = new Dictionary<string, IEnumerable<string>> {
 				{ "Main", new[] { p.Fullname, p.Members.Count.ToString() } },
 				{ "Members", p.Members.Concat(Instance.Country.AvailableCitizens).Select(x => x.Name) },
