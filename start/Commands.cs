@@ -84,7 +84,7 @@ namespace Politics.Start
 					case "call": Call(words[1], words.Skip(2).ToArray()); break;
 					case "hold": Host.Hold(Key(words[1]), true); break;
 					case "release": Host.Hold(Key(words[1]), false); break;
-					case "type": UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<InputField>().text = line.Substring(line.IndexOf(' ') + 1); break;
+					case "type": (UnityEngine.EventSystems.EventSystem.current?.currentSelectedGameObject?.GetComponent<InputField>() ?? throw new ArgumentException("No input field has the focus")).text = line.Substring(line.IndexOf(' ') + 1); break;
 					case "wait": Wait = (int)Math.Round((words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f) / Host.FrameTime); break;
 					default: Host.Press(Key(words[0])); break;
 				}
@@ -103,8 +103,8 @@ namespace Politics.Start
 		/// <summary>
 		/// Calls a public (or static) method of the index-th active component of the type, with the arguments converted to
 		/// its parameters (numbers, strings, bools, enum names, a component field's name); an object parameter
-		/// left out is the component's own field of that type, as a button wired with it passes. It goes through the
-		/// button wired to the method where there is one.
+		/// left out is the component's own field of that type, as a button wired with it passes. Like a click, it takes
+		/// the focus off the field that had it, and it goes through the button wired to the method where there is one.
 		/// </summary>
 		static void Call(string target, string[] args)
 		{
@@ -117,6 +117,8 @@ namespace Politics.Start
 			// the slider, TimeInput.Select puts the focus on the field).
 			if (parts.Length > 3 || parts.Length == 3 && !int.TryParse(parts[1], out _)) type = (component = (Component)type.GetField(parts[parts.Length - 2]).GetValue(component)).GetType();
 			var name = parts[parts.Length - 1];
+			// The click takes the focus off the field that had it; a field's own Select gives it back.
+			UnityEngine.EventSystems.EventSystem.current?.SetSelectedGameObject(null);
 			// A click on a button that is off or hidden does nothing: the button wired to the method, found by its name
 			// (ButtonFire: Fire, Watch: WatchButton, Button: ButtonObject, a list box's Select: its Button).
 			var bare = name.StartsWith("Button") && name.Length > 6 ? name.Substring(6) : name;

@@ -22,7 +22,7 @@ namespace Politics.Tests
 
 		static void Console(string command)
 		{
-			Play.Do("type " + command, "call UIDebug.ConsoleConfirm", "call UIDebug.ConsoleClear");
+			Play.Do("call UIDebug.InputConsole.Select", "type " + command, "call UIDebug.ConsoleConfirm", "call UIDebug.ConsoleClear");
 		}
 
 		[Fact]
@@ -90,7 +90,7 @@ namespace Politics.Tests
 			Assert.Equal(UIDebug._DebugMode.Tester, Panel.Mode);
 			Console("research all");
 			Assert.Empty(Instance.Country.ResearchesLeft);
-			Play.Do("type \"belaueidl\"", "call UIDebug.ConsoleConfirm");
+			Play.Do("call UIDebug.InputConsole.Select", "type \"belaueidl\"", "call UIDebug.ConsoleConfirm");
 			Assert.Equal("belaueidl", Panel.InputConsole.text);
 			Assert.Equal(UIDebug._DebugMode.Developer, Panel.Mode);
 			Console("26");

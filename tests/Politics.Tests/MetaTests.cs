@@ -172,7 +172,7 @@ namespace Politics.Tests
 			// Both screens are opened from the developer console.
 			Play.Do(Console("tester", "belaueidl", "65"));
 			Play.Until(() => Lib.UI.Unlock.gameObject.activeInHierarchy);
-			Play.Do("call UIUnlock.ButtonUnlock", "call UIUnlock.ButtonResume", "type 57", "call UIDebug.ConsoleConfirm");
+			Play.Do("call UIUnlock.ButtonUnlock", "call UIUnlock.ButtonResume", "call UIDebug.InputConsole.Select", "type 57", "call UIDebug.ConsoleConfirm");
 			Play.Until(() => Lib.UI.Genuine.gameObject.activeInHierarchy);
 			Play.Do("call UIGenuine.ButtonUnlock");
 
@@ -218,8 +218,8 @@ namespace Politics.Tests
 		/// </summary>
 		static string[] Console(params string[] commands)
 		{
-			return new[] { "Escape", "call UIPause.ButtonSettings", "call UIGeneral.DebugToggle.set_isOn True", "call UIDebug.InputConsole.Select" }
-				.Concat(commands.SelectMany(c => new[] { "type " + c, "call UIDebug.ConsoleConfirm" })).ToArray();
+			return new[] { "Escape", "call UIPause.ButtonSettings", "call UIGeneral.DebugToggle.set_isOn True" }
+				.Concat(commands.SelectMany(c => new[] { "call UIDebug.InputConsole.Select", "type " + c, "call UIDebug.ConsoleConfirm" })).ToArray();
 		}
 	}
 }

@@ -81,12 +81,22 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void AClickTakesTheFocusOffTheFieldSoKeysWorkAgain()
+		{
+			Menu("Standard");
+			Play.Do("call UIStandard.TimeInput.Select", "type 2001");
+			Start("UIStandard");
+			Play.Do("P");
+			Play.Until(() => Lib.UI.Game.Party.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
 		public void StartYearOutsideTheRangeIsClamped()
 		{
 			Menu("Standard");
 			Play.Do("call UIStandard.TimeInput.Select", "type 1985", "call UIStandard.OnEditEnd");
 			Assert.Equal((1990, "1990"), (Settings.Data.Standard.startYear, Lib.UI.Standard.TimeInput.text));
-			Play.Do("type 2100", "call UIStandard.OnEditEnd");
+			Play.Do("call UIStandard.TimeInput.Select", "type 2100", "call UIStandard.OnEditEnd");
 			Assert.Equal(2040, Settings.Data.Standard.startYear);
 
 			Play.Do("call UIStandard.Back", "call UINewgame.ButtonAdvanced", "call UIAdvanced.TimeInput.Select", "type 1985", "call UIAdvanced.EditEnd", "call UIAdvanced.RemoveTime");
