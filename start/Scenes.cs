@@ -142,10 +142,6 @@ namespace Politics.Start
 				window.SetActive(new[] { "Desktop", "System", "Overlay" }.Contains(f.Name));
 				f.SetValue(ui, Add(window, f.FieldType));
 			}
-			// The desktop settings' tabs are Lib.UI's windows.
-			var settings = ui.SettingsDesktop;
-			foreach (var tab in new UIWindow[] { ui.General, ui.Video, ui.Audio, ui.Controls }) tab.transform.SetParent(settings.transform, false);
-			(settings.General, settings.Video, settings.Audio, settings.Controls) = (ui.General, ui.Video, ui.Audio, ui.Controls);
 			// The game's panels are closed game windows (Space closes them); the calendar strip is beside the calendar.
 			foreach (var f in Fields(typeof(UIGame), typeof(UIWindow)).Where(f => f.DeclaringType == typeof(UIGame)))
 			{
@@ -193,9 +189,11 @@ namespace Politics.Start
 			lib.LibPrefab.CalendarWindow.Drag.transform.SetParent(lib.LibPrefab.CalendarWindow.Animation, false);
 			lib.LibPrefab.Person.ScandalMoney.transform.SetParent(lib.LibPrefab.Person.ScandalButton.transform, false);
 			for (int i = 0; i < lib.LibColors.Length; i++) ui.PartySettings.Colors[i].Data = lib.LibColors[i];
-			// The debug console reads what is typed into its field; the General tab's Debug toggle reports to its handler.
+			// The debug console reads what is typed into its field; the General tabs' Debug toggles report to their handler.
+			// The desktop settings window has tabs of its own (Fill made them); Lib.UI's are the mobile settings' pages.
+			var desktop = ui.SettingsDesktop;
 			ui.Debug.InputConsole.onValueChanged.AddListener(_ => ui.Debug.ConsoleInput());
-			ui.General.DebugToggle.onValueChanged.AddListener(_ => ui.General.Debug(ui.General.DebugToggle));
+			foreach (var general in new[] { ui.General, desktop.General }) general.DebugToggle.onValueChanged.AddListener(_ => general.Debug(general.DebugToggle));
 			// The setup's year slider spans the years a game may start in; it and the name fields report their changes.
 			(ui.Standard.TimeSlider.minValue, ui.Standard.TimeSlider.maxValue) = (1990, 2040);
 			ui.Standard.TimeSlider.onValueChanged.AddListener(_ => ui.Standard.RefreshSlider());
@@ -207,8 +205,9 @@ namespace Politics.Start
 			// The end screen's button names are on its buttons (a victory hides View, a defeat Resume).
 			ui.End.ViewName.transform.SetParent(ui.End.ViewButton.transform, false);
 			ui.End.ResumeName.transform.SetParent(ui.End.ResumeButton.transform, false);
-			// The settings' and the Advanced setup's toggles report their changes; the desktop tabs' hints and sound go to the settings window's handlers.
+			// The settings' and the Advanced setup's toggles report their changes; the tabs' hints and sound go to the settings window's handlers.
 			foreach (var (toggle, handler) in new (Toggle, Action<Toggle>)[] { (ui.General.HintsToggle, ui.Settings.Hint), (ui.Audio.SoundToggle, ui.Settings.Sound),
+				(desktop.General.HintsToggle, ui.Settings.Hint), (desktop.Audio.SoundToggle, ui.Settings.Sound), (desktop.Video.FullscreenToggle, desktop.Video.Fullscreen), (desktop.Video.VSyncToggle, desktop.Video.VSync),
 				(ui.Settings.HintToggle, ui.Settings.Hint), (ui.Settings.SoundToggle, ui.Settings.Sound), (ui.Settings.VibrationToggle, ui.Settings.Vibration),
 				(ui.Video.FullscreenToggle, ui.Video.Fullscreen), (ui.Video.VSyncToggle, ui.Video.VSync), (ui.Advanced.EventsToggle, ui.Advanced.Events),
 				(ui.Advanced.ResearchToggle, ui.Advanced.Research), (ui.Advanced.SandboxToggle, ui.Advanced.Sandbox), (ui.Advanced.HardcoreToggle, ui.Advanced.Hardcore) })

@@ -60,9 +60,19 @@ namespace Politics.Tests
 			var s = Settings.Data;
 			Assert.Equal((false, 1600, false, true, Settings._Quality.Medium, 2, 105, 9), (s.Help, s.ResolutionWidth, s.Fullscreen, s.VSync, s.Quality, s.Antialiasing, (int)Math.Round(s.Zoom * 100), s.Volume));
 			Play.Do("call UIMain.ButtonSettings", "call UISettingsDesktop.ButtonControls");
-			Assert.Equal("K", Lib.UI.Controls.Elements[0].Key.text);
+			Assert.Equal("K", Lib.UI.SettingsDesktop.Controls.Elements[0].Key.text);
 			Play.Do("call UIControls.Default");
 			Assert.Equal(KeyCode.P, Settings.Controls.Party.key);
+		}
+
+		[Fact]
+		public void MobileSettingsOpenTheirPages()
+		{
+			Play.Boot();
+			Play.Do("call UIMain.ButtonSettings", "call UISettingsDesktop.ButtonVideo", "call UIVideo.ChangeMode", "call UISettingsDesktop.Back",
+				"call UIMain.ButtonSettings", "call UISettings.ButtonVideo");
+			Play.Until(() => Lib.UI.Video.gameObject.activeInHierarchy && Commands.Ready());
+			Assert.Equal("Mobile", Lib.UI.Video.ModeValue.text);
 		}
 
 		[Fact]
