@@ -116,6 +116,8 @@ namespace Politics.Start
 			// Type[.index].Field.Method acts on the control in that field of the window (TimeSlider.set_value 2005 drags
 			// the slider, TimeInput.Select puts the focus on the field).
 			if (parts.Length > 3 || parts.Length == 3 && !int.TryParse(parts[1], out _)) type = (component = (Component)type.GetField(parts[parts.Length - 2]).GetValue(component)).GetType();
+			// A field holding the control's transform acts on the control (UIFeedback.InputField.Select).
+			if (component is Transform && component.GetComponent<Selectable>() is Selectable control) type = (component = control).GetType();
 			var name = parts[parts.Length - 1];
 			// The click takes the focus off the field that had it; a field's own Select gives it back.
 			UnityEngine.EventSystems.EventSystem.current?.SetSelectedGameObject(null);

@@ -212,6 +212,10 @@ namespace Politics.Start
 				(ui.Video.FullscreenToggle, ui.Video.Fullscreen), (ui.Video.VSyncToggle, ui.Video.VSync), (ui.Advanced.EventsToggle, ui.Advanced.Events),
 				(ui.Advanced.ResearchToggle, ui.Advanced.Research), (ui.Advanced.SandboxToggle, ui.Advanced.Sandbox), (ui.Advanced.HardcoreToggle, ui.Advanced.Hardcore) })
 				toggle.onValueChanged.AddListener(_ => handler(toggle));
+			// The feedback text is the text of its input field, as the editor makes it.
+			var feedback = ui.Feedback.InputField.gameObject.AddComponent<InputField>();
+			feedback.textComponent = ui.Feedback.InputText;
+			ui.Feedback.InputText.transform.SetParent(feedback.transform, false);
 			// Buttons carry their clicks as the prefabs wire them (the end screen's buttons and the chair's icon become buttons here).
 			var calendar = lib.LibPrefab.CalendarWindow;
 			var clicks = new List<(Component, Component, string, object)> {

@@ -151,7 +151,7 @@ namespace Politics.Tests
 		{
 			Play.Standard();
 			Turn();
-			Play.Do("Escape", "call UIPause.Feedback", "call UIFeedback.ButtonSend");
+			Play.Do("Escape", "call UIPause.Feedback", "call UIFeedback.InputField.Select", "type Menu note", "call UIFeedback.ButtonSend");
 			Assert.Contains(Play.Output, x => x.StartsWith("mailto:"));
 
 			Play.Do("call UIFeedback.SavegameToggle.set_isOn True", "call UIFeedback.ButtonSend");
@@ -163,6 +163,7 @@ namespace Politics.Tests
 			var reports = Directory.GetDirectories(Path.Combine(Play.Data, "Reports"));
 			var files = Directory.GetFiles(reports.Single()).Select(Path.GetFileName).OrderBy(x => x);
 			Assert.Equal(new[] { Instance.Data.ID + ".locgame", "parties.locparty", "report.txt", "settings.locsettings", "version.locv" }, files);
+			Assert.Contains("Description: Menu note\n", File.ReadAllText(Path.Combine(reports.Single(), "report.txt")));
 			Assert.Same(Lib.UI.Feedback.CompleteSprite, Lib.UI.Feedback.SendImage.sprite);
 		}
 
