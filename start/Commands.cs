@@ -84,7 +84,7 @@ namespace Politics.Start
 					case "call": Call(words[1], words.Skip(2).ToArray()); break;
 					case "hold": Host.Hold(Key(words[1]), true); break;
 					case "release": Host.Hold(Key(words[1]), false); break;
-					case "type": UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponent<InputField>().text = line.Substring(line.IndexOf(' ') + 1); break;
+					case "type": (UnityEngine.EventSystems.EventSystem.current?.currentSelectedGameObject?.GetComponent<InputField>() ?? throw new ArgumentException("No input field has the focus")).text = line.Substring(line.IndexOf(' ') + 1); break;
 					case "wait": Wait = (int)Math.Round((words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f) / Host.FrameTime); break;
 					default: Host.Press(Key(words[0])); break;
 				}
@@ -103,7 +103,8 @@ namespace Politics.Start
 		/// <summary>
 		/// Calls a public (or static) method of the index-th active component of the type, with the arguments converted to
 		/// its parameters (numbers, strings, bools, enum names, a component field's name); an object parameter
-		/// left out is the component's own field of that type, as a button wired with it passes.
+		/// left out is the component's own field of that type, as a button wired with it passes. Like a click, it takes
+		/// the focus off the field that had it, and it goes through the button wired to the method where there is one.
 		/// </summary>
 		static void Call(string target, string[] args)
 		{
@@ -115,7 +116,11 @@ namespace Politics.Start
 			// Type[.index].Field.Method acts on the control in that field of the window (TimeSlider.set_value 2005 drags
 			// the slider, TimeInput.Select puts the focus on the field).
 			if (parts.Length > 3 || parts.Length == 3 && !int.TryParse(parts[1], out _)) type = (component = (Component)type.GetField(parts[parts.Length - 2]).GetValue(component)).GetType();
+			// A field holding the control's transform acts on the control (UIFeedback.InputField.Select).
+			if (component is Transform && component.GetComponent<Selectable>() is Selectable control) type = (component = control).GetType();
 			var name = parts[parts.Length - 1];
+			// The click takes the focus off the field that had it; a field's own Select gives it back.
+			UnityEngine.EventSystems.EventSystem.current?.SetSelectedGameObject(null);
 			// A click on a button that is off or hidden does nothing: the button wired to the method, found by its name
 			// (ButtonFire: Fire, Watch: WatchButton, Button: ButtonObject, a list box's Select: its Button).
 			var bare = name.StartsWith("Button") && name.Length > 6 ? name.Substring(6) : name;
@@ -123,7 +128,7 @@ namespace Politics.Start
 			// Or the hidden object holding the button (Accept: AcceptObject).
 			var holder = type.GetField(name + "Object");
 			var hidden = wired == null && holder?.GetValue(component) is GameObject held && !held.activeInHierarchy;
-			if (hidden || wired?.GetValue(component) is Button button && !(button.interactable && button.gameObject.activeInHierarchy))
+			if (hidden || wired?.GetValue(component) is Button button && !On(button))
 			{
 				Host.Output(type.Name + "." + (wired ?? holder).Name + " is off: the click does nothing");
 				return;
@@ -133,10 +138,31 @@ namespace Politics.Start
 				object[] values;
 				try { values = method.GetParameters().Select((p, i) => Value(component, p, i < args.Length ? args[i] : null)).ToArray(); }
 				catch (Exception) { continue; }
-				method.Invoke(component, values);
+				// Where the scene wires buttons to the method, the click goes through the one passing these arguments.
+				var buttons = Buttons(component.transform).Where(b => Host.Wired(b.onClick, component, name)).ToList();
+				if (buttons.Count == 0) method.Invoke(component, values);
+				else if (!(buttons.FirstOrDefault(b => Host.Wired(b.onClick, component, name, values)) is Button click)) throw new ArgumentException("No button clicks " + target + " " + string.Join(" ", args));
+				else if (On(click)) click.onClick.Invoke();
+				else Host.Output(click.name + " (" + type.Name + "." + name + ") is off: the click does nothing");
 				return;
 			}
 			throw new ArgumentException("No public method " + type.Name + "." + name + " taking " + string.Join(" ", args));
+		}
+
+		/// <summary>
+		/// A button takes a click while it is on and shown, its image too (a chair without a person hides its icon).
+		/// </summary>
+		static bool On(Button b)
+		{
+			return b.interactable && b.isActiveAndEnabled && (b.targetGraphic == null || b.targetGraphic.isActiveAndEnabled);
+		}
+
+		/// <summary>
+		/// The buttons in the object and under it, shown or not.
+		/// </summary>
+		static IEnumerable<Button> Buttons(Transform t)
+		{
+			return new[] { t.GetComponent<Button>() }.Where(b => b != null).Concat(t.Cast<Transform>().SelectMany(Buttons));
 		}
 
 		static object Value(Component owner, ParameterInfo p, string arg)

@@ -60,9 +60,19 @@ namespace Politics.Tests
 			var s = Settings.Data;
 			Assert.Equal((false, 1600, false, true, Settings._Quality.Medium, 2, 105, 9), (s.Help, s.ResolutionWidth, s.Fullscreen, s.VSync, s.Quality, s.Antialiasing, (int)Math.Round(s.Zoom * 100), s.Volume));
 			Play.Do("call UIMain.ButtonSettings", "call UISettingsDesktop.ButtonControls");
-			Assert.Equal("K", Lib.UI.Controls.Elements[0].Key.text);
+			Assert.Equal("K", Lib.UI.SettingsDesktop.Controls.Elements[0].Key.text);
 			Play.Do("call UIControls.Default");
 			Assert.Equal(KeyCode.P, Settings.Controls.Party.key);
+		}
+
+		[Fact]
+		public void MobileSettingsOpenTheirPages()
+		{
+			Play.Boot();
+			Play.Do("call UIMain.ButtonSettings", "call UISettingsDesktop.ButtonVideo", "call UIVideo.ChangeMode", "call UISettingsDesktop.Back",
+				"call UIMain.ButtonSettings", "call UISettings.ButtonVideo");
+			Play.Until(() => Lib.UI.Video.gameObject.activeInHierarchy && Commands.Ready());
+			Assert.Equal("Mobile", Lib.UI.Video.ModeValue.text);
 		}
 
 		[Fact]
@@ -151,7 +161,7 @@ namespace Politics.Tests
 		{
 			Play.Standard();
 			Turn();
-			Play.Do("Escape", "call UIPause.Feedback", "call UIFeedback.ButtonSend");
+			Play.Do("Escape", "call UIPause.Feedback", "call UIFeedback.InputField.Select", "type Menu note", "call UIFeedback.ButtonSend");
 			Assert.Contains(Play.Output, x => x.StartsWith("mailto:"));
 
 			Play.Do("call UIFeedback.SavegameToggle.set_isOn True", "call UIFeedback.ButtonSend");
@@ -163,6 +173,7 @@ namespace Politics.Tests
 			var reports = Directory.GetDirectories(Path.Combine(Play.Data, "Reports"));
 			var files = Directory.GetFiles(reports.Single()).Select(Path.GetFileName).OrderBy(x => x);
 			Assert.Equal(new[] { Instance.Data.ID + ".locgame", "parties.locparty", "report.txt", "settings.locsettings", "version.locv" }, files);
+			Assert.Contains("Description: Menu note\n", File.ReadAllText(Path.Combine(reports.Single(), "report.txt")));
 			Assert.Same(Lib.UI.Feedback.CompleteSprite, Lib.UI.Feedback.SendImage.sprite);
 		}
 
@@ -182,7 +193,7 @@ namespace Politics.Tests
 			// Both screens are opened from the developer console.
 			Play.Do(Console("tester", "belaueidl", "65"));
 			Play.Until(() => Lib.UI.Unlock.gameObject.activeInHierarchy);
-			Play.Do("call UIUnlock.ButtonUnlock", "call UIUnlock.ButtonResume", "type 57", "call UIDebug.ConsoleConfirm");
+			Play.Do("call UIUnlock.ButtonUnlock", "call UIUnlock.ButtonResume", "call UIDebug.InputConsole.Select", "type 57", "call UIDebug.ConsoleConfirm");
 			Play.Until(() => Lib.UI.Genuine.gameObject.activeInHierarchy);
 			Play.Do("call UIGenuine.ButtonUnlock");
 
@@ -228,8 +239,8 @@ namespace Politics.Tests
 		/// </summary>
 		static string[] Console(params string[] commands)
 		{
-			return new[] { "Escape", "call UIPause.ButtonSettings", "call UIGeneral.DebugToggle.set_isOn True", "call UIDebug.InputConsole.Select" }
-				.Concat(commands.SelectMany(c => new[] { "type " + c, "call UIDebug.ConsoleConfirm" })).ToArray();
+			return new[] { "Escape", "call UIPause.ButtonSettings", "call UIGeneral.DebugToggle.set_isOn True" }
+				.Concat(commands.SelectMany(c => new[] { "call UIDebug.InputConsole.Select", "type " + c, "call UIDebug.ConsoleConfirm" })).ToArray();
 		}
 	}
 }
