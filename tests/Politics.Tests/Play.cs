@@ -21,10 +21,10 @@ namespace Politics.Tests
 		/// </summary>
 		public static void Boot(string data = null)
 		{
-			// The last game's writes finish first; then the statics start as in a new process: no window
-			// move, turn or save under way, no saves listed.
-			var writing = System.Diagnostics.Stopwatch.StartNew();
-			while ((Static(typeof(Settings), "RSave").GetValue(null) is true || Static(typeof(Statistics), "RSave").GetValue(null) is true || Static(typeof(Instance), "RSave").GetValue(null) != null) && writing.Elapsed.TotalSeconds < 10) Host.Frame();
+			// The last game's writes finish first (the parties' file has no flag: a restart comes a moment after the
+			// last click); then the statics start as in a new process: no window move, turn or save under way, no saves listed.
+			Written();
+			if (data != null) System.Threading.Thread.Sleep(300);
 			Host.Reset();
 			Static(typeof(UI.Navigation), "Routine").SetValue(null, null);
 			Static(typeof(Instance), "RSave").SetValue(null, null);
@@ -51,11 +51,26 @@ namespace Politics.Tests
 			foreach (var line in lines)
 			{
 				Until(Commands.Ready, 300, false);
+				Written();
 				var before = Output.Count;
 				Commands.Run(line);
 				Host.Frame();
 				var errors = Output.Skip(before).Where(x => x.Contains("Exception") || x.StartsWith("No ")).ToList();
 				Assert.True(errors.Count == 0, line + ": " + string.Join("\n", errors));
+			}
+		}
+
+		/// <summary>
+		/// Lets the settings, statistics and game saves under way end, as the seconds between a player's clicks do:
+		/// a save asked for while one runs is dropped.
+		/// </summary>
+		public static void Written()
+		{
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while ((Static(typeof(Settings), "RSave").GetValue(null) is true || Static(typeof(Statistics), "RSave").GetValue(null) is true || Static(typeof(Instance), "RSave").GetValue(null) != null) && clock.Elapsed.TotalSeconds < 10)
+			{
+				System.Threading.Thread.Sleep(1);
+				Host.Frame();
 			}
 		}
 
