@@ -253,6 +253,12 @@ namespace Politics.Tests
 			// It replaces the elections and person votes planned after it; the person vote follows it.
 			Assert.Single(Instance.Country.Calendar.GetNextWeeks(), x => x.Element is _Election);
 			Assert.True(Instance.Country.Calendar.GetNextWeeks().Single(x => x.Element is _VotePerson).Turn >= week.Turn + 2);
+
+			// A state of emergency (law 84, passed as the console's key 60 passes it) cancels them and bars an early one.
+			Instance.Country.AddLaw(new _Law(Lib.Laws[84]));
+			Open();
+			Assert.False(Window.Menu.ElectionButton.interactable);
+			Assert.DoesNotContain(Instance.Country.Calendar.GetNextWeeks(), x => x.Element is _Election || x.Element is _VotePerson);
 		}
 
 		[Fact]
