@@ -35,13 +35,17 @@ namespace Politics.Tests
 			Assert.Contains(Instance.Party.Missions, x => x.ID == 1);
 			Assert.Equal(2, Saved());
 
-			// Held Return ends week after week, until a week's element opens.
-			var next = Instance.Country.Calendar.GetNextWeeks().First(x => x.Element != null && x.Turn > Instance.Turn);
+			// Held Return ends week after week, until a week's element opens: the one planned, or one that the weeks
+			// on the way added (an event, a rival's bill).
+			var start = Instance.Turn;
+			var next = Instance.Country.Calendar.GetNextWeeks().First(x => x.Element != null && x.Turn > start);
 			Play.Do("hold Return");
 			Play.Until(() => Window, 6000);
 			Play.Do("release Return");
-			Assert.Equal(next.Turn, Instance.Turn);
-			Assert.Same(next, Window.Week);
+			var first = Instance.Country.Calendar.GetNextWeeks(start + 1).First(x => x.Element != null);
+			Assert.True(first.Turn <= next.Turn);
+			Assert.Equal(first.Turn, Instance.Turn);
+			Assert.Same(first, Window.Week);
 
 			// The last week of the year ends it: the yearbook, the countries' points.
 			Play.Do("Space");
