@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Politics.Start;
@@ -211,17 +210,12 @@ namespace Politics.Tests
 		}
 
 		/// <summary>
-		/// Runs the lines, letting each background write (settings, statistics, save) finish: a save asked for
-		/// while one is running is dropped.
+		/// Runs the lines (Play.Do lets each background write end before the next line), then lets the last one's end.
 		/// </summary>
 		static void Written(params string[] lines)
 		{
-			var busy = new[] { typeof(Settings), typeof(Statistics), typeof(Instance) }.Select(t => t.GetField("RSave", BindingFlags.NonPublic | BindingFlags.Static)).ToArray();
-			foreach (var line in lines.Append(null))
-			{
-				if (line != null) Play.Do(line);
-				Wait(() => busy.All(f => f.GetValue(null) is false || f.GetValue(null) == null));
-			}
+			Play.Do(lines);
+			Wait(() => !Play.Saving());
 		}
 
 		static void Wait(Func<bool> done)

@@ -61,13 +61,18 @@ namespace Politics.Tests
 		}
 
 		/// <summary>
-		/// Lets the settings, statistics and game saves under way end, as the seconds between a player's clicks do:
-		/// a save asked for while one runs is dropped.
+		/// A settings, statistics or game save is under way on its worker thread.
+		/// </summary>
+		public static bool Saving() => Static(typeof(Settings), "RSave").GetValue(null) is true || Static(typeof(Statistics), "RSave").GetValue(null) is true || Static(typeof(Instance), "RSave").GetValue(null) != null;
+
+		/// <summary>
+		/// Lets the saves under way end, as the seconds between a player's clicks do: a save asked for while one runs
+		/// is dropped.
 		/// </summary>
 		public static void Written()
 		{
 			var clock = System.Diagnostics.Stopwatch.StartNew();
-			while ((Static(typeof(Settings), "RSave").GetValue(null) is true || Static(typeof(Statistics), "RSave").GetValue(null) is true || Static(typeof(Instance), "RSave").GetValue(null) != null) && clock.Elapsed.TotalSeconds < 10)
+			while (Saving() && clock.Elapsed.TotalSeconds < 10)
 			{
 				System.Threading.Thread.Sleep(1);
 				Host.Frame();

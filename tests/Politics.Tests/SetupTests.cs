@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using Politics.Start;
 using Xunit;
@@ -13,8 +12,6 @@ namespace Politics.Tests
 	/// </summary>
 	public class SetupTests : IDisposable
 	{
-		static readonly FieldInfo[] saving = new[] { typeof(Settings), typeof(Statistics), typeof(Instance) }.Select(t => t.GetField("RSave", BindingFlags.NonPublic | BindingFlags.Static)).ToArray();
-
 		/// <summary>
 		/// The game's statics outlive a test as they would not outlive a process: window moves, saves and reads
 		/// finish and a tutorial's lock is lifted, so that the next boot starts clean.
@@ -31,7 +28,7 @@ namespace Politics.Tests
 		/// </summary>
 		static void Settle()
 		{
-			Wait(() => Commands.Ready() && !Instance.RLoad && saving.All(f => f.GetValue(null) is null or false));
+			Wait(() => Commands.Ready() && !Instance.RLoad && !Play.Saving());
 		}
 
 		static void Wait(Func<bool> done)

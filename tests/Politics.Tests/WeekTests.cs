@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Threading;
 using UnityEngine;
 using Politics.Start;
 using Xunit;
@@ -26,8 +24,6 @@ namespace Politics.Tests
 		{
 			Play.Standard();
 			foreach (var week in Instance.Country.Calendar.Year.Weeks.Where(x => x.Turn < 5)) week.Element = null;
-			// At 60 frames a second the new game's save is long written when the week ends.
-			Saving();
 			Play.Do("call UIGame.ButtonTurn");
 			Idle();
 
@@ -64,15 +60,9 @@ namespace Politics.Tests
 		/// </summary>
 		static int Saved()
 		{
-			Saving();
+			Play.Written();
 			using (var save = File.OpenRead(Path.Combine(Play.Data, "Saves", Instance.Data.ID + ".locgame")))
 				return ((Instance._Data)new BinaryFormatter().Deserialize(save)).Turn;
-		}
-
-		static void Saving()
-		{
-			var routine = typeof(Instance).GetField("RSave", BindingFlags.NonPublic | BindingFlags.Static);
-			for (int i = 0; i < 100 && routine.GetValue(null) != null; i++) Thread.Sleep(50);
 		}
 
 		[Fact]
