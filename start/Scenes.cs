@@ -237,6 +237,8 @@ namespace Politics.Start
 				if (button.GetComponent<Button>() == null) Complete(button.gameObject.AddComponent<Button>().gameObject, lib);
 				Host.Wire(button.GetComponent<Button>().onClick, target, method, argument);
 			}
+			// The chair starts as the game draws an empty one, its icon off: UIChair.Refresh turns it on when a person sits.
+			ui.Game.Seat.Icon.enabled = false;
 		}
 
 		static void Complete(GameObject go, Lib lib)

@@ -132,6 +132,17 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void EmptyChairOpensNothingAndTheWeekGoesOn()
+		{
+			Play.Standard();
+			var turn = Instance.Turn;
+			Play.Do(Target<UIChair>(c => c.Seat.Person == null) + ".Open");
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIPerson>(), w => w.gameObject.activeInHierarchy);
+			Turn();
+			Assert.Equal(turn + 1, Instance.Turn);
+		}
+
+		[Fact]
 		public void Corruption()
 		{
 			var p = Start("Main");
