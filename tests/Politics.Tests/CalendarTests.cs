@@ -359,7 +359,8 @@ namespace Politics.Tests
 			var heat = _Event.Add(Lib.Events[1], 0);
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareEvent", "call UICalendarEvent.OpenEvents");
-			Play.Do("call " + At<UIEventBox>(x => x.Event.ID == 1) + ".Select", "Return", "Return");
+			// A campaign that the list offers: the weeks played may have turned one off (a rival's copy running, law 49).
+			Play.Do("call " + At<UIEventBox>(x => x.Button.interactable && x.Event.Data.CostBlack == 0) + ".Select", "Return", "Return");
 			var (budget, black, turns) = (Instance.Country.Budget, Instance.Party.Black, heat.TurnsLeft);
 			Play.Do("call UICalendarEvent.Fix", "call UICalendarEvent.Steal");
 			Assert.Equal(budget - heat.CostDonate, Instance.Country.Budget);

@@ -148,7 +148,14 @@ namespace Politics.Tests
 			var p = Start("Main");
 			while (Instance.Country.Parliament.Plenary.Lawmakers.Count == 0) Turn();
 			p.AddBlack(600);
-			if (p.Lawmakers.Count == 0) p.AddLawmaker();
+			// A party without a seat takes one from a rival, as the developer console's key 73 moves seats: a lawmaker
+			// added beside the full plenary would push a rival out of their chair at the next seating.
+			if (p.Lawmakers.Count == 0)
+			{
+				p.Competitors.First(x => x.Lawmakers.Count > 1).RemoveLawmaker();
+				p.AddLawmaker();
+				Instance.Country.Parliament.Plenary.Refresh();
+			}
 			var rivals = Instance.Country.Parliament.Plenary.Lawmakers.Where(x => x.Party != p && !x.Leader && x.Busy == 0).ToList();
 
 			var bought = rivals.First(x => x.Loyalty.Value <= 4);
@@ -194,7 +201,9 @@ namespace Politics.Tests
 			Play.Do("call UIPerson.ButtonBuyVote", "call UIPerson.Close");
 			Assert.Equal(p.ID, voter.nextVotePartyID);
 			Assert.Equal(corruption + 1, Instance.Country.Corruption);
-			var leader = p.Competitors.First(x => x.Lawmakers.Count(y => y.Busy == 0) > 1 && x.Leader.Degree == _Person._Degree.Lawmaker && x.Leader.Busy == 0 && x.Leader.Loyalty.Value <= 3).Leader;
+			// A rival leader sells the party's vote at loyalty 3 or less: the leader's loyalty wears down, as buying takes it.
+			var leader = p.Competitors.First(x => x.Lawmakers.Count(y => y.Busy == 0) > 1 && x.Leader.Degree == _Person._Degree.Lawmaker && x.Leader.Busy == 0).Leader;
+			while (leader.Loyalty.Value > 3) leader.Loyalty.Remove(1);
 			Open(leader);
 			Play.Do("call UIPerson.ButtonBuyPartyVote");
 			Assert.All(leader.Party.Lawmakers.Where(x => x.Busy == 0), x => Assert.Equal(p.ID, x.nextVotePartyID));
