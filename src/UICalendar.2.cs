@@ -70,7 +70,7 @@ namespace Politics {
 					}
 					Turnout.SetActive(true);
 					Blank.SetActive(true);
-					if (Elements != null) { foreach (UICalendarElectionElement element in Elements) { Destroy(element); } }
+					if (Elements != null) { foreach (UICalendarElectionElement element in Elements) { Destroy(element.gameObject); } }
 					Elements = new List<UICalendarElectionElement>();
 					switch (ID)
 					{
@@ -120,7 +120,7 @@ namespace Politics {
 					}
 					Turnout.SetActive(false);
 					Blank.SetActive(false);
-					if (Parties != null) { foreach (UIModel1 element in Parties) { Destroy(element); } }
+					if (Parties != null) { foreach (UIModel1 element in Parties) { Destroy(element.gameObject); } }
 					Parties = new List<UIModel1>();
 					foreach (_Party item in (from x in Instance.Country.Parties orderby x.VotersElection descending select x)
 						.ThenBy(x => x.Name)) {

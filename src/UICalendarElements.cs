@@ -33,7 +33,7 @@ namespace Politics
                     {
                         foreach (var element in Elements)
                         {
-                            Destroy(element);
+                            Destroy(element.gameObject);
                         }
                     }
                     Elements = new List<UICalendarFundraiseElement>();
@@ -79,7 +79,7 @@ namespace Politics
                     {
                         foreach (var element in ElementsParties)
                         {
-                            Destroy(element);
+                            Destroy(element.gameObject);
                         }
                     }
                     ElementsParties = new List<UIModel1>();

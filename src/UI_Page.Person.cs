@@ -57,8 +57,7 @@ namespace Politics
                 case 4:
                     Vertical.SetActive(true);
 
-                    // Destroy here receives the element component, not its GameObject.
-                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n);
+                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n.gameObject);
                     PersonEntries = new List<UICalendarPersonElement>();
 
                     if (VotePerson.Candidates.Count > 0)
@@ -174,7 +173,7 @@ namespace Politics
                 case 3:
                     Vertical.SetActive(true);
 
-                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n);
+                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n.gameObject);
 
                     // Page 3 lists party leaders only when the most recent past election exists
                     // and has been checked. Otherwise it just opens further down with no rows.

@@ -77,7 +77,7 @@ namespace Politics
                     Prepare.SetActive(false);
                     View.SetActive(true);
 
-                    if (Elements != null) foreach (var i in Elements) Destroy(i);
+                    if (Elements != null) foreach (var i in Elements) Destroy(i.gameObject);
 
                     switch (Poll.ID)
                     {
@@ -118,8 +118,7 @@ namespace Politics
                         case 3:
                             Elements = new List<UICalendarPollElement>();
                             // floatData[i] is the percentage for the party whose ID is
-                            // intData[i][0], so both lists must match in length. These elements
-                            // are not added to Elements, so a later refresh does not destroy them.
+                            // intData[i][0], so both lists must match in length.
                             for (int i = 0; i < Poll.floatData.Count; i++)
                             {
                                 var element = Instantiate(ElementPrefab, viewDirectory, false);
@@ -127,6 +126,7 @@ namespace Politics
                                 element.Acronym.text = Instance.Country.Parties.Find(x => x.ID == Poll.intData[i][0]).Acronym;
                                 element.PercentageObject.SetActive(true);
                                 element.Percentage.text = Poll.floatData[i].ToString("F1") +"%";
+                                Elements.Add(element);
                             }
                             break;
                         case 4:

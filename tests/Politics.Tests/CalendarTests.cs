@@ -387,6 +387,18 @@ namespace Politics.Tests
 		}
 
 		[Fact]
+		public void FundraisePageBuiltAgainListsEachPartyOnce()
+		{
+			Play.Standard();
+			// A coming fundraise opens on its wash page, one row a party.
+			Open(Instance.Country.Calendar.GetNextWeeks(Instance.Turn + 1).First(x => x.Element is _Fundraise));
+			var page = Window.currentPage.GetComponent<UICalendarFundraise>();
+			page.Initialize(page.Fundraise);
+			Play.Frames(1);
+			Assert.Equal(Instance.Country.Parties.Count, page.ElementsDirectory.childCount);
+		}
+
+		[Fact]
 		public void BackLeavesThePageAndRemoveClearsThePlannedWeek()
 		{
 			Play.Standard();
