@@ -561,7 +561,7 @@ namespace Politics {
 								Event.Settings.Max = Event.Settings.Offset + 10;
 								break;
 						}
-						SliderObject.SetActive(false);
+						SliderObject.SetActive(true);
 						Slider.minValue = Event.Settings.Min;
 						Slider.maxValue = Event.Settings.Max;
 						// The slider starts at its minimum. RefreshSlider then turns that value

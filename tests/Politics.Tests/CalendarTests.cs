@@ -333,6 +333,8 @@ namespace Politics.Tests
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareEvent", "call UICalendarEvent.OpenEvents");
 			Play.Do("call " + At<UIEventBox>(x => x.Event.ID == 1) + ".Select");
+			// The campaign's duration is chosen on the slider shown for it.
+			Assert.True(Window.currentPage.GetComponent<UICalendarEvent>().SliderObject.activeInHierarchy);
 			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarEvent>().CostMoney.text);
 			Play.Do("Return");
 			Assert.Equal(money - cost, Instance.Party.Money);
