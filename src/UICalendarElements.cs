@@ -564,10 +564,11 @@ namespace Politics
                      if (prepareParty != null)
                      {
                          Destroy(PartyBox.GetChild(0).gameObject);
+                         prepareMission.Settings.Data.Remove(prepareParty.ID);
                      }
                      prepareParty = partyBox.Party;
-                     // The chosen party's ID is appended to the mission's settings data, which the
-                     // mission carries forward.
+                     // The chosen party's ID takes the earlier choice's place in the mission's
+                     // settings data, which the mission carries forward.
                      prepareMission.Settings.Data.Add(prepareParty.ID);
                      partyBox.transform.SetParent(PartyBox, false);
                      partyBox.Button.targetGraphic.raycastTarget = false;
@@ -591,6 +592,7 @@ namespace Politics
                                  if (prepareIdeology != null)
                                  {
                                      Destroy(IdeologyBox.GetChild(0).gameObject);
+                                     prepareMission.Settings.Data.Remove(prepareIdeology.ID);
                                  }
                                  prepareIdeology = ideologyBox.Ideology;
                                  prepareMission.Settings.Data.Add(prepareIdeology.ID);
@@ -616,6 +618,7 @@ namespace Politics
                                  if (prepareLaw != null)
                                  {
                                      Destroy(LawBox.GetChild(0).gameObject);
+                                     prepareMission.Settings.Data.Remove(prepareLaw.ID);
                                  }
                                  prepareLaw = lawBox.Law;
                                  prepareMission.Settings.Data.Add(prepareLaw.ID);

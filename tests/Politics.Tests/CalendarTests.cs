@@ -115,6 +115,25 @@ namespace Politics.Tests
 			Play.Do("call " + At<UIPersonBox>(x => x.Person.Busy == 0) + ".Select");
 		}
 
+		/// <summary>
+		/// Picks the interview's promise, then two targets for it in turn from the list that `open` shows: the promise
+		/// keeps the second.
+		/// </summary>
+		static void Retarget<T>(int mission, string open, Func<T, int> id) where T : Component
+		{
+			Play.Do("call UICalendarInterview.OpenMissions");
+			Play.Do("call " + At<UIMissionBox>(x => x.Mission.ID == mission) + ".Select");
+			var picked = -1;
+			for (int i = 0; i < 2; i++)
+			{
+				Play.Do("call UICalendarInterview." + open);
+				var box = Pick<T>(x => id(x) != picked);
+				Play.Do("call " + At<T>(x => x == box) + ".Select");
+				picked = id(box);
+			}
+			Assert.Equal(new float[] { picked }, Window.currentPage.GetComponent<UICalendarInterview>().prepareMission.Settings.Data);
+		}
+
 		[Fact]
 		public void WrittenAmendmentAndRepealTakeEffectOnceParliamentApproves()
 		{
@@ -315,7 +334,11 @@ namespace Politics.Tests
 			Assert.Equal(money - cost, Instance.Party.Money);
 			Assert.Equal(1, interview.Member.Busy);
 			Until(week);
-			Play.Do("Return", "call UICalendarInterview.OpenMissions");
+			Play.Do("Return");
+			// A party or ideology picked again for the promise replaces the first pick as its target.
+			Retarget<UIPartyBox>(2, "OpenParties", x => x.Party.ID);
+			Retarget<UIIdeologyBox>(19, "OpenIdeologies", x => x.Ideology.ID);
+			Play.Do("call UICalendarInterview.OpenMissions");
 			Play.Do("call " + At<UIMissionBox>(x => x.Mission.ID == 3) + ".Select");
 			var target = Window.currentPage.GetComponent<UICalendarInterview>().prepareMission.Settings.Value;
 			Play.Do("Return");
