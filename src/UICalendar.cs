@@ -75,7 +75,7 @@ namespace Politics
 			if(isOpen)
 			{
 				reopening = true;
-				if(UI.Mode == _Mode.Mobile)
+				if(UI.Mode == _Mode.Mobile && !(currentWindow != null && currentWindow.Week.ID == week.ID))
 					Close();
 			}
 				
