@@ -470,9 +470,9 @@ namespace Politics {
 						FixValue.text = Event.CostDonate.ToString();
 						StealButton.gameObject.SetActive(true);
 						StealValue[0].text = Event.CostDonate.ToString();
-						// The second steal figure is half the donation cost rounded up, so 15
-						// shows 8.
-						StealValue[1].text = _Math.RoundUp(Event.CostDonate * 0.5f).ToString();
+						// The second steal figure is 70% of the donation cost rounded up, as
+						// Steal pays it, so 15 shows 11.
+						StealValue[1].text = _Math.RoundUp(Event.CostDonate * 0.7f).ToString();
 					}
 					else
 					{

@@ -424,9 +424,9 @@ namespace Politics
         {
             // Rounds first so the modulo works on a whole number.
             prepareMission.Settings.Value = _Math.Round(SliderSettings.value);
-            // Snaps the value down to a multiple of Step. With Step 20 and Offset 100, the range
-            // is 120 to 200, and a slider value of 167 becomes 160.
-            prepareMission.Settings.Value -= prepareMission.Settings.Value % prepareMission.Settings.Step;
+            // Snaps the value down to Offset plus a multiple of Step. With Step 20 and Offset 100,
+            // the range is 120 to 200, and a slider value of 167 becomes 160.
+            prepareMission.Settings.Value -= (prepareMission.Settings.Value - prepareMission.Settings.Offset) % prepareMission.Settings.Step;
             SliderValue.text = prepareMission.Settings.Value.ToString();
             Window.Calendar.Game.RefreshTurn();
         }

@@ -383,7 +383,7 @@ namespace Politics
                         uiLaw.Law.Lawmaker = preparePerson;
 
                         // confirm button
-                        if (!Instance.Country.VotesCooldown.Any(x => x[0] == l.ID) || Instance.Country.NextVotes.Any(x => x.ID == l.ID))
+                        if (!Instance.Country.VotesCooldown.Any(x => x[0] == l.ID) && !Instance.Country.NextVotes.Any(x => x.ID == l.ID))
                         {
                             uiLaw.ConfirmAction = delegate 
                             {
