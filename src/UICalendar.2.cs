@@ -70,7 +70,7 @@ namespace Politics {
 					}
 					Turnout.SetActive(true);
 					Blank.SetActive(true);
-					if (Elements != null) { foreach (UICalendarElectionElement element in Elements) { Destroy(element); } }
+					if (Elements != null) { foreach (UICalendarElectionElement element in Elements) { Destroy(element.gameObject); } }
 					Elements = new List<UICalendarElectionElement>();
 					switch (ID)
 					{
@@ -120,7 +120,7 @@ namespace Politics {
 					}
 					Turnout.SetActive(false);
 					Blank.SetActive(false);
-					if (Parties != null) { foreach (UIModel1 element in Parties) { Destroy(element); } }
+					if (Parties != null) { foreach (UIModel1 element in Parties) { Destroy(element.gameObject); } }
 					Parties = new List<UIModel1>();
 					foreach (_Party item in (from x in Instance.Country.Parties orderby x.VotersElection descending select x)
 						.ThenBy(x => x.Name)) {
@@ -470,9 +470,9 @@ namespace Politics {
 						FixValue.text = Event.CostDonate.ToString();
 						StealButton.gameObject.SetActive(true);
 						StealValue[0].text = Event.CostDonate.ToString();
-						// The second steal figure is half the donation cost rounded up, so 15
-						// shows 8.
-						StealValue[1].text = _Math.RoundUp(Event.CostDonate * 0.5f).ToString();
+						// The second steal figure is 70% of the donation cost rounded up, as
+						// Steal pays it, so 15 shows 11.
+						StealValue[1].text = _Math.RoundUp(Event.CostDonate * 0.7f).ToString();
 					}
 					else
 					{
@@ -561,7 +561,7 @@ namespace Politics {
 								Event.Settings.Max = Event.Settings.Offset + 10;
 								break;
 						}
-						SliderObject.SetActive(false);
+						SliderObject.SetActive(true);
 						Slider.minValue = Event.Settings.Min;
 						Slider.maxValue = Event.Settings.Max;
 						// The slider starts at its minimum. RefreshSlider then turns that value

@@ -33,7 +33,7 @@ namespace Politics
                     {
                         foreach (var element in Elements)
                         {
-                            Destroy(element);
+                            Destroy(element.gameObject);
                         }
                     }
                     Elements = new List<UICalendarFundraiseElement>();
@@ -79,7 +79,7 @@ namespace Politics
                     {
                         foreach (var element in ElementsParties)
                         {
-                            Destroy(element);
+                            Destroy(element.gameObject);
                         }
                     }
                     ElementsParties = new List<UIModel1>();
@@ -424,9 +424,9 @@ namespace Politics
         {
             // Rounds first so the modulo works on a whole number.
             prepareMission.Settings.Value = _Math.Round(SliderSettings.value);
-            // Snaps the value down to a multiple of Step. With Step 20 and Offset 100, the range
-            // is 120 to 200, and a slider value of 167 becomes 160.
-            prepareMission.Settings.Value -= prepareMission.Settings.Value % prepareMission.Settings.Step;
+            // Snaps the value down to Offset plus a multiple of Step. With Step 20 and Offset 100,
+            // the range is 120 to 200, and a slider value of 167 becomes 160.
+            prepareMission.Settings.Value -= (prepareMission.Settings.Value - prepareMission.Settings.Offset) % prepareMission.Settings.Step;
             SliderValue.text = prepareMission.Settings.Value.ToString();
             Window.Calendar.Game.RefreshTurn();
         }
@@ -564,10 +564,11 @@ namespace Politics
                      if (prepareParty != null)
                      {
                          Destroy(PartyBox.GetChild(0).gameObject);
+                         prepareMission.Settings.Data.Remove(prepareParty.ID);
                      }
                      prepareParty = partyBox.Party;
-                     // The chosen party's ID is appended to the mission's settings data, which the
-                     // mission carries forward.
+                     // The chosen party's ID takes the earlier choice's place in the mission's
+                     // settings data, which the mission carries forward.
                      prepareMission.Settings.Data.Add(prepareParty.ID);
                      partyBox.transform.SetParent(PartyBox, false);
                      partyBox.Button.targetGraphic.raycastTarget = false;
@@ -591,6 +592,7 @@ namespace Politics
                                  if (prepareIdeology != null)
                                  {
                                      Destroy(IdeologyBox.GetChild(0).gameObject);
+                                     prepareMission.Settings.Data.Remove(prepareIdeology.ID);
                                  }
                                  prepareIdeology = ideologyBox.Ideology;
                                  prepareMission.Settings.Data.Add(prepareIdeology.ID);
@@ -616,6 +618,7 @@ namespace Politics
                                  if (prepareLaw != null)
                                  {
                                      Destroy(LawBox.GetChild(0).gameObject);
+                                     prepareMission.Settings.Data.Remove(prepareLaw.ID);
                                  }
                                  prepareLaw = lawBox.Law;
                                  prepareMission.Settings.Data.Add(prepareLaw.ID);

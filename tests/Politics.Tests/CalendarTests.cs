@@ -115,6 +115,25 @@ namespace Politics.Tests
 			Play.Do("call " + At<UIPersonBox>(x => x.Person.Busy == 0) + ".Select");
 		}
 
+		/// <summary>
+		/// Picks the interview's promise, then two targets for it in turn from the list that `open` shows: the promise
+		/// keeps the second.
+		/// </summary>
+		static void Retarget<T>(int mission, string open, Func<T, int> id) where T : Component
+		{
+			Play.Do("call UICalendarInterview.OpenMissions");
+			Play.Do("call " + At<UIMissionBox>(x => x.Mission.ID == mission) + ".Select");
+			var picked = -1;
+			for (int i = 0; i < 2; i++)
+			{
+				Play.Do("call UICalendarInterview." + open);
+				var box = Pick<T>(x => id(x) != picked);
+				Play.Do("call " + At<T>(x => x == box) + ".Select");
+				picked = id(box);
+			}
+			Assert.Equal(new float[] { picked }, Window.currentPage.GetComponent<UICalendarInterview>().prepareMission.Settings.Data);
+		}
+
 		[Fact]
 		public void WrittenAmendmentAndRepealTakeEffectOnceParliamentApproves()
 		{
@@ -315,7 +334,11 @@ namespace Politics.Tests
 			Assert.Equal(money - cost, Instance.Party.Money);
 			Assert.Equal(1, interview.Member.Busy);
 			Until(week);
-			Play.Do("Return", "call UICalendarInterview.OpenMissions");
+			Play.Do("Return");
+			// A party or ideology picked again for the promise replaces the first pick as its target.
+			Retarget<UIPartyBox>(2, "OpenParties", x => x.Party.ID);
+			Retarget<UIIdeologyBox>(19, "OpenIdeologies", x => x.Ideology.ID);
+			Play.Do("call UICalendarInterview.OpenMissions");
 			Play.Do("call " + At<UIMissionBox>(x => x.Mission.ID == 3) + ".Select");
 			var target = Window.currentPage.GetComponent<UICalendarInterview>().prepareMission.Settings.Value;
 			Play.Do("Return");
@@ -333,6 +356,8 @@ namespace Politics.Tests
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareEvent", "call UICalendarEvent.OpenEvents");
 			Play.Do("call " + At<UIEventBox>(x => x.Event.ID == 1) + ".Select");
+			// The campaign's duration is chosen on the slider shown for it.
+			Assert.True(Window.currentPage.GetComponent<UICalendarEvent>().SliderObject.activeInHierarchy);
 			var cost = int.Parse(Window.currentPage.GetComponent<UICalendarEvent>().CostMoney.text);
 			Play.Do("Return");
 			Assert.Equal(money - cost, Instance.Party.Money);
@@ -384,6 +409,18 @@ namespace Politics.Tests
 			Assert.Equal(budget - boom.CostDonate, Instance.Country.Budget);
 			Assert.Equal(black + _Math.RoundUp(boom.CostDonate * 0.7f), Instance.Party.Black);
 			Assert.Equal(_Math.RoundUp(turns * 1.2f), boom.TurnsLeft);
+		}
+
+		[Fact]
+		public void FundraisePageBuiltAgainListsEachPartyOnce()
+		{
+			Play.Standard();
+			// A coming fundraise opens on its wash page, one row a party.
+			Open(Instance.Country.Calendar.GetNextWeeks(Instance.Turn + 1).First(x => x.Element is _Fundraise));
+			var page = Window.currentPage.GetComponent<UICalendarFundraise>();
+			page.Initialize(page.Fundraise);
+			Play.Frames(1);
+			Assert.Equal(Instance.Country.Parties.Count, page.ElementsDirectory.childCount);
 		}
 
 		[Fact]
