@@ -168,7 +168,7 @@ namespace Politics
 			/// <summary>
 			/// Every branch leaves next windows at the centre plus their OffsetNavigation and
 			/// deactivates current windows. Animation None, or UP and DOWN directions, skip the
-			/// loop and snap straight to that end state.
+			/// loop and snap straight to that end state, opening the next windows there.
 			/// </summary>
 			private static IEnumerator MoveRoutine(UIWindow[] current, _Animation animation, Direction direction, UIWindow[] next, Action after)
 			{
@@ -418,7 +418,11 @@ namespace Politics
 				}
 
 				for (int i = 0; i < next.Length; ++i)
+				{
+					// A move that skipped the slide (progress still 0) opens the next windows here.
+					if (progress == 0f) { next[i].Open(null); next[i].gameObject.SetActive(true); }
 					_next[i].localPosition = middle + next[i].OffsetNavigation;
+				}
 
 				Current = Next;
 				Next = null;
