@@ -103,6 +103,10 @@ namespace Politics
             {
                 WashObject.SetActive(false);
             }
+            else
+            {
+                WashObject.SetActive(true);
+            }
 
             WashValue.text = washCost.ToString();
             // Washing is only allowed when the party holds at least the current cost.

@@ -51,19 +51,20 @@ namespace Politics
 
             #region Time
             // A party without Time gets it here once: normal parties copy it from their data,
-            // custom parties start this year with size 1, and the result is saved.
+            // custom and random parties start this year with size 1, and the result is saved.
             if (Window.Party.Time == null)
             {
                 switch (Window.Party.Type)
                 {
                     case _Party._Type.Real:
 
-                        Window.Party.Time = Window.Party.Data.Time;
+                        Window.Party.Time = Window.Party.Data.Time.DeepCloneSerialization();
                         Window.Party.Size = Window.Party.Data.Size;
 
                         break;
 
                     case _Party._Type.Custom:
+                    case _Party._Type.Random:
 
                         Window.Party.Time = new _Time(Engine.currentYear);
                         Window.Party.Size = 1;

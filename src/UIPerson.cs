@@ -396,11 +396,12 @@ namespace Politics
 
         /// <summary>
         /// Hides the action buttons so that Refresh can switch back on only those that still apply.
-        /// Free, Flyer, ScandalButton and Commemorate are not in this list.
+        /// Free, Flyer and Commemorate are not in this list.
         /// </summary>
         internal override void RefreshAlways()
         {
             Buy.gameObject.SetActive(false);
+            ScandalButton.gameObject.SetActive(false);
             BuyVote.gameObject.SetActive(false);
             BuyPartyVote.gameObject.SetActive(false);
             Assassinate.gameObject.SetActive(false);

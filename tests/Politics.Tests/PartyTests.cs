@@ -162,8 +162,10 @@ namespace Politics.Tests
 			var (black, corruption) = (p.Black, Instance.Country.Corruption);
 			var cost = bought.CostBuy;
 			Open(bought);
-			Play.Do("call UIPerson.ButtonBuy", "call UIPerson.Close");
+			// Bought, the member is the party's own: the window offers no scandal against them any more.
+			Play.Do("call UIPerson.ButtonBuy", "call UIPerson.ButtonScandal", "call UIPerson.Close");
 			Assert.Equal(p, bought.Party);
+			Assert.False(bought.createScandal);
 			Assert.Equal(black - cost, p.Black);
 			Assert.Equal(corruption + 2, Instance.Country.Corruption);
 
@@ -239,6 +241,16 @@ namespace Politics.Tests
 			Assert.Equal(black - wash + 30, p.Black);
 			Assert.Equal(money + 10 + 40, p.Money);
 			Assert.True(Settings.Data.Ad1 && Settings.Data.Ad2);
+
+			// The anti-laundering law (124) takes washing off the tab while in force; repealed, it gives it back.
+			var law = new _Law(Lib.Laws[124]);
+			Instance.Country.AddLaw(law);
+			while (law.Time > 0) Turn();
+			Play.Do("call UIParty.Open Main", "call UIParty.Open Black");
+			Assert.False(Lib.UI.Game.Party.Black.WashObject.activeSelf);
+			Instance.Country.RemoveLaw(law);
+			Play.Do("call UIParty.Open Main", "call UIParty.Open Black");
+			Assert.True(Lib.UI.Game.Party.Black.WashObject.activeSelf);
 		}
 
 		[Fact]
