@@ -52,7 +52,7 @@ namespace Politics
             LawBoxes = new List<UILawBox>();
             // Sorting uses the current language's names, so the order can change when the language
             // changes.
-            foreach (_Law law in Instance.Country.Constitution.OrderBy(x => Language.Laws[x.ID].Name))
+            foreach (_Law law in Window.Country.Constitution.OrderBy(x => Language.Laws[x.ID].Name))
             {
                 UILawBox box = Lib.Pool.Laws.Take(LawDirectory).GetComponent<UILawBox>();
                 box.Mode = 1;

@@ -37,7 +37,7 @@ namespace Politics
                 }
             }
             Events = new List<UIEventBox>();
-            foreach (_Event data in Instance.Country.Events)
+            foreach (_Event data in Window.Country.Events)
             {
                 UIEventBox box = Instantiate(Lib.Prefab.EventBox, EventDirectory, false);
                 // Mode 2 selects how the event box renders in this tab.

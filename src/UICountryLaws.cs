@@ -50,7 +50,7 @@ namespace Politics
         }
         protected override IEnumerator RefreshRoutine()
         {
-            laws = Instance.Country.Ordinary.OrderBy(x => Language.Laws[x.ID].Name).ToList();
+            laws = Window.Country.Ordinary.OrderBy(x => Language.Laws[x.ID].Name).ToList();
             for (int i = 0; i < laws.Count; i++)
             {
                 box = Lib.Pool.Laws.Take(LawDirectory).GetComponent<UILawBox>();

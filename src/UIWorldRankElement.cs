@@ -83,6 +83,8 @@ namespace Politics
                     // FirstOrDefault yields null if no parameter matches parameterID, so reading
                     // .Sprite then throws.
                     HappinessValueIcon.sprite = Lib.Parameters.FirstOrDefault(x => x.ID == Instance.World.parameterID).Sprite;
+                    // Hidden first, so a supply that has fallen to zero shows no figure.
+                    Happiness.SetActive(false);
 
                     // Me.
                     if (Instance.Country == Country)

@@ -72,6 +72,18 @@ namespace Politics.Tests
 			Play.Do("call UIWorld.Open Rank");
 			Assert.Equal(Instance.World.RankPoints.Select(x => Language.Countries[x.ID]), world.Rank.Vertical.GetComponentsInChildren<UIWorldRankElement>().Select(x => x.Nation.text));
 
+			// A rival's supply of the year's parameter, as its weekly trend moves it, shows on its row; run out, the window
+			// opened again shows none.
+			var rival = Instance.World.Countries.First(x => x != Instance.Country);
+			var supply = rival.AI.Parameters.First(x => x[0] == Instance.World.parameterID);
+			supply[1] = 2;
+			Play.Do("call UIWorld.Open Happiness");
+			var row = world.Happiness.Vertical.GetComponentsInChildren<UIWorldRankElement>().Single(x => x.Country == rival);
+			Assert.Equal("2", row.HappinessValue.text);
+			supply[1] = 0;
+			Play.Do("call UIGame.ButtonWorld", "call UIGame.ButtonWorld");
+			Assert.False(row.Happiness.activeSelf);
+
 			// The past year's yearbook, with the year's changes.
 			Play.Do("call UIWorld.Open Happiness", "call UIWorld.Open Population", "call UIWorld.Open Yearbook", "call UIYearbookBox.Open");
 			var year = Instance.Country.Calendar.Years[0];
