@@ -45,10 +45,11 @@ public class UIMove {
 	}
 
 	/// <summary>
-	/// The restored values overwrite whatever SetParent adjusted while keeping the world position.
+	/// Passes false as the move does, so the local scale and rotation come back unchanged; the
+	/// restored values below set the old layout in the old parent's space.
 	/// </summary>
 	internal void Revert() {
-		o.SetParent(saveParent);
+		o.SetParent(saveParent, false);
 		o.SetSiblingIndex(savedSiblingIndex);
 		o.anchorMin = savedAnchorMin;
 		o.anchorMax = savedAnchorMax;

@@ -681,7 +681,8 @@ namespace Politics
 
 	                //MISSION - PREPARE
 	                case 48:
-	                    Instance.Game.ButtonTurn();
+	                    // Opens the week of the highlighted first calendar element.
+	                    Instance.Game.Calendar.Open (Instance.Game.Calendar.Simple.Elements [0].Week);
 	                    break;
 
 
