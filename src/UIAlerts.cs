@@ -16,6 +16,8 @@ namespace Politics
 
         [NonSerialized]
         int previewCount;
+        [NonSerialized]
+        int previewWaiting;
 
         [NonSerialized]
         internal List<UIAlertsElement> Elements;
@@ -104,18 +106,20 @@ namespace Politics
             instance.GetComponent<LayoutElement>().preferredWidth = UI.sizeAlerts;
             instance.GetComponent<RectTransform>().sizeDelta = new Vector2(UI.sizeAlerts, UI.sizeAlerts);
 
-            // When other icons are already moving, this one stays hidden for about one icon width
-            // of travel per earlier icon, so the icons arrive one after another.
-            if(previewCount > 0)
+            // When other icons are already moving or waiting, this one stays hidden for about one
+            // icon width of travel per earlier icon, so the icons arrive one after another.
+            if(previewCount + previewWaiting > 0)
             {
+                int ahead = previewCount + previewWaiting++;
                 instance.gameObject.SetActive(false);
                 float delay = 0;
-                while(delay < InstanceTransform.rect.width * previewCount)
+                while(delay < InstanceTransform.rect.width * ahead)
                 {
                     yield return null;
                     delay += Time.smoothDeltaTime * speed;
                 }
                 instance.gameObject.SetActive(true);
+                previewWaiting--;
             }
 
             previewCount++;

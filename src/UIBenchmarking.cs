@@ -25,9 +25,9 @@ namespace Politics
 				case _Mode.Mobile:
 					// Mobile goes straight back to the main menu and resets the game instance once
 					// the move ends.
-					UI.Navigation.Move (new UIWindow[] { Lib.UI.Game }, UI.Direction.BACK, new UIWindow[] { Lib.UI.Main }, () => {
+					UI.Navigation.Move (new UIWindow[] { Lib.UI.Game }, UI.Direction.BACK, new UIWindow[] { Lib.UI.Main }, null, () => {
 						Instance.Reset ();
-					}, null);
+					});
 				break;
 				case _Mode.Desktop:
 					// Desktop also restores the system and overlay windows; sibling indices keep

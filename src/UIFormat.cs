@@ -25,12 +25,12 @@ public class UIFormat : MonoBehaviour {
 		// which then becomes an empty text element.
 		List<string> SplitText = Regex.Split(text, @"\s").ToList();
 		// For languages that subdivide, tokens are cut into chunks of at most 7 characters, e.g. a
-		// 16-character token becomes 7, 7 and 2.
+		// 16-character token becomes 7, 7 and 2; '$' markers stay whole.
 		if (Language.Current.Subdivide) {
 			List<string> SubdivisionText = new List<string>();
 			foreach(string String in SplitText) {
 				string S = String;
-				while(S.Length > 7) {
+				while(S.Length > 7 && S[0] != '$') {
 					SubdivisionText.Add(S.Substring(0, 7));
 					S = S.Remove(0, 7);
 				}

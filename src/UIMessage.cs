@@ -79,6 +79,10 @@ namespace Politics
                     PersonName.text = candidate.Name;
                     PersonIcon.sprite = candidate.Sprite;
 
+                    Party.SetActive(true);
+                    PartyName.text = party.Name;
+                    PartyIcon.sprite = party.ColorData.Party;
+
                     break;
 
                 #region Overthrown

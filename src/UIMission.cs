@@ -101,8 +101,8 @@ namespace Politics
             if (Mission.Money > 0 || Mission.Black > 0)
             {
                 Reward.SetActive(true);
-                RewardText.text = Language.System.Reward;
-                RewardText.font = Language.Bold;
+                RewardName.text = Language.System.Reward;
+                RewardName.font = Language.Bold;
             }
             else
             {

@@ -35,12 +35,15 @@ namespace Politics
             // ideology.
             Ideology[0].sprite = Party.Ideologies.OrderByDescending(x => x.Number).FirstOrDefault().Data.Sprite;
 
-            // The second icon is only switched on here and is never switched off, so a reused
-            // element can keep an old second icon.
+            // The second icon shows only for a party with a second ideology.
             if (Party.Ideologies.Count > 1)
             {
                 Ideology[1].gameObject.SetActive(true);
                 Ideology[1].sprite = Party.Ideologies.OrderByDescending(x => x.Number).ToList()[1].Data.Sprite;
+            }
+            else
+            {
+                Ideology[1].gameObject.SetActive(false);
             }
 
 

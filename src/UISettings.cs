@@ -64,6 +64,8 @@ namespace Politics {
 			SoundToggle.isOn			= Settings.Data.Sound;
 			switch (UI.ModeReference) {
 				case _Mode.Mobile :
+					HintToggle.gameObject.SetActive(true);
+					SoundToggle.gameObject.SetActive(true);
 					VibrationToggle.gameObject.SetActive(true);
 					VibrationToggle.isOn= Settings.Data.Vibration;
 					Description.SetActive(false);

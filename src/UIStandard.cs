@@ -170,9 +170,9 @@ namespace Politics
 
         public void OnEditEnd()
         {
-            // int.Parse throws on empty or non-numeric text here; in-range years pass through
+            // Empty or non-numeric text becomes the first year; in-range years pass through
             // unchanged.
-            if (int.Parse(TimeInput.text) < Instance.minYear)
+            if (!int.TryParse(TimeInput.text, out _) || int.Parse(TimeInput.text) < Instance.minYear)
             {
                 TimeInput.text = Instance.minYear.ToString();
             }
