@@ -256,7 +256,8 @@ namespace Politics
             // holds that same object and checks Run each frame.
             if (SavedTransforms.Any(x => x.rt == rt))
             {
-                SavedTransforms.Find(x => x.rt == rt).Run = false;
+                foreach (var data in SavedTransforms.FindAll(x => x.rt == rt))
+                    data.Run = false;
                 SavedTransforms.RemoveAll(x => x.rt == rt);
             }
         }
@@ -375,8 +376,8 @@ namespace Politics
 
                 string login = "feedback@gamestudio.example", password = "<SMTP_PASSWORD>";
 
-                System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
-                System.Net.Mail.SmtpClient SmtpServer = new System.Net.Mail.SmtpClient("smtp.gmail.com");
+                using System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
+                using System.Net.Mail.SmtpClient SmtpServer = new System.Net.Mail.SmtpClient("smtp.gmail.com");
 
                 mail.From = new System.Net.Mail.MailAddress(login);
                 mail.To.Add(login);
@@ -415,8 +416,8 @@ namespace Politics
 
         internal static void ReportComplete(string text, params string[] files)
         {
-            // Only one report is in flight at a time; the flag is cleared only in the send
-            // callback, both on success and failure.
+            // Only one report is in flight at a time; the flag is cleared when the report can't be
+            // made, and in the send callback, both on success and failure.
             if (reportSending)
                 return;
 
@@ -432,28 +433,39 @@ namespace Politics
             reportSending = true;
             UnityUserReporting.CurrentClient.CreateUserReport((br) =>
             {
-                foreach (var value in files)
+                try
                 {
-                    // The attachment name is taken from the file name and the content is read
-                    // whole into memory; a missing file throws inside the callback.
-                    br.Attachments.Add(new UserReportAttachment(Path.GetFileName(value), Path.GetFileName(value), Path.GetFileNameWithoutExtension(value), File.ReadAllBytes(value)));
+                    foreach (var value in files)
+                    {
+                        // The attachment name is taken from the file name and the content is read
+                        // whole into memory; a missing file fails the report.
+                        br.Attachments.Add(new UserReportAttachment(Path.GetFileName(value), Path.GetFileName(value), Path.GetFileNameWithoutExtension(value), File.ReadAllBytes(value)));
+                    }
+
+                    br.Dimensions.Add(new UserReportNamedValue("game_build", Main.Build.Version.ToString()));
+                    br.Dimensions.Add(new UserReportNamedValue("game_distribution", Main.Build.Distribution.ToString()));
+                    br.Dimensions.Add(new UserReportNamedValue("game_status", Main.Build.Status.ToString()));
+                    br.Dimensions.Add(new UserReportNamedValue("game_store", Main.Build.Store.ToString()));
+                    br.Dimensions.Add(new UserReportNamedValue("game_platform", Application.platform.ToString()));
+                    // First throws if no language matches the saved language ID.
+                    br.Dimensions.Add(new UserReportNamedValue("settings_language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
+
+                    br.Fields.Add(new UserReportNamedValue("Version", Main.FullVersion.ToString()));
+                    br.Fields.Add(new UserReportNamedValue("Distribution", Main.Build.Distribution.ToString()));
+                    br.Fields.Add(new UserReportNamedValue("Status", Main.Build.Status.ToString()));
+                    br.Fields.Add(new UserReportNamedValue("Store", Main.Build.Store.ToString()));
+                    br.Fields.Add(new UserReportNamedValue("Language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
+
+                    br.Fields.Add(new UserReportNamedValue("Description", text));
                 }
-
-                br.Dimensions.Add(new UserReportNamedValue("game_build", Main.Build.Version.ToString()));
-                br.Dimensions.Add(new UserReportNamedValue("game_distribution", Main.Build.Distribution.ToString()));
-                br.Dimensions.Add(new UserReportNamedValue("game_status", Main.Build.Status.ToString()));
-                br.Dimensions.Add(new UserReportNamedValue("game_store", Main.Build.Store.ToString()));
-                br.Dimensions.Add(new UserReportNamedValue("game_platform", Application.platform.ToString()));
-                // First throws if no language matches the saved language ID.
-                br.Dimensions.Add(new UserReportNamedValue("settings_language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
-
-                br.Fields.Add(new UserReportNamedValue("Version", Main.FullVersion.ToString()));
-                br.Fields.Add(new UserReportNamedValue("Distribution", Main.Build.Distribution.ToString()));
-                br.Fields.Add(new UserReportNamedValue("Status", Main.Build.Status.ToString()));
-                br.Fields.Add(new UserReportNamedValue("Store", Main.Build.Store.ToString()));
-                br.Fields.Add(new UserReportNamedValue("Language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
-
-                br.Fields.Add(new UserReportNamedValue("Description", text));
+                catch (Exception e)
+                {
+                    Log.EDITOR(e.Message);
+                    reportSending = false;
+                    Main.Engine.StopAnimation(Politics.Lib.UI.Feedback.SendImage.rectTransform);
+                    Politics.Lib.UI.Feedback.SendImage.sprite = Politics.Lib.UI.Feedback.ErrorSprite;
+                    return;
+                }
 
 
                 UnityUserReporting.CurrentClient.SendUserReport(br, (uploadProgress, downloadProgress) =>
