@@ -222,7 +222,6 @@ namespace Politics
                     Date = (DateTime)info.GetValue("LastDateTime", typeof(DateTime));
                     DateOrigin = (DateTime)info.GetValue("StartDateTime", typeof(DateTime));
                     Directory = Instance.Path + ID + ".locgame";
-                    Instance.Saves.Add(this);
                 }
                 if (Build > 4000)
                 {
@@ -398,7 +397,7 @@ namespace Politics
                             {
                                 try
                                 {
-                                    BinaryFormatter b = new BinaryFormatter();
+                                    BinaryFormatter b = new BinaryFormatter { Binder = new Statistics.StatisticsBinder() };
                                     _Data data = (_Data)b.Deserialize(stream);
                                     if (data.Version < 7)
                                     {

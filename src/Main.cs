@@ -553,6 +553,8 @@ namespace Politics
             Data.Build = Main.Build.Version;
             _Thread.Run(delegate ()
             {
+                try
+                {
                 bool File = false;
                 using (var fs = System.IO.File.Open(PathTemp, System.IO.FileMode.Create))
                 {
@@ -568,8 +570,11 @@ namespace Politics
                     }
                     System.IO.File.Copy(PathTemp, Path, true);
                 }
-
+                }
+                finally
+                {
                 RSave = false;
+                }
             });
         }
 
@@ -581,7 +586,7 @@ namespace Politics
                 {
                 try
                 {
-                    Data = (_Data)(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter()).Deserialize(fs);
+                    Data = (_Data)(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Statistics.StatisticsBinder() }).Deserialize(fs);
 
                     if (Data.Build < 5060) Data.Achievements = true;
                     if (Data.Build < 5064) Data.Controls = 0;

@@ -43,6 +43,10 @@ namespace Politics
             {
                 bool flag = false;
 
+                // A hidden file can't be opened with Create nor overwritten by a copy on Windows.
+                if (File.Exists(PathTemp))
+                    File.SetAttributes(PathTemp, FileAttributes.Normal);
+
                 using (FileStream stream = File.Open(PathTemp, FileMode.Create))
                 {
                     new BinaryFormatter().Serialize(stream, Data);
@@ -55,7 +59,7 @@ namespace Politics
                     File.SetAttributes(PathTemp, FileAttributes.Hidden);
 
                     if (File.Exists(Path))
-                        File.SetAttributes(Path, FileAttributes.Hidden);
+                        File.SetAttributes(Path, FileAttributes.Normal);
 
                     File.Copy(PathTemp, Path, true);
                 }
@@ -71,7 +75,7 @@ namespace Politics
                 {
                     try
                     {
-                        Data = (_Data)new BinaryFormatter().Deserialize(stream);
+                        Data = (_Data)new BinaryFormatter { Binder = new Statistics.StatisticsBinder() }.Deserialize(stream);
 
                         if (7 > Data.Version)
                         {

@@ -92,13 +92,13 @@ namespace Politics
 
                         File.Copy(PathTemp, Path, true);
                     }
-
-                    // This is only reached on success; if the write throws, RSave stays true and
-                    // every later Save in this session returns early.
-                    RSave = false;
                 } catch (System.Exception ex)
                 {
                     Log.ERROR(42,ex);
+                }
+                finally
+                {
+                    RSave = false;
                 }
             });
         }
@@ -122,7 +122,7 @@ namespace Politics
         internal static string Path { get { return Main.PersistentPath + "/statistics.locstatistics"; } }
         internal static string PathTemp { get { return Main.PersistentPath + "/Temp//statistics.locstatistics"; } }
 
-        sealed class StatisticsBinder : SerializationBinder
+        internal sealed class StatisticsBinder : SerializationBinder
         {
             /// <summary>
             /// Assembly.Load runs on the name stored in the file, so every type must pass IsAllowed
@@ -132,7 +132,7 @@ namespace Politics
             {
                 Type type = Assembly.Load(assemblyName).GetType(typeName, true);
                 if(!IsAllowed(type))
-                    throw new SerializationException("Unexpected type in statistics file: " + typeName);
+                    throw new SerializationException("Unexpected type in file: " + typeName);
                 return type;
             }
 
@@ -296,10 +296,9 @@ namespace Politics
             {
                 if(Elements.Any(delegate(List<int> x){ return x[0] == id; })) 
                 {
-                    // A new id starts at 1 no matter what add is; later calls add the full amount.
                     Elements.Find(x => x[0] == id)[1] += add;
                 } else
-                    Elements.Add(new List<int>{ id, 1});
+                    Elements.Add(new List<int>{ id, add});
             }
 
             internal void Remove(int id, int remove)

@@ -47,8 +47,9 @@ namespace Politics.Tests
 		public void SettingsAreKeptAcrossRestart()
 		{
 			Play.Boot();
-			Written("call UIMain.ButtonSettings", "call UIGeneral.HintsToggle.set_isOn False",
-				"call UISettingsDesktop.ButtonVideo", "call UIVideo.RemoveResolution", "call UIVideo.FullscreenToggle.set_isOn False",
+			Play.Do("call UIMain.ButtonSettings");
+			WithoutTemp("call UIGeneral.HintsToggle.set_isOn False");
+			Written("call UISettingsDesktop.ButtonVideo", "call UIVideo.RemoveResolution", "call UIVideo.FullscreenToggle.set_isOn False",
 				"call UIVideo.VSyncToggle.set_isOn True", "call UIVideo.RemoveQuality", "call UIVideo.RemoveAntialising", "call UIVideo.AddScale",
 				"call UISettingsDesktop.ButtonAudio", "call UIAudio.RemoveVolume",
 				"call UISettingsDesktop.ButtonControls", "call UIControls.StartInput 0", "K");
@@ -97,6 +98,7 @@ namespace Politics.Tests
 			Play.Do("call UIMain.ButtonStatistics");
 			var window = Lib.UI.Statistics;
 			Assert.Equal(("1", "1"), (window.TotalTurnsNumber.text, window.GamesPlayedValue.text));
+			WithoutTemp("call UIStatistics.ButtonReset");
 			Play.Do("call UIStatistics.ButtonReset");
 			Written();
 			Assert.Equal(("0", "0"), (window.TotalTurnsNumber.text, window.GamesPlayedValue.text));
@@ -159,6 +161,11 @@ namespace Politics.Tests
 		public void FeedbackMailsOrReportsWithTheFiles()
 		{
 			Play.Standard();
+			// A report whose file is gone fails, and lets the next one go.
+			Play.Do(Console("wipe savegame", "send save"));
+			Play.Until(() => !Engine.reportSending);
+			Assert.Same(Lib.UI.Feedback.ErrorSprite, Lib.UI.Feedback.SendImage.sprite);
+			Play.Do("call UIGeneral.DebugToggle.set_isOn False", "call UISettingsDesktop.Back", "call UIPause.Resume");
 			Turn();
 			Play.Do("Escape", "call UIPause.Feedback", "call UIFeedback.InputField.Select", "type Menu note", "call UIFeedback.ButtonSend");
 			Assert.Contains(Play.Output, x => x.StartsWith("mailto:"));
@@ -216,6 +223,19 @@ namespace Politics.Tests
 		{
 			Play.Do(lines);
 			Wait(() => !Play.Saving());
+		}
+
+		/// <summary>
+		/// Runs the line with the temp folder gone, so that its background write fails, then brings the folder back.
+		/// </summary>
+		static void WithoutTemp(string line)
+		{
+			var temp = Path.Combine(Play.Data, "Temp");
+			Play.Written();
+			Directory.Delete(temp, true);
+			Commands.Run(line);
+			Wait(() => Play.Output.Any(x => x.Contains("DirectoryNotFoundException")));
+			Directory.CreateDirectory(temp);
 		}
 
 		static void Wait(Func<bool> done)
