@@ -170,7 +170,7 @@ namespace Politics
             var l = new List<_Element>();
             // Walks backwards through the start week's own year only, stopping once count matches
             // are found.
-            for (int y = start.ID; y > 0; y--)
+            for (int y = start.ID - 1; y >= 0; y--)
                 if (start.Year.Weeks[y].Element is T)
                 {
                     l.Add(start.Year.Weeks[y].Element);

@@ -272,6 +272,13 @@ namespace Politics.Tests
 			Assert.Single(Instance.Country.Calendar.GetNextWeeks(), x => x.Element is _Election);
 			Assert.True(Instance.Country.Calendar.GetNextWeeks().Single(x => x.Element is _VotePerson).Turn >= week.Turn + 2);
 
+			// One may be called in the year's last week too (cleared of what the year planned there).
+			var last = Instance.Country.Calendar.Year.Weeks.Last();
+			last.Element = null;
+			Open(last);
+			Play.Do("call UICalendarWindow.PrepareElection 0", "Return");
+			Assert.IsType<_Election>(last.Element);
+
 			// A state of emergency (law 84, passed as the console's key 60 passes it) cancels them and bars an early one.
 			Instance.Country.AddLaw(new _Law(Lib.Laws[84]));
 			Open();
