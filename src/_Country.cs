@@ -2332,9 +2332,7 @@ namespace Politics
                             Citizens.Add(new _Citizen(age, Instance.World.mainIdeologyID));
                             return;
                     }
-                    // Here the ideology ID is taken from a random list index, unlike the other
-                    // branches, which use an ID.
-                    Citizens.Add(new _Citizen(age, Ideologies.RandomIndex()));
+                    Citizens.Add(new _Citizen(age, Ideologies.Random().ID));
                     return;
                 default:
                     switch (_Random.Probability(0.2f))

@@ -200,8 +200,8 @@ namespace Politics
                         break;
                     }
                     // A first party short of a majority is given half the seats rounded up, e.g.
-                    // 101 seats gives 51; the rest are shared among all parties above the
-                    // threshold.
+                    // 101 seats gives 51; the rest are shared among the other parties above the
+                    // threshold, by their share of the votes left without the first party's.
                     bonusFirstPass = (int)_Math.RoundUp(seatsNumber * 0.5f);
                     remainingSeats = seatsNumber - bonusFirstPass;
                     foreach (_Party p in PartiesAbove)
@@ -212,14 +212,14 @@ namespace Politics
                         }
                         else
                         {
-                            int seat = (int)_Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
+                            int seat = (int)_Math.RoundDown((remainingSeats / (totalPercentage - firstParty.Voters)) * p.Voters);
                             results.First(x => x[0] == p.ID)[2] += seat;
                         }
                     }
                     bonusPassed = true;
-                    // Deducted after the seats are assigned, so it changes only oneSeat used for
-                    // rounding, not the shares above.
-                    totalPercentage = totalPercentage-50;
+                    // The first party's votes are deducted here too, so oneSeat used for rounding
+                    // matches the shares above.
+                    totalPercentage = totalPercentage-firstParty.Voters;
                     break;
 
                 case 54:

@@ -147,6 +147,55 @@ namespace Politics.Tests
 			Assert.Equal(fundraise.Data.Find(x => x.Party == Instance.Party).Value, Instance.Party.MoneyFundraise);
 		}
 
+		[Fact]
+		public void NewbornsHoldTheCountrysIdeologies()
+		{
+			Play.Standard();
+			// 200 newborns, as the developer console's key 72 adds them, drawn from a seeded source.
+			_Random.Value = new System.Random(1);
+			for (int i = 0; i < 200; i++) Instance.Country.AddCitizenRandom();
+			Play.Do("call UIGame.ButtonTurn");
+			Idle();
+			// The population tab's ideologies count every citizen.
+			Assert.Equal(Instance.Country.Population, Instance.Country.Ideologies.Sum(x => x.Number));
+		}
+
+		[Fact]
+		public void MajorityBonusGivesTheWinnerHalfTheSeatsAndTheOthersTheirShareOfTheRest()
+		{
+			Play.Standard();
+			// Half the seats for the winner (law 123, amendment 53), as a passed amendment leaves it.
+			var law = new _Law(Lib.Laws[123]);
+			law.Amendments[0] = new _Amendment(Lib.Amendments[52]);
+			Instance.Country.AddLaw(law);
+			var election = (_Election)Instance.Country.Calendar.Year.Weeks.First(x => x.Element is _Election).Element;
+			while (Instance.Turn < election.Turn)
+			{
+				Play.Do("Return");
+				Idle();
+				if (Window && Window.currentPage && Window.currentPage.ID == 2 && !Window.Week.Element.Checked)
+				{
+					Play.Do("Alpha1");
+					Idle();
+				}
+			}
+			Assert.Equal(53, Instance.Country.CheckAmendment(123));
+			// The votes of the week: a winner short of a majority, every party above any threshold.
+			var shares = new[] { 45f, 25, 10, 10, 10 };
+			var parties = Instance.Country.PartiesActive;
+			Assert.Equal(shares.Length, parties.Count);
+			for (int i = 0; i < shares.Length; i++) parties[i].Voters = shares[i];
+			Play.Do("Return");
+			Idle();
+
+			Assert.True(election.Checked);
+			var first = election.Data.Single(x => x.Percent == 45);
+			var rest = election.Seats - first.Lawmakers;
+			Assert.Equal((election.Seats + 1) / 2, first.Lawmakers);
+			// Each other party's seats round its share of the remaining seats, as the votes without the winner's give it.
+			Assert.All(election.Data.Where(x => x != first), x => Assert.True(Math.Abs(x.Lawmakers - rest * x.Percent / 55) < 1, x.Percent + "%: " + x.Lawmakers + " of " + rest));
+		}
+
 		/// <summary>
 		/// What `call` names for the calendar strip's week of an element.
 		/// </summary>
