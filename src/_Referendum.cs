@@ -200,7 +200,7 @@ namespace Politics
                         yes += 3;
                         break;
                     case _Law._Mode.Remove:
-                        no += 3;
+                        yes += 3;
                         break;
                 }
             }
@@ -213,7 +213,7 @@ namespace Politics
                         no += 3;
                         break;
                     case _Law._Mode.Remove:
-                        yes += 3;
+                        no += 3;
                         break;
                 }
             }

@@ -253,6 +253,25 @@ namespace Politics.Tests
 			Assert.True(referendum.Checked);
 			Assert.Equal(referendum.Turnout, referendum.Yes + referendum.No);
 			Assert.Equal(referendum.Yes > referendum.No, Instance.Country.Laws.Any(x => x.ID == 5));
+
+			// A removal referendum on a law that no ideology opposes: the Transit Grant, once passed.
+			var transit = new _Law(Lib.Laws[12]);
+			Instance.Country.AddLaw(transit);
+			while (transit.Time > 0) Week();
+			week = Open();
+			Play.Do("call UICalendarWindow.PrepareReferendum 1", "call UICalendarReferendum.OpenLaws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 12) + ".Select", "call UILaw.Confirm", "Return");
+			var removal = (_Referendum)week.Element;
+			Until(week);
+			// The trends want it removed, as a poll of the laws to remove (poll 5) leaves them: that wish alone speaks for the
+			// removal, and takes it over a quarter of the votes.
+			Instance.Country.Trends.lawsApprove.Remove(12);
+			Instance.Country.Trends.lawsRemove.Clear();
+			Instance.Country.Trends.lawsRemove.Add(12);
+			Play.Do("Return");
+			Idle();
+			Assert.True(removal.Checked);
+			Assert.True(removal.Yes > removal.Turnout / 4, removal.Yes + " of " + removal.Turnout);
 		}
 
 		[Fact]
