@@ -557,10 +557,9 @@ namespace Politics
                 }
             }
             /// <summary>
-            /// Returns 0 or 1 as the party's choice, or 3 when the score falls within -4..4 or the
-            /// party has no ideologies. In Remove mode the meaning of 0 and 1 is swapped relative
-            /// to Write and Change, so a high score always favours the law as it stands in the
-            /// game.
+            /// Returns 0 (against) or 1 (for) as the party's choice, or 3 when the score falls
+            /// within -4..4 or the party has no ideologies. The score is the party's liking for
+            /// the law, so in Remove mode a high score votes against the removal.
             /// </summary>
             internal int VoteLaw(_VoteLaw vote)
             {
@@ -1196,8 +1195,9 @@ namespace Politics
                     {
                         points -= 1;
                     }
-                    // Party data preferences flip with the mode: a favoured law gains 3 when
-                    // written and loses 3 when removed, and the reverse holds for a disliked law.
+                    // Party data preferences score the law itself: a favoured law gains 3 and a
+                    // disliked law loses 3, written or removed, as the result below already
+                    // turns around for a removal.
                     switch (vote.Mode)
                     {
                         case _Law._Mode.Write:
@@ -1216,11 +1216,11 @@ namespace Politics
                             {
                                 if (Party.Data.PositiveLaws.Any(x => x.ID == vote.Law.ID))
                                 {
-                                    points -= 3;
+                                    points += 3;
                                 }
                                 if (Party.Data.NegativeLaws.Any(x => x.ID == vote.Law.ID))
                                 {
-                                    points += 3;
+                                    points -= 3;
                                 }
                                 break;
                             }
@@ -1322,10 +1322,9 @@ namespace Politics
                     {
                         int t = 0;
                         // The seat-share band picks the index into the amendment's Size array, so
-                        // Size needs at least three entries. LawmakersPercent is a 0..1 fraction
-                        // while the cut-offs are 7.5 and 15, so the comparison only ever lands in
-                        // band 0 for any share up to 100% of seats.
-                        switch (_Math.Switch(Party.LawmakersPercent, 7.5f, 15))
+                        // Size needs at least three entries. LawmakersPercent is a 0..1 fraction,
+                        // taken in percent for the cut-offs at 7.5% and 15% of seats.
+                        switch (_Math.Switch(Party.LawmakersPercent * 100, 7.5f, 15))
                         {
                             case 0:
                                 {
@@ -1393,17 +1392,17 @@ namespace Politics
                     {
                         if (vote.Mode != _Law._Mode.Remove)
                         {
-                            return 0;
+                            return 1;
                         }
-                        return 1;
+                        return 0;
                     }
                     if (points < -4)
                     {
                         if (vote.Mode != _Law._Mode.Remove)
                         {
-                            return 1;
+                            return 0;
                         }
-                        return 0;
+                        return 1;
                     }
                 }
 

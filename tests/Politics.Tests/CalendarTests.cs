@@ -141,7 +141,8 @@ namespace Politics.Tests
 			Play.Do("call UICalendarWindow.PrepareLaw 1");
 			Lawmaker();
 			Play.Do("call UICalendarLaw.OpenLaws");
-			var removed = Pick<UILawBox>(x => x.Button.interactable).Law.ID;
+			// The Public Hospitals Act, in force from the start and favoured by the People's Alliance.
+			var removed = 2;
 			Play.Do("call " + At<UILawBox>(x => x.Law.ID == removed) + ".Select", "call UILaw.Confirm");
 			cost += int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().CostMoney.text);
 			Play.Do("Return");
@@ -154,6 +155,8 @@ namespace Politics.Tests
 			Assert.Contains(Instance.Country.Laws, x => x.ID == removed);
 			Vote(repeal, "Alpha2");
 			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == removed);
+			// The People's Alliance voted to keep the law it favours.
+			Assert.Contains(2, ((_VoteLaw)repeal.Element).Data[0].Parties);
 		}
 
 		[Fact]
@@ -242,7 +245,12 @@ namespace Politics.Tests
 			Play.Standard();
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareReferendum 0", "call UICalendarReferendum.OpenLaws");
-			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select", "call UILaw.Confirm", "Return");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select");
+			// The law's window shows the parties' votes on it: the Heritage Party for the Neighbourhood Watch, which it favours.
+			var window = Pick<UILaw>(x => x.Law.ID == 5);
+			var heritage = Instance.Party.Competitors.OrderBy(x => x.ID).ToList().FindIndex(x => x.ID == 3);
+			Assert.Same(window.For3, window.PartyDirectory.GetComponentsInChildren<UILawVote>()[heritage].Vote.sprite);
+			Play.Do("call UILaw.Confirm", "Return");
 			var referendum = (_Referendum)week.Element;
 			Assert.Equal(5, referendum.Law.ID);
 			Assert.Same(Instance.Party.Leader, referendum.Person);
