@@ -772,8 +772,7 @@ namespace Politics
                                 break;
                                 case false:
                                 // Null entries left by older saves are removed from the back.
-                                // Index 0 is not visited by this loop.
-                                for (int i = Instance.Country.VotesCooldown.Count - 1; i > 0; i--)
+                                for (int i = Instance.Country.VotesCooldown.Count - 1; i >= 0; i--)
                                 {
                                     switch (Instance.Country.VotesCooldown[i] == null)
                                     {
@@ -975,9 +974,9 @@ namespace Politics
         }
     internal void StopAnimation()
         {
-            // RRoutine is not reset to null here, so StartAnimation will not start the routine
-            // again after a stop.
+            // RRoutine is reset, so StartAnimation starts the routine again after a stop.
             Main.Engine.StopCoroutine(RRoutine);
+            RRoutine = null;
         }
     internal int BudgetBalance
         {
@@ -3282,9 +3281,9 @@ namespace Politics
         internal void Initialize(_Country c)
             {
                 Country = c;
-                // AI countries take real parties active in the start year. Unlike the player's
-                // country, an end year of 0 is excluded here.
-                foreach (_Party p in Politics.Parties.All.Where(x => x.Data.Country.ID == Country.ID && x.Type == _Party._Type.Real && x.Data.Time.startYear <= Instance.Data.startYear && x.Data.Time.endYear >= Instance.Data.startYear).ToList().DeepCloneReflection())
+                // AI countries take real parties active in the start year. As for the player's
+                // country, an end year of 0 means the party never ends.
+                foreach (_Party p in Politics.Parties.All.Where(x => x.Data.Country.ID == Country.ID && x.Type == _Party._Type.Real && x.Data.Time.startYear <= Instance.Data.startYear && (x.Data.Time.endYear >= Instance.Data.startYear || x.Data.Time.endYear == 0)).ToList().DeepCloneReflection())
                 {
                     Country.Parties.Add(p);
                     p.Initialize(Country);

@@ -293,7 +293,10 @@ namespace Politics {
 			Settings.Data.Ad2 = false;
 			Settings.Save();
 
-			TEndYearStatistics.Start();
+			// The year's statistics are in before the week's statistics thread saves them.
+			var year = TEndYearStatistics;
+			year.Start();
+			year.Join();
 		}
 		void EndYearPoints() {
 			// The leader gains a point here and another in the loop below. Example: 7 countries
