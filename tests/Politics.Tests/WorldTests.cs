@@ -15,8 +15,9 @@ namespace Politics.Tests
 			{
 				Play.Standard();
 				Play.Do("hold Return");
-				// Return goes on past the week's calendar entry, key 1 votes where a vote waits.
-				for (int i = 0; i < 500 && Instance.Data.Turn < 53; i++) { Play.Do("Return", "Alpha1"); Play.Frames(10); }
+				// Return goes on past the week's calendar entry, key 1 votes where a vote waits; past the year, until a
+				// research is under way (a finished one leaves none until the vote on the next).
+				for (int i = 0; i < 500 && (Instance.Data.Turn < 53 || Instance.Country.ResearchCurrent == null); i++) { Play.Do("Return", "Alpha1"); Play.Frames(10); }
 				Play.Do("release Return");
 				Play.Until(() => Instance.RTurn == null);
 				Assert.True(Instance.Data.Turn >= 53);
