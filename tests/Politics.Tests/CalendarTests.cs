@@ -160,7 +160,8 @@ namespace Politics.Tests
 			Play.Do("call UICalendarWindow.PrepareLaw 1");
 			Lawmaker();
 			Play.Do("call UICalendarLaw.OpenLaws");
-			var removed = Pick<UILawBox>(x => x.Button.interactable).Law.ID;
+			// The Public Hospitals Act, in force from the start and favoured by the People's Alliance.
+			var removed = 2;
 			Play.Do("call " + At<UILawBox>(x => x.Law.ID == removed) + ".Select", "call UILaw.Confirm");
 			cost += int.Parse(Window.currentPage.GetComponent<UICalendarLaw>().CostMoney.text);
 			Play.Do("Return");
@@ -173,6 +174,8 @@ namespace Politics.Tests
 			Assert.Contains(Instance.Country.Laws, x => x.ID == removed);
 			Vote(repeal, "Alpha2");
 			Assert.DoesNotContain(Instance.Country.Laws, x => x.ID == removed);
+			// The People's Alliance voted to keep the law it favours.
+			Assert.Contains(2, ((_VoteLaw)repeal.Element).Data[0].Parties);
 		}
 
 		[Fact]
@@ -261,7 +264,12 @@ namespace Politics.Tests
 			Play.Standard();
 			var week = Open();
 			Play.Do("call UICalendarWindow.PrepareReferendum 0", "call UICalendarReferendum.OpenLaws");
-			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select", "call UILaw.Confirm", "Return");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 5) + ".Select");
+			// The law's window shows the parties' votes on it: the Heritage Party for the Neighbourhood Watch, which it favours.
+			var window = Pick<UILaw>(x => x.Law.ID == 5);
+			var heritage = Instance.Party.Competitors.OrderBy(x => x.ID).ToList().FindIndex(x => x.ID == 3);
+			Assert.Same(window.For3, window.PartyDirectory.GetComponentsInChildren<UILawVote>()[heritage].Vote.sprite);
+			Play.Do("call UILaw.Confirm", "Return");
 			var referendum = (_Referendum)week.Element;
 			Assert.Equal(5, referendum.Law.ID);
 			Assert.Same(Instance.Party.Leader, referendum.Person);
@@ -272,6 +280,25 @@ namespace Politics.Tests
 			Assert.True(referendum.Checked);
 			Assert.Equal(referendum.Turnout, referendum.Yes + referendum.No);
 			Assert.Equal(referendum.Yes > referendum.No, Instance.Country.Laws.Any(x => x.ID == 5));
+
+			// A removal referendum on a law that no ideology opposes: the Transit Grant, once passed.
+			var transit = new _Law(Lib.Laws[12]);
+			Instance.Country.AddLaw(transit);
+			while (transit.Time > 0) Week();
+			week = Open();
+			Play.Do("call UICalendarWindow.PrepareReferendum 1", "call UICalendarReferendum.OpenLaws");
+			Play.Do("call " + At<UILawBox>(x => x.Law.ID == 12) + ".Select", "call UILaw.Confirm", "Return");
+			var removal = (_Referendum)week.Element;
+			Until(week);
+			// The trends want it removed, as a poll of the laws to remove (poll 5) leaves them: that wish alone speaks for the
+			// removal, and takes it over a quarter of the votes.
+			Instance.Country.Trends.lawsApprove.Remove(12);
+			Instance.Country.Trends.lawsRemove.Clear();
+			Instance.Country.Trends.lawsRemove.Add(12);
+			Play.Do("Return");
+			Idle();
+			Assert.True(removal.Checked);
+			Assert.True(removal.Yes > removal.Turnout / 4, removal.Yes + " of " + removal.Turnout);
 		}
 
 		[Fact]
@@ -290,6 +317,13 @@ namespace Politics.Tests
 			// It replaces the elections and person votes planned after it; the person vote follows it.
 			Assert.Single(Instance.Country.Calendar.GetNextWeeks(), x => x.Element is _Election);
 			Assert.True(Instance.Country.Calendar.GetNextWeeks().Single(x => x.Element is _VotePerson).Turn >= week.Turn + 2);
+
+			// One may be called in the year's last week too (cleared of what the year planned there).
+			var last = Instance.Country.Calendar.Year.Weeks.Last();
+			last.Element = null;
+			Open(last);
+			Play.Do("call UICalendarWindow.PrepareElection 0", "Return");
+			Assert.IsType<_Election>(last.Element);
 
 			// A state of emergency (law 84, passed as the console's key 60 passes it) cancels them and bars an early one.
 			Instance.Country.AddLaw(new _Law(Lib.Laws[84]));
