@@ -172,11 +172,11 @@ namespace Politics
         {
             // Empty or non-numeric text becomes the first year; in-range years pass through
             // unchanged.
-            if (!int.TryParse(TimeInput.text, out _) || int.Parse(TimeInput.text) < Instance.minYear)
+            if (!int.TryParse(TimeInput.text, out int year) || year < Instance.minYear)
             {
                 TimeInput.text = Instance.minYear.ToString();
             }
-            else if (int.Parse(TimeInput.text) > Instance.maxYear)
+            else if (year > Instance.maxYear)
             {
                 TimeInput.text = Instance.maxYear.ToString();
             }

@@ -294,9 +294,7 @@ namespace Politics {
 			Settings.Save();
 
 			// The year's statistics are in before the week's statistics thread saves them.
-			var year = TEndYearStatistics;
-			year.Start();
-			year.Join();
+			EndYearStatistics();
 		}
 		void EndYearPoints() {
 			// The leader gains a point here and another in the loop below. Example: 7 countries
@@ -321,7 +319,6 @@ namespace Politics {
 			Yearbooks.Last().Release();
 			Yearbooks.Add(new _Yearbook(Instance.Country.Calendar.Years[Instance.Year-1]));
 		}
-		Thread TEndYearStatistics => new Thread(EndYearStatistics);
 		void EndYearStatistics() {
 			_Analytics.Add("game_years");
 			// Year has already advanced, so case 2 marks one completed year, case 4 three, and so
