@@ -42,7 +42,7 @@ namespace Politics
 				{
 					try
 					{
-						var f = new BinaryFormatter { Binder = new Statistics.StatisticsBinder() };
+						var f = new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() };
 						Data = (_Data)f.Deserialize(stream);
 
 						if(Data.Version < 7)

@@ -397,7 +397,7 @@ namespace Politics
                             {
                                 try
                                 {
-                                    BinaryFormatter b = new BinaryFormatter { Binder = new Statistics.StatisticsBinder() };
+                                    BinaryFormatter b = new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() };
                                     _Data data = (_Data)b.Deserialize(stream);
                                     if (data.Version < 7)
                                     {

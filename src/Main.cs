@@ -586,7 +586,7 @@ namespace Politics
                 {
                 try
                 {
-                    Data = (_Data)(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Statistics.StatisticsBinder() }).Deserialize(fs);
+                    Data = (_Data)(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }).Deserialize(fs);
 
                     if (Data.Build < 5060) Data.Achievements = true;
                     if (Data.Build < 5064) Data.Controls = 0;

@@ -75,7 +75,7 @@ namespace Politics
                 {
                     try
                     {
-                        Data = (_Data)new BinaryFormatter { Binder = new Statistics.StatisticsBinder() }.Deserialize(stream);
+                        Data = (_Data)new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }.Deserialize(stream);
 
                         if (7 > Data.Version)
                         {

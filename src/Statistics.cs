@@ -33,7 +33,7 @@ namespace Politics
                     {
                         // The binder limits which types the file may name before any object is
                         // built; a rejected type throws and falls into the reset below.
-                        Data = (_Data) new BinaryFormatter { Binder = new StatisticsBinder() }.Deserialize(file);
+                        Data = (_Data) new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize(file);
 
                         // Raising DataVersion throws away every save written with a lower number.
                         if(Data.Version < DataVersion)
@@ -122,7 +122,7 @@ namespace Politics
         internal static string Path { get { return Main.PersistentPath + "/statistics.locstatistics"; } }
         internal static string PathTemp { get { return Main.PersistentPath + "/Temp//statistics.locstatistics"; } }
 
-        internal sealed class StatisticsBinder : SerializationBinder
+        internal sealed class AllowedTypesBinder : SerializationBinder
         {
             /// <summary>
             /// Assembly.Load runs on the name stored in the file, so every type must pass IsAllowed
