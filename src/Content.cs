@@ -45,7 +45,7 @@ namespace Politics
 						var f = new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() };
 						Data = (_Data)f.Deserialize(stream);
 
-						if(Data.Version < 7)
+						if(Data.Version < Main.contentVersion)
 						{
 							Log.WARNING("PARTIES MANUAL RESET");
 							Create();
@@ -75,7 +75,7 @@ namespace Politics
 		internal static void Create()
 		{
 			Data = new _Data();
-			Data.Version   = 7;
+			Data.Version   = Main.contentVersion;
 			Data.Build     = Main.Build.Version;
 			Data.Parties   = new List<_Party>();
 			Data.Countries = new List<_Country>();

@@ -89,7 +89,7 @@ namespace Politics
             internal void Initialize()
             {
                 ID = GetID();
-                Version = 7;
+                Version = Main.savegameVersion;
                 DateOrigin = Engine.currentTime;
                 Turn = 1;
                 switch (Mode)
@@ -316,7 +316,7 @@ namespace Politics
                     return;
                 }
                 data.Type = type;
-                data.Version = 7;
+                data.Version = Main.savegameVersion;
                 data.Build = Main.Build.Version;
                 data.Date = Engine.currentTime;
                 data.Distribution = _Distribution.Full;
@@ -399,7 +399,7 @@ namespace Politics
                                 {
                                     BinaryFormatter b = new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() };
                                     _Data data = (_Data)b.Deserialize(stream);
-                                    if (data.Version < 7)
+                                    if (data.Version < Main.savegameVersion)
                                     {
                                         Log.WARNING("SAVEGAME MANUAL RESET");
                                         File.Delete(array[i]);

@@ -17,7 +17,7 @@ namespace Politics
     {
         internal static _Data Data;
         static bool RSave = false;
-        const int DataVersion = 3;
+        const int DataVersion = Main.statisticsVersion;
 
         /// <summary>
         /// A missing file, a file that fails to deserialize, or one older than DataVersion all end

@@ -25,7 +25,7 @@ public class Version {
 				try {
 					Data = (_Data)new BinaryFormatter {Binder = new _DataBinder()}.Deserialize(file);
 
-					if (20 > Data.Game) {
+					if (Main.gameVersion > Data.Game) {
 						Log.WARNING("COMPLETE TRIGGERED WIPE");
 						Wipe();
 					}
@@ -64,7 +64,7 @@ public class Version {
 	}
 
 	public static void Save() {
-		Data = new _Data {Game = 20};
+		Data = new _Data {Game = Main.gameVersion};
 		using (var file = File.Open(Path, FileMode.OpenOrCreate))
 			new BinaryFormatter().Serialize(file, Data);
 	}
