@@ -29,8 +29,7 @@ namespace Politics
 			_Thread.Run(() => {
 			using(var stream = File.Open(Path, FileMode.Create))
 			{
-				var f = new BinaryFormatter();
-				f.Serialize(stream, Data);
+				new BinaryFormatter().Serialize(stream, Data);
 			}
 			});
 		}
@@ -42,8 +41,7 @@ namespace Politics
 				{
 					try
 					{
-						var f = new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() };
-						Data = (_Data)f.Deserialize(stream);
+						Data = (_Data)new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }.Deserialize(stream);
 
 						if(Data.Version < Main.contentVersion)
 						{

@@ -395,7 +395,7 @@ namespace Politics
                 SmtpServer.UseDefaultCredentials = false;
                 SmtpServer.EnableSsl = true;
                 SmtpServer.Timeout = 20000;
-                SmtpServer.Credentials = new System.Net.NetworkCredential(login, password) as System.Net.ICredentialsByHost;
+                SmtpServer.Credentials = new System.Net.NetworkCredential(login, password);
                 mail.DeliveryNotificationOptions = System.Net.Mail.DeliveryNotificationOptions.OnFailure;
                 await SmtpServer.SendMailAsync(mail);
 

@@ -343,8 +343,7 @@ namespace Politics
                     bool complete = false;
                     using (FileStream stream = File.Open(savePathTemp, FileMode.Create))
                     {
-                        BinaryFormatter b = new BinaryFormatter();
-                    b.Serialize(stream, data);
+                        new BinaryFormatter().Serialize(stream, data);
                         if (new FileInfo(savePathTemp).Length < 5000)
                         {
                             Log.ERROR(12, "SAVE CORRUPTION: " + new FileInfo(savePathTemp).Length);
@@ -397,8 +396,7 @@ namespace Politics
                             {
                                 try
                                 {
-                                    BinaryFormatter b = new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() };
-                                    _Data data = (_Data)b.Deserialize(stream);
+                                    _Data data = (_Data)new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }.Deserialize(stream);
                                     if (data.Version < Main.savegameVersion)
                                     {
                                         Log.WARNING("SAVEGAME MANUAL RESET");

@@ -43,7 +43,7 @@ namespace Politics
             Instance.Load();
             while (Instance.RLoad)
             {
-                Bar.fillAmount = 0.45f + (float)Instance.Saves.Count / (float)Instance.SavesNumber * 0.55f;
+                Bar.fillAmount = 0.45f + (float)Instance.Saves.Count / Instance.SavesNumber * 0.55f;
                 yield return null;
             }
             Bar.fillAmount = 1;

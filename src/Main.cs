@@ -538,7 +538,7 @@ namespace Politics
 
         internal static void SetVolume()
         {
-            AudioListener.volume = (float)Data.Volume / 10f;
+            AudioListener.volume = Data.Volume / 10f;
         }
 
         internal static string Path { get { return Main.PersistentPath + "/settings" + Main.settingsExtension; } }

@@ -212,7 +212,7 @@ namespace Politics
         /// <summary>
         /// Progress as a percentage of Time, for example 30 of 120 gives 25.
         /// </summary>
-        internal float Percent => (float)Progress / (float)Time * 100f;
+        internal float Percent => (float)Progress / Time * 100f;
 
         public _Research()
         {
@@ -228,8 +228,8 @@ namespace Politics
             switch (Instance.Data.Speed)
             {
                 case 0:
-                default: Time = 18; Time += (int)(Instance.Country.Researches.Count * 10); break;
-                case 1: Time = 15; Time += (int)(Instance.Country.Researches.Count * 8); break;
+                default: Time = 18; Time += Instance.Country.Researches.Count * 10; break;
+                case 1: Time = 15; Time += Instance.Country.Researches.Count * 8; break;
                 case 2: Time = 13; Time += (int)(Instance.Country.Researches.Count * 6.5f); break;
             }
 
