@@ -50,10 +50,10 @@ namespace Politics
 						}
 						else
 						{
-							foreach(var i in Lib.Parties)
+							foreach(var party in Lib.Parties)
 							{
-								if(!Data.Parties.Any(x => x.ID == i.ID))
-									Data.Parties.Add(new _Party(i, i.Country.ID));
+								if(!Data.Parties.Any(x => x.ID == party.ID))
+									Data.Parties.Add(new _Party(party, party.Country.ID));
 							}
 						}
 					}

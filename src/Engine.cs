@@ -72,7 +72,7 @@ namespace Politics
         /// Score falls by 2 per unit of the median/average blend; a blend of 100 gives 1000 - 200 =
         /// 800.
         /// </summary>
-        internal static int BenchmarkScore { get { var value = (BenchmarkMedian + BenchmarkAverage) / 2; return _Math.RoundUp(1000 - value * 2); } }
+        internal static int BenchmarkScore { get { var blend = (BenchmarkMedian + BenchmarkAverage) / 2; return _Math.RoundUp(1000 - blend * 2); } }
 
         public Build Build;
         public TextAsset Changelog;
@@ -166,10 +166,10 @@ namespace Politics
             area.x /= Screen.width;
             area.y /= Screen.height;
 
-            foreach (var value in SafeAreas)
+            foreach (var areaTransform in SafeAreas)
             {
-                value.anchorMin = pos;
-                value.anchorMax = area;
+                areaTransform.anchorMin = pos;
+                areaTransform.anchorMax = area;
             }
         }
 
@@ -307,10 +307,10 @@ namespace Politics
             Type type = Assembly.GetExecutingAssembly().GetType("Unity.Cloud.UserReporting.Plugin.Version2018_3.AsyncUnityUserReportingPlatform");
             if (type != null)
             {
-                var value = Activator.CreateInstance(type) as IUserReportingPlatform;
-                if(value!=null)
+                var platform = Activator.CreateInstance(type) as IUserReportingPlatform;
+                if(platform!=null)
                 {
-                    UnityUserReporting.Configure(value, new UserReportingClientConfiguration());
+                    UnityUserReporting.Configure(platform, new UserReportingClientConfiguration());
                     latest = true;
                 }
             }
@@ -384,10 +384,10 @@ namespace Politics
                 mail.Subject = "Feedback";
                 mail.Body = message;
 
-                foreach (var value in files)
+                foreach (var file in files)
                 {
-                    System.Net.Mail.Attachment c = new System.Net.Mail.Attachment(value);
-                    mail.Attachments.Add(c);
+                    System.Net.Mail.Attachment attachment = new System.Net.Mail.Attachment(file);
+                    mail.Attachments.Add(attachment);
                 }
 
                 SmtpServer.Port = 587;
@@ -431,32 +431,32 @@ namespace Politics
             Politics.Lib.UI.Feedback.SendImage.sprite = Politics.Lib.UI.Feedback.RefreshSprite;
 
             reportSending = true;
-            UnityUserReporting.CurrentClient.CreateUserReport((br) =>
+            UnityUserReporting.CurrentClient.CreateUserReport((report) =>
             {
                 try
                 {
-                    foreach (var value in files)
+                    foreach (var file in files)
                     {
                         // The attachment name is taken from the file name and the content is read
                         // whole into memory; a missing file fails the report.
-                        br.Attachments.Add(new UserReportAttachment(Path.GetFileName(value), Path.GetFileName(value), Path.GetFileNameWithoutExtension(value), File.ReadAllBytes(value)));
+                        report.Attachments.Add(new UserReportAttachment(Path.GetFileName(file), Path.GetFileName(file), Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file)));
                     }
 
-                    br.Dimensions.Add(new UserReportNamedValue("game_build", Main.Build.Version.ToString()));
-                    br.Dimensions.Add(new UserReportNamedValue("game_distribution", Main.Build.Distribution.ToString()));
-                    br.Dimensions.Add(new UserReportNamedValue("game_status", Main.Build.Status.ToString()));
-                    br.Dimensions.Add(new UserReportNamedValue("game_store", Main.Build.Store.ToString()));
-                    br.Dimensions.Add(new UserReportNamedValue("game_platform", Application.platform.ToString()));
+                    report.Dimensions.Add(new UserReportNamedValue("game_build", Main.Build.Version.ToString()));
+                    report.Dimensions.Add(new UserReportNamedValue("game_distribution", Main.Build.Distribution.ToString()));
+                    report.Dimensions.Add(new UserReportNamedValue("game_status", Main.Build.Status.ToString()));
+                    report.Dimensions.Add(new UserReportNamedValue("game_store", Main.Build.Store.ToString()));
+                    report.Dimensions.Add(new UserReportNamedValue("game_platform", Application.platform.ToString()));
                     // First throws if no language matches the saved language ID.
-                    br.Dimensions.Add(new UserReportNamedValue("settings_language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
+                    report.Dimensions.Add(new UserReportNamedValue("settings_language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
 
-                    br.Fields.Add(new UserReportNamedValue("Version", Main.FullVersion.ToString()));
-                    br.Fields.Add(new UserReportNamedValue("Distribution", Main.Build.Distribution.ToString()));
-                    br.Fields.Add(new UserReportNamedValue("Status", Main.Build.Status.ToString()));
-                    br.Fields.Add(new UserReportNamedValue("Store", Main.Build.Store.ToString()));
-                    br.Fields.Add(new UserReportNamedValue("Language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
+                    report.Fields.Add(new UserReportNamedValue("Version", Main.FullVersion.ToString()));
+                    report.Fields.Add(new UserReportNamedValue("Distribution", Main.Build.Distribution.ToString()));
+                    report.Fields.Add(new UserReportNamedValue("Status", Main.Build.Status.ToString()));
+                    report.Fields.Add(new UserReportNamedValue("Store", Main.Build.Store.ToString()));
+                    report.Fields.Add(new UserReportNamedValue("Language", Politics.Lib.Languages.First(x => x.ID == Settings.Data.Language).Name.ToString()));
 
-                    br.Fields.Add(new UserReportNamedValue("Description", text));
+                    report.Fields.Add(new UserReportNamedValue("Description", text));
                 }
                 catch (Exception e)
                 {
@@ -468,10 +468,10 @@ namespace Politics
                 }
 
 
-                UnityUserReporting.CurrentClient.SendUserReport(br, (uploadProgress, downloadProgress) =>
+                UnityUserReporting.CurrentClient.SendUserReport(report, (uploadProgress, downloadProgress) =>
                 {
                     Log.EDITOR("wait...");
-                }, (success, br2) =>
+                }, (success, sentReport) =>
                 {
                     reportSending = false;
                     if (success)
@@ -539,19 +539,19 @@ namespace Politics
 
             // Screenshot files are named by number; the next name is the highest existing number
             // plus one, e.g. 1, 2, 7 gives 8. Any non-numeric .jpg name makes int.Parse throw.
-            var data = Directory.GetFiles(Application.dataPath + "/Screenshot/", "*.jpg");
+            var files = Directory.GetFiles(Application.dataPath + "/Screenshot/", "*.jpg");
             var fileName = 1;
-            if (data.Length > 0)
+            if (files.Length > 0)
             {
-                var data2 = new int[data.Length];
-                for (int i = 0; i < data.Length; i++)
+                var numbers = new int[files.Length];
+                for (int i = 0; i < files.Length; i++)
                 {
-                    Log.ENGINE(Path.GetFileNameWithoutExtension(data[i]));
-                    data2[i] = int.Parse(Path.GetFileNameWithoutExtension(data[i]));
+                    Log.ENGINE(Path.GetFileNameWithoutExtension(files[i]));
+                    numbers[i] = int.Parse(Path.GetFileNameWithoutExtension(files[i]));
                 }
 
 
-                fileName = data2.OrderByDescending(x => x).FirstOrDefault() + 1;
+                fileName = numbers.OrderByDescending(x => x).FirstOrDefault() + 1;
             }
 
             // The last argument is Unity's supersize factor, so the image is captured at three

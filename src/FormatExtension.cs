@@ -7,17 +7,17 @@ public static class FormatExtension {
     /// A "$a" prefix makes the text bold and "$b" makes it italic; any "$" prefix loses its first
     /// two characters before the text is set.
     /// </summary>
-    internal static void Format(this Text text, string a) {
-        if (a.Length > 1 && a[0] == '$') {
-            if(a[1] == 'a') {
+    internal static void Format(this Text text, string value) {
+        if (value.Length > 1 && value[0] == '$') {
+            if(value[1] == 'a') {
                 text.fontStyle = FontStyle.Bold;
             }
-            if (a[1] == 'b') {
+            if (value[1] == 'b') {
                 text.fontStyle = FontStyle.Italic;
             }
-            a = a.Remove(0,2);
+            value = value.Remove(0,2);
         }
-        text.text = a;
+        text.text = value;
     }
 }
 }

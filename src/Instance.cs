@@ -380,19 +380,19 @@ namespace Politics
                     RLoad = true;
                     Log.Start();
 
-                    int savecount = 0;
+                    int savesShown = 0;
                     _Thread.Run(() =>
                     {
                         Saves.Clear();
-                        string[] array = Directory.GetFiles(Path, "*.locgame", SearchOption.AllDirectories);
-                        SavesNumber = array.Length;
-                        for (int i = array.Length - 1; i >= 0; i--)
+                        string[] files = Directory.GetFiles(Path, "*.locgame", SearchOption.AllDirectories);
+                        SavesNumber = files.Length;
+                        for (int i = files.Length - 1; i >= 0; i--)
                         {
-                            if (new FileInfo(array[i]).Length < 5000)
+                            if (new FileInfo(files[i]).Length < 5000)
                             {
-                                Log.ERROR(13, "LOAD CORRUPTION: " + new FileInfo(array[i]).Length);                                
+                                Log.ERROR(13, "LOAD CORRUPTION: " + new FileInfo(files[i]).Length);                                
                             }
-                            using (FileStream stream = File.OpenRead(array[i]))
+                            using (FileStream stream = File.OpenRead(files[i]))
                             {
                                 try
                                 {
@@ -400,17 +400,17 @@ namespace Politics
                                     if (data.Version < Main.savegameVersion)
                                     {
                                         Log.WARNING("SAVEGAME MANUAL RESET");
-                                        File.Delete(array[i]);
+                                        File.Delete(files[i]);
                                     }
                                     else
                                     {
-                                        data.Directory = array[i];
+                                        data.Directory = files[i];
                                         Saves.Add(data);
                                     }
                                 }
                                 catch (Exception e)
                                 {
-                                    Log.WARNING("SAVEGAME INCOMPATIBLE | " + array[i], e);                                    
+                                    Log.WARNING("SAVEGAME INCOMPATIBLE | " + files[i], e);                                    
                                 }
                             }
                         }
@@ -428,14 +428,14 @@ namespace Politics
                         RLoad = false;
                     }, () =>
                     {
-                        if (Saves.Count > savecount && Lib.UI)
+                        if (Saves.Count > savesShown && Lib.UI)
                         {
                             if (Lib.UI.Loadgame.RefreshStarted)
                             {
                                 Lib.UI.Loadgame.RefreshStart();
                                 Lib.UI.Loadgame.RefreshAlways();
                             }
-                            savecount = Saves.Count;
+                            savesShown = Saves.Count;
                         }
                     });
                 }

@@ -555,13 +555,13 @@ namespace Politics
             {
                 try
                 {
-                bool File = false;
+                bool written = false;
                 using (var fs = System.IO.File.Open(PathTemp, System.IO.FileMode.Create))
                 {
                     (new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter()).Serialize(fs, Data);
-                    File = true;
+                    written = true;
                 }
-                if (File)
+                if (written)
                 {
                     System.IO.File.SetAttributes(PathTemp, System.IO.FileAttributes.Normal);
                     if (System.IO.File.Exists(Path))
@@ -622,12 +622,12 @@ namespace Politics
 
         static IEnumerator Blacklist()
         {
-            string www = "https://www.northwind.example/lawgivers/Blacklist.txt";
-            UnityWebRequest Client = UnityWebRequest.Get(www);
-            yield return Client.SendWebRequest();
-            if (Client.downloadHandler.text != "")
+            string url = "https://www.northwind.example/lawgivers/Blacklist.txt";
+            UnityWebRequest request = UnityWebRequest.Get(url);
+            yield return request.SendWebRequest();
+            if (request.downloadHandler.text != "")
             {
-                foreach (var row in Client.downloadHandler.text.Split('\n'))
+                foreach (var row in request.downloadHandler.text.Split('\n'))
                 {
                     if (row.Length > 2)
                     {

@@ -41,7 +41,7 @@ namespace Politics
 
             _Thread.Run(delegate
             {
-                bool flag = false;
+                bool written = false;
 
                 // A hidden file can't be opened with Create nor overwritten by a copy on Windows.
                 if (File.Exists(PathTemp))
@@ -51,10 +51,10 @@ namespace Politics
                 {
                     new BinaryFormatter().Serialize(stream, Data);
 
-                    flag = true;
+                    written = true;
                 }
 
-                if (flag)
+                if (written)
                 {
                     File.SetAttributes(PathTemp, FileAttributes.Hidden);
 
@@ -87,10 +87,10 @@ namespace Politics
                         {
                             if (Data.Build < 4696)
                             {
-                                foreach (var v in Lib.Parties)
+                                foreach (var party in Lib.Parties)
                                 {
-                                    if (!Data.Parties.Any(x => x.ID == v.ID))
-                                        Data.Parties.Add(new _Party(v, v.Country.ID));
+                                    if (!Data.Parties.Any(x => x.ID == party.ID))
+                                        Data.Parties.Add(new _Party(party, party.Country.ID));
                                 }
                             }
                         }
@@ -121,9 +121,9 @@ namespace Politics
             Data.Custom = new List<_Party>();
             Data.Parties = new List<_Party>();
 
-            foreach (var v in Lib.Parties)
+            foreach (var party in Lib.Parties)
             {
-                Data.Parties.Add(new _Party(v, v.Country.ID));
+                Data.Parties.Add(new _Party(party, party.Country.ID));
             }
         }
 

@@ -35,11 +35,11 @@ namespace Politics
                     case 1:
                         foreach (var p in Instance.Country.PartiesActive)
                         {
-                            var l = new List<int>();
-                            l.Add(p.ID);
-                            foreach (var i in p.Ideologies.OrderBy(x => x.ID))
-                                l.Add(i.Number);
-                            intData.Add(l);
+                            var row = new List<int>();
+                            row.Add(p.ID);
+                            foreach (var ideology in p.Ideologies.OrderBy(x => x.ID))
+                                row.Add(ideology.Number);
+                            intData.Add(row);
                         }
                         break;
                     case 2:
@@ -62,10 +62,10 @@ namespace Politics
                         {
                             var laws = _Random.Probability(0.5f) ? Instance.Country.AvailableLawsWrite.Random(1) : Instance.Country.AvailableLawsWrite.Random(2);
                             Instance.Country.Trends.lawsApprove.Clear();
-                            foreach (var l in laws)
+                            foreach (var law in laws)
                             {
-                                Instance.Country.Trends.lawsApprove.Add(l.ID);
-                                intData.Add(new List<int> { l.ID });
+                                Instance.Country.Trends.lawsApprove.Add(law.ID);
+                                intData.Add(new List<int> { law.ID });
                             }
                         }
                         break;
@@ -76,10 +76,10 @@ namespace Politics
                         {
                             var laws = _Random.Probability(0.5f) ? Instance.Country.AvailableLawsRemove.Random(1) : Instance.Country.AvailableLawsRemove.Random(2);
                             Instance.Country.Trends.lawsRemove.Clear();
-                            foreach (var l in laws)
+                            foreach (var law in laws)
                             {
-                                Instance.Country.Trends.lawsRemove.Add(l.ID);
-                                intData.Add(new List<int> { l.ID });
+                                Instance.Country.Trends.lawsRemove.Add(law.ID);
+                                intData.Add(new List<int> { law.ID });
                             }
                         }
                         break;
@@ -101,10 +101,10 @@ namespace Politics
         /// </summary>
         internal static int Price(_PollData d, int turn)
         {
-            int d2t = Math.Abs(turn - Instance.Turn);
+            int distance = Math.Abs(turn - Instance.Turn);
 
             int money = d.Money;
-            switch (d2t)
+            switch (distance)
             {
                 case 0: money += 2; break;
                 case 1: money++; break;
@@ -129,7 +129,7 @@ namespace Politics
                 {
                     case 2:
                     case 6:
-                        string[] text = Language.Polls[ID].Elements[0].Split('|');
+                        string[] variants = Language.Polls[ID].Elements[0].Split('|');
 
                         string name;
                         // The listed countries take the second variant and country 2 the third;
@@ -143,12 +143,12 @@ namespace Politics
                             case 16:
                             case 18:
                             case 20:
-                                name = text[1];
+                                name = variants[1];
                                 break;
                             case 2:
-                                name = text[2];
+                                name = variants[2];
                                 break;
-                            default: name = text[0]; break;
+                            default: name = variants[0]; break;
 
                         }
 

@@ -194,8 +194,8 @@ namespace Politics
 
                 Achievements = new List<_Achievement>();
                 // A new record holds its own copies of the achievements in Lib.Achievements.
-                foreach(_Achievement x in Lib.Achievements.Values)
-                    Achievements.Add(x.DeepCloneSerialization());
+                foreach(_Achievement achievement in Lib.Achievements.Values)
+                    Achievements.Add(achievement.DeepCloneSerialization());
             }
 
             [OnDeserializing]
@@ -264,17 +264,17 @@ namespace Politics
                     Achievements = (List<_Achievement>) info.GetValue("Achievements", typeof(List<_Achievement>));
                     if(Build < 5155) 
                     {
-                        foreach(_Achievement x in Lib.Achievements.Values)
+                        foreach(_Achievement achievement in Lib.Achievements.Values)
                         {
-                            if(!Achievements.Any(delegate(_Achievement a){ return a.ID == x.ID; }))
-                                Achievements.Add(x.DeepCloneSerialization());
+                            if(!Achievements.Any(delegate(_Achievement a){ return a.ID == achievement.ID; }))
+                                Achievements.Add(achievement.DeepCloneSerialization());
                         }
                     }
                 } else
                 {
                     Achievements = new List<_Achievement>();
-                    foreach(_Achievement x in Lib.Achievements.Values)
-                        Achievements.Add(x.DeepCloneSerialization());
+                    foreach(_Achievement achievement in Lib.Achievements.Values)
+                        Achievements.Add(achievement.DeepCloneSerialization());
                 }
             }
         }

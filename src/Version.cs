@@ -48,11 +48,11 @@ public class Version {
 						) Directory.CreateDirectory(dirPath.Replace(from, to));
 
 						foreach (
-							var newPath in Directory.GetFiles(
+							var filePath in Directory.GetFiles(
 								from,
 								"*.*",
 								SearchOption.AllDirectories)
-						) File.Copy(newPath, newPath.Replace(from, to), true);
+						) File.Copy(filePath, filePath.Replace(from, to), true);
 					}
 				}
 			} catch (Exception e) {
