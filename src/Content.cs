@@ -29,8 +29,7 @@ namespace Politics
 			_Thread.Run(() => {
 			using(var stream = File.Open(Path, FileMode.Create))
 			{
-				var f = new BinaryFormatter();
-				f.Serialize(stream, Data);
+				new BinaryFormatter().Serialize(stream, Data);
 			}
 			});
 		}
@@ -42,20 +41,19 @@ namespace Politics
 				{
 					try
 					{
-						var f = new BinaryFormatter { Binder = new Statistics.StatisticsBinder() };
-						Data = (_Data)f.Deserialize(stream);
+						Data = (_Data)new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }.Deserialize(stream);
 
-						if(Data.Version < 7)
+						if(Data.Version < Main.contentVersion)
 						{
 							Log.WARNING("PARTIES MANUAL RESET");
 							Create();
 						}
 						else
 						{
-							foreach(var i in Lib.Parties)
+							foreach(var party in Lib.Parties)
 							{
-								if(!Data.Parties.Any(x => x.ID == i.ID))
-									Data.Parties.Add(new _Party(i, i.Country.ID));
+								if(!Data.Parties.Any(x => x.ID == party.ID))
+									Data.Parties.Add(new _Party(party, party.Country.ID));
 							}
 						}
 					}
@@ -75,7 +73,7 @@ namespace Politics
 		internal static void Create()
 		{
 			Data = new _Data();
-			Data.Version   = 7;
+			Data.Version   = Main.contentVersion;
 			Data.Build     = Main.Build.Version;
 			Data.Parties   = new List<_Party>();
 			Data.Countries = new List<_Country>();

@@ -89,7 +89,7 @@ namespace Politics
             internal void Initialize()
             {
                 ID = GetID();
-                Version = 7;
+                Version = Main.savegameVersion;
                 DateOrigin = Engine.currentTime;
                 Turn = 1;
                 switch (Mode)
@@ -316,7 +316,7 @@ namespace Politics
                     return;
                 }
                 data.Type = type;
-                data.Version = 7;
+                data.Version = Main.savegameVersion;
                 data.Build = Main.Build.Version;
                 data.Date = Engine.currentTime;
                 data.Distribution = _Distribution.Full;
@@ -343,8 +343,7 @@ namespace Politics
                     bool complete = false;
                     using (FileStream stream = File.Open(savePathTemp, FileMode.Create))
                     {
-                        BinaryFormatter b = new BinaryFormatter();
-                    b.Serialize(stream, data);
+                        new BinaryFormatter().Serialize(stream, data);
                         if (new FileInfo(savePathTemp).Length < 5000)
                         {
                             Log.ERROR(12, "SAVE CORRUPTION: " + new FileInfo(savePathTemp).Length);
@@ -381,38 +380,37 @@ namespace Politics
                     RLoad = true;
                     Log.Start();
 
-                    int savecount = 0;
+                    int savesShown = 0;
                     _Thread.Run(() =>
                     {
                         Saves.Clear();
-                        string[] array = Directory.GetFiles(Path, "*.locgame", SearchOption.AllDirectories);
-                        SavesNumber = array.Length;
-                        for (int i = array.Length - 1; i >= 0; i--)
+                        string[] files = Directory.GetFiles(Path, "*.locgame", SearchOption.AllDirectories);
+                        SavesNumber = files.Length;
+                        for (int i = files.Length - 1; i >= 0; i--)
                         {
-                            if (new FileInfo(array[i]).Length < 5000)
+                            if (new FileInfo(files[i]).Length < 5000)
                             {
-                                Log.ERROR(13, "LOAD CORRUPTION: " + new FileInfo(array[i]).Length);                                
+                                Log.ERROR(13, "LOAD CORRUPTION: " + new FileInfo(files[i]).Length);                                
                             }
-                            using (FileStream stream = File.OpenRead(array[i]))
+                            using (FileStream stream = File.OpenRead(files[i]))
                             {
                                 try
                                 {
-                                    BinaryFormatter b = new BinaryFormatter { Binder = new Statistics.StatisticsBinder() };
-                                    _Data data = (_Data)b.Deserialize(stream);
-                                    if (data.Version < 7)
+                                    _Data data = (_Data)new BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }.Deserialize(stream);
+                                    if (data.Version < Main.savegameVersion)
                                     {
                                         Log.WARNING("SAVEGAME MANUAL RESET");
-                                        File.Delete(array[i]);
+                                        File.Delete(files[i]);
                                     }
                                     else
                                     {
-                                        data.Directory = array[i];
+                                        data.Directory = files[i];
                                         Saves.Add(data);
                                     }
                                 }
                                 catch (Exception e)
                                 {
-                                    Log.WARNING("SAVEGAME INCOMPATIBLE | " + array[i], e);                                    
+                                    Log.WARNING("SAVEGAME INCOMPATIBLE | " + files[i], e);                                    
                                 }
                             }
                         }
@@ -430,14 +428,14 @@ namespace Politics
                         RLoad = false;
                     }, () =>
                     {
-                        if (Saves.Count > savecount && Lib.UI)
+                        if (Saves.Count > savesShown && Lib.UI)
                         {
                             if (Lib.UI.Loadgame.RefreshStarted)
                             {
                                 Lib.UI.Loadgame.RefreshStart();
                                 Lib.UI.Loadgame.RefreshAlways();
                             }
-                            savecount = Saves.Count;
+                            savesShown = Saves.Count;
                         }
                     });
                 }

@@ -538,7 +538,7 @@ namespace Politics
 
         internal static void SetVolume()
         {
-            AudioListener.volume = (float)Data.Volume / 10f;
+            AudioListener.volume = Data.Volume / 10f;
         }
 
         internal static string Path { get { return Main.PersistentPath + "/settings" + Main.settingsExtension; } }
@@ -555,13 +555,13 @@ namespace Politics
             {
                 try
                 {
-                bool File = false;
+                bool written = false;
                 using (var fs = System.IO.File.Open(PathTemp, System.IO.FileMode.Create))
                 {
                     (new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter()).Serialize(fs, Data);
-                    File = true;
+                    written = true;
                 }
-                if (File)
+                if (written)
                 {
                     System.IO.File.SetAttributes(PathTemp, System.IO.FileAttributes.Normal);
                     if (System.IO.File.Exists(Path))
@@ -586,7 +586,7 @@ namespace Politics
                 {
                 try
                 {
-                    Data = (_Data)(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Statistics.StatisticsBinder() }).Deserialize(fs);
+                    Data = (_Data)(new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Statistics.AllowedTypesBinder() }).Deserialize(fs);
 
                     if (Data.Build < 5060) Data.Achievements = true;
                     if (Data.Build < 5064) Data.Controls = 0;
@@ -622,12 +622,12 @@ namespace Politics
 
         static IEnumerator Blacklist()
         {
-            string www = "https://www.northwind.example/lawgivers/Blacklist.txt";
-            UnityWebRequest Client = UnityWebRequest.Get(www);
-            yield return Client.SendWebRequest();
-            if (Client.downloadHandler.text != "")
+            string url = "https://www.northwind.example/lawgivers/Blacklist.txt";
+            UnityWebRequest request = UnityWebRequest.Get(url);
+            yield return request.SendWebRequest();
+            if (request.downloadHandler.text != "")
             {
-                foreach (var row in Client.downloadHandler.text.Split('\n'))
+                foreach (var row in request.downloadHandler.text.Split('\n'))
                 {
                     if (row.Length > 2)
                     {

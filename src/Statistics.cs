@@ -17,7 +17,7 @@ namespace Politics
     {
         internal static _Data Data;
         static bool RSave = false;
-        const int DataVersion = 3;
+        const int DataVersion = Main.statisticsVersion;
 
         /// <summary>
         /// A missing file, a file that fails to deserialize, or one older than DataVersion all end
@@ -33,7 +33,7 @@ namespace Politics
                     {
                         // The binder limits which types the file may name before any object is
                         // built; a rejected type throws and falls into the reset below.
-                        Data = (_Data) new BinaryFormatter { Binder = new StatisticsBinder() }.Deserialize(file);
+                        Data = (_Data) new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize(file);
 
                         // Raising DataVersion throws away every save written with a lower number.
                         if(Data.Version < DataVersion)
@@ -122,7 +122,7 @@ namespace Politics
         internal static string Path { get { return Main.PersistentPath + "/statistics.locstatistics"; } }
         internal static string PathTemp { get { return Main.PersistentPath + "/Temp//statistics.locstatistics"; } }
 
-        internal sealed class StatisticsBinder : SerializationBinder
+        internal sealed class AllowedTypesBinder : SerializationBinder
         {
             /// <summary>
             /// Assembly.Load runs on the name stored in the file, so every type must pass IsAllowed
@@ -194,8 +194,8 @@ namespace Politics
 
                 Achievements = new List<_Achievement>();
                 // A new record holds its own copies of the achievements in Lib.Achievements.
-                foreach(_Achievement x in Lib.Achievements.Values)
-                    Achievements.Add(x.DeepCloneSerialization());
+                foreach(_Achievement achievement in Lib.Achievements.Values)
+                    Achievements.Add(achievement.DeepCloneSerialization());
             }
 
             [OnDeserializing]
@@ -264,17 +264,17 @@ namespace Politics
                     Achievements = (List<_Achievement>) info.GetValue("Achievements", typeof(List<_Achievement>));
                     if(Build < 5155) 
                     {
-                        foreach(_Achievement x in Lib.Achievements.Values)
+                        foreach(_Achievement achievement in Lib.Achievements.Values)
                         {
-                            if(!Achievements.Any(delegate(_Achievement a){ return a.ID == x.ID; }))
-                                Achievements.Add(x.DeepCloneSerialization());
+                            if(!Achievements.Any(delegate(_Achievement a){ return a.ID == achievement.ID; }))
+                                Achievements.Add(achievement.DeepCloneSerialization());
                         }
                     }
                 } else
                 {
                     Achievements = new List<_Achievement>();
-                    foreach(_Achievement x in Lib.Achievements.Values)
-                        Achievements.Add(x.DeepCloneSerialization());
+                    foreach(_Achievement achievement in Lib.Achievements.Values)
+                        Achievements.Add(achievement.DeepCloneSerialization());
                 }
             }
         }

@@ -25,7 +25,7 @@ public class Version {
 				try {
 					Data = (_Data)new BinaryFormatter {Binder = new _DataBinder()}.Deserialize(file);
 
-					if (20 > Data.Game) {
+					if (Main.gameVersion > Data.Game) {
 						Log.WARNING("COMPLETE TRIGGERED WIPE");
 						Wipe();
 					}
@@ -48,11 +48,11 @@ public class Version {
 						) Directory.CreateDirectory(dirPath.Replace(from, to));
 
 						foreach (
-							var newPath in Directory.GetFiles(
+							var filePath in Directory.GetFiles(
 								from,
 								"*.*",
 								SearchOption.AllDirectories)
-						) File.Copy(newPath, newPath.Replace(from, to), true);
+						) File.Copy(filePath, filePath.Replace(from, to), true);
 					}
 				}
 			} catch (Exception e) {
@@ -64,7 +64,7 @@ public class Version {
 	}
 
 	public static void Save() {
-		Data = new _Data {Game = 20};
+		Data = new _Data {Game = Main.gameVersion};
 		using (var file = File.Open(Path, FileMode.OpenOrCreate))
 			new BinaryFormatter().Serialize(file, Data);
 	}
