@@ -24,15 +24,15 @@ namespace Politics
             // RefreshParent reads it.
             Elements = new List<UICountriesElement>();
 
-            foreach (_CountryData d in Lib.Countries.Values.OrderBy(x => x.Name))
+            foreach (_CountryData country in Lib.Countries.Values.OrderBy(x => x.Name))
             {
                 // INSTANTIATE ELEMENT AND PASS VALUES
-                UICountriesElement c = Instantiate(Country, Directory, false).GetComponent<UICountriesElement>();
-                c.Data = d;
+                UICountriesElement element = Instantiate(Country, Directory, false).GetComponent<UICountriesElement>();
+                element.Data = country;
 
                 // ADD AS ELEMENT
-                Elements.Add(c);
-                c.RefreshParent();
+                Elements.Add(element);
+                element.RefreshParent();
             }
         }
         internal override void RefreshDesktop()
@@ -52,9 +52,9 @@ namespace Politics
         {
             Description.text = Language.Description.SelectCountry;
 
-            foreach (UICountriesElement c in Elements)
+            foreach (UICountriesElement element in Elements)
             {
-                c.RefreshLanguage();
+                element.RefreshLanguage();
             }
         }
     }

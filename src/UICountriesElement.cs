@@ -71,17 +71,17 @@ namespace Politics
 			if (!Lock.activeSelf)
 			{
 				// FIND ACCORDING WINDOW
-				UIWindow w;
+				UIWindow window;
 				if (Lib.UI.Countries.Mode == 0)
 				{
-					w = Lib.UI.Standard;
+					window = Lib.UI.Standard;
 				}
 				else
 				{
-					w = Lib.UI.Advanced;
+					window = Lib.UI.Advanced;
 				}
 
-				UI.Navigation.Move(Lib.UI.Countries, UI.Direction.BACK, w, () =>
+				UI.Navigation.Move(Lib.UI.Countries, UI.Direction.BACK, window, () =>
 				{
 					// CONFIRM GAME SETTINGS
 					Settings.Data.Standard.CountryID = data.ID;

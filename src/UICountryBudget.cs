@@ -57,15 +57,15 @@ namespace Politics
             // Banks of type Nation come from Instance.Country while credits come from
             // Window.Country. An existing credit with the same ID is shown instead of a fresh
             // _Bank.
-            foreach (_BankData inst in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Nation))
+            foreach (_BankData bankData in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Nation))
             {
-                if (Window.Country.Credits.Any(x => x.ID == inst.ID))
+                if (Window.Country.Credits.Any(x => x.ID == bankData.ID))
                 {
-                    Add(Window.Country.Credits.Find(x => x.ID == inst.ID));
+                    Add(Window.Country.Credits.Find(x => x.ID == bankData.ID));
                 }
                 else
                 {
-                    Add(new _Bank(inst));
+                    Add(new _Bank(bankData));
                 }
             }
 
@@ -192,11 +192,11 @@ namespace Politics
                 item.Refresh();
             }
 
-            foreach (_BankData inst in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Nation))
+            foreach (_BankData bankData in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Nation))
             {
-                if (!Banks.Any(x => x.Bank.ID == inst.ID))
+                if (!Banks.Any(x => x.Bank.ID == bankData.ID))
                 {
-                    Add(new _Bank(inst));
+                    Add(new _Bank(bankData));
                 }
             }
             // The bank section is hidden when there are no banks.

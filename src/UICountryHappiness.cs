@@ -50,9 +50,9 @@ namespace Politics
             }
             // Copies the active parameters into a new list before they are sorted.
             List<_Parameter> parameters = new List<_Parameter>();
-            foreach (_Parameter get in Window.Country.ParametersActive)
+            foreach (_Parameter parameter in Window.Country.ParametersActive)
             {
-                parameters.Add(get);
+                parameters.Add(parameter);
             }
             Elements = new List<UICountryHappinessElement>();
             // Highest demand comes first. Ties follow each parameter's research position in

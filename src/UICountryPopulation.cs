@@ -38,27 +38,27 @@ namespace Politics
                 }
             }
             Elements = new List<UICountryPopulationElement>();
-            foreach (_Ideology get in Window.Country.Ideologies.OrderByDescending(x => x.Percent))
+            foreach (_Ideology ideology in Window.Country.Ideologies.OrderByDescending(x => x.Percent))
             {
                 UICountryPopulationElement element = Instantiate(Element, ElementDirectory, false);
-                element.Name.text = Language.Ideologies[get.ID].Elements[1];
-                element.Icon.sprite = get.Data.Sprite;
+                element.Name.text = Language.Ideologies[ideology.ID].Elements[1];
+                element.Icon.sprite = ideology.Data.Sprite;
                 // ValueObject is only ever switched on here. A fresh instance keeps the prefab's
                 // default state when Number is 0.
-                if (get.Number > 0)
+                if (ideology.Number > 0)
                 {
                     element.ValueObject.SetActive(true);
-                    element.Value.text = get.Number.ToString("N0");
-                    element.Percentage.text = " " + get.Percent.ToString("F1") + "%";
+                    element.Value.text = ideology.Number.ToString("N0");
+                    element.Percentage.text = " " + ideology.Percent.ToString("F1") + "%";
                 }
-                for (int i = 0; i < get.Demands.Count; i++)
+                for (int i = 0; i < ideology.Demands.Count; i++)
                 {
                     // Demands beyond the number of icon slots are silently skipped.
                     if (element.DemandsIcon.Length > i)
                     {
                         element.DemandsIcon[i].gameObject.SetActive(true);
                         // Demands are 1-based, so demand 1 maps to Lib.Parameters[0].
-                        element.DemandsIcon[i].sprite = Lib.Parameters[get.Demands[i] - 1].Sprite;
+                        element.DemandsIcon[i].sprite = Lib.Parameters[ideology.Demands[i] - 1].Sprite;
                     }
                 }
 

@@ -68,10 +68,10 @@ namespace Politics
 			BudgetValue.text = Data.Budget.ToString();
 			// Each law adds one for every time this country appears in its Countries list, so a
 			// duplicated entry counts twice.
-			ConstitutionalValue.text = Lib.Laws.Values.Where(x => x.Type == _Law._Type.CONSTITUTIONAL).Sum(x => x.Countries.Count(x2 => x2 == Data)).ToString();
+			ConstitutionalValue.text = Lib.Laws.Values.Where(x => x.Type == _Law._Type.CONSTITUTIONAL).Sum(x => x.Countries.Count(country => country == Data)).ToString();
 			// Every law whose type is not constitutional lands here, so constitutional and other
 			// laws never overlap.
-			LawsValue.text = Lib.Laws.Values.Where(x => x.Type != _Law._Type.CONSTITUTIONAL).Sum(x => x.Countries.Count(x2 => x2 == Data)).ToString();
+			LawsValue.text = Lib.Laws.Values.Where(x => x.Type != _Law._Type.CONSTITUTIONAL).Sum(x => x.Countries.Count(country => country == Data)).ToString();
 			PartiesValue.text = Lib.Parties.Count(x => x.Country == Data).ToString();
 			TurnoutValue.text = Data.Turnout.ToString() + "%";
 			CorruptionValue.text = Data.Corruption.ToString() + "%";
