@@ -158,7 +158,7 @@ namespace Politics
 
             // Donating always costs 30 party money, so the button is disabled while the party has
             // less than that.
-            DonateButton.interactable = Instance.Party.Money < 30 ? false : true;
+            DonateButton.interactable = Instance.Party.Money >= 30;
             DonateValue.text = 30.ToString();
 
             if (Events != null)

@@ -103,11 +103,10 @@ namespace Politics
 			// The countries list gets this window's Mode so it reopens in the same mode it was
 			// left in.
 			UI.Navigation.Move(this, UI.Direction.BACK, Lib.UI.Countries,
-				new System.Action(() =>
+				() =>
 				{
 					Lib.UI.Countries.Mode = Mode;
-				}),
-				null
+				}
 			);
 		}
 	}

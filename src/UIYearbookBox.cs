@@ -43,7 +43,7 @@ namespace Politics
         // ---------------------------------------------------------
         public void Open()
         {
-            //so only one windows can be opened at a time
+            //so only one window can be opened at a time
             if (Window.Windows.Count > 0) return;
 
             //create template and open
