@@ -86,7 +86,7 @@ namespace Politics
 			private static float alphaRate;
 
 			private static float progress;
-			private static float function;
+			private static float curve;
 
 			/// <summary>
 			/// Fixed size of five: a single Move may pass at most five windows per side, or
@@ -212,13 +212,13 @@ namespace Politics
 									// takes about 1 / 3.5 ≈ 0.29 s.
 									progress = progress + UnityEngine.Time.smoothDeltaTime * speed;
 
-									function = Function(progress);
+									curve = Function(progress);
 
 									for (int i = 0; i < current.Length; ++i)
-										_current[i].localPosition = Vector2.Lerp(_currentStart[i], left + current[i].OffsetNavigation, function);
+										_current[i].localPosition = Vector2.Lerp(_currentStart[i], left + current[i].OffsetNavigation, curve);
 									
 									for (int i = 0; i < next.Length; ++i)
-										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, function);
+										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, curve);
 								}
 
 								break;
@@ -240,13 +240,13 @@ namespace Politics
 									yield return null;
 									progress = progress + UnityEngine.Time.smoothDeltaTime * speed;
 
-									function = Function(progress);
+									curve = Function(progress);
 
 									for (int i = 0; i < current.Length; ++i)
-										_current[i].localPosition = Vector2.Lerp(_currentStart[i], right + current[i].OffsetNavigation, function);
+										_current[i].localPosition = Vector2.Lerp(_currentStart[i], right + current[i].OffsetNavigation, curve);
 
 									for (int i = 0; i < next.Length; ++i)
-										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, function);
+										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, curve);
 								}
 
 								break;
@@ -294,17 +294,17 @@ namespace Politics
 									yield return null;
 									progress = progress + UnityEngine.Time.smoothDeltaTime * speed;
 
-									function = Function(progress);
+									curve = Function(progress);
 
 									for (int i = 0; i < current.Length; ++i)
 									{
-										_current[i].localPosition = Vector2.Lerp(_currentStart[i], left + current[i].OffsetNavigation, function);
+										_current[i].localPosition = Vector2.Lerp(_currentStart[i], left + current[i].OffsetNavigation, curve);
 										_current[i].gameObject.GetComponent<CanvasGroup>().alpha = UnityEngine.Mathf.Lerp(1f, 0f, progress * alphaRate);
 									}
 
 									for (int i = 0; i < next.Length; ++i)
 									{
-										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, function);
+										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, curve);
 										_next[i].gameObject.GetComponent<CanvasGroup>().alpha = UnityEngine.Mathf.Lerp(0f, 1f, progress * alphaRate);
 									}
 								}
@@ -328,17 +328,17 @@ namespace Politics
 									yield return null;
 									progress = progress + UnityEngine.Time.smoothDeltaTime * speed;
 
-									function = Function(progress);
+									curve = Function(progress);
 
 									for (int i = 0; i < current.Length; ++i)
 									{
-										_current[i].localPosition = Vector2.Lerp(_currentStart[i], right + current[i].OffsetNavigation, function);
+										_current[i].localPosition = Vector2.Lerp(_currentStart[i], right + current[i].OffsetNavigation, curve);
 										_current[i].gameObject.GetComponent<CanvasGroup>().alpha = UnityEngine.Mathf.Lerp(1f, 0f, progress * alphaRate);
 									}
 
 									for (int i = 0; i < next.Length; ++i)
 									{
-										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, function);
+										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, curve);
 										_next[i].gameObject.GetComponent<CanvasGroup>().alpha = UnityEngine.Mathf.Lerp(0f, 1f, progress * alphaRate);
 									}
 								}
@@ -376,11 +376,11 @@ namespace Politics
 									yield return null;
 									progress = progress + UnityEngine.Time.smoothDeltaTime * speed;
 
-									function = Function(progress);
+									curve = Function(progress);
 
 									for (int i = 0; i < next.Length; ++i)
 									{
-										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, function);
+										_next[i].localPosition = Vector2.Lerp(_nextStart[i], middle + next[i].OffsetNavigation, curve);
 										_next[i].gameObject.GetComponent<CanvasGroup>().alpha = UnityEngine.Mathf.Lerp(0f, 1f, progress * alphaRate);
 									}
 								}
@@ -396,11 +396,11 @@ namespace Politics
 									yield return null;
 									progress = progress + UnityEngine.Time.smoothDeltaTime * speed;
 
-									function = Function(progress);
+									curve = Function(progress);
 
 									for (int i = 0; i < current.Length; ++i)
 									{
-										_current[i].localPosition = Vector2.Lerp(_currentStart[i], right + current[i].OffsetNavigation, function);
+										_current[i].localPosition = Vector2.Lerp(_currentStart[i], right + current[i].OffsetNavigation, curve);
 										_current[i].gameObject.GetComponent<CanvasGroup>().alpha = UnityEngine.Mathf.Lerp(1f, 0f, progress * alphaRate);
 									}
 								}
@@ -585,9 +585,9 @@ namespace Politics
 		/// <summary>
 		/// ModeReference is fixed to Desktop here, so Scale's desktop branch always runs.
 		/// </summary>
-		internal static void Initialize(Engine e)
+		internal static void Initialize(Engine engine)
 		{
-			Engine = e;
+			Engine = engine;
 
 			ModeReference = _Mode.Desktop;
 			SetMode(_Mode.Desktop);
@@ -780,15 +780,15 @@ namespace Politics
 			}
 		}
 
-		internal static Sprite Sprite(int a, int b)
+		internal static Sprite Sprite(int icon, int sprite)
 		{
 			// Out-of-range indices fall back to the first sprite of the first icon set, which must
 			// therefore exist.
-			if (Lib.Icons.Length <= a) { return Lib.Icons[0].Sprites[0]; }
+			if (Lib.Icons.Length <= icon) { return Lib.Icons[0].Sprites[0]; }
 
-			if (Lib.Icons[a].Sprites.Count <= b) { return Lib.Icons[0].Sprites[0]; }
+			if (Lib.Icons[icon].Sprites.Count <= sprite) { return Lib.Icons[0].Sprites[0]; }
 
-			return Lib.Icons[a].Sprites[b];
+			return Lib.Icons[icon].Sprites[sprite];
 		}
 	}
 }

@@ -208,32 +208,32 @@ namespace Politics
         {
             // Difficulty steps are clamped to 0..6. For example, 6 stays 6 and a value above 6 is
             // reset to 6.
-            int m = (int)Settings.Data.Advanced.Difficulty.Main;
-            if (m < 6)
+            int difficulty = (int)Settings.Data.Advanced.Difficulty.Main;
+            if (difficulty < 6)
             {
-                m++;
+                difficulty++;
             }
             else
             {
-                m = 6;
+                difficulty = 6;
             }
 
-            SetDifficulty(m);
+            SetDifficulty(difficulty);
         }
 
         public void RemoveDifficulty()
         {
-            int m = (int)Settings.Data.Advanced.Difficulty.Main;
-            if (m > 0)
+            int difficulty = (int)Settings.Data.Advanced.Difficulty.Main;
+            if (difficulty > 0)
             {
-                m--;
+                difficulty--;
             }
             else
             {
-                m = 0;
+                difficulty = 0;
             }
 
-            SetDifficulty(m);
+            SetDifficulty(difficulty);
         }
 
         public void SetDifficulty(int difficulty)

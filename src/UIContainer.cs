@@ -22,11 +22,11 @@ namespace Politics
 			if(ActionDown != null)
 			{
 				gameObject.AddComponent<EventTrigger>();
-				EventTrigger Trigger = GetComponentInParent<EventTrigger>();
-				EventTrigger.Entry Pop = new EventTrigger.Entry();
-				Pop.eventID = EventTriggerType.PointerUp;
-				Pop.callback.AddListener((data) => { ButtonUp(); });
-				Trigger.triggers.Add(Pop);
+				EventTrigger trigger = GetComponentInParent<EventTrigger>();
+				EventTrigger.Entry entry = new EventTrigger.Entry();
+				entry.eventID = EventTriggerType.PointerUp;
+				entry.callback.AddListener((data) => { ButtonUp(); });
+				trigger.triggers.Add(entry);
 
 				ActionDown();
 			}

@@ -274,7 +274,7 @@ namespace Politics
             /// </summary>
             private void Change(KeyCode key)
             {
-                List<KeyCode> k = new List<KeyCode>()
+                List<KeyCode> keys = new List<KeyCode>()
                 {
                     Settings.Data.Keyboard.Party.key,
                     Settings.Data.Keyboard.Nation.key,
@@ -289,10 +289,10 @@ namespace Politics
                     Settings.Data.Keyboard.Turn.key
                 };
 
-                if (k.Any(x => x == key)) 
+                if (keys.Any(x => x == key)) 
                 {
                     // The literal 0 converts to KeyCode.None here, so the old binding is emptied.
-                    Set(k.FindIndex(x => x == key), 0);
+                    Set(keys.FindIndex(x => x == key), 0);
                 }
             }
 
@@ -321,7 +321,7 @@ namespace Politics
         {
             // Strips KeyCode name parts for display. For example, "Alpha1" becomes "1", "None"
             // becomes an empty string, and "JoystickButton3" becomes "Button 3".
-            return name.ToString().Replace("Alpha", "").Replace("None", "").Replace("JoystickButton", "Button ");
+            return name.Replace("Alpha", "").Replace("None", "").Replace("JoystickButton", "Button ");
         }
     }
 }

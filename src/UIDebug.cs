@@ -31,7 +31,7 @@ public class UIDebug : MonoBehaviour {
 	[NonSerialized]
 	private Settings._Data savedSettings;
 	private string inputKey = "";
-	private Button saveButton;
+	private Button lastButton;
 	/// <summary>
 	/// Rebuilds the whole overlay text from empty on each call, so figures never accumulate across
 	/// refreshes.
@@ -88,8 +88,8 @@ public class UIDebug : MonoBehaviour {
 		Insert("FPS: " + (1 / Time.smoothDeltaTime).ToString("F0"));
 		Output.text = Log.Output;
 	}
-	internal void Insert(string s) {
-		Text.text += s + "\n";
+	internal void Insert(string line) {
+		Text.text += line + "\n";
 	}
 	internal void Space() {
 		Text.text += "\n";
@@ -293,7 +293,7 @@ public class UIDebug : MonoBehaviour {
 					// previous action.
 					yield return null;
 					button.onClick.Invoke();
-					saveButton = button;
+					lastButton = button;
 				}
 			}
 			yield return _Routine.Wait002;

@@ -19,29 +19,29 @@ public class UIDesktop : MonoBehaviour {
 /// Revert can restore it.
 /// </summary>
 public class UIMove {
-	internal RectTransform o;
-	internal Transform saveParent;
+	internal RectTransform moved;
+	internal Transform savedParent;
 	internal int savedSiblingIndex;
 	internal Vector2 savedAnchorMin;
 	internal Vector2 savedAnchorMax;
 	internal Vector2 savedAnchoredPosition;
 	internal Vector2 savedSizeDelta;
 
-	public UIMove(RectTransform o, RectTransform d) {
-		this.o = o;
-		saveParent = o.parent;
-		savedSiblingIndex = o.GetSiblingIndex();
-		savedAnchorMin = o.anchorMin;
-		savedAnchorMax = o.anchorMax;
-		savedAnchoredPosition = o.anchoredPosition;
-		savedSizeDelta = o.sizeDelta;
+	public UIMove(RectTransform moved, RectTransform place) {
+		this.moved = moved;
+		savedParent = moved.parent;
+		savedSiblingIndex = moved.GetSiblingIndex();
+		savedAnchorMin = moved.anchorMin;
+		savedAnchorMax = moved.anchorMax;
+		savedAnchoredPosition = moved.anchoredPosition;
+		savedSizeDelta = moved.sizeDelta;
 		// Passes false so the copied anchors, position and size apply in the new parent's space.
-		o.SetParent(d.parent, false);
-		o.SetSiblingIndex(d.GetSiblingIndex());
-		o.anchorMin = d.anchorMin;
-		o.anchorMax = d.anchorMax;
-		o.anchoredPosition = d.anchoredPosition;
-		o.sizeDelta = d.sizeDelta;
+		moved.SetParent(place.parent, false);
+		moved.SetSiblingIndex(place.GetSiblingIndex());
+		moved.anchorMin = place.anchorMin;
+		moved.anchorMax = place.anchorMax;
+		moved.anchoredPosition = place.anchoredPosition;
+		moved.sizeDelta = place.sizeDelta;
 	}
 
 	/// <summary>
@@ -49,12 +49,12 @@ public class UIMove {
 	/// restored values below set the old layout in the old parent's space.
 	/// </summary>
 	internal void Revert() {
-		o.SetParent(saveParent, false);
-		o.SetSiblingIndex(savedSiblingIndex);
-		o.anchorMin = savedAnchorMin;
-		o.anchorMax = savedAnchorMax;
-		o.anchoredPosition = savedAnchoredPosition;
-		o.sizeDelta = savedSizeDelta;
+		moved.SetParent(savedParent, false);
+		moved.SetSiblingIndex(savedSiblingIndex);
+		moved.anchorMin = savedAnchorMin;
+		moved.anchorMax = savedAnchorMax;
+		moved.anchoredPosition = savedAnchoredPosition;
+		moved.sizeDelta = savedSizeDelta;
 	}
 }
 }

@@ -19,38 +19,38 @@ public class UIFormat : MonoBehaviour {
     List<GameObject> Elements;
 	internal void Set(string text, string replace = "") {
 		Reset();
-		List<float> Distances = new List<float>();
-		GameObject Element = null;
+		List<float> widths = new List<float>();
+		GameObject element = null;
 		// Splits on single whitespace characters, so two spaces in a row produce an empty token,
 		// which then becomes an empty text element.
-		List<string> SplitText = Regex.Split(text, @"\s").ToList();
+		List<string> tokens = Regex.Split(text, @"\s").ToList();
 		// For languages that subdivide, tokens are cut into chunks of at most 7 characters, e.g. a
 		// 16-character token becomes 7, 7 and 2; '$' markers stay whole.
 		if (Language.Current.Subdivide) {
-			List<string> SubdivisionText = new List<string>();
-			foreach(string String in SplitText) {
-				string S = String;
-				while(S.Length > 7 && S[0] != '$') {
-					SubdivisionText.Add(S.Substring(0, 7));
-					S = S.Remove(0, 7);
+			List<string> chunks = new List<string>();
+			foreach(string token in tokens) {
+				string rest = token;
+				while(rest.Length > 7 && rest[0] != '$') {
+					chunks.Add(rest.Substring(0, 7));
+					rest = rest.Remove(0, 7);
 				}
-				SubdivisionText.Add(S);
+				chunks.Add(rest);
             }
-			SplitText = SubdivisionText;
+			tokens = chunks;
 		}
-		foreach (string s in SplitText) {
+		foreach (string s in tokens) {
             // Tokens that start with '$' are markers: i = sprite by number pair, c = territory,
             // m/w = party man or woman, p = party by ID, x = the replace text. Any other letter is
             // shown as plain text.
             if (s.Length > 1 && s[0] == '$') {
 				int j = 2;
-				string number = "";
-				string number_A = "";
+				string firstNumber = "";
+				string secondNumber = "";
                 switch (s[1]) {
 					case 'i':
 						while (s.Length > j) {
 							if (Char.IsDigit(s[j])) {
-								number += s[j];
+								firstNumber += s[j];
 							} else {
 								break;
 							}
@@ -60,65 +60,65 @@ public class UIFormat : MonoBehaviour {
 							j++;
 							while (s.Length > j) {
 								if (Char.IsDigit(s[j])) {
-									number_A += s[j];
+									secondNumber += s[j];
 								} else {
 									break;
 								}
 								j++;
 							}
 						}
-						Element = GameObject.Instantiate(Image, Vertical, false);
-						Element.GetComponent<Image>().sprite = UI.Sprite(int.Parse(number), int.Parse(number_A));
-						Distances.Add(50);
-						Elements.Add(Element);
+						element = GameObject.Instantiate(Image, Vertical, false);
+						element.GetComponent<Image>().sprite = UI.Sprite(int.Parse(firstNumber), int.Parse(secondNumber));
+						widths.Add(50);
+						Elements.Add(element);
 						continue;
 					case 'c':
-						Element = GameObject.Instantiate(Image, Vertical, false);
-						Element.GetComponent<Image>().sprite = Instance.Country.Data.Territory;
-						Distances.Add(50);
-						Elements.Add(Element);
+						element = GameObject.Instantiate(Image, Vertical, false);
+						element.GetComponent<Image>().sprite = Instance.Country.Data.Territory;
+						widths.Add(50);
+						Elements.Add(element);
 						continue;
 					case 'm':
-						Element = GameObject.Instantiate(Image, Vertical, false);
-						Element.GetComponent<Image>().sprite = Instance.Party.Data.Color.Man;
-						Distances.Add(50);
-						Elements.Add(Element);
+						element = GameObject.Instantiate(Image, Vertical, false);
+						element.GetComponent<Image>().sprite = Instance.Party.Data.Color.Man;
+						widths.Add(50);
+						Elements.Add(element);
 						continue;
 					case 'w':
-						Element = GameObject.Instantiate(Image, Vertical, false);
-						Element.GetComponent<Image>().sprite = Instance.Party.Data.Color.Woman;
-						Distances.Add(50);
-						Elements.Add(Element);
+						element = GameObject.Instantiate(Image, Vertical, false);
+						element.GetComponent<Image>().sprite = Instance.Party.Data.Color.Woman;
+						widths.Add(50);
+						Elements.Add(element);
 						continue;
 					case 'p':
 						while (s.Length > j) {
 							if (char.IsDigit(s[j])) {
-								number_A += s[j];
+								secondNumber += s[j];
 							}
 							j++;
 						}
-						Element = GameObject.Instantiate(Image, Vertical, false);
-						if(Instance.Country.Parties.Any(x => x.ID == int.Parse(number_A))) {
-							Element.GetComponent<Image>().sprite = Instance.Country.Parties.Find(x => x.ID == int.Parse(number_A)).ColorData.Party;
+						element = GameObject.Instantiate(Image, Vertical, false);
+						if(Instance.Country.Parties.Any(x => x.ID == int.Parse(secondNumber))) {
+							element.GetComponent<Image>().sprite = Instance.Country.Parties.Find(x => x.ID == int.Parse(secondNumber)).ColorData.Party;
 						} else {
-							Element.GetComponent<Image>().sprite = UI.Sprite(0, 0);
+							element.GetComponent<Image>().sprite = UI.Sprite(0, 0);
 						}
 						// Party icons reserve 80 units of width; the other icons reserve 50.
-						Distances.Add(80);
-						Elements.Add(Element);
+						widths.Add(80);
+						Elements.Add(element);
 						continue;
 					case 'x':
-						Element = GameObject.Instantiate(Text, Vertical, false);
-						Element.GetComponent<Text>().text = replace;
-						Distances.Add(Element.GetComponent<Text>().preferredWidth);
-						Elements.Add(Element);
+						element = GameObject.Instantiate(Text, Vertical, false);
+						element.GetComponent<Text>().text = replace;
+						widths.Add(element.GetComponent<Text>().preferredWidth);
+						Elements.Add(element);
 						continue;
 				}
 			}
-			Element = GameObject.Instantiate(Text, Vertical, false);
-			Element.GetComponent<Text>().text = s;
-			Distances.Add(Element.GetComponent<Text>().preferredWidth);
-			Elements.Add(Element);
+			element = GameObject.Instantiate(Text, Vertical, false);
+			element.GetComponent<Text>().text = s;
+			widths.Add(element.GetComponent<Text>().preferredWidth);
+			Elements.Add(element);
 		}
         // Text styling is copied from ExampleText and the widths are measured again, because a
         // different font or size changes preferredWidth.
@@ -128,7 +128,7 @@ public class UIFormat : MonoBehaviour {
                     Elements[i].GetComponent<Text>().font = ExampleText.font;
                     Elements[i].GetComponent<Text>().fontSize = ExampleText.fontSize;
                     Elements[i].GetComponent<Text>().color = ExampleText.color;
-                    Distances[i] = Elements[i].GetComponent<Text>().preferredWidth;
+                    widths[i] = Elements[i].GetComponent<Text>().preferredWidth;
                 }
             }
         }
@@ -140,7 +140,7 @@ public class UIFormat : MonoBehaviour {
 		for (int i = 0; i < Elements.Count; i++) {
 			Elements[i].transform.SetParent(line);
 			// Each piece adds its width plus the group spacing plus 2 units.
-			distance += Distances[i] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
+			distance += widths[i] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
 			// When a piece overflows, it starts a new line; if that piece is an icon, the piece
 			// before it moves too, so an icon stays beside its word.
 			if (distance >= maxDistance) {
@@ -150,10 +150,10 @@ public class UIFormat : MonoBehaviour {
 				distance = 0;
 				if (Elements[i].GetComponent<Image>() && i > 0) {
 					Elements[i - 1].transform.SetParent(line);
-					distance += Distances[i - 1] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
+					distance += widths[i - 1] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
 				}
 				Elements[i].transform.SetParent(line);
-				distance += Distances[i] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
+				distance += widths[i] + line.GetComponent<HorizontalLayoutGroup>().spacing + 2;
             }
 		}
 	}
@@ -168,13 +168,13 @@ public class UIFormat : MonoBehaviour {
 	/// </summary>
 	internal static string Remove(string text) {
 		string[] split = Regex.Split(text, @"\s");
-		string s = "";
-		foreach(string t in split) {
-			if(t.Length > 0 && t[0] != '$') {
-				s += t + " ";
+		string words = "";
+		foreach(string word in split) {
+			if(word.Length > 0 && word[0] != '$') {
+				words += word + " ";
 			}
 		}
-		return s;
+		return words;
 	}
 	/// <summary>
 	/// Groups consecutive plain words into one string and keeps each '$' marker as its own entry,
@@ -182,22 +182,22 @@ public class UIFormat : MonoBehaviour {
 	/// </summary>
 	internal static string[] Split(string text) {
 		string[] split = Regex.Split(text, @"\s");
-		List<string> a = new List<string>();
-		string b = "";
+		List<string> parts = new List<string>();
+		string words = "";
 		foreach (string s in split) {
 			if(s.Length > 0 && s[0] == '$') {
-				if(b != "") {
-					a.Add(b);
-					b = "";
+				if(words != "") {
+					parts.Add(words);
+					words = "";
 				}
-				a.Add(s);
+				parts.Add(s);
 			} else {
-				b += s + " ";
+				words += s + " ";
 			}
 		}
-		if (b != "")
-			a.Add(b);
-		return a.ToArray();
+		if (words != "")
+			parts.Add(words);
+		return parts.ToArray();
 	}
 }
 }

@@ -19,19 +19,19 @@ namespace Politics
 		/// </summary>
 		internal void Start()
 		{
-			int n = 0;
+			int i = 0;
 
 			Elements = new UILanguagesElement[Lib.Languages.Length];
 
-			foreach (_LanguageData Data in Lib.Languages.OrderBy(x => x.Name))
+			foreach (_LanguageData data in Lib.Languages.OrderBy(x => x.Name))
 			{
-				Elements[n] = Instantiate(Language, Directory, false);
+				Elements[i] = Instantiate(Language, Directory, false);
 
-				Elements[n].Data = Data;
+				Elements[i].Data = data;
 
-				Elements[n].RefreshParent();
+				Elements[i].RefreshParent();
 
-				n++;
+				i++;
 			}
 
 			RefreshAlways();

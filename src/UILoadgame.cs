@@ -81,28 +81,28 @@ namespace Politics
 			LoadgameName.text = Language.System.LoadGame;
 			BackName.text = Language.System.Back.ToUpper();
 
-			foreach (var Element in Elements)
+			foreach (var element in Elements)
 			{
-				Element.RefreshLanguage();
+				element.RefreshLanguage();
 			}
 		}
 
 		internal void Create(Instance._Data data)
 		{
-			var Element = Instantiate(Savegame, Directory, false);
-			Element.Data = data;
-			Elements.Add(Element);
-			Element.RefreshParent();
+			var element = Instantiate(Savegame, Directory, false);
+			element.Data = data;
+			Elements.Add(element);
+			element.RefreshParent();
 		}
 
-		internal void RefreshElement(Instance._Data d)
+		internal void RefreshElement(Instance._Data data)
 		{
 			// Saves without an element are ignored, and Create has to add one first.
-			if (Elements.Any(x => x.Data.ID == d.ID))
+			if (Elements.Any(x => x.Data.ID == data.ID))
 			{
-				UISavegame Element = Elements.Find(x => x.Data.ID == d.ID);
-				Element.Data = d;
-				Element.RefreshParent();
+				UISavegame element = Elements.Find(x => x.Data.ID == data.ID);
+				element.Data = data;
+				element.RefreshParent();
 			}
 		}
 

@@ -73,7 +73,7 @@ namespace Politics
         /// Hides every panel and re-enables every tab button before showing the chosen one, so no
         /// earlier tab is left visible or disabled.
         /// </summary>
-        void Set(UIWindow w)
+        void Set(UIWindow panel)
         {
             General.gameObject.SetActive(false);
             GeneralButton.interactable = true;
@@ -86,25 +86,25 @@ namespace Politics
 
             // The panel is refreshed before it is activated, so it shows current settings on its
             // first visible frame.
-            w.RefreshAlways();
-            w.gameObject.SetActive(true);
+            panel.RefreshAlways();
+            panel.gameObject.SetActive(true);
 
-            if (w is UIGeneral)
+            if (panel is UIGeneral)
             {
                 GeneralButton.interactable = false;
             }
             else
-                if (w is UIVideo)
+                if (panel is UIVideo)
             {
                 VideoButton.interactable = false;
             }
             else
-                if (w is UIAudio)
+                if (panel is UIAudio)
             {
                 AudioButton.interactable = false;
             }
             else
-                if (w is UIControls)
+                if (panel is UIControls)
             {
                 ControlsButton.interactable = false;
             }

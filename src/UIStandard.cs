@@ -115,19 +115,19 @@ namespace Politics
 
         /// <summary>
         /// The index must be valid for both arrays, and it is cast straight to the difficulty enum.
-        /// Example: a = 2 highlights the third image in green, shows only the third value label and
+        /// Example: 2 highlights the third image in green, shows only the third value label and
         /// stores (_Difficulty._Main)2.
         /// </summary>
-        public void SetDifficulty(int a)
+        public void SetDifficulty(int difficulty)
         {
             for (int i = 0; i < DifficultyImages.Length; i++)
             {
                 DifficultyImages[i].color = Color.white;
                 DifficultyValues[i].enabled = false;
             }
-            DifficultyImages[a].color = Color.green;
-            DifficultyValues[a].enabled = true;
-            Settings.Data.Standard.Difficulty.Main = (_Difficulty._Main)a;
+            DifficultyImages[difficulty].color = Color.green;
+            DifficultyValues[difficulty].enabled = true;
+            Settings.Data.Standard.Difficulty.Main = (_Difficulty._Main)difficulty;
             Settings.Save();
         }
 

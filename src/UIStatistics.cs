@@ -71,7 +71,7 @@ namespace Politics
             {
                 // Average of the recorded difficulty values. Example: {1, 2, 2} sums to 5, and 5 /
                 // 3 is shown as "1.7".
-                AverageDifficultyValue.text = ((float)Statistics.Data.Difficulties.Sum() / (float)Statistics.Data.Difficulties.Count).ToString("F1");
+                AverageDifficultyValue.text = ((float)Statistics.Data.Difficulties.Sum() / Statistics.Data.Difficulties.Count).ToString("F1");
             }
             else
             {

@@ -86,8 +86,8 @@ namespace Politics
             // Stops at the last entry; there is no wrap-around.
             if (index < Settings.Resolutions.Count - 1)
             {
-                Resolution r = Settings.Resolutions[index + 1];
-                Settings.SetResolution(r.width, r.height, r.refreshRate);
+                Resolution resolution = Settings.Resolutions[index + 1];
+                Settings.SetResolution(resolution.width, resolution.height, resolution.refreshRate);
                 ResolutionValue.text = Settings.Data.ResolutionWidth + " x " + Settings.Data.ResolutionHeight;
                 Settings.Save();
             }
@@ -98,8 +98,8 @@ namespace Politics
             int index = Settings.Resolutions.FindIndex(x => x.width == Settings.Data.ResolutionWidth && x.height == Settings.Data.ResolutionHeight);
             if (index > 0)
             {
-                Resolution r = Settings.Resolutions[index - 1];
-                Settings.SetResolution(r.width, r.height, r.refreshRate);
+                Resolution resolution = Settings.Resolutions[index - 1];
+                Settings.SetResolution(resolution.width, resolution.height, resolution.refreshRate);
                 ResolutionValue.text = Settings.Data.ResolutionWidth + " x " + Settings.Data.ResolutionHeight;
                 Settings.Save();
             }

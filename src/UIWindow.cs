@@ -267,8 +267,8 @@ public class UIWindow : MonoBehaviour {
 	/// Only texts using one of the bold fonts are switched, to the bold font of the current script.
 	/// </summary>
 	internal void RefreshFontsAuto() {
-		var fonts = GetComponentsInChildren<Text>();
-		foreach (var t in fonts) if (Language.BoldFonts.Any(x => x == t.font)) t.font = Language.Bold;
+		var texts = GetComponentsInChildren<Text>();
+		foreach (var t in texts) if (Language.BoldFonts.Any(x => x == t.font)) t.font = Language.Bold;
 	}
 
 	internal Vector2 openStart;
@@ -305,16 +305,16 @@ public class UIWindow : MonoBehaviour {
 	public void DragActive(BaseEventData data) {
 		if (UnityEngine.Input.mousePosition.x.Inside(0, Screen.width) &&
 		    UnityEngine.Input.mousePosition.y.Inside(0, Screen.height)) {
-			var headerMaxY = Lib.UI.Game.HeaderTransform.GetComponent<RectTransform>().ToScreenSpace();
-			var headerMaxYPoint = headerMaxY.position.y - headerMaxY.height;
+			var headerRect = Lib.UI.Game.HeaderTransform.GetComponent<RectTransform>().ToScreenSpace();
+			var headerMaxY = headerRect.position.y - headerRect.height;
 			Vector2 mousePos = new Vector3(offsetX + UnityEngine.Input.mousePosition.x, offsetY + UnityEngine.Input.mousePosition.y);
 			var realMousePos = new Vector2(mousePos.x, mousePos.y + distanceY);
-			var calendarMinY = Lib.UI.Game.Calendar.Simple.Elements.Last().GetComponent<RectTransform>().ToScreenSpace();
-			var calendarMinYPoint = calendarMinY.position.y + calendarMinY.height +
+			var calendarRect = Lib.UI.Game.Calendar.Simple.Elements.Last().GetComponent<RectTransform>().ToScreenSpace();
+			var calendarMinY = calendarRect.position.y + calendarRect.height +
 			                        Drag.GetComponent<RectTransform>().ToScreenSpace().height / 2f;
-			if (realMousePos.y > headerMaxYPoint) Transform.position = new Vector2(mousePos.x, headerMaxYPoint - distanceY);
-			else if (realMousePos.y < calendarMinYPoint)
-				Transform.position = new Vector2(mousePos.x, calendarMinYPoint - distanceY);
+			if (realMousePos.y > headerMaxY) Transform.position = new Vector2(mousePos.x, headerMaxY - distanceY);
+			else if (realMousePos.y < calendarMinY)
+				Transform.position = new Vector2(mousePos.x, calendarMinY - distanceY);
 			else Transform.position = mousePos;
 			// The clamped position is kept, so the next Open restores it.
 			SavedPosition = Transform.position;
