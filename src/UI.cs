@@ -534,7 +534,7 @@ namespace Politics
 			}
 		}
 
-		internal static float safew
+		internal static float safeWidth
 		{
 			get
 			{
@@ -542,7 +542,7 @@ namespace Politics
 			}
 		}
 
-		internal static float safeh
+		internal static float safeHeight
 		{
 			get
 			{

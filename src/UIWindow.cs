@@ -267,8 +267,7 @@ public class UIWindow : MonoBehaviour {
 	/// Only texts using one of the bold fonts are switched, to the bold font of the current script.
 	/// </summary>
 	internal void RefreshFontsAuto() {
-		var texts = GetComponentsInChildren<Text>();
-		foreach (var t in texts) if (Language.BoldFonts.Any(x => x == t.font)) t.font = Language.Bold;
+		foreach (var t in GetComponentsInChildren<Text>()) if (Language.BoldFonts.Any(x => x == t.font)) t.font = Language.Bold;
 	}
 
 	internal Vector2 openStart;
