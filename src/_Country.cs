@@ -165,15 +165,15 @@ namespace Politics
                 {
                     case true:
                         {
-                            int num = 0;
+                            int happiness = 0;
                             foreach (_Parameter p in ParametersActive)
                             {
-                                num += p.Value;
+                                happiness += p.Value;
                             }
-                            num += HappinessLaws;
-                            num += HappinessEvents;
-                            num += HappinessDifficulty;
-                            return num;
+                            happiness += HappinessLaws;
+                            happiness += HappinessEvents;
+                            happiness += HappinessDifficulty;
+                            return happiness;
                         }
 
                     default:
@@ -233,10 +233,10 @@ namespace Politics
                         TurnoutTrend = Data.Turnout;
                         AvailableCitizens = new List<_Person>();
                         AddAvailableCitizens();
-                        List<_Party> list = new List<_Party>();
-                        list.AddRange(Politics.Parties.Data.Parties.FindAll(x => x.Data.Country.ID == this.ID));
-                        list.AddRange(Politics.Parties.Data.Custom.FindAll(x => x.countryID == 0 || x.countryID == this.ID));
-                        foreach (_Party p in list)
+                        List<_Party> candidates = new List<_Party>();
+                        candidates.AddRange(Politics.Parties.Data.Parties.FindAll(x => x.Data.Country.ID == this.ID));
+                        candidates.AddRange(Politics.Parties.Data.Custom.FindAll(x => x.countryID == 0 || x.countryID == this.ID));
+                        foreach (_Party p in candidates)
                         {
                             if (p.Time == null)
                             {
@@ -252,23 +252,23 @@ namespace Politics
                         }
                         // The party list is narrowed to parties that exist in the starting year.
                         // An end year of 0 means the party never ends.
-                        list = list.Where(x => x.Time.startYear <= Instance.Data.startYear).Where(x => x.Time.endYear >= Instance.Data.startYear || x.Time.endYear == 0).ToList();
+                        candidates = candidates.Where(x => x.Time.startYear <= Instance.Data.startYear).Where(x => x.Time.endYear >= Instance.Data.startYear || x.Time.endYear == 0).ToList();
                         // If at most one party survives the date filter, the unfiltered list is
                         // used so that a contest is still possible.
-                        if (list.Count <= 1)
+                        if (candidates.Count <= 1)
                         {
-                            list = new List<_Party>();
-                            list.AddRange(Politics.Parties.Data.Parties.FindAll(x => x.Data.Country.ID == this.ID));
-                            list.AddRange(Politics.Parties.Data.Custom.FindAll(x => x.countryID == 0 || x.countryID == this.ID));
+                            candidates = new List<_Party>();
+                            candidates.AddRange(Politics.Parties.Data.Parties.FindAll(x => x.Data.Country.ID == this.ID));
+                            candidates.AddRange(Politics.Parties.Data.Custom.FindAll(x => x.countryID == 0 || x.countryID == this.ID));
                         }
                         int[,] ideologyNumbers = new int[Lib.Ideologies.Length, 2];
                         Ideologies = new List<_Ideology>();
-                        int num = Data.Population;
+                        int population = Data.Population;
                         int i;
                         for (i = 0; i < Lib.Ideologies.Length; i++)
                         {
                             ideologyNumbers[i, 0] = Lib.Ideologies[i].ID;
-                            foreach (_Party p in list)
+                            foreach (_Party p in candidates)
                             {
                                 // Parties without ideology data get a zero entry for every
                                 // ideology, so the lookups below always find an element.
@@ -287,20 +287,20 @@ namespace Politics
                             }
                             Ideologies.Add(new _Ideology(0, Lib.Ideologies[i]));
                         }
-                        foreach (_Ideology i2 in Ideologies)
+                        foreach (_Ideology ideology in Ideologies)
                         {
-                            // Each ideology's share of the starting population is num * Number /
-                            // count of ideologies, rounded down. Number was set to 0 on line 283,
-                            // so this loop adds nobody as written, and the random fill below then
-                            // assigns every citizen.
-                            for (int j = 0; j < _Math.RoundDown(num * i2.Number / (float)Lib.Ideologies.Length); j++)
+                            // Each ideology's share of the starting population is population * Number /
+                            // count of ideologies, rounded down. Number was set to 0 when each ideology
+                            // was added above, so this loop adds nobody as written, and the random fill
+                            // below then assigns every citizen.
+                            for (int j = 0; j < _Math.RoundDown(population * ideology.Number / (float)Lib.Ideologies.Length); j++)
                             {
-                                Citizens.Add(new _Citizen(0, i2.ID));
+                                Citizens.Add(new _Citizen(0, ideology.ID));
                             }
                         }
                         // Whatever the per-ideology loop leaves unassigned is filled with random
                         // ideologies, so Citizens.Count always reaches Data.Population.
-                        i = num - Citizens.Count;
+                        i = population - Citizens.Count;
                         for (int j = 0; j < i; j++)
                         {
                             Citizens.Add(new _Citizen(0, Ideologies.Random().ID));
@@ -311,10 +311,10 @@ namespace Politics
                         // Ages are spread evenly from 0 up to just under 75 across the shuffled
                         // list. Example: a population of 150 gives a step of 0.5, so indices
                         // 0..149 map to ages 0..74.
-                        float num2 = 75f / num;
+                        float ageStep = 75f / population;
                         for (int j = 0; j < Citizens.Count; j++)
                         {
-                            Citizens[j].Age = (int)(j * num2);
+                            Citizens[j].Age = (int)(j * ageStep);
                         }
                         LifeExpectancy = Data.Life;
                         Parameters = new List<_Parameter>();
@@ -441,7 +441,7 @@ namespace Politics
                         List<_Party> parties = new List<_Party>();
                         try
                         {
-                            foreach (_Party p in list.Where((_Party x) => x.ID != party.ID))
+                            foreach (_Party p in candidates.Where((_Party x) => x.ID != party.ID))
                             {
                                 parties.Add(p.DeepCloneSerialization());
                             }
@@ -457,7 +457,7 @@ namespace Politics
                         // normalised so that the rivals share exactly 100 minus the player's
                         // share. Example: weights 4 and 6 with a player share of 10 give 36 and
                         // 54.
-                        float[] array = new float[parties.Count];
+                        float[] weights = new float[parties.Count];
                         for (i = 0; i < parties.Count; i++)
                         {
                             switch (parties[i].Size)
@@ -466,33 +466,33 @@ namespace Politics
                                     // An integer range is used here, so the weight for the
                                     // smallest size is 0 or 1 before jitter. A weight of 0 gives
                                     // that party no starting voters.
-                                    array[i] = _Random.Range(0, 2);
+                                    weights[i] = _Random.Range(0, 2);
                                     break;
                                 case 1:
-                                    array[i] = _Random.Range(2, 5);
+                                    weights[i] = _Random.Range(2, 5);
                                     break;
                                 case 2:
-                                    array[i] = _Random.Range(5, 7);
+                                    weights[i] = _Random.Range(5, 7);
                                     break;
                                 case 3:
-                                    array[i] = _Random.Range(7, 9);
+                                    weights[i] = _Random.Range(7, 9);
                                     break;
                                 case 4:
-                                    array[i] = _Random.Range(9, 12);
+                                    weights[i] = _Random.Range(9, 12);
                                     break;
                                 case 5:
-                                    array[i] = _Random.Range(12, 16);
+                                    weights[i] = _Random.Range(12, 16);
                                     break;
                             }
-                            array[i] *= _Random.Range(0.8f, 1.2f);
+                            weights[i] *= _Random.Range(0.8f, 1.2f);
                         }
                         // If every weight is 0, the sum is 0 and the division below yields NaN for
                         // all rivals.
-                        float f = array.Sum();
+                        float weightSum = weights.Sum();
                         for (i = 0; i < parties.Count; i++)
                         {
                             AddParty(parties[i]);
-                            parties[i].AddVotersStart((array[i] * (maxTurnout - playerVoters)) / f);
+                            parties[i].AddVotersStart((weights[i] * (maxTurnout - playerVoters)) / weightSum);
                         }
                         // The player's party is added last, so colour clash checks for rivals run
                         // before it is in the list.
@@ -617,11 +617,11 @@ namespace Politics
                         // A rival is recoloured if it shares a colour with another party or with
                         // the player's chosen party. The new colour is the first unused one in
                         // random order. If every colour is taken, the old colour stays.
-                        bool b = false;
+                        bool recolour = false;
                         switch (party.Competitors.Any(x => x.ColorID == party.ColorID))
                         {
                             case true:
-                                b = true;
+                                recolour = true;
                                 break;
                         }
                         switch (Politics.Parties.All.Any(x => x.ID == Instance.Data.PartyID))
@@ -630,12 +630,12 @@ namespace Politics
                                 switch (party.ColorID == Politics.Parties.All.Find(x => x.ID == Instance.Data.PartyID).ColorID)
                                 {
                                     case true:
-                                        b = true;
+                                        recolour = true;
                                         break;
                                 }
                                 break;
                         }
-                        switch (b)
+                        switch (recolour)
                         {
                             case true:
                                 foreach (_ColorData colorData in Lib.Colors.OrderRandom())
@@ -674,8 +674,8 @@ namespace Politics
             // Each size point randomises three stats on random members. The same member can be
             // picked more than once, and a size of 0 randomises no one.
             int i = 0;
-            int num = party.Size;
-            while (i < num)
+            int size = party.Size;
+            while (i < size)
             {
                 // This throws if the party has no members. AddActivists above is what guarantees
                 // there is at least one.
@@ -822,10 +822,10 @@ namespace Politics
                         switch (Instance.Country.Parties.Sum(x => x.Voters) <= 90)
                         {
                             case true:
-                                float v = maxTurnout - Instance.Country.Parties.Sum(x => x.Voters);
+                                float missing = maxTurnout - Instance.Country.Parties.Sum(x => x.Voters);
                                 for (int i = 0; i < this.Parties.Count; i++)
                                 {
-                                    this.Parties[i].AddVotersStart(v / this.Parties.Count);
+                                    this.Parties[i].AddVotersStart(missing / this.Parties.Count);
                                 }
                                 break;
                         }
@@ -1315,56 +1315,56 @@ namespace Politics
         {
             get
             {
-                float upChance = 0f;
-                float downChance = 0f;
-                float totalChance = 0f;
+                float maxScore = 0f;
+                float minScore = 0f;
+                float score = 0f;
                 // Every constitutional law in the library counts toward the bounds, not only the
                 // laws this country holds. This keeps the scale the same across countries and
                 // saves.
                 foreach (_LawData l in Lib.Laws.Values.Where(x => x.Type == _Law._Type.CONSTITUTIONAL))
                 {
-                    List<_AmendmentData> list = Lib.Amendments.Where(x => x.Law.ID == l.ID).ToList();
+                    List<_AmendmentData> amendments = Lib.Amendments.Where(x => x.Law.ID == l.ID).ToList();
                     if (l.Democracy > 0)
                     {
-                        upChance += l.Democracy;
+                        maxScore += l.Democracy;
                     }
                     else if (l.Democracy < 0)
                     {
-                        downChance += l.Democracy;
+                        minScore += l.Democracy;
                     }
-                    if (list.Count(x => x.Democracy > 0) > 0)
+                    if (amendments.Count(x => x.Democracy > 0) > 0)
                     {
-                        upChance += list.Where(x => x.Democracy > 0).OrderByDescending(x => x.Democracy).First().Democracy;
+                        maxScore += amendments.Where(x => x.Democracy > 0).OrderByDescending(x => x.Democracy).First().Democracy;
                     }
-                    if (list.Count(x => x.Democracy < 0) > 0)
+                    if (amendments.Count(x => x.Democracy < 0) > 0)
                     {
-                        downChance += list.Where(x => x.Democracy < 0).OrderBy(x => x.Democracy).First().Democracy;
+                        minScore += amendments.Where(x => x.Democracy < 0).OrderBy(x => x.Democracy).First().Democracy;
                     }
                 }
                 // The player's action bonus widens the bound on its own side and also shifts the
-                // current total by the same amount on line 1242. Pushing it positive therefore
+                // current total by the same amount below. Pushing it positive therefore
                 // moves the result toward 100 without going past it.
                 if (DemocracyAction > 0)
                 {
-                    upChance += DemocracyAction;
+                    maxScore += DemocracyAction;
                 }
                 if (DemocracyAction < 0)
                 {
-                    downChance += DemocracyAction;
+                    minScore += DemocracyAction;
                 }
                 // Only laws that carry amendments contribute to the current score, and each one
                 // contributes the sum of its amendments' values.
                 foreach (_Law l in Constitution.Where(x => x.Amendments.Count > 0))
                 {
-                    totalChance += l.Amendments.Sum(x => x.Data.Democracy);
+                    score += l.Amendments.Sum(x => x.Data.Democracy);
                 }
-                totalChance += DemocracyAction;
+                score += DemocracyAction;
                 // Democracy is the current constitutional score mapped onto the range from the
-                // worst possible score to the best, as a percentage. upChance sums the best
-                // positive value per constitutional law, and downChance sums the worst negative
+                // worst possible score to the best, as a percentage. maxScore sums the best
+                // positive value per constitutional law, and minScore sums the worst negative
                 // value per law. Example: up 40, down -20, current 10 gives (10 + 20) / (40 + 20)
                 // * 100 = 50.
-                return _Math.RoundUp((totalChance + Mathf.Abs(downChance)) / (upChance + Mathf.Abs(downChance)) * maxTurnout);
+                return _Math.RoundUp((score + Mathf.Abs(minScore)) / (maxScore + Mathf.Abs(minScore)) * maxTurnout);
             }
         }
     internal void AddDemocracy(int a)
@@ -1377,7 +1377,7 @@ namespace Politics
         }
     internal void EndWeekDemocracy()
         {
-            // Every 5% week the action offset moves one step toward zero. At zero it stays put.
+            // In 5% of weeks the action offset moves one step toward zero. At zero it stays put.
             switch (_Random.Probability(0.05f))
             {
                 case true:
@@ -2000,15 +2000,15 @@ namespace Politics
             foreach (_Ideology i in this.Ideologies)
             {
                 i.Demands = new List<int>();
-                _Citizen[] list = this.Citizens.ToArray();
+                _Citizen[] citizens = this.Citizens.ToArray();
                 i.Number = 0;
                 // The count is rebuilt from a snapshot array so that it is not computed against a
                 // list other code may change while SetDemands runs on a worker thread from
                 // Initialize.
-                for (int j = list.Length, n = 0; n < j; n++) i.Number += list[n].ideologyID == i.ID ? 1 : 0;
+                for (int j = citizens.Length, n = 0; n < j; n++) i.Number += citizens[n].ideologyID == i.ID ? 1 : 0;
                 demands.Add(new List<int>{i.ID, 0});
             }
-            float dem = this.Demands;
+            float slotsLeft = this.Demands;
             // Each demand slot covers "percent" points of ideology share. With 4 researches, 100 /
             // 4 = 25, so an ideology at 60% gets RoundDown(60 / 25) = 2 slots.
             float percent = _Math.RoundUp(maxTurnout / this.Demands);
@@ -2016,35 +2016,35 @@ namespace Politics
             {
                 int add = _Math.RoundDown(i.Percent / percent);
                 demands.First(x => x[0] == i.ID)[1] += add;
-                dem -= add;
+                slotsLeft -= add;
             }
             // Leftover slots go one at a time to ideologies that have citizens, largest share
             // first. The loop restarts until every slot is spent, so the total always equals
             // Demands. This needs at least one ideology with Number > 0, or the loop never ends.
-            while (dem > 0)
+            while (slotsLeft > 0)
             {
                 foreach (_Ideology i in this.Ideologies.Where(x => x.Number > 0).OrderByDescending(x => x.Percent))
                 {
-                    if (dem <= 0) break;
+                    if (slotsLeft <= 0) break;
                     demands.First(x => x[0] == i.ID)[1]++;
-                    dem--;
+                    slotsLeft--;
                 }
             }
             DistributeDemands(demands);
         }
-    private void DistributeDemands(List<List<int>> data)
+    private void DistributeDemands(List<List<int>> demands)
         {
             bool science = false;
-            foreach (List<int> d in data)
+            foreach (List<int> d in demands)
             {
-                List<_ParameterData> pData = new List<_ParameterData>();
+                List<_ParameterData> researched = new List<_ParameterData>();
                 _Ideology ideology = this.Ideologies.Find(x => x.ID == d[0]);
-                foreach (_ParameterData data1 in ideology.Data.Demands)
+                foreach (_ParameterData parameter in ideology.Data.Demands)
                 {
-                    switch (data1.Research && this.Researches.Any(x => x.ID == data1.Research.ID))
+                    switch (parameter.Research && this.Researches.Any(x => x.ID == parameter.Research.ID))
                     {
                         case true:
-                            pData.Add(data1);
+                            researched.Add(parameter);
                             break;
                     }
                 }
@@ -2054,10 +2054,10 @@ namespace Politics
                 // with.
                 for (int c = d[1], n = 0; c > 0; c--)
                 {
-                    switch (pData.Count > n)
+                    switch (researched.Count > n)
                     {
                         case true:
-                            ideology.Demands.Add(pData[n].ID);
+                            ideology.Demands.Add(researched[n].ID);
                             n++;
                             break;
                         default:
@@ -2783,8 +2783,8 @@ namespace Politics
                                 break;
                         }
                         chance += person.Popularity.Value * 0.005f;
-                        float info = Instance.Country.Data.Naivety * 0.0002f;
-                        person.Party.AddVoters(_Random.Range(0, chance + info));
+                        float naivety = Instance.Country.Data.Naivety * 0.0002f;
+                        person.Party.AddVoters(_Random.Range(0, chance + naivety));
                         switch (PersonsFlyer[n][1] <= 0)
                         {
                             case true:
@@ -2918,12 +2918,12 @@ namespace Politics
         }
     internal void EndYearPopulation()
         {
-            List<_Citizen> die = new List<_Citizen>();
-            _Citizen[] list = this.Citizens.ToArray();
-            for (int j = list.Length, n = 0; n < j; n++)
+            List<_Citizen> dying = new List<_Citizen>();
+            _Citizen[] citizens = this.Citizens.ToArray();
+            for (int j = citizens.Length, n = 0; n < j; n++)
             {
-                list[n].Age++;
-                int age = list[n].Age;
+                citizens[n].Age++;
+                int age = citizens[n].Age;
                 // Under 65 the annual death risk is a flat 2%. It rises in steps to 35% before
                 // 100, and every citizen of 100 or more dies.
                 switch (age < 65)
@@ -2932,7 +2932,7 @@ namespace Politics
                         switch (_Random.ProbabilityUnsafe(0.02f))
                         {
                             case true:
-                                die.Add(list[n]);
+                                dying.Add(citizens[n]);
                                 break;
                         }
                         continue;
@@ -2943,7 +2943,7 @@ namespace Politics
                         switch (_Random.ProbabilityUnsafe(0.05f))
                         {
                             case true:
-                                die.Add(list[n]);
+                                dying.Add(citizens[n]);
                                 break;
                         }
                         break;
@@ -2954,7 +2954,7 @@ namespace Politics
                                 switch (_Random.ProbabilityUnsafe(0.08f))
                                 {
                                     case true:
-                                        die.Add(list[n]);
+                                        dying.Add(citizens[n]);
                                         break;
                                 }
                                 break;
@@ -2965,7 +2965,7 @@ namespace Politics
                                         switch (_Random.ProbabilityUnsafe(0.13f))
                                         {
                                             case true:
-                                                die.Add(list[n]);
+                                                dying.Add(citizens[n]);
                                                 break;
                                         }
                                         break;
@@ -2976,7 +2976,7 @@ namespace Politics
                                                 switch (_Random.ProbabilityUnsafe(0.18f))
                                                 {
                                                     case true:
-                                                        die.Add(list[n]);
+                                                        dying.Add(citizens[n]);
                                                         break;
                                                 }
                                                 break;
@@ -2987,7 +2987,7 @@ namespace Politics
                                                         switch (_Random.ProbabilityUnsafe(0.25f))
                                                         {
                                                             case true:
-                                                                die.Add(list[n]);
+                                                                dying.Add(citizens[n]);
                                                                 break;
                                                         }
                                                         break;
@@ -2998,7 +2998,7 @@ namespace Politics
                                                                 switch (_Random.ProbabilityUnsafe(0.30f))
                                                                 {
                                                                     case true:
-                                                                        die.Add(list[n]);
+                                                                        dying.Add(citizens[n]);
                                                                         break;
                                                                 }
                                                                 break;
@@ -3009,12 +3009,12 @@ namespace Politics
                                                                         switch (_Random.ProbabilityUnsafe(0.35f))
                                                                         {
                                                                             case true:
-                                                                                die.Add(list[n]);
+                                                                                dying.Add(citizens[n]);
                                                                                 break;
                                                                         }
                                                                         break;
                                                                     default:
-                                                                        die.Add(list[n]);
+                                                                        dying.Add(citizens[n]);
                                                                         break;
                                                                 }
                                                                 break;
@@ -3032,7 +3032,7 @@ namespace Politics
             }
             // Each death is replaced with a newborn aged 0..5, so yearly deaths never shrink the
             // population.
-            foreach (_Citizen c in die)
+            foreach (_Citizen c in dying)
             {
                 this.Citizens.Remove(c);
                 this.AddCitizen(_Random.Range(0, 5));
@@ -3042,7 +3042,7 @@ namespace Politics
         {
             try
             {
-                float perc = 0f;
+                float chance = 0f;
                 switch (RelationsParties.Elements.Count > 0)
                 {
                     case true:
@@ -3053,28 +3053,28 @@ namespace Politics
                                 case _Difficulty._Main.M5:
                                 case _Difficulty._Main.M6:
                                 case _Difficulty._Main.M7:
-                                    perc = 0.1f;
+                                    chance = 0.1f;
                                     break;
                                 default:
-                                    perc = 0.08f;
+                                    chance = 0.08f;
                                     break;
                             }
-                            switch (_Random.Probability(perc))
+                            switch (_Random.Probability(chance))
                             {
                                 case true:
-                                    int r = RelationsParties.Elements.RandomIndex();
+                                    int pair = RelationsParties.Elements.RandomIndex();
                                     // Elements are [partyA, partyB, value]. A random pair drifts
                                     // one step toward 0.
-                                    switch (RelationsParties.Elements[r][2] > 0)
+                                    switch (RelationsParties.Elements[pair][2] > 0)
                                     {
                                         case true:
-                                            RelationsParties.Elements[r][2]--;
+                                            RelationsParties.Elements[pair][2]--;
                                             break;
                                         default:
-                                            switch (RelationsParties.Elements[r][2] < 0)
+                                            switch (RelationsParties.Elements[pair][2] < 0)
                                             {
                                                 case true:
-                                                    RelationsParties.Elements[r][2]++;
+                                                    RelationsParties.Elements[pair][2]++;
                                                     break;
                                             }
                                             break;
@@ -3090,13 +3090,13 @@ namespace Politics
                     case _Difficulty._Main.M5:
                     case _Difficulty._Main.M6:
                     case _Difficulty._Main.M7:
-                        perc = 0.02f;
+                        chance = 0.02f;
                         break;
                     default:
-                        perc = 0.01f;
+                        chance = 0.01f;
                         break;
                 }
-                switch (_Random.Probability(perc))
+                switch (_Random.Probability(chance))
                 {
                     case true:
                         // Relations with the last entry in IdeologyCompetitors decay slowly, more
@@ -3540,14 +3540,14 @@ namespace Politics
                 }
                 this.Parties.Add(p.ID);
             }
-            internal void Set(_Party a, _Party b, int v)
+            internal void Set(_Party a, _Party b, int change)
             {
                 switch (this.Elements.Count > 0)
                 {
                     case true:
                         // This throws if the pair was never added, because Find returns null. The
                         // value is clamped to ±20.
-                        this.Elements.Find(x => (x[0] == a.ID || x[1] == a.ID) && (x[0] == b.ID || x[1] == b.ID))[2] += v;
+                        this.Elements.Find(x => (x[0] == a.ID || x[1] == a.ID) && (x[0] == b.ID || x[1] == b.ID))[2] += change;
                         switch (this.Elements.Find(x => (x[0] == a.ID || x[1] == a.ID) && (x[0] == b.ID || x[1] == b.ID))[2] > maxRelation)
                         {
                             case true:
@@ -3697,30 +3697,30 @@ namespace Politics
                 // only sets a short cooldown and moves on, so the last failure's cooldown stands.
                 foreach (_EventData e in Country.AvailableEvents.OrderRandom())
                 {
-                    float q = 0f;
+                    float chance = 0f;
                     switch (e.Prevention != null)
                     {
                         case true:
                             switch (e.Effect)
                             {
                                 case _Event._Effect.Positive:
-                                    q = 0.4f;
+                                    chance = 0.4f;
                                     break;
                                 case _Event._Effect.Negative:
                                     switch (Instance.Difficulty.Main)
                                     {
                                         case _Difficulty._Main.M1:
                                         case _Difficulty._Main.M2:
-                                            q = 0.3f;
+                                            chance = 0.3f;
                                             break;
                                         case _Difficulty._Main.M3:
                                         case _Difficulty._Main.M4:
                                         case _Difficulty._Main.M5:
-                                            q = 0.4f;
+                                            chance = 0.4f;
                                             break;
                                         case _Difficulty._Main.M6:
                                         case _Difficulty._Main.M7:
-                                            q = 0.45f;
+                                            chance = 0.45f;
                                             break;
                                     }
                                     break;
@@ -3733,17 +3733,17 @@ namespace Politics
                                     switch (e.Effect)
                                     {
                                         case _Event._Effect.Positive:
-                                            q *= 2f;
+                                            chance *= 2f;
                                             break;
                                         case _Event._Effect.Negative:
-                                            q *= 0.5f;
+                                            chance *= 0.5f;
                                             break;
                                     }
                                     break;
                             }
                             break;
                     }
-                    switch (_Random.Probability(q))
+                    switch (_Random.Probability(chance))
                     {
                         case true:
                             _Event.Add(e, e.Elements.RandomIndex());
@@ -3867,7 +3867,7 @@ namespace Politics
                                                                     case true:
                                                                         return;
                                                                 }
-                                                                List<_Law> list = null;
+                                                                List<_Law> candidates = null;
                                                                 // When no budget bias applies, the change class of
                                                                 // the proposed law is picked by this weighted draw.
                                                                 int change = _Random.Sequence(0.5f, 0.4f, 0.3f, 0.2f, 0.1f, 0.05f);
@@ -3892,7 +3892,7 @@ namespace Politics
                                                                                 switch (_Random.Probability(chance))
                                                                                 {
                                                                                     case true:
-                                                                                        list = write.FindAll(x => x.budget > 0);
+                                                                                        candidates = write.FindAll(x => x.budget > 0);
                                                                                         break;
                                                                                 }
                                                                                 break;
@@ -3910,15 +3910,15 @@ namespace Politics
                                                                                 switch (_Random.Probability(chance))
                                                                                 {
                                                                                     case true:
-                                                                                        list = write.FindAll(x => x.budget < 0);
+                                                                                        candidates = write.FindAll(x => x.budget < 0);
                                                                                         break;
                                                                                 }
                                                                                 break;
                                                                         }
-                                                                        switch (list == null)
+                                                                        switch (candidates == null)
                                                                         {
                                                                             case true:
-                                                                                list = write.FindAll(x => (int)x.Data.Change == change);
+                                                                                candidates = write.FindAll(x => (int)x.Data.Change == change);
                                                                                 break;
                                                                         }
                                                                         break;
@@ -3937,7 +3937,7 @@ namespace Politics
                                                                                 switch (_Random.Probability(chance))
                                                                                 {
                                                                                     case true:
-                                                                                        list = delete.FindAll(x => x.budget < 0);
+                                                                                        candidates = delete.FindAll(x => x.budget < 0);
                                                                                         break;
                                                                                 }
                                                                                 break;
@@ -3955,35 +3955,35 @@ namespace Politics
                                                                                 switch (_Random.Probability(chance))
                                                                                 {
                                                                                     case true:
-                                                                                        list = delete.FindAll(x => x.budget > 0);
+                                                                                        candidates = delete.FindAll(x => x.budget > 0);
                                                                                         break;
                                                                                 }
                                                                                 break;
                                                                         }
-                                                                        switch (list == null)
+                                                                        switch (candidates == null)
                                                                         {
                                                                             case true:
-                                                                                list = delete.FindAll(x => (int)x.Data.Change == change);
+                                                                                candidates = delete.FindAll(x => (int)x.Data.Change == change);
                                                                                 break;
                                                                         }
                                                                         break;
                                                                 }
-                                                                switch (list.Count == 0)
+                                                                switch (candidates.Count == 0)
                                                                 {
                                                                     case true:
                                                                         return;
                                                                 }
-                                                                _Person a = p.Lawmakers.Where(x => x.Busy == 0).RandomOrDefault();
+                                                                _Person lawmaker = p.Lawmakers.Where(x => x.Busy == 0).RandomOrDefault();
                                                                 _Law law = null;
                                                                 // Candidates are ranked by the party's preference.
                                                                 // Removal walks the list reversed, so the least
                                                                 // preferred laws go first.
-                                                                list = p.RankLaws(list);
+                                                                candidates = p.RankLaws(candidates);
                                                                 switch (mode)
                                                                 {
                                                                     case _Law._Mode.Write:
                                                                         {
-                                                                            for (int c = 0; law == null && c < list.Count; c++)
+                                                                            for (int c = 0; law == null && c < candidates.Count; c++)
                                                                             {
                                                                                 chance = 1;
                                                                                 // Here chance is reset every step, so every write
@@ -3991,8 +3991,8 @@ namespace Politics
                                                                                 switch (_Random.Probability(chance *= 0.9f))
                                                                                 {
                                                                                     case true:
-                                                                                        law = list[c];
-                                                                                        law.Lawmaker = a;
+                                                                                        law = candidates[c];
+                                                                                        law.Lawmaker = lawmaker;
                                                                                         break;
                                                                                 }
                                                                             }
@@ -4000,15 +4000,15 @@ namespace Politics
                                                                         }
                                                                     case _Law._Mode.Remove:
                                                                         {
-                                                                            list.Reverse();
+                                                                            candidates.Reverse();
                                                                             chance = 1;
-                                                                            for (int c = 0; law == null && c < list.Count; c++)
+                                                                            for (int c = 0; law == null && c < candidates.Count; c++)
                                                                             {
                                                                                 switch (_Random.Probability(chance *= 0.9f))
                                                                                 {
                                                                                     case true:
-                                                                                        law = list[c];
-                                                                                        law.Lawmaker = a;
+                                                                                        law = candidates[c];
+                                                                                        law.Lawmaker = lawmaker;
                                                                                         break;
                                                                                 }
                                                                             }
@@ -4018,30 +4018,30 @@ namespace Politics
                                                                 switch (law == null)
                                                                 {
                                                                     case true:
-                                                                        law = list.RandomOrDefault();
+                                                                        law = candidates.RandomOrDefault();
                                                                         switch (mode != _Law._Mode.Remove)
                                                                         {
                                                                             case true:
-                                                                                law.Lawmaker = a;
+                                                                                law.Lawmaker = lawmaker;
                                                                                 break;
                                                                         }
                                                                         break;
                                                                 }
-                                                                _VoteLaw v = new _VoteLaw(mode, law, a);
-                                                                int d = Instance.Turn;
+                                                                _VoteLaw vote = new _VoteLaw(mode, law, lawmaker);
+                                                                int week = Instance.Turn;
                                                                 switch (_Random.Probability(0.5f))
                                                                 {
                                                                     case true:
-                                                                        d += _Random.Range(2, 8);
+                                                                        week += _Random.Range(2, 8);
                                                                         break;
                                                                     default:
                                                                         switch (_Random.Probability(0.5f))
                                                                         {
                                                                             case true:
-                                                                                d += _Random.Range(1, 12);
+                                                                                week += _Random.Range(1, 12);
                                                                                 break;
                                                                             default:
-                                                                                d += _Random.Range(3, 40);
+                                                                                week += _Random.Range(3, 40);
                                                                                 break;
                                                                         }
                                                                         break;
@@ -4049,17 +4049,17 @@ namespace Politics
                                                                 // A vote is only scheduled within the current year.
                                                                 // The lawmaker is marked busy only if the calendar
                                                                 // accepted it.
-                                                                switch (d <= Instance.Year * 52 && Country.Calendar.Add(v, d, _Calendar.Mode.Shift))
+                                                                switch (week <= Instance.Year * 52 && Country.Calendar.Add(vote, week, _Calendar.Mode.Shift))
                                                                 {
                                                                     case true:
                                                                         switch (mode)
                                                                         {
                                                                             case _Law._Mode.Write:
                                                                             case _Law._Mode.Change:
-                                                                                a.Busy = 2;
+                                                                                lawmaker.Busy = 2;
                                                                                 break;
                                                                             case _Law._Mode.Remove:
-                                                                                a.Busy = 3;
+                                                                                lawmaker.Busy = 3;
                                                                                 break;
                                                                         }
                                                                         break;
@@ -4121,33 +4121,33 @@ namespace Politics
                                     {
                                         case true:
                                             {
-                                                List<_EventData> list = Country.AvailableEventsParty;
-                                                switch (list.Count > 0)
+                                                List<_EventData> events = Country.AvailableEventsParty;
+                                                switch (events.Count > 0)
                                                 {
                                                     case true:
                                                         {
-                                                            _Event e = new _Event(list.Random());
+                                                            _Event e = new _Event(events.Random());
                                                             e.personID = possibles.Random().Members.Random().ID;
                                                             e.Settings = new _ElementSettings();
-                                                            float p = 0f;
+                                                            float chance = 0f;
                                                             switch (e.ID)
                                                             {
                                                                 case 9:
                                                                     switch (Instance.Party.President != null)
                                                                     {
                                                                         case true:
-                                                                            p = 0.005f;
+                                                                            chance = 0.005f;
                                                                             switch (Instance.Party.President.ID == Instance.Party.ID)
                                                                             {
                                                                                 case true:
-                                                                                    p += _Math.Linear(Instance.Party.Voters, minTurnout, maxTurnout, 0.001f, 0.01f);
+                                                                                    chance += _Math.Linear(Instance.Party.Voters, minTurnout, maxTurnout, 0.001f, 0.01f);
                                                                                     break;
                                                                             }
                                                                             break;
                                                                     }
                                                                     // The coup chance is scaled down heavily, so this
                                                                     // fires rarely. A miss sets a short cooldown.
-                                                                    switch (_Random.Probability(Instance.Country.ChanceCoup * p))
+                                                                    switch (_Random.Probability(Instance.Country.ChanceCoup * chance))
                                                                     {
                                                                         case true:
                                                                             e.Turns = 1;
@@ -4162,10 +4162,10 @@ namespace Politics
                                                                     switch (Instance.Party.President != null && Instance.Party.President.ID == Instance.Party.ID)
                                                                     {
                                                                         case true:
-                                                                            p += _Math.Linear(Instance.Party.Voters, minTurnout, maxTurnout, 0.001f, 0.01f);
+                                                                            chance += _Math.Linear(Instance.Party.Voters, minTurnout, maxTurnout, 0.001f, 0.01f);
                                                                             break;
                                                                     }
-                                                                    switch (_Random.Probability(Instance.Country.ChanceRevolution * p))
+                                                                    switch (_Random.Probability(Instance.Country.ChanceRevolution * chance))
                                                                     {
                                                                         case true:
                                                                             e.Turns = _Random.Range(10, 30);
@@ -4218,11 +4218,11 @@ namespace Politics
             }
             private void set_president(_Trend trend)
             {
-                float v = Country.SuffrageCitizens.Count;
+                float voters = Country.SuffrageCitizens.Count;
                 float man = 0f, woman = 0f;
                 // The majority sex of a presidential candidate is drawn by a fair coin per voter.
                 // With many voters the result stays near 50.
-                for (int i = 0; i < v; i++)
+                for (int i = 0; i < voters; i++)
                 {
                     switch (_Random.Bool())
                     {
@@ -4234,7 +4234,7 @@ namespace Politics
                             break;
                     }
                 }
-                presidentMan = man / v * 100;
+                presidentMan = man / voters * 100;
                 presidentAge = _Random.Range(30, 60);
                 trend.Cooldown = 100;
             }
@@ -4246,25 +4246,25 @@ namespace Politics
                 {
                     case true:
                         {
-                            _Organisation p = Instance.World.Organizations.Find(x => x.ID == 1);
+                            _Organisation organisation = Instance.World.Organizations.Find(x => x.ID == 1);
                             switch (_Random.Probability(0.5f))
                             {
                                 case true:
                                     {
-                                        List<_Law> l = Country.AvailableLawsWrite.Where(x => !p.Dislike.Any(y => y == x.ID)).ToList();
-                                        switch (l.Count > 0)
+                                        List<_Law> laws = Country.AvailableLawsWrite.Where(x => !organisation.Dislike.Any(y => y == x.ID)).ToList();
+                                        switch (laws.Count > 0)
                                         {
                                             case true:
                                                 {
-                                                    _Law._Mode m = _Law._Mode.Write;
-                                                    _Law l1 = l.Random();
-                                                    l1 = new _Law(l1.Data);
-                                                    l1.Lawmaker = p.Persons.Random();
-                                                    _VoteLaw v = new _VoteLaw(m, l1, l1.Lawmaker);
+                                                    _Law._Mode mode = _Law._Mode.Write;
+                                                    _Law law = laws.Random();
+                                                    law = new _Law(law.Data);
+                                                    law.Lawmaker = organisation.Persons.Random();
+                                                    _VoteLaw vote = new _VoteLaw(mode, law, law.Lawmaker);
                                                     // The date falls between week 15 (or now, if later)
                                                     // and the end of the current year.
                                                     int time = _Random.Range(Mathf.Max(15, Instance.Turn), Instance.Year * 52);
-                                                    Country.Calendar.Add(v, time, _Calendar.Mode.Shift);
+                                                    Country.Calendar.Add(vote, time, _Calendar.Mode.Shift);
                                                     trend.Cooldown = _Random.Range(70, 120);
                                                     break;
                                                 }
@@ -4273,19 +4273,19 @@ namespace Politics
                                     }
                                 default:
                                     {
-                                        _Law._Mode m = _Law._Mode.Remove;
-                                        List<_Law> l = Country.AvailableLawsRemove.Where(x => !p.Like.Any(y => y == x.ID)).ToList();
-                                        switch (l.Count > 0)
+                                        _Law._Mode mode = _Law._Mode.Remove;
+                                        List<_Law> laws = Country.AvailableLawsRemove.Where(x => !organisation.Like.Any(y => y == x.ID)).ToList();
+                                        switch (laws.Count > 0)
                                         {
                                             case true:
                                                 {
-                                                    m = _Law._Mode.Remove;
-                                                    _Law l2 = l.RandomOrDefault();
-                                                    l2 = new _Law(l2.Data);
-                                                    l2.Lawmaker = p.Persons.Random();
-                                                    _VoteLaw v = new _VoteLaw(m, l2, l2.Lawmaker);
+                                                    mode = _Law._Mode.Remove;
+                                                    _Law law = laws.RandomOrDefault();
+                                                    law = new _Law(law.Data);
+                                                    law.Lawmaker = organisation.Persons.Random();
+                                                    _VoteLaw vote = new _VoteLaw(mode, law, law.Lawmaker);
                                                     int time = _Random.Range(Mathf.Max(15, Instance.Turn), Instance.Year * 52);
-                                                    Country.Calendar.Add(v, time, _Calendar.Mode.Shift);
+                                                    Country.Calendar.Add(vote, time, _Calendar.Mode.Shift);
                                                     trend.Cooldown = _Random.Range(70, 120);
                                                     break;
                                                 }
@@ -4388,26 +4388,26 @@ namespace Politics
                         switch (_Random.Probability(0.2f))
                         {
                             case true:
-                                _Law l;
-                                _Law._Mode m = _Law._Mode.Remove;
+                                _Law law;
+                                _Law._Mode mode = _Law._Mode.Remove;
                                 // Amendment 33 allows citizen proposals to write or remove, and
                                 // any other value only removes.
                                 switch (Country.CheckAmendment(81))
                                 {
                                     case 33:
-                                        m = _Random.Probability(0.5f) ? _Law._Mode.Write : _Law._Mode.Remove;
+                                        mode = _Random.Probability(0.5f) ? _Law._Mode.Write : _Law._Mode.Remove;
                                         break;
                                     case 34:
                                         break;
                                 }
-                                switch (m)
+                                switch (mode)
                                 {
                                     case _Law._Mode.Write:
                                         switch (Country.AvailableLawsWrite.Count > 0)
                                         {
                                             case true:
-                                                m = _Law._Mode.Write;
-                                                l = Country.AvailableLawsWrite.Random();
+                                                mode = _Law._Mode.Write;
+                                                law = Country.AvailableLawsWrite.Random();
                                                 break;
                                             default:
                                                 return;
@@ -4417,8 +4417,8 @@ namespace Politics
                                         switch (Country.AvailableLawsRemove.Count > 0)
                                         {
                                             case true:
-                                                m = _Law._Mode.Remove;
-                                                l = Country.AvailableLawsRemove.Random();
+                                                mode = _Law._Mode.Remove;
+                                                law = Country.AvailableLawsRemove.Random();
                                                 break;
                                             default:
                                                 return;
@@ -4427,13 +4427,13 @@ namespace Politics
                                     default:
                                         return;
                                 }
-                                l = new _Law(l.Data);
+                                law = new _Law(law.Data);
                                 // The proposer comes from organisation 2. The referendum date
                                 // follows the same rule as the organisation's votes.
-                                l.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 2).Persons.Random();
-                                _Referendum r = new _Referendum(m, l, l.Lawmaker);
+                                law.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 2).Persons.Random();
+                                _Referendum referendum = new _Referendum(mode, law, law.Lawmaker);
                                 int time = _Random.Range(Mathf.Max(15, Instance.Turn), Instance.Year * 52);
-                                Country.Calendar.Add(r, time, _Calendar.Mode.Shift);
+                                Country.Calendar.Add(referendum, time, _Calendar.Mode.Shift);
                                 trend.Cooldown = _Random.Range(25, 100);
                                 break;
                         }
