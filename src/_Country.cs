@@ -1116,7 +1116,7 @@ namespace Politics
                 }
             }
         }
-    internal void AddBudget(int a)
+    internal void AddBudget(int amount)
         {
             switch (Instance.Data.sandbox)
             {
@@ -1125,7 +1125,7 @@ namespace Politics
                 case true:
                     return;
             }
-            Budget += a;
+            Budget += amount;
             switch (Instance.Data.Achievements)
             {
                 case true:
@@ -1169,14 +1169,14 @@ namespace Politics
                     break;
             }
         }
-    internal void RemoveBudget(int a)
+    internal void RemoveBudget(int amount)
         {
             switch (Instance.Data.sandbox)
             {
                 case true:
                     return;
             }
-            Budget -= a;
+            Budget -= amount;
         }
     internal List<_BankData> Banks
         {
@@ -1226,20 +1226,20 @@ namespace Politics
                 return 0;
             }
         }
-    internal void AddCorruption(int a)
+    internal void AddCorruption(int amount)
         {
             // The guard tests the clamped total, not CorruptionActions. The offset can therefore
             // still grow past what the clamp shows as long as the displayed value is under 100.
             if (Corruption < maxTurnout)
             {
-                this.CorruptionActions += a;
+                this.CorruptionActions += amount;
             }
         }
-    internal void RemoveCorruption(int a)
+    internal void RemoveCorruption(int amount)
         {
             if (Corruption > 0)
             {
-                this.CorruptionActions -= a;
+                this.CorruptionActions -= amount;
             }
         }
     private void EndWeekCorruption()
@@ -1367,13 +1367,13 @@ namespace Politics
                 return _Math.RoundUp((score + Mathf.Abs(minScore)) / (maxScore + Mathf.Abs(minScore)) * maxTurnout);
             }
         }
-    internal void AddDemocracy(int a)
+    internal void AddDemocracy(int amount)
         {
-            DemocracyAction += a;
+            DemocracyAction += amount;
         }
-    internal void RemoveDemocracy(int a)
+    internal void RemoveDemocracy(int amount)
         {
-            DemocracyAction -= a;
+            DemocracyAction -= amount;
         }
     internal void EndWeekDemocracy()
         {
@@ -2358,9 +2358,9 @@ namespace Politics
                 this.AvailableCitizens.Add(person);
             }
         }
-    internal void AddTurnout(float a)
+    internal void AddTurnout(float amount)
         {
-            TurnoutTrend += a;
+            TurnoutTrend += amount;
             // Turnout is capped at 100 here and floored at 20 in RemoveTurnout.
             switch (TurnoutTrend > maxTurnout)
             {
@@ -2390,9 +2390,9 @@ namespace Politics
                 }
             }
         }
-    internal void RemoveTurnout(float a)
+    internal void RemoveTurnout(float amount)
         {
-            TurnoutTrend -= a;
+            TurnoutTrend -= amount;
             switch (TurnoutTrend < minTurnout)
             {
                 case true:

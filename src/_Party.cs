@@ -2215,36 +2215,36 @@ namespace Politics
         /// Sandbox mode ignores all changes to black money but still reports success. The same
         /// applies to AddMoney.
         /// </summary>
-        internal bool AddBlack(int a)
+        internal bool AddBlack(int amount)
         {
             if (Instance.Data.sandbox)
             {
                 return true;
             }
-            Black += a;
+            Black += amount;
             Instance.Game.RefreshMoney();
             return true;
         }
-        internal void RemoveBlack(int a)
+        internal void RemoveBlack(int amount)
         {
-            RemoveBlack(a, () => { });
+            RemoveBlack(amount, () => { });
         }
         /// <summary>
         /// The callback runs only if the charge goes through, or always in sandbox mode. When funds
         /// are short, nothing happens and no failure is signalled.
         /// </summary>
-        internal void RemoveBlack(int a, Action b)
+        internal void RemoveBlack(int amount, Action onPaid)
         {
             if (Instance.Data.sandbox)
             {
-                b.Invoke();
+                onPaid.Invoke();
                 return;
             }
-            if (Black >= a)
+            if (Black >= amount)
             {
-                Black -= a;
-                Statistics.Data.BlackMoneySpent += a;
-                b.Invoke();
+                Black -= amount;
+                Statistics.Data.BlackMoneySpent += amount;
+                onPaid.Invoke();
                 Instance.Game.RefreshMoney();
 
             }
@@ -2376,13 +2376,13 @@ namespace Politics
                 }
             }
         }
-        internal bool AddMoney(int a)
+        internal bool AddMoney(int amount)
         {
             if (Instance.Data.sandbox)
             {
                 return true;
             }
-            Money += a;
+            Money += amount;
 
             // This condition ends the game in victory when the status data asks for money above
             // zero. The status is cleared first so the check fires only once.
@@ -2396,22 +2396,22 @@ namespace Politics
             Instance.Game.RefreshMoney();
             return true;
         }
-        internal void RemoveMoney(int a)
+        internal void RemoveMoney(int amount)
         {
-            RemoveMoney(a, () => { });
+            RemoveMoney(amount, () => { });
         }
-        internal void RemoveMoney(int a, Action b)
+        internal void RemoveMoney(int amount, Action onPaid)
         {
             if (Instance.Data.sandbox)
             {
-                b.Invoke();
+                onPaid.Invoke();
                 return;
             }
-            if (Money >= a)
+            if (Money >= amount)
             {
-                Money -= a;
-                Statistics.Data.MoneySpent += a;
-                b.Invoke();
+                Money -= amount;
+                Statistics.Data.MoneySpent += amount;
+                onPaid.Invoke();
                 Instance.Game.RefreshMoney();
             }
         }
@@ -2531,32 +2531,32 @@ namespace Politics
                 }
             }
         }
-        internal void ChangeVoters(float a)
+        internal void ChangeVoters(float amount)
         {
-            if (a>0)
+            if (amount>0)
             {
-                AddVoters(a);
+                AddVoters(amount);
 
             }
             else
             {
-                RemoveVoters(Math.Abs(a));
+                RemoveVoters(Math.Abs(amount));
             }
         }
-        internal void ChangeVoters(float a, List<_Ideology> list)
+        internal void ChangeVoters(float amount, List<_Ideology> ideologies)
         {
             if (Country.Ideologies.Count > 0)
             {
-                if (list.Any(x => x.ID == Country.RankIdeologies[0].ID))
+                if (ideologies.Any(x => x.ID == Country.RankIdeologies[0].ID))
                 {
-                    if (list.Find(x => x.ID == Country.RankIdeologies[0].ID).Number > 0)
+                    if (ideologies.Find(x => x.ID == Country.RankIdeologies[0].ID).Number > 0)
                     {
-                        ChangeVoters(a);
+                        ChangeVoters(amount);
 
                     }
-                    else if (list.Find(x => x.ID == Country.RankIdeologies[0].ID).Number < 0)
+                    else if (ideologies.Find(x => x.ID == Country.RankIdeologies[0].ID).Number < 0)
                     {
-                        ChangeVoters(-a);
+                        ChangeVoters(-amount);
                     }
 
                 }
@@ -2594,7 +2594,7 @@ namespace Politics
         /// linearly from ×0.25 at 5% up to ×1 at 100% share. Example: 0.2 at M1 with a 5% share
         /// gives 0.2×1.2×0.25=0.06.
         /// </summary>
-        internal void AddVoters(float a)
+        internal void AddVoters(float amount)
         {
             if (Instance.Party == this)
             {
@@ -2602,32 +2602,32 @@ namespace Politics
                 {
                     case _Difficulty._Main.M1:
                         {
-                            a *= 1.20f;
+                            amount *= 1.20f;
                             break;
                         }
                     case _Difficulty._Main.M2:
                         {
-                            a *= 1.15f;
+                            amount *= 1.15f;
                             break;
                         }
                     case _Difficulty._Main.M3:
                         {
-                            a *= 1.10f;
+                            amount *= 1.10f;
                             break;
                         }
                     case _Difficulty._Main.M5:
                         {
-                            a *= 0.9f;
+                            amount *= 0.9f;
                             break;
                         }
                     case _Difficulty._Main.M6:
                         {
-                            a *= 0.85f;
+                            amount *= 0.85f;
                             break;
                         }
                     case _Difficulty._Main.M7:
                         {
-                            a *= 0.8f;
+                            amount *= 0.8f;
                             break;
                         }
                     default:
@@ -2638,35 +2638,35 @@ namespace Politics
                 {
                     case 1:
                         {
-                            a *= 0.9f;
+                            amount *= 0.9f;
                             break;
                         }
                     case 2:
                         {
-                            a *= 0.8f;
+                            amount *= 0.8f;
                             break;
                         }
                     case 3:
                         {
-                            a *= 0.7f;
+                            amount *= 0.7f;
                             break;
                         }
                     default:
                         break;
                 }
-                a *= _Math.Linear(Voters, 5f, 100f, 0.25f, 1f, true);
+                amount *= _Math.Linear(Voters, 5f, 100f, 0.25f, 1f, true);
             }
             // The gain is capped so the total never exceeds 100.
-            if (Voters + a > 100f)
+            if (Voters + amount > 100f)
             {
-                a = 100f - Voters;
+                amount = 100f - Voters;
             }
-            if (a > 0)
+            if (amount > 0)
             {
                 // The gain is taken in equal slices from every active rival. Any slice a rival
                 // could not cover because it hit 0 is removed from the gain, so voter shares still
                 // sum the same. This divides by zero when there are no competitors.
-                float fragment = a / Competitors.Count;
+                float fragment = amount / Competitors.Count;
                 float points = 0;
                 foreach (_Party p in Competitors)
                 {
@@ -2677,10 +2677,10 @@ namespace Politics
                         p.Voters = 0;
                     }
                 }
-                a -= points;
+                amount -= points;
             }
 
-            Voters += a;
+            Voters += amount;
             Instance.Game.RefreshParty();
             if (Stats.percentageMax < Voters)
             {
@@ -2692,18 +2692,18 @@ namespace Politics
         /// This is used when setting up starting shares. It changes only this party, with no
         /// transfer to rivals, and is clamped to 0..100. Negative input only logs a warning.
         /// </summary>
-        internal void AddVotersStart(float a)
+        internal void AddVotersStart(float amount)
         {
-            if (a >= 0)
+            if (amount >= 0)
             {
-                Voters += a;
+                Voters += amount;
                 if (Voters > 100)
                 {
                     Voters = 100;
                 }
                 return;
             }
-            Log.WARNING(a + " is not possible to add to percent");
+            Log.WARNING(amount + " is not possible to add to percent");
         }
         internal void RemoveVotersQueue(float probability, params float[] percentages)
         {
@@ -2725,47 +2725,47 @@ namespace Politics
                 }
             }
         }
-        internal void RemoveVoters(float a)
+        internal void RemoveVoters(float amount)
         {
             // Law 129 softens losses by 10% for the country's leading party by voters.
             if (Instance.Country.LawsActive.Any(x=>x.ID==129) && ID==Instance.Country.RankPartiesVoters[0].ID)
             {
-                a *= 0.9f;
+                amount *= 0.9f;
 
             }
-            if (a > Voters)
+            if (amount > Voters)
             {
-                a = Voters;
+                amount = Voters;
             }
-            if (a>0)
+            if (amount>0)
             {
                 // Losses are given out evenly to rivals with no cap at 100. The loss itself is
                 // capped at the current share, so Voters never goes below 0.
-                float fragment = a / Competitors.Count;
+                float fragment = amount / Competitors.Count;
                 foreach (_Party p in Competitors)
                 {
                     p.Voters += fragment;
                 }
             }
-            Voters -= a;
+            Voters -= amount;
             Instance.Game.RefreshParty();
             if (Stats.percentageMax < Voters)
             {
                 Stats.percentageMax = Voters;
             }
         }
-        internal void RemoveVotersStart(float a)
+        internal void RemoveVotersStart(float amount)
         {
-            if (a >= 0)
+            if (amount >= 0)
             {
-                Voters -= a;
+                Voters -= amount;
                 if (Voters < 0)
                 {
                     Voters = 0;
                 }
                 return;
             }
-            Log.WARNING(a + " is not possible to add to percent");
+            Log.WARNING(amount + " is not possible to add to percent");
         }
         #endregion
         #region Yearbook
