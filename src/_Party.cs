@@ -298,7 +298,7 @@ namespace Politics
 
         internal static _Party Generate(_Type type, int countryID)
         {
-            _Party p = new _Party();
+            _Party party = new _Party();
             switch (type)
             {
                 case _Type.Custom:
@@ -310,19 +310,19 @@ namespace Politics
                         {
                             id++;
                         }
-                        p.ID = id;
-                        p.AcronymOriginal = Parties.DefaultAcronym;
-                        p.AcronymInternational = Parties.DefaultAcronym;
-                        p.NameOriginal = Parties.DefaultName;
-                        p.NameInternational = Parties.DefaultName;
+                        party.ID = id;
+                        party.AcronymOriginal = Parties.DefaultAcronym;
+                        party.AcronymInternational = Parties.DefaultAcronym;
+                        party.NameOriginal = Parties.DefaultName;
+                        party.NameInternational = Parties.DefaultName;
                         break;
                     }
                 case _Type.Random:
                     {
-                        p.AcronymOriginal = "NP";
-                        p.AcronymInternational = Parties.DefaultAcronym;
-                        p.NameOriginal = "New Party";
-                        p.NameInternational = Parties.DefaultName;
+                        party.AcronymOriginal = "NP";
+                        party.AcronymInternational = Parties.DefaultAcronym;
+                        party.NameOriginal = "New Party";
+                        party.NameInternational = Parties.DefaultName;
                         break;
                     }
                 default:
@@ -332,32 +332,30 @@ namespace Politics
             List<_Ideology> ideologies = new List<_Ideology>();
             foreach (_IdeologyData data in Lib.Ideologies)
             {
-                _Ideology ideology = new _Ideology(0, data);
-                ideologies.Add(ideology);
+                ideologies.Add(new _Ideology(0, data));
             }
-            p.Ideologies = ideologies.ToList();
+            party.Ideologies = ideologies.ToList();
 
 
-            p.countryID = countryID;
-            p.ColorID = 1;
-            p.Size = 1;
-            p.Time = new _Time(Engine.currentYear);
-            p.Type = type;
+            party.countryID = countryID;
+            party.ColorID = 1;
+            party.Size = 1;
+            party.Time = new _Time(Engine.currentYear);
+            party.Type = type;
 
-            return p;
+            return party;
         }
         internal List<_Law> RankLaws(List<_Law> laws)
         {
-            int[] pointsData = new int[laws.Count];
+            int[] scores = new int[laws.Count];
             for (int i = 0; i < laws.Count; i++)
             {
-                pointsData[i] = LawPoints(laws[i]);
+                scores[i] = LawPoints(laws[i]);
             }
             // Points are computed before sorting and looked up by each law's first index in the
             // list, so a law that appears twice in the input gets the score of its first copy for
             // both.
-            laws = laws.OrderByDescending(x => pointsData[laws.IndexOf(x)]).ToList();
-            return laws;
+            return laws.OrderByDescending(x => scores[laws.IndexOf(x)]).ToList();
         }
         /// <summary>
         /// Scores how well a law's top three positive ideologies match this party's top three. A
@@ -570,9 +568,9 @@ namespace Politics
                     // First pass: the party's top ideology counts once more on its own, with ±3
                     // capped to ±2. First(...) throws if the law data has no entry for that
                     // ideology ID.
-                    int change = vote.Law.Data.Ideologies.First(x => x.ID == Party.RankIdeologies[0].ID).Number;
+                    int rating = vote.Law.Data.Ideologies.First(x => x.ID == Party.RankIdeologies[0].ID).Number;
 
-                    switch (change)
+                    switch (rating)
                     {
                         case -3:
                             {
@@ -613,8 +611,8 @@ namespace Politics
                     // RankIdeologies to hold at least six entries.
                     for (int i = 0; i < 6; i++)
                     {
-                        change = vote.Law.Data.Ideologies.First(x => x.ID == Party.RankIdeologies[i].ID).Number;
-                        switch (change)
+                        rating = vote.Law.Data.Ideologies.First(x => x.ID == Party.RankIdeologies[i].ID).Number;
+                        switch (rating)
                         {
                             case -3:
                                 {
@@ -1320,7 +1318,7 @@ namespace Politics
 
                     if (vote.Law.Amendments.Count > 0)
                     {
-                        int t = 0;
+                        int seatBand = 0;
                         // The seat-share band picks the index into the amendment's Size array, so
                         // Size needs at least three entries. LawmakersPercent is a 0..1 fraction,
                         // taken in percent for the cut-offs at 7.5% and 15% of seats.
@@ -1328,26 +1326,26 @@ namespace Politics
                         {
                             case 0:
                                 {
-                                    t = 0;
+                                    seatBand = 0;
                                     break;
                                 }
                             case 1:
                                 {
-                                    t = 1;
+                                    seatBand = 1;
                                     break;
                                 }
                             case 2:
                                 {
-                                    t = 2;
+                                    seatBand = 2;
                                     break;
                                 }
                             default:
                                 {
-                                    t = 1;
+                                    seatBand = 1;
                                     break;
                                 }
                         }
-                        switch (vote.Law.Amendments[0].Data.Size[t])
+                        switch (vote.Law.Amendments[0].Data.Size[seatBand])
                         {
                             case -3:
                                 {
@@ -1748,14 +1746,14 @@ namespace Politics
         {
             get
             {
-                return (float)Lawmakers.Count / (float)Country.Parliament.Seats.Count;
+                return (float)Lawmakers.Count / Country.Parliament.Seats.Count;
             }
         }
         internal float Age
         {
             get
             {
-                return (float)Members.Sum(x => x.Age) / (float)Members.Count;
+                return (float)Members.Sum(x => x.Age) / Members.Count;
             }
         }
         internal List<_Person> RankMembers
@@ -1773,7 +1771,7 @@ namespace Politics
         /// </summary>
         internal void EndWeekMembers()
         {
-            float probabilty = 0f;
+            float probability = 0f;
 
 
             // Higher corruption lowers this value. The loop below only reuses the variable and
@@ -1783,39 +1781,39 @@ namespace Politics
             {
                 case 0:
                     {
-                        probabilty = 0.1f;
+                        probability = 0.1f;
                         break;
                     }
                 case 1:
                     {
-                        probabilty = 0.05f;
+                        probability = 0.05f;
                         break;
                     }
                 case 2:
                     {
-                        probabilty = 0.025f;
+                        probability = 0.025f;
                         break;
                     }
                 case 3:
                     {
-                        probabilty = 0.01f;
+                        probability = 0.01f;
                         break;
                     }
                 case 4:
                     {
-                        probabilty = 0.005f;
+                        probability = 0.005f;
                         break;
                     }
                 default:
                     break;
             }
-            if (_Random.Probability(probabilty))
+            if (_Random.Probability(probability))
             {
                 foreach (_Person member in Members.FindAll(x => x.Behaviour.Scandal > 0))
                 {
                     if (_Random.Probability(member.Behaviour.Scandal))
                     {
-                        probabilty += 0.003f * member.Behaviour.Scandal;
+                        probability += 0.003f * member.Behaviour.Scandal;
                     }
                 }
             }
@@ -1853,37 +1851,37 @@ namespace Politics
                     {
                         case 0:
                             {
-                                probabilty = 0.0003f;
+                                probability = 0.0003f;
                                 break;
                             }
                         case 1:
                             {
-                                probabilty = 0.0008f;
+                                probability = 0.0008f;
                                 break;
                             }
                         case 2:
                             {
-                                probabilty = 0.0014f;
+                                probability = 0.0014f;
                                 break;
                             }
                         case 3:
                             {
-                                probabilty = 0.0024f;
+                                probability = 0.0024f;
                                 break;
                             }
                         case 4:
                             {
-                                probabilty = 0.0029f;
+                                probability = 0.0029f;
                                 break;
                             }
                         case 5:
                             {
-                                probabilty = 0.0048f;
+                                probability = 0.0048f;
                                 break;
                             }
                         case 6:
                             {
-                                probabilty = 0.0078f;
+                                probability = 0.0078f;
                                 break;
                             }
                         default:
@@ -1891,11 +1889,11 @@ namespace Politics
                     }
                     // Life is read from Instance.Country while the rest of the method uses this
                     // party's Country, so the two must be the same country for the rate to match.
-                    probabilty *= Instance.Country.Data.Life*0.01f;
+                    probability *= Instance.Country.Data.Life*0.01f;
                     float mortalityMultiplier = Math.Max(1 - 0.0001f * Instance.Year, 0.5f);
-                    probabilty *= mortalityMultiplier;
+                    probability *= mortalityMultiplier;
 
-                    if (_Random.Probability(probabilty))
+                    if (_Random.Probability(probability))
                     {
                         Members[i].Die(_Person._DeathType.Natural);
                         continue;
@@ -1929,33 +1927,33 @@ namespace Politics
                         {
                             case 0:
                                 {
-                                    probabilty = 0.5f;
+                                    probability = 0.5f;
                                     break;
                                 }
                             case 1:
                                 {
-                                    probabilty = 0.4f;
+                                    probability = 0.4f;
                                     break;
                                 }
                             case 2:
                                 {
-                                    probabilty = 0.3f;
+                                    probability = 0.3f;
                                     break;
                                 }
                             case 3:
                                 {
-                                    probabilty = 0.2f;
+                                    probability = 0.2f;
                                     break;
                                 }
                             case 4:
                                 {
-                                    probabilty = 0.1f;
+                                    probability = 0.1f;
                                     break;
                                 }
                             default:
                                 break;
                         }
-                        if (_Random.Probability(probabilty))
+                        if (_Random.Probability(probability))
                         {
                             if (_Random.Probability(Members[i].Behaviour.Absence))
                             {
@@ -1972,28 +1970,28 @@ namespace Politics
                     {
                         case 0:
                             {
-                                probabilty = 0;
+                                probability = 0;
                                 break;
                             }
                         case 1:
                             {
-                                probabilty = 0.01f;
+                                probability = 0.01f;
                                 break;
                             }
                         case 2:
                             {
-                                probabilty = 0.025f;
+                                probability = 0.025f;
                                 break;
                             }
                         case 3:
                             {
-                                probabilty = 0.05f;
+                                probability = 0.05f;
                                 break;
                             }
                         default:
                             break;
                     }
-                    if (_Random.Probability(probabilty))
+                    if (_Random.Probability(probability))
                     {
                         if (_Random.Probability(Members[i].Behaviour.Scandal))
                         {
@@ -2016,21 +2014,21 @@ namespace Politics
                 // Defection is possible only when the party has at least two lawmakers. The chance
                 // rises linearly with corruption, and the player's party is hit harder: up to 0.3
                 // against 0.1 for computer parties.
-                probabilty = 0f;
+                probability = 0f;
                 if (Lawmakers.Count > 1)
                 {
                     if (Instance.Party == this)
                     {
-                        probabilty = _Math.Linear(Country.Corruption, 10,80, 0f, 0.3f,false);
+                        probability = _Math.Linear(Country.Corruption, 10,80, 0f, 0.3f,false);
                     }
                     else
                     {
-                        probabilty = _Math.Linear(Country.Corruption, 20, 80, 0f, 0.1f, false);
+                        probability = _Math.Linear(Country.Corruption, 20, 80, 0f, 0.1f, false);
                     }
                 }
                 if (Members[i].Locked == 0)
                 {
-                    if (_Random.Probability(probabilty))
+                    if (_Random.Probability(probability))
                     {
                         // Loyalty 5 or more, or any unlisted value, blocks defection entirely.
                         // Lower loyalty raises the chance up to 11% at loyalty 0.
@@ -2038,40 +2036,40 @@ namespace Politics
                         {
                             case 0:
                                 {
-                                    probabilty = 0.11f;
+                                    probability = 0.11f;
                                     break;
                                 }
                             case 1:
                                 {
-                                    probabilty = 0.09f;
+                                    probability = 0.09f;
                                     break;
                                 }
                             case 2:
                                 {
 
-                                    probabilty = 0.06f;
+                                    probability = 0.06f;
                                     break;
                                 }
                             case 3:
                                 {
-                                    probabilty = 0.03f;
+                                    probability = 0.03f;
                                     break;
                                 }
                             case 4:
                                 {
-                                    probabilty = 0.015f;
+                                    probability = 0.015f;
                                     break;
                                 }
                             case 5:
                                 {
-                                    probabilty = 0;
+                                    probability = 0;
                                     break;
                                 }
                             default:
-                                probabilty = 0;
+                                probability = 0;
                                 break;
                         }
-                        if (_Random.Probability(probabilty))
+                        if (_Random.Probability(probability))
                         {
                             if (_Random.Probability(Members[i].Behaviour.Move))
                             {
@@ -2446,50 +2444,50 @@ namespace Politics
         /// </summary>
         internal void EndWeekVoters()
         {
-            float probabilty = 0;
+            float probability = 0;
             if (Lawmakers.Count>0)
             {
                 switch (Instance.Difficulty.Main)
                 {
                     case _Difficulty._Main.M1:
                         {
-                            probabilty = 0.5f;
+                            probability = 0.5f;
                             break;
                         }
                     case _Difficulty._Main.M2:
                         {
-                            probabilty = 0.51f;
+                            probability = 0.51f;
                             break;
                         }
                     case _Difficulty._Main.M3:
                         {
-                            probabilty = 0.52f;
+                            probability = 0.52f;
                             break;
                         }
                     case _Difficulty._Main.M4:
                         {
-                            probabilty = 0.53f;
+                            probability = 0.53f;
                             break;
                         }
                     case _Difficulty._Main.M5:
                         {
-                            probabilty = 0.54f;
+                            probability = 0.54f;
                             break;
                         }
                     case _Difficulty._Main.M6:
                         {
-                            probabilty = 0.55f;
+                            probability = 0.55f;
                             break;
                         }
                     case _Difficulty._Main.M7:
                         {
-                            probabilty = 0.56f;
+                            probability = 0.56f;
                             break;
                         }
                     default:
                         break;
                 }
-                if (_Random.Probability(probabilty))
+                if (_Random.Probability(probability))
                 {
                     RemoveVoters(_Random.Range(0f, 0.38f));
 
@@ -2505,23 +2503,23 @@ namespace Politics
                 {
                     case 0:
                         {
-                            probabilty =0.51f;
+                            probability =0.51f;
                             break;
                         }
                     case 1:
                         {
-                            probabilty = 0.505f;
+                            probability = 0.505f;
                             break;
                         }
                     case 2:
                         {
-                            probabilty = 0.5f;
+                            probability = 0.5f;
                             break;
                         }
                     default:
                         break;
                 }
-                if (_Random.Probability(probabilty))
+                if (_Random.Probability(probability))
                 {
                     AddVoters(_Random.Range(0.05f, 0.3f));
                 }
@@ -2667,17 +2665,17 @@ namespace Politics
                 // could not cover because it hit 0 is removed from the gain, so voter shares still
                 // sum the same. This divides by zero when there are no competitors.
                 float fragment = amount / Competitors.Count;
-                float points = 0;
+                float uncovered = 0;
                 foreach (_Party p in Competitors)
                 {
                     p.Voters -= fragment;
                     if (p.Voters < 0)
                     {
-                        points += Math.Abs(p.Voters);
+                        uncovered += Math.Abs(p.Voters);
                         p.Voters = 0;
                     }
                 }
-                amount -= points;
+                amount -= uncovered;
             }
 
             Voters += amount;
