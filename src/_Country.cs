@@ -492,7 +492,7 @@ namespace Politics
                         for (i = 0; i < parties.Count; i++)
                         {
                             AddParty(parties[i]);
-                            parties[i].AddVotersStart((weights[i] * (maxTurnout - playerVoters)) / weightSum);
+                            parties[i].AddVotersStart((weights[i] * (100f - playerVoters)) / weightSum);
                         }
                         // The player's party is added last, so colour clash checks for rivals run
                         // before it is in the list.
@@ -822,7 +822,7 @@ namespace Politics
                         switch (Instance.Country.Parties.Sum(x => x.Voters) <= 90)
                         {
                             case true:
-                                float missing = maxTurnout - Instance.Country.Parties.Sum(x => x.Voters);
+                                float missing = 100f - Instance.Country.Parties.Sum(x => x.Voters);
                                 for (int i = 0; i < this.Parties.Count; i++)
                                 {
                                     this.Parties[i].AddVotersStart(missing / this.Parties.Count);
@@ -1202,9 +1202,8 @@ namespace Politics
             get
             {
                 // Corruption is 30 plus the action offset, the law modifiers and a tenth of
-                // parliamentary scandals, clamped to 0..100. maxTurnout serves here only as the
-                // ceiling of 100.
-                return Mathf.Min(Mathf.Max(30f + this.CorruptionActions + this.CorruptionLaws + (this.Parliament.Scandals * 0.1f), 0f), maxTurnout);
+                // parliamentary scandals, clamped to 0..100.
+                return Mathf.Min(Mathf.Max(30f + this.CorruptionActions + this.CorruptionLaws + (this.Parliament.Scandals * 0.1f), 0f), 100f);
             }
         }
     internal float CorruptionLaws
@@ -1230,7 +1229,7 @@ namespace Politics
         {
             // The guard tests the clamped total, not CorruptionActions. The offset can therefore
             // still grow past what the clamp shows as long as the displayed value is under 100.
-            if (Corruption < maxTurnout)
+            if (Corruption < 100f)
             {
                 this.CorruptionActions += amount;
             }
@@ -1364,7 +1363,7 @@ namespace Politics
                 // positive value per constitutional law, and minScore sums the worst negative
                 // value per law. Example: up 40, down -20, current 10 gives (10 + 20) / (40 + 20)
                 // * 100 = 50.
-                return _Math.RoundUp((score + Mathf.Abs(minScore)) / (maxScore + Mathf.Abs(minScore)) * maxTurnout);
+                return _Math.RoundUp((score + Mathf.Abs(minScore)) / (maxScore + Mathf.Abs(minScore)) * 100f);
             }
         }
     internal void AddDemocracy(int amount)
@@ -1442,7 +1441,7 @@ namespace Politics
                 switch (Instance.Party.Voters > 70)
                 {
                     case true:
-                        chance += _Math.Linear(Instance.Party.Voters, 60, maxTurnout, 0f, 30f);
+                        chance += _Math.Linear(Instance.Party.Voters, 60, 100f, 0f, 30f);
                         break;
                 }
                 switch (LawsActive.Any(x => x.ID == 112))
@@ -1686,7 +1685,7 @@ namespace Politics
         {
             get
             {
-                return Lib.Events.Where(x => (int)x.Type == (int)_Event._Type.System && x.Countries.Any(y => y.ID == this.ID) && Researches.Any(y => y.ID == x.Science.ID)).ToList();
+                return Lib.Events.Where(x => x.Type == _Event._Type.System && x.Countries.Any(y => y.ID == this.ID) && Researches.Any(y => y.ID == x.Science.ID)).ToList();
             }
         }
     internal List<_EventData> AvailableEventsParty
@@ -2011,7 +2010,7 @@ namespace Politics
             float slotsLeft = this.Demands;
             // Each demand slot covers "percent" points of ideology share. With 4 researches, 100 /
             // 4 = 25, so an ideology at 60% gets RoundDown(60 / 25) = 2 slots.
-            float percent = _Math.RoundUp(maxTurnout / this.Demands);
+            float percent = _Math.RoundUp(100f / this.Demands);
             foreach (_Ideology i in this.Ideologies)
             {
                 int add = _Math.RoundDown(i.Percent / percent);
@@ -2937,7 +2936,7 @@ namespace Politics
                         }
                         continue;
                 }
-                switch (age < minPopulation)
+                switch (age < 70)
                 {
                     case true:
                         switch (_Random.ProbabilityUnsafe(0.05f))
@@ -3605,7 +3604,7 @@ namespace Politics
                 {
                     // The share for women is the complement of the share for men in percent, so
                     // the distance is 0..100.
-                    return maxTurnout - this.presidentMan;
+                    return 100f - this.presidentMan;
                 }
             }
         internal float presidentSexDistance
@@ -3798,9 +3797,8 @@ namespace Politics
                                             {
                                                 case true:
                                                     // More available laws make a proposal slightly more
-                                                    // likely. minTurnout serves only as the threshold
-                                                    // 20.
-                                                    switch (_Math.Switch(Country.AvailableLaws.Count, minTurnout, 40, 70))
+                                                    // likely.
+                                                    switch (_Math.Switch(Country.AvailableLaws.Count, 20, 40, 70))
                                                     {
                                                         case 0:
                                                             chance = 0.6f;
@@ -4140,7 +4138,7 @@ namespace Politics
                                                                             switch (Instance.Party.President.ID == Instance.Party.ID)
                                                                             {
                                                                                 case true:
-                                                                                    chance += _Math.Linear(Instance.Party.Voters, minTurnout, maxTurnout, 0.001f, 0.01f);
+                                                                                    chance += _Math.Linear(Instance.Party.Voters, 20f, 100f, 0.001f, 0.01f);
                                                                                     break;
                                                                             }
                                                                             break;
@@ -4162,7 +4160,7 @@ namespace Politics
                                                                     switch (Instance.Party.President != null && Instance.Party.President.ID == Instance.Party.ID)
                                                                     {
                                                                         case true:
-                                                                            chance += _Math.Linear(Instance.Party.Voters, minTurnout, maxTurnout, 0.001f, 0.01f);
+                                                                            chance += _Math.Linear(Instance.Party.Voters, 20f, 100f, 0.001f, 0.01f);
                                                                             break;
                                                                     }
                                                                     switch (_Random.Probability(Instance.Country.ChanceRevolution * chance))
@@ -4356,8 +4354,8 @@ namespace Politics
                         _Mission.Add(6, true);
                         // Higher corruption lengthens the wait before the next mission. Corruption
                         // of 20..80 maps onto a range from 25..50 up to 80..300.
-                        int min = _Math.RoundUp(_Math.Linear(Country.Corruption, minTurnout, 80, 25, 80, true));
-                        int max = _Math.RoundUp(_Math.Linear(Country.Corruption, minTurnout, 80, 50, 300, true));
+                        int min = _Math.RoundUp(_Math.Linear(Country.Corruption, 20, 80, 25, 80, true));
+                        int max = _Math.RoundUp(_Math.Linear(Country.Corruption, 20, 80, 50, 300, true));
                         trend.Cooldown = _Random.Range(min, max);
                         break;
                 }
