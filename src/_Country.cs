@@ -2033,7 +2033,7 @@ namespace Politics
         }
     private void DistributeDemands(List<List<int>> demands)
         {
-            bool science = false;
+            bool leisureNext = false;
             foreach (List<int> d in demands)
             {
                 List<_ParameterData> researched = new List<_ParameterData>();
@@ -2060,7 +2060,7 @@ namespace Politics
                             n++;
                             break;
                         default:
-                            switch (science)
+                            switch (leisureNext)
                             {
                                 case true:
                                     ideology.Demands.Add(8);
@@ -2069,7 +2069,7 @@ namespace Politics
                                     ideology.Demands.Add(9);
                                     break;
                             }
-                            science = !science;
+                            leisureNext = !leisureNext;
                             break;
                     }
                 }
