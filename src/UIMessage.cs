@@ -72,12 +72,12 @@ namespace Politics
 
                     // Find returns null when no person or party has the ID, and the following
                     // lines would then throw, so the ID stored in Data must still exist.
-                    _Person candidate = Instance.Country.Persons.Find(x => x.ID == Message.Data[0]);
+                    _Person formerMember = Instance.Country.Persons.Find(x => x.ID == Message.Data[0]);
                     _Party party = Instance.Country.Parties.Find(x => x.ID == Message.Data[1]);
 
                     Person.SetActive(true);
-                    PersonName.text = candidate.Name;
-                    PersonIcon.sprite = candidate.Sprite;
+                    PersonName.text = formerMember.Name;
+                    PersonIcon.sprite = formerMember.Sprite;
 
                     Party.SetActive(true);
                     PartyName.text = party.Name;
@@ -162,10 +162,10 @@ namespace Politics
 
                     Subject.text = Language.Messages[Message.ID].Elements[0];
 
-                    _Party party1 = Instance.Country.Parties.Find(x => x.ID == Message.Data[0]);
+                    _Party removedParty = Instance.Country.Parties.Find(x => x.ID == Message.Data[0]);
 
                     FormatObject.SetActive(true);
-                    Format.Set(party1.Sprite + party1.Name);
+                    Format.Set(removedParty.Sprite + removedParty.Name);
 
                     break;
 
@@ -199,11 +199,11 @@ namespace Politics
 
                     Subject.text = Language.Messages[Message.ID].Elements[0];
 
-                    _Person candidate1 = Instance.Country.Persons.Find(x => x.ID == Message.Data[0]);
+                    _Person scandalPerson = Instance.Country.Persons.Find(x => x.ID == Message.Data[0]);
 
                     Person.SetActive(true);
-                    PersonName.text = candidate1.Name;
-                    PersonIcon.sprite = candidate1.Sprite;
+                    PersonName.text = scandalPerson.Name;
+                    PersonIcon.sprite = scandalPerson.Sprite;
 
                     break;
 
@@ -211,11 +211,11 @@ namespace Politics
 
                     Subject.text = Language.Messages[Message.ID].Elements[0];
 
-                    _Party party2 = Instance.Country.Parties.Find(x => x.ID == Message.Data[0]);
+                    _Party foundedParty = Instance.Country.Parties.Find(x => x.ID == Message.Data[0]);
 
                     Party.SetActive(true);
-                    PartyName.text = party2.Name;
-                    PartyIcon.sprite = party2.ColorData.Party;
+                    PartyName.text = foundedParty.Name;
+                    PartyIcon.sprite = foundedParty.ColorData.Party;
 
                     break;
 
@@ -246,11 +246,11 @@ namespace Politics
 
                     Subject.text = Language.Messages[Message.ID].Elements[0];
 
-                    _Person candidate2 = Instance.Country.Persons.Find(x => x.ID == Message.Data[0]);
+                    _Person prisoner = Instance.Country.Persons.Find(x => x.ID == Message.Data[0]);
 
                     Person.SetActive(true);
-                    PersonName.text = candidate2.Name;
-                    PersonIcon.sprite = candidate2.Sprite;
+                    PersonName.text = prisoner.Name;
+                    PersonIcon.sprite = prisoner.Sprite;
 
                     break;
 

@@ -62,10 +62,10 @@ namespace Politics
                 case 6:
 
                     // Mission 6 shows the law it concerns, taking the law index from intData[0].
-                    UILawBox law = Instantiate(Lib.Prefab.LawBox, LawDirectory, false);
+                    UILawBox lawBox = Instantiate(Lib.Prefab.LawBox, LawDirectory, false);
 
-                    law.Law = new _Law(Lib.Laws[Mission.intData[0]]);
-                    law.Initialize(this);
+                    lawBox.Law = new _Law(Lib.Laws[Mission.intData[0]]);
+                    lawBox.Initialize(this);
 
                     break;
             }
@@ -196,9 +196,9 @@ namespace Politics
         public void Accept()
         {
             Mission.Status = _Mission._Status.Active;
-            Politics.Instance.Country.AddCorruption(5);
+            Instance.Country.AddCorruption(5);
 
-            Politics.Instance.Game.Alerts.Remove(Mission);
+            Instance.Game.Alerts.Remove(Mission);
 
             Close();
         }
@@ -209,10 +209,10 @@ namespace Politics
         /// </summary>
         public void Decline()
         {
-            Politics.Instance.Country.RemoveCorruption(2);
-            Politics.Instance.Game.Alerts.Remove(Mission);
+            Instance.Country.RemoveCorruption(2);
+            Instance.Game.Alerts.Remove(Mission);
 
-            Politics.Instance.Party.Missions.Remove(Mission);
+            Instance.Party.Missions.Remove(Mission);
 
             Close();
         }
@@ -224,7 +224,7 @@ namespace Politics
         {
             Lib.UI.Game.Windows.Remove(this);
 
-            Politics.Instance.Game.Party.RefreshFocused();
+            Instance.Game.Party.RefreshFocused();
 
             base.Close();
         }

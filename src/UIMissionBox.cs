@@ -83,14 +83,14 @@ namespace Politics
                 return;
             }
 
-            UIMission message = Instantiate(Lib.Prefab.Mission, Window.Transform, false);
-            message.Mission = Mission;
-            message.Open(Window);
+            UIMission missionWindow = Instantiate(Lib.Prefab.Mission, Window.Transform, false);
+            missionWindow.Mission = Mission;
+            missionWindow.Open(Window);
 
             // Opening clears the mission's alert and autosaves.
             Instance.Game.Alerts.Remove(Mission);
 
-            Politics.Instance.Save(Politics.Instance._Type.Auto);
+            Instance.Save(Instance._Type.Auto);
         }
 
         public void Select()

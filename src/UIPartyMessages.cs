@@ -72,11 +72,11 @@ namespace Politics
 		/// Drops the box showing this message and returns it to the pool; does nothing if none
 		/// exists yet.
 		/// </summary>
-		internal void Remove(_Message m)
+		internal void Remove(_Message message)
 		{
-			if ((MessageBoxes != null) && (MessageBoxes.Any(x => x.Message == m)))
+			if ((MessageBoxes != null) && (MessageBoxes.Any(x => x.Message == message)))
 			{
-				UIMessageBox Box = MessageBoxes.Find(x => x.Message == m);
+				UIMessageBox Box = MessageBoxes.Find(x => x.Message == message);
 				MessageBoxes.Remove(Box);
 				Lib.Pool.Messages.Return(Box);
 			}
@@ -87,14 +87,14 @@ namespace Politics
 			Window.SetHelp(27);
 			// The delete button is shown only from this tab's Focus.
 			Window.DeleteButton.gameObject.SetActive(true);
-			Button.image.rectTransform.sizeDelta = new Vector3(95, 0, 0);
+			Button.image.rectTransform.sizeDelta = new Vector3(UIParty.buttonSizeMax, 0, 0);
 			Button.image.sprite = Window.Selected;
 			if (!RefreshStarted) RefreshStart(); else Refresh();
 		}
 
 		internal override void Unfocus()
 		{
-			Button.image.rectTransform.sizeDelta = new Vector3(80, 0, 0);
+			Button.image.rectTransform.sizeDelta = new Vector3(UIParty.buttonSizeMin, 0, 0);
 			Button.image.sprite = Window.Normal;
 		}
 	}

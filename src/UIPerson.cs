@@ -171,10 +171,10 @@ namespace Politics
             }
             // While the parliament runs a routine, every action button stays visible but is
             // disabled.
-            bool flag = true;
+            bool actionsAllowed = true;
             if (Instance.Country.Parliament.currentRoutine != null)
             {
-                flag = false;
+                actionsAllowed = false;
             }
             if (Person.Leader)
             {
@@ -211,7 +211,7 @@ namespace Politics
                 case _Person._Status.Dead:
                     Commemorate.gameObject.SetActive(true);
                     CommemorateValue.text = Person.CostCommemorate.ToString();
-                    Commemorate.interactable = Instance.Party.Money >= Person.CostCommemorate && !Person.Commemorated && flag;
+                    Commemorate.interactable = Instance.Party.Money >= Person.CostCommemorate && !Person.Commemorated && actionsAllowed;
                     break;
                 case _Person._Status.Retired:
                     break;
@@ -226,7 +226,7 @@ namespace Politics
                         {
                             Free.gameObject.SetActive(true);
                             FreeValue.text = Person.CostFree.ToString();
-                            Free.interactable = Instance.Party.Money >= Person.CostFree && flag;
+                            Free.interactable = Instance.Party.Money >= Person.CostFree && actionsAllowed;
                         }
                     }
                     else
@@ -237,7 +237,7 @@ namespace Politics
                         {
                             Hire.gameObject.SetActive(true);
                             HireMoney.text = Person.CostHire.ToString();
-                            Hire.interactable = Instance.Party.Money >= Person.CostHire && flag;
+                            Hire.interactable = Instance.Party.Money >= Person.CostHire && actionsAllowed;
                         }
                         else if (Instance.Party == Person.Party)
                         {
@@ -265,7 +265,7 @@ namespace Politics
                                     if (Instance.Party.Members.Count > 1 && !Person.Leader)
                                     {
                                         Fire.gameObject.SetActive(true);
-                                        Fire.interactable = Person.Busy == 0 && flag;
+                                        Fire.interactable = Person.Busy == 0 && actionsAllowed;
                                     }
                                     break;
                                 case _Person._Degree.Lawmaker:
@@ -282,7 +282,7 @@ namespace Politics
                                     if (Instance.Party.Members.Count > 1 && !Person.Leader)
                                     {
                                         Fire.gameObject.SetActive(true);
-                                        Fire.interactable = Person.Busy == 0 && flag;
+                                        Fire.interactable = Person.Busy == 0 && actionsAllowed;
                                     }
                                     break;
                                 // The veto cost is only known while this week's element is a law
@@ -308,12 +308,12 @@ namespace Politics
                             // These interactable flags are set for every degree, including buttons
                             // this degree never shows. Research, Steal and Veto are paid from the
                             // country budget, while Bonus, Mission and Flyer use party money.
-                            Bonus.interactable = Instance.Party.Money >= Person.CostBonus && Person.Loyalty.Value < Person.Loyalty.Max && flag;
-                            Research.interactable = Instance.Party.Country.ResearchCurrent != null && Person.Busy == 0 && Instance.Country.Budget >= Person.CostResearch && flag;
-                            Steal.interactable = Instance.Country.Budget >= Person.CostSteal && Person.Busy == 0 && flag;
-                            Veto.interactable = Instance.Country.Calendar.Week.Element is _VoteLaw && !Instance.Country.Calendar.Week.Element.Checked && Instance.Country.Budget >= ((_VoteLaw)Instance.Country.Calendar.Week.Element).CostVeto && Person.Busy == 0 && flag;
-                            Mission.interactable = Instance.Party.Money >= Person.CostMission && Person.Experience.Value < Person.Experience.Max && Person.Popularity.Value < Person.Popularity.Max && Person.Busy == 0 && flag;
-                            Flyer.interactable = Instance.Party.Money >= Person.CostFlyer && Person.Busy == 0 && flag;
+                            Bonus.interactable = Instance.Party.Money >= Person.CostBonus && Person.Loyalty.Value < Person.Loyalty.Max && actionsAllowed;
+                            Research.interactable = Instance.Party.Country.ResearchCurrent != null && Person.Busy == 0 && Instance.Country.Budget >= Person.CostResearch && actionsAllowed;
+                            Steal.interactable = Instance.Country.Budget >= Person.CostSteal && Person.Busy == 0 && actionsAllowed;
+                            Veto.interactable = Instance.Country.Calendar.Week.Element is _VoteLaw && !Instance.Country.Calendar.Week.Element.Checked && Instance.Country.Budget >= ((_VoteLaw)Instance.Country.Calendar.Week.Element).CostVeto && Person.Busy == 0 && actionsAllowed;
+                            Mission.interactable = Instance.Party.Money >= Person.CostMission && Person.Experience.Value < Person.Experience.Max && Person.Popularity.Value < Person.Popularity.Max && Person.Busy == 0 && actionsAllowed;
+                            Flyer.interactable = Instance.Party.Money >= Person.CostFlyer && Person.Busy == 0 && actionsAllowed;
                         }
                         else
                         {
@@ -335,15 +335,15 @@ namespace Politics
                                     {
                                         ScandalButton.gameObject.SetActive(true);
                                         ScandalMoney.text = Person.CostScandal.ToString();
-                                        ScandalButton.interactable = Instance.Party.Black >= Person.CostScandal && Person.Locked == 0 && !Person.createScandal && flag;
+                                        ScandalButton.interactable = Instance.Party.Black >= Person.CostScandal && Person.Locked == 0 && !Person.createScandal && actionsAllowed;
                                     }
                                     break;
                                 default:
-                                    // flag2 means a vote can be bought now: an unchecked vote is
+                                    // canBuyVote means a vote can be bought now: an unchecked vote is
                                     // pending, the player has lawmakers, and it is either a law
                                     // vote or a person vote with amendment 65 at 15. Whenever a
                                     // vote is pending, the scandal button is not offered.
-                                    bool flag2 = false;
+                                    bool canBuyVote = false;
                                     if (Instance.Country.Calendar.Week.Element is _Vote &&
                                         !Instance.Country.Calendar.Week.Element.Checked &&
                                         Instance.Party.Lawmakers.Count > 0)
@@ -351,20 +351,20 @@ namespace Politics
                                         if (Instance.Country.Calendar.Week.Element is _VotePerson &&
                                             Instance.Country.CheckAmendment(65) == 15)
                                         {
-                                            flag2 = true;
+                                            canBuyVote = true;
                                         }
                                         else if (Instance.Country.Calendar.Week.Element is _VoteLaw)
                                         {
-                                            flag2 = true;
+                                            canBuyVote = true;
                                         }
                                     }
                                     else
                                     {
                                         ScandalButton.gameObject.SetActive(true);
                                         ScandalMoney.text = Person.CostScandal.ToString();
-                                        ScandalButton.interactable = Instance.Party.Black >= Person.CostScandal && Person.Locked == 0 && !Person.createScandal && flag;
+                                        ScandalButton.interactable = Instance.Party.Black >= Person.CostScandal && Person.Locked == 0 && !Person.createScandal && actionsAllowed;
                                     }
-                                    if (flag2)
+                                    if (canBuyVote)
                                     {
                                         // A leader whose party has more than one lawmaker sells
                                         // the whole party's vote; anyone else sells only their own
@@ -384,10 +384,10 @@ namespace Politics
                             }
                             // Buying needs loyalty of 4 or less, and vote buying needs 3 or less.
                             // A vote can only be bought once, while nextVotePartyID is still 0.
-                            Buy.interactable = Instance.Party.Black >= Person.CostBuy && Person.Loyalty.Value <= 4 && Person.Busy == 0 && Person.Locked == 0 && flag;
-                            BuyVote.interactable = Person.nextVotePartyID == 0 && Instance.Party.Lawmakers.Count > 0 && Instance.Party.Black >= Person.CostVote && Person.Loyalty.Value <= 3 && Person.Busy == 0 && flag;
-                            BuyPartyVote.interactable = Person.nextVotePartyID == 0 && Instance.Party.Lawmakers.Count > 0 && Instance.Party.Black >= Person.CostPartyVote && Person.Loyalty.Value <= 3 && Person.Busy == 0 && flag;
-                            Assassinate.interactable = Instance.Party.Black >= Person.CostAssassinate && Person.Busy == 0 && Person.Locked == 0 && flag;
+                            Buy.interactable = Instance.Party.Black >= Person.CostBuy && Person.Loyalty.Value <= 4 && Person.Busy == 0 && Person.Locked == 0 && actionsAllowed;
+                            BuyVote.interactable = Person.nextVotePartyID == 0 && Instance.Party.Lawmakers.Count > 0 && Instance.Party.Black >= Person.CostVote && Person.Loyalty.Value <= 3 && Person.Busy == 0 && actionsAllowed;
+                            BuyPartyVote.interactable = Person.nextVotePartyID == 0 && Instance.Party.Lawmakers.Count > 0 && Instance.Party.Black >= Person.CostPartyVote && Person.Loyalty.Value <= 3 && Person.Busy == 0 && actionsAllowed;
+                            Assassinate.interactable = Instance.Party.Black >= Person.CostAssassinate && Person.Busy == 0 && Person.Locked == 0 && actionsAllowed;
                         }
                     }
                     break;

@@ -381,23 +381,23 @@ namespace Politics
         //
         //Set button
         //
-        internal void SetButton (RectTransform t)
+        internal void SetButton (RectTransform target)
         {
-            SetButton (Button, t);
+            SetButton (Button, target);
         }
 
         /// <summary>
         /// Copies the target's screen rectangle, pivot, size and scale onto the overlay button, so
         /// it sits exactly over the control.
         /// </summary>
-        internal void SetButton (RectTransform button, RectTransform t)
+        internal void SetButton (RectTransform button, RectTransform target)
         {
         	button.gameObject.SetActive (true);
 
-            button.position = t.ToScreenSpace().center;
-            button.pivot = t.pivot;
-            button.sizeDelta = t.sizeDelta;
-            button.localScale = t.localScale;
+            button.position = target.ToScreenSpace().center;
+            button.pivot = target.pivot;
+            button.sizeDelta = target.sizeDelta;
+            button.localScale = target.localScale;
         }
 
 
