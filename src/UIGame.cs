@@ -704,10 +704,9 @@ namespace Politics
                     Instance.World.EndWeek();
                 }
             }
-            Instance._Mode gameMode = Instance.Data.Mode;
             // Tutorial games block every later hotkey while navigation is locked. In
             // other modes the window keys still work when locked.
-            if ((gameMode == Instance._Mode.Tutorial) && UI.Navigation.Locked)
+            if (Instance.Data.Mode == Instance._Mode.Tutorial && UI.Navigation.Locked)
             {
                 return;
             }
@@ -1158,13 +1157,13 @@ namespace Politics
             },
             {"32", () =>
                 {
-                    _Law sData = new _Law(Instance.Country.AvailableLawsWrite.Random().Data);
-                    sData.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 2).Persons.Random();
-                    _Referendum sReferendum = new _Referendum(_Law._Mode.Write, sData, sData.Lawmaker);
+                    _Law sLaw = new _Law(Instance.Country.AvailableLawsWrite.Random().Data);
+                    sLaw.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 2).Persons.Random();
+                    _Referendum sReferendum = new _Referendum(_Law._Mode.Write, sLaw, sLaw.Lawmaker);
                     Instance.Country.Calendar.Add(sReferendum, Instance.Turn + 2, _Calendar.Mode.Shift);
-                    sData = new _Law(Instance.Country.AvailableLawsRemove.Random().Data);
-                    sData.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 2).Persons.Random();
-                    sReferendum = new _Referendum(_Law._Mode.Remove, sData, sData.Lawmaker);
+                    sLaw = new _Law(Instance.Country.AvailableLawsRemove.Random().Data);
+                    sLaw.Lawmaker = Instance.World.Organizations.Find(x => x.ID == 2).Persons.Random();
+                    sReferendum = new _Referendum(_Law._Mode.Remove, sLaw, sLaw.Lawmaker);
                     Instance.Country.Calendar.Add(sReferendum, Instance.Turn + 2, _Calendar.Mode.Shift);
                 }
             },
@@ -1349,15 +1348,15 @@ namespace Politics
                 {
                     // Adds a deep copy of a saved party, so the country's party does not share
                     // state with the saved data.
-                    _Party sLawmaker = Parties.Data.Parties.Random().DeepCloneSerialization();
-                    Instance.Country.AddParty(sLawmaker);
-                    sLawmaker.AddVoters(5);
+                    _Party sParty = Parties.Data.Parties.Random().DeepCloneSerialization();
+                    Instance.Country.AddParty(sParty);
+                    sParty.AddVoters(5);
                 }
             },
             {"62", () =>
                 {
-                     _Person[] party = new _Person[] {Instance.Party.Leader};
-                    Log.A(party.Random().Name);
+                     _Person[] persons = new _Person[] {Instance.Party.Leader};
+                    Log.A(persons.Random().Name);
                 }
             },
             {"63", () =>
