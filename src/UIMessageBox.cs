@@ -60,7 +60,7 @@ namespace Politics
 
             Refresh();
 
-            Politics.Instance.Save(Politics.Instance._Type.Auto);
+            Instance.Save(Instance._Type.Auto);
         }
     }
 }

@@ -59,10 +59,10 @@ namespace Politics
         internal override void RefreshStart()
         {
             // Always shows the player's own party.
-            Party = Politics.Instance.Party;
+            Party = Instance.Party;
 
-            PartyImage.sprite = Politics.Instance.Party.ColorData.Party;
-            MemberImage.sprite = Politics.Instance.Party.ColorData.Man;
+            PartyImage.sprite = Instance.Party.ColorData.Party;
+            MemberImage.sprite = Instance.Party.ColorData.Man;
 
             Main.RefreshStart();
             Open(Main);
@@ -71,7 +71,7 @@ namespace Politics
         internal override void RefreshAlways()
         {
             // The messages tab can only be opened while there are messages.
-            Messages.Button.interactable = Politics.Instance.Party.Messages.Count > 0;
+            Messages.Button.interactable = Instance.Party.Messages.Count > 0;
 
             // Only the visible tab is refreshed each time.
             current.Refresh();
@@ -137,8 +137,8 @@ namespace Politics
         /// </summary>
         public void DeleteMessages()
         {
-            Politics.Instance.Party.Messages = new List<_Message>();
-            Politics.Instance.Game.Party.RefreshFocused();
+            Instance.Party.Messages = new List<_Message>();
+            Instance.Game.Party.RefreshFocused();
         }
 
         internal void ResetHelp()

@@ -99,7 +99,7 @@ namespace Politics
             #region Wash
 
             // While law 124 is active washing is hidden.
-            if (Politics.Instance.Country.LawsActive.Any(x => x.ID == 124))
+            if (Instance.Country.LawsActive.Any(x => x.ID == 124))
             {
                 WashObject.SetActive(false);
             }
@@ -110,7 +110,7 @@ namespace Politics
 
             WashValue.text = washCost.ToString();
             // Washing is only allowed when the party holds at least the current cost.
-            WashButton.interactable = Politics.Instance.Party.Black >= washCost;
+            WashButton.interactable = Instance.Party.Black >= washCost;
 
             #endregion
         }
@@ -153,15 +153,15 @@ namespace Politics
         /// </summary>
         public void Wash()
         {
-            Politics.Instance.Party.RemoveBlack(washCost, delegate
+            Instance.Party.RemoveBlack(washCost, delegate
             {
-                Politics.Instance.Party.AddMoney(10);
-                Politics.Instance.Game.RefreshParty();
-                Politics.Instance.Country.AddCorruption(2);
+                Instance.Party.AddMoney(10);
+                Instance.Game.RefreshParty();
+                Instance.Country.AddCorruption(2);
 
                 Refresh();
 
-                Politics.Instance.Save(Politics.Instance._Type.Auto);
+                Instance.Save(Instance._Type.Auto);
             });
         }
 
@@ -173,7 +173,7 @@ namespace Politics
         {
             _Ads.Show("rewardedVideo", delegate
             {
-                Politics.Instance.Party.AddBlack(30);
+                Instance.Party.AddBlack(30);
                 Settings.Data.Ad1 = true;
                 Settings.Save();
 
@@ -189,7 +189,7 @@ namespace Politics
         {
             get
             {
-                switch (_Math.Switch(Politics.Instance.Country.Corruption, 20, 40, 60, 80))
+                switch (_Math.Switch(Instance.Country.Corruption, 20, 40, 60, 80))
                 {
                     case 0:
                         return 35;

@@ -23,28 +23,28 @@ namespace Politics
         {
             if (Research.Data.Parameter)
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = Research.Data.Parameter.Sprite;
                 model.Text.text = Language.Parameters[Research.Data.Parameter.ID];
                 model.Text.alignment = TextAnchor.MiddleCenter;
             }
             foreach (var bank in Research.Banks)
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = UI.Sprite(9, 0);
                 model.Text.text = Language.Banks[bank.ID];
                 model.Text.alignment = TextAnchor.MiddleCenter;
             }
             foreach (var media in Research.Media)
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = media.Data.Sprite;
                 model.Text.text = media.Data.Name;
                 model.Text.alignment = TextAnchor.MiddleCenter;
             }
             foreach (var mission in Research.Missions)
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = UI.Sprite(6, 1);
                 model.Text.text = UIFormat.Remove(mission.GetName(Instance.Country.ID));
                 model.Text.alignment = TextAnchor.MiddleCenter;
@@ -52,21 +52,21 @@ namespace Politics
             // Laws are listed shortest name first.
             foreach (var law in Research.Laws.OrderBy(x => x.Data.Name.Length))
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = UILaw.GetIcon(law);
                 model.Text.text = law.GetName(Instance.Country.ID);
                 model.Text.alignment = TextAnchor.MiddleCenter;
             }
             foreach (var poll in Research.Polls)
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = UI.Sprite(16, 4);
                 model.Text.text = poll.GetName(Instance.Country.ID);
                 model.Text.alignment = TextAnchor.MiddleCenter;
             }
             foreach (var ev in Research.Events)
             {
-                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false) as UIModel1;
+                UIModel1 model = Instantiate(Lib.Prefab.Model1, Model1Directory, false);
                 model.Icon.sprite = UI.Sprite(16, 1);
                 model.Text.text = Language.Events[ev.ID].Name;
                 model.Text.alignment = TextAnchor.MiddleCenter;
