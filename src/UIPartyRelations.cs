@@ -56,14 +56,14 @@ namespace Politics
 		internal override void Focus()
 		{
 			Window.SetHelp(23);
-			Button.rectTransform.sizeDelta = new Vector3(95, 0, 0);
+			Button.rectTransform.sizeDelta = new Vector3(UIParty.buttonSizeMax, 0, 0);
 			Button.sprite = Window.Selected;
 			if (!RefreshStarted) RefreshStart(); else Refresh();
 		}
 
 		internal override void Unfocus()
 		{
-			Button.rectTransform.sizeDelta = new Vector3(80, 0, 0);
+			Button.rectTransform.sizeDelta = new Vector3(UIParty.buttonSizeMin, 0, 0);
 			Button.sprite = Window.Normal;
 		}
 	}
