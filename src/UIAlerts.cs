@@ -39,23 +39,23 @@ namespace Politics
             try
             {
                 Instance.Party.Alerts.RemoveAll(x => x == null);
-                foreach(_Alert x in Instance.Party.Alerts.FindAll(x => x.Routine == null))
+                foreach(_Alert alert in Instance.Party.Alerts.FindAll(x => x.Routine == null))
                 {
-                    UIAlertsElement Object = Instantiate(Element, Directory, false);
-                    Object.Initialize(x);
-                    Elements.Add(Object);
+                    UIAlertsElement element = Instantiate(Element, Directory, false);
+                    element.Initialize(alert);
+                    Elements.Add(element);
                     // Each new element goes first among its siblings, so the last alert in the
                     // list appears at the front.
-                    Object.transform.SetAsFirstSibling();
+                    element.transform.SetAsFirstSibling();
                 }
             } catch(Exception ex) { Log.ERROR(10,ex); }
         }
 
-        internal void Refresh(_Alert a)
+        internal void Refresh(_Alert alert)
         {
-            if(Elements.Any(delegate(UIAlertsElement x){ return x.Alert == a;}))
+            if(Elements.Any(delegate(UIAlertsElement x){ return x.Alert == alert;}))
             {
-                Elements.Find(x => x.Alert == a).Initialize(a);
+                Elements.Find(x => x.Alert == alert).Initialize(alert);
             }
         }
 
@@ -63,23 +63,23 @@ namespace Politics
         /// Removes the alert from the party data only when the tray shows it, so an alert still
         /// sliding in is left alone.
         /// </summary>
-        internal void Remove(_Alert a)
+        internal void Remove(_Alert alert)
         {
-            if(Elements.Any(delegate(UIAlertsElement x){ return x.Alert == a;}))
+            if(Elements.Any(delegate(UIAlertsElement x){ return x.Alert == alert;}))
             {
-                Instance.Party.Alerts.Remove(a);
-                UIAlertsElement Object = Elements.Find(x => x.Alert == a);
-                Elements.Remove(Object);
-                Destroy(Object.gameObject);
+                Instance.Party.Alerts.Remove(alert);
+                UIAlertsElement element = Elements.Find(x => x.Alert == alert);
+                Elements.Remove(element);
+                Destroy(element.gameObject);
             }
         }
 
         internal void RemoveAll()
         {
             // Goes backwards because Remove takes items out of Elements.
-            for(int a = Elements.Count-1; a >= 0; a--)
+            for(int i = Elements.Count-1; i >= 0; i--)
             {
-                Remove(Elements[a].Alert);
+                Remove(Elements[i].Alert);
             }
         }
 
@@ -87,11 +87,11 @@ namespace Politics
         /// Slides a new alert icon across the preview strip into the tray while fading it in. When
         /// it arrives it moves under Directory and Routine is cleared.
         /// </summary>
-        internal IEnumerator Move(_Alert a)
+        internal IEnumerator Move(_Alert alert)
         {
             UIAlertsElement instance = Instantiate(Element, Preview, false);
             instance.Button.interactable = false;
-            instance.Initialize(a);
+            instance.Initialize(alert);
 
             RectTransform InstanceTransform = instance.GetComponent<RectTransform>();
             float width = 720;
@@ -150,7 +150,7 @@ namespace Politics
             instance.Button.interactable = true;
             previewCount--;
             Elements.Add(instance);
-            a.Routine = null;
+            alert.Routine = null;
         }
     }
 }

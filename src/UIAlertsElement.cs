@@ -19,47 +19,47 @@ namespace Politics
         /// Picks the icon and the popup action by the concrete alert type. A message that has
         /// already been read gets no action.
         /// </summary>
-        internal void Initialize(_Alert a)
+        internal void Initialize(_Alert alert)
         {
-            Alert = a;
+            Alert = alert;
 
-            switch(a)
+            switch(alert)
             {
-                case _Message Data:
+                case _Message message:
                     Icon.sprite = UI.Sprite(3, 1);
 
-                    if(!Data.Red)
+                    if(!message.Red)
                     {
                         // The message is marked read when its popup opens, so rebuilding this
                         // element afterwards leaves it without an action.
                         Action = new Action(delegate(){
-                            Data.Red = true;
+                            message.Red = true;
                             UIMessage Window = Instantiate(Lib.Prefab.Message, Instance.Game.PopupsDirectory, false);
-                            Window.Message = Data;
+                            Window.Message = message;
                             Window.Open(Instance.Game);
                             Window.Mode = 1;
                         });
                     }
                     break;
-                case _Mission Data:
-                    switch(Data.Status)
+                case _Mission mission:
+                    switch(mission.Status)
                     {
                         case _Mission._Status.Proposal:
                             Icon.sprite = UI.Sprite(6, 8);
                             Action = new Action(delegate(){
                                 UIMission Window = Instantiate(Lib.Prefab.Mission, Instance.Game.PopupsDirectory, false);
-                                Window.Mission = Data;
+                                Window.Mission = mission;
                                 Window.Open(Instance.Game);
                                 Window.Mode = 1;
                             });
                         break;
                         case _Mission._Status.Active:
-                            if(Data.Data.Type == _Mission._Type.Victory)
+                            if(mission.Data.Type == _Mission._Type.Victory)
                             {
                                 Icon.sprite = UI.Sprite(6, 4);
                                 Action = new Action(delegate(){
                                     UIMission Window = Instantiate(Lib.Prefab.Mission, Instance.Game.PopupsDirectory, false);
-                                    Window.Mission = Data;
+                                    Window.Mission = mission;
                                     Window.Open(Instance.Game);
                                     Window.Mode = 1;
                                 });
@@ -69,7 +69,7 @@ namespace Politics
                                 Icon.sprite = UI.Sprite(6,1);
                                 Action = new Action(delegate(){
                                     UIMission Window = Instantiate(Lib.Prefab.Mission, Instance.Game.PopupsDirectory, false);
-                                    Window.Mission = Data;
+                                    Window.Mission = mission;
                                     Window.Open(Instance.Game);
                                     Window.Mode = 1;
                                 });
@@ -79,7 +79,7 @@ namespace Politics
                             Icon.sprite = UI.Sprite(6,2);
                             Action = new Action(delegate(){
                                 UIMission Window = Instantiate(Lib.Prefab.Mission, Instance.Game.PopupsDirectory, false);
-                                Window.Mission = Data;
+                                Window.Mission = mission;
                                 Window.Open(Instance.Game);
                                 Window.Mode = 1;
                             });
@@ -88,45 +88,45 @@ namespace Politics
                             Icon.sprite = UI.Sprite(6,3);
                             Action = new Action(delegate(){
                                 UIMission Window = Instantiate(Lib.Prefab.Mission, Instance.Game.PopupsDirectory, false);
-                                Window.Mission = Data;
+                                Window.Mission = mission;
                                 Window.Open(Instance.Game);
                                 Window.Mode = 1;
                             });
                         break;
                     }
                 break;
-                case _Research Data:
+                case _Research research:
                     Icon.sprite = UI.Sprite(18,1);
                     Action = new Action(delegate(){
                         UIResearch Window = Instantiate(Lib.Prefab.Research, Instance.Game.PopupsDirectory, false);
-                        Window.Research = Data;
+                        Window.Research = research;
                         Window.Open(Instance.Game);
                         Window.Mode = 1;
                     });
                 break;
-                case _Hint Data:
+                case _Hint hint:
                     Icon.sprite = Lib.Sprite.Hint;
                     Action = new Action(delegate(){
                         UIHint Window = Instantiate(Lib.Prefab.Hint, Instance.Game.PopupsDirectory, false);
-                        Window.Hint = Data;
+                        Window.Hint = hint;
                         Window.Open(Instance.Game);
                         Window.Mode = 1;
                     });
                 break;
-                case _Yearbook Data:
+                case _Yearbook yearbook:
                     Icon.sprite = UI.Sprite(19,2);
                     Action = new Action(delegate(){
                         UIYearbook Window = Instantiate(Lib.Prefab.Yearbook, Instance.Game.PopupsDirectory, false);
-                        Window.Yearbook = Data;
+                        Window.Yearbook = yearbook;
                         Window.Open(Instance.Game);
                         Window.Mode = 1;
                     });
                 break;
-                case _Achievement Data:
+                case _Achievement achievement:
                     Icon.sprite = UI.Sprite(20,2);
                     Action = new Action(delegate(){
                         UIAchievement Window = Instantiate(Lib.Prefab.Achievement, Instance.Game.PopupsDirectory, false);
-                        Window.Achievement = Data;
+                        Window.Achievement = achievement;
                         Window.Open(Instance.Game);
                     });
                 break;
