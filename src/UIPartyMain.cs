@@ -170,8 +170,8 @@ namespace Politics
             #region Ideologies
             // Walks every ranked ideology, so the three UI arrays need at least as many entries as
             // RankIdeologies.
-            int a = Window.Party.RankIdeologies.Count;
-            for (int i = 0; i < a; i++)
+            int count = Window.Party.RankIdeologies.Count;
+            for (int i = 0; i < count; i++)
             {
                 if (Window.Party.RankIdeologies[i].Number < 0)
                 {

@@ -37,7 +37,7 @@ namespace Politics
 			// Each group's old boxes go back to the pool before new ones are taken.
 			if (MissionsProposal != null)
 			{
-				foreach (UIMissionBox Mission in MissionsProposal) Lib.Pool.Missions.Return(Mission);
+				foreach (UIMissionBox box in MissionsProposal) Lib.Pool.Missions.Return(box);
 			}
 
 			// Each group's section is hidden when it has no missions.
@@ -46,33 +46,33 @@ namespace Politics
 
 			// Proposals and active missions are built at once in this frame; only the finished
 			// group is built in the coroutine.
-			foreach (_Mission m in Window.Party.Missions.Where(x => x.Status == _Mission._Status.Proposal))
+			foreach (_Mission mission in Window.Party.Missions.Where(x => x.Status == _Mission._Status.Proposal))
 			{
-				UIMissionBox missionbox = Lib.Pool.Missions.Take(Proposal).GetComponent<UIMissionBox>();
-				missionbox.Mission = m;
-				missionbox.Initialize(Window);
-				MissionsProposal.Add(missionbox);
+				UIMissionBox missionBox = Lib.Pool.Missions.Take(Proposal).GetComponent<UIMissionBox>();
+				missionBox.Mission = mission;
+				missionBox.Initialize(Window);
+				MissionsProposal.Add(missionBox);
 			}
 
 			if (MissionsActive != null)
 			{
-				foreach (UIMissionBox Mission in MissionsActive) Lib.Pool.Missions.Return(Mission);
+				foreach (UIMissionBox box in MissionsActive) Lib.Pool.Missions.Return(box);
 			}
 
 			if (Window.Party.Missions.Count(x => x.Status == _Mission._Status.Active) > 0) { Active.gameObject.SetActive(true); } else { Active.gameObject.SetActive(false); }
 			MissionsActive = new List<UIMissionBox>();
 
-			foreach (_Mission m in Window.Party.Missions.Where(x => x.Status == _Mission._Status.Active))
+			foreach (_Mission mission in Window.Party.Missions.Where(x => x.Status == _Mission._Status.Active))
 			{
-				UIMissionBox missionbox = Lib.Pool.Missions.Take(Active).GetComponent<UIMissionBox>();
-				missionbox.Mission = m;
-				missionbox.Initialize(Window);
-				MissionsActive.Add(missionbox);
+				UIMissionBox missionBox = Lib.Pool.Missions.Take(Active).GetComponent<UIMissionBox>();
+				missionBox.Mission = mission;
+				missionBox.Initialize(Window);
+				MissionsActive.Add(missionBox);
 			}
 
 			if (MissionsDeactive != null)
 			{
-				foreach (UIMissionBox Mission in MissionsDeactive) Lib.Pool.Missions.Return(Mission);
+				foreach (UIMissionBox box in MissionsDeactive) Lib.Pool.Missions.Return(box);
 			}
 
 			if (Window.Party.Missions.Count(x => x.Status == _Mission._Status.Completed || x.Status == _Mission._Status.Failed) > 0) { Deactive.gameObject.SetActive(true); } else { Deactive.gameObject.SetActive(false); }
@@ -90,10 +90,10 @@ namespace Politics
 
 			for (int i = 0; i < deactive.Count; i++)
 			{
-				UIMissionBox Missionbox = Lib.Pool.Missions.Take(Deactive).GetComponent<UIMissionBox>();
-				Missionbox.Mission = deactive[i];
-				Missionbox.Initialize(Window);
-				MissionsDeactive.Add(Missionbox);
+				UIMissionBox missionBox = Lib.Pool.Missions.Take(Deactive).GetComponent<UIMissionBox>();
+				missionBox.Mission = deactive[i];
+				missionBox.Initialize(Window);
+				MissionsDeactive.Add(missionBox);
 
 				// After the first ten boxes, yields one frame every fifth box.
 				if (i >= 10 && i % 5 == 0) yield return null;

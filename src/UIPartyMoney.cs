@@ -48,40 +48,40 @@ namespace Politics
 
 			Banks = new List<UIBankElement>();
 
-			foreach (_BankData i in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Party))
+			foreach (_BankData bankData in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Party))
 			{
 				// A bank with an existing credit shows that credit; otherwise a fresh _Bank is
 				// shown for it.
-				if (Window.Party.Credits.Any(x => x.ID == i.ID))
-					Add(Window.Party.Credits.Find(x => x.ID == i.ID));
+				if (Window.Party.Credits.Any(x => x.ID == bankData.ID))
+					Add(Window.Party.Credits.Find(x => x.ID == bankData.ID));
 				else
-					Add(new _Bank(i));
+					Add(new _Bank(bankData));
 			}
 
 			ActivistsIcon.sprite = Window.Party.ColorData.Man;
 
 			if (Events != null)
 			{
-				foreach (UIModel2 _Event in Events)
+				foreach (UIModel2 row in Events)
 				{
-					Object.Destroy(_Event.gameObject);
+					Object.Destroy(row.gameObject);
 				}
 			}
 
 			Events = new List<UIModel2>();
 			// Only events that change money are listed.
-			foreach (_Event _Event in Window.Party.Country.Events.FindAll(x => x.money != 0))
+			foreach (_Event moneyEvent in Window.Party.Country.Events.FindAll(x => x.money != 0))
 			{
-				UIModel2 Model2 = Object.Instantiate(this.Model2, EventDirectory, false);
-				Model2.Image.sprite = UI.Sprite(16, 1);
-				Model2.Name.text = Language.Events[_Event.ID].Name;
+				UIModel2 row = Object.Instantiate(Model2, EventDirectory, false);
+				row.Image.sprite = UI.Sprite(16, 1);
+				row.Name.text = Language.Events[moneyEvent.ID].Name;
 				// The amount is shown unsigned; the icon from _Icon.Money carries its direction.
-				Model2.Value.text = Mathf.Abs(_Event.money).ToString();
-				Model2.Icon.sprite = _Icon.Money(_Event.money);
+				row.Value.text = Mathf.Abs(moneyEvent.money).ToString();
+				row.Icon.sprite = _Icon.Money(moneyEvent.money);
 				// Each event row is placed at sibling index 2, so later events end up above
 				// earlier ones.
-				Model2.transform.SetSiblingIndex(2);
-				Events.Add(Model2);
+				row.transform.SetSiblingIndex(2);
+				Events.Add(row);
 			}
 
 			Refresh();
@@ -133,9 +133,9 @@ namespace Politics
 			}
 
 			// Adds rows for party banks that have none yet; existing rows are only refreshed.
-			foreach (_BankData i in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Party))
+			foreach (_BankData bankData in Instance.Country.Banks.Where(x => x.Type == _BankData._Type.Party))
 			{
-				if (!Banks.Any(x => x.Bank.ID == i.ID)) Add(new _Bank(i));
+				if (!Banks.Any(x => x.Bank.ID == bankData.ID)) Add(new _Bank(bankData));
 			}
 		}
 
@@ -175,11 +175,11 @@ namespace Politics
 
 		internal void Add(_Bank bank)
 		{
-			UIBankElement Box = Object.Instantiate(Lib.Prefab.BankElement, BankDirectory, false).GetComponent<UIBankElement>();
-			Box.Mode = 0;
-			Box.Bank = bank;
-			Box.RefreshStart();
-			Banks.Add(Box);
+			UIBankElement box = Object.Instantiate(Lib.Prefab.BankElement, BankDirectory, false).GetComponent<UIBankElement>();
+			box.Mode = 0;
+			box.Bank = bank;
+			box.RefreshStart();
+			Banks.Add(box);
 		}
 
 		internal override void Focus()

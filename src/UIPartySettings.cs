@@ -80,11 +80,11 @@ namespace Politics {
 			}
 			Ideologies = new List<UIIdeology>();
 			foreach (_IdeologyData element in Lib.Ideologies) {
-				UIIdeology p	= Instantiate(Ideology, IdeologiesDirectory, false);
-				p.gameObject.SetActive(true);
-				p.Data			= element;
-				p.Initialize();
-				Ideologies.Add(p);
+				UIIdeology row	= Instantiate(Ideology, IdeologiesDirectory, false);
+				row.gameObject.SetActive(true);
+				row.Data			= element;
+				row.Initialize();
+				Ideologies.Add(row);
 			}
 			// A party with no ideology list gets one entry per library ideology at weight 0, so
 			// the lookups below and Revert always find a match.
