@@ -64,7 +64,7 @@ namespace Politics
 				}
 			}
 
-			var window = Instantiate( Lib.Prefab.Person, Instance.Game.PopupsDirectory, false ) as UIPerson;
+			var window = Instantiate( Lib.Prefab.Person, Instance.Game.PopupsDirectory, false );
 			window.Person = Seat.Person;
 			window.Open( Instance.Game );
 		}
@@ -99,9 +99,7 @@ namespace Politics
 			{
 				// The upper bound is exclusive for an integer range if _Random follows Unity's
 				// convention, so case 2 would be unreachable then.
-				var r = _Random.Range( 0, 2 );
-
-				switch( r )
+				switch( _Random.Range( 0, 2 ) )
 				{
 					case 0:
 						// RAnimation stays non-null until the coroutine ends, so only one idle

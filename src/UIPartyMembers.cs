@@ -67,10 +67,8 @@ namespace Politics
 				container.Element = element;
 				Containers.Add(container);
 
-				Action ActionDown = () => Move(container);
-				Action ActionUp = () => RMoveElement = null;
-				container.ActionDown = ActionDown;
-				container.ActionUp = ActionUp;
+				container.ActionDown = () => Move(container);
+				container.ActionUp = () => RMoveElement = null;
 
 				// After the first twenty members, the build yields one frame every fifth member to
 				// spread the work over frames.

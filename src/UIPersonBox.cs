@@ -78,15 +78,15 @@ namespace Politics
         }
 
         /// <summary>
-        /// In UI mode 0, no new detail window opens while another window is already open.
+        /// On mobile, no new detail window opens while another window is already open.
         /// </summary>
         public void Open()
         {
-            if ((int)UI.Mode == 0 && Window.Windows.Count > 0)
+            if (UI.Mode == _Mode.Mobile && Window.Windows.Count > 0)
             {
                 return;
             }
-            UIPerson window = Instantiate(Lib.Prefab.Person, Window.Transform, false) as UIPerson;
+            UIPerson window = Instantiate(Lib.Prefab.Person, Window.Transform, false);
             window.Person = Person;
             window.Open(Window);
         }

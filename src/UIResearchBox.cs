@@ -94,7 +94,7 @@ namespace Politics
             {
                 return;
             }
-            UIResearch window = Instantiate(Lib.Prefab.Research, Window.Transform, false) as UIResearch;
+            UIResearch window = Instantiate(Lib.Prefab.Research, Window.Transform, false);
             window.Research = Research;
             window.openEnd = new Vector2(0f, 40f);
             window.Open(Window);
