@@ -331,9 +331,9 @@ namespace Politics
             {
                 // Iterates from the end because Close may remove the window from Windows, and a
                 // forward index would then skip entries.
-                for (int a = Windows.Count - 1; a >= 0; a--)
+                for (int i = Windows.Count - 1; i >= 0; i--)
                 {
-                    Windows[a].Close();
+                    Windows[i].Close();
                 }
             }
             if (mode == 1)
@@ -1244,9 +1244,9 @@ namespace Politics
                     {
                         Log.B(sLaw);
                     }
-                    foreach (List<int> iVoters in Instance.Country.VotesCooldown)
+                    foreach (List<int> cooldown in Instance.Country.VotesCooldown)
                     {
-                        Log.A(iVoters);
+                        Log.A(cooldown);
                     }
                 }
             },
