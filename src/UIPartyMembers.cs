@@ -67,10 +67,8 @@ namespace Politics
 				container.Element = element;
 				Containers.Add(container);
 
-				Action ActionDown = () => Move(container);
-				Action ActionUp = () => RMoveElement = null;
-				container.ActionDown = ActionDown;
-				container.ActionUp = ActionUp;
+				container.ActionDown = () => Move(container);
+				container.ActionUp = () => RMoveElement = null;
 
 				// After the first twenty members, the build yields one frame every fifth member to
 				// spread the work over frames.
@@ -162,14 +160,14 @@ namespace Politics
 		internal override void Focus()
 		{
 			Window.SetHelp(24);
-			Button.rectTransform.sizeDelta = new Vector3(95, 0, 0);
+			Button.rectTransform.sizeDelta = new Vector3(UIParty.buttonSizeMax, 0, 0);
 			Button.sprite = Window.Selected;
 			if (!RefreshStarted) RefreshStart(); else Refresh();
 		}
 
 		internal override void Unfocus()
 		{
-			Button.rectTransform.sizeDelta = new Vector3(80, 0, 0);
+			Button.rectTransform.sizeDelta = new Vector3(UIParty.buttonSizeMin, 0, 0);
 			Button.sprite = Window.Normal;
 		}
 	}
