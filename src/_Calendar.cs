@@ -101,7 +101,7 @@ namespace Politics
         {
             // Turn offset of the current year, e.g. year 3 starts after turn 104, so Range(2, 10)
             // lands between turns 106 and 114.
-            int startTurn = (Year.ID - 1) * 52;
+            int startTurn = (Year.ID - 1) * _Year.WeekNumber;
             // In 80% of years there is one early fundraiser; otherwise one falls in the first
             // half, with a 10% chance of a second in the second half.
             if (_Random.Probability(0.8f)) Add(new _Fundraise(), startTurn + _Random.Range(2, 10), Mode.Shift);
@@ -124,7 +124,7 @@ namespace Politics
                 Log.ERROR(4, "insert element in the past not allowed: " + turn, e.GetType().Name, mode);
                 return false;
             }
-            if (turn > Years.Count * 52)
+            if (turn > Years.Count * _Year.WeekNumber)
             {
                 Log.ERROR(5, "insert element is exceeding possible time: " + turn);
                 return false;
@@ -132,8 +132,8 @@ namespace Politics
 
             // The list starts at the week whose Turn equals turn, and runs on through every later
             // week of this and later years.
-            var candidate = GetNextWeeks(turn);
-            var chosen = candidate[0];
+            var candidates = GetNextWeeks(turn);
+            var chosen = candidates[0];
 
             switch (mode)
             {
@@ -148,8 +148,8 @@ namespace Politics
 
                 // Shift takes the first empty week at or after turn, but Element.Turn still
                 // records the requested turn rather than the week it landed in.
-                case Mode.Shift when candidate.Any(x => x.Element == null):
-                    chosen = candidate.Find(x => x.Element == null);
+                case Mode.Shift when candidates.Any(x => x.Element == null):
+                    chosen = candidates.Find(x => x.Element == null);
                     chosen.Element = e;
                     chosen.Element.Turn = turn;
                     break;
@@ -167,17 +167,17 @@ namespace Politics
 
         internal List<_Element> FindLastElements<T>(_Week start, int count)
         {
-            var l = new List<_Element>();
+            var found = new List<_Element>();
             // Walks backwards through the start week's own year only, stopping once count matches
             // are found.
-            for (int y = start.ID - 1; y >= 0; y--)
-                if (start.Year.Weeks[y].Element is T)
+            for (int w = start.ID - 1; w >= 0; w--)
+                if (start.Year.Weeks[w].Element is T)
                 {
-                    l.Add(start.Year.Weeks[y].Element);
-                    if (l.Count >= count) return l;
+                    found.Add(start.Year.Weeks[w].Element);
+                    if (found.Count >= count) return found;
                 }
 
-            return l;
+            return found;
         }
 
         internal void RemoveAll()
@@ -191,12 +191,12 @@ namespace Politics
 
         internal List<_Year> Next(int number = 0)
         {
-            var startw = Instance.Year - 1;
+            var start = Instance.Year - 1;
 
             // A number of zero or less returns every year from the current one onward.
             if (number <= 0)
-                return Years.GetRange(startw, Years.Count - startw);
-            return Years.GetRange(startw, Years.Count - startw).Take(number).ToList();
+                return Years.GetRange(start, Years.Count - start);
+            return Years.GetRange(start, Years.Count - start).Take(number).ToList();
         }
 
         internal List<_Year> Past(int number = 0)
@@ -215,8 +215,8 @@ namespace Politics
                 return null;
             }
             // Turn 53 gives y = 1 and w = 0, the first week of the second year.
-            var y = (turn - 1) / 52;
-            var w = turn - y * 52 - 1;
+            var y = (turn - 1) / _Year.WeekNumber;
+            var w = turn - y * _Year.WeekNumber - 1;
 
             return Years[y].Weeks[w];
         }
@@ -230,21 +230,21 @@ namespace Politics
 
         internal List<T> GetElements<T>(int minTurn, int maxTurn)
         {
-            var l = new List<T>();
+            var elements = new List<T>();
             foreach (var week in GetWeeks(minTurn, maxTurn))
                 if (week.Element != null && week.Element is T)
-                    l.Add((T) Convert.ChangeType(week.Element, typeof(T)));
-            return l;
+                    elements.Add((T) Convert.ChangeType(week.Element, typeof(T)));
+            return elements;
         }
 
         internal List<T> GetPastElements<T>(int turn)
         {
-            var l = new List<T>();
+            var elements = new List<T>();
             // Newest first, including the given turn itself.
             foreach (var week in GetPastWeeks(turn).OrderByDescending(x => x.Turn))
                 if (week.Element != null && week.Element is T)
-                    l.Add((T) Convert.ChangeType(week.Element, typeof(T)));
-            return l;
+                    elements.Add((T) Convert.ChangeType(week.Element, typeof(T)));
+            return elements;
         }
 
         List<_Week> GetPastWeeks(int turn)
@@ -286,7 +286,7 @@ namespace Politics
         /// <summary>
         /// Week 1 of year 2 is turn 53.
         /// </summary>
-        internal int Turn => (yearID - 1) * 52 + ID; // starts from 1
+        internal int Turn => (yearID - 1) * _Year.WeekNumber + ID; // starts from 1
 
         public _Week(_Year year, int number)
         {
@@ -325,11 +325,11 @@ namespace Politics
         internal List<_Week> Next(int number = 0)
         {
             // Uses the global current week, so the result only makes sense for the current year.
-            var startw = Instance.Week - 1;
+            var start = Instance.Week - 1;
 
             if (number <= 0)
-                return Weeks.GetRange(startw, Weeks.Count - startw);
-            return Weeks.GetRange(startw, Weeks.Count - startw).Take(number).ToList();
+                return Weeks.GetRange(start, Weeks.Count - start);
+            return Weeks.GetRange(start, Weeks.Count - start).Take(number).ToList();
         }
 
         internal List<_Week> Past(int number = 0)
@@ -344,8 +344,8 @@ namespace Politics
             Calendar = calendar;
             ID = number;
             Weeks = new List<_Week>();
-            for (int y = 0; y < WeekNumber; y++)
-                Weeks.Add(new _Week(this, y + 1));
+            for (int w = 0; w < WeekNumber; w++)
+                Weeks.Add(new _Week(this, w + 1));
         }
 
         internal List<_Week> FindElements<T>()
