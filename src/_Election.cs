@@ -102,9 +102,9 @@ namespace Politics
             {
                 // When voters were bought the player's party gains 0.8 to 1.5 voters, and a third
                 // of that amount is queued to be taken from three other slots.
-                float VoteNum = _Random.Range(0.8f, 1.5f);
-                Instance.Party.AddVoters(VoteNum);
-                Instance.Party.RemoveVotersQueue(0.5f, 0, VoteNum / 3, VoteNum / 3, VoteNum / 3);
+                float voters = _Random.Range(0.8f, 1.5f);
+                Instance.Party.AddVoters(voters);
+                Instance.Party.RemoveVotersQueue(0.5f, 0, voters / 3, voters / 3, voters / 3);
             }
 
             Instance.Country.Parliament.currentRoutine = this;
@@ -193,7 +193,7 @@ namespace Politics
                         {
                             // Under this rule a party with 50% or more gets plain proportional
                             // seats; bonusPassed still keeps it out of rounding.
-                            int seat = (int)_Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
+                            int seat = _Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
                             results.First(x => x[0] == p.ID)[2] += seat;
                         }
                         bonusPassed = true;
@@ -202,7 +202,7 @@ namespace Politics
                     // A first party short of a majority is given half the seats rounded up, e.g.
                     // 101 seats gives 51; the rest are shared among the other parties above the
                     // threshold, by their share of the votes left without the first party's.
-                    bonusFirstPass = (int)_Math.RoundUp(seatsNumber * 0.5f);
+                    bonusFirstPass = _Math.RoundUp(seatsNumber * 0.5f);
                     remainingSeats = seatsNumber - bonusFirstPass;
                     foreach (_Party p in PartiesAbove)
                     {
@@ -212,7 +212,7 @@ namespace Politics
                         }
                         else
                         {
-                            int seat = (int)_Math.RoundDown((remainingSeats / (totalPercentage - firstParty.Voters)) * p.Voters);
+                            int seat = _Math.RoundDown((remainingSeats / (totalPercentage - firstParty.Voters)) * p.Voters);
                             results.First(x => x[0] == p.ID)[2] += seat;
                         }
                     }
@@ -229,7 +229,7 @@ namespace Politics
                     remainingSeats = seatsNumber - bonusFirstPass;
                     foreach (_Party p in PartiesAbove)
                     {
-                        int seat = (int)_Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
+                        int seat = _Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
                         results.First(x => x[0] == p.ID)[2] += seat;
                     }
                     results.First(x => x[0] == firstParty.ID)[2] += bonusFirstPass;
@@ -238,19 +238,19 @@ namespace Politics
                 default:
                     foreach (_Party p in PartiesAbove)
                     {
-                        int seat = (int)_Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
+                        int seat = _Math.RoundDown((remainingSeats / totalPercentage) * p.Voters);
                         results.First(x => x[0] == p.ID)[2] += seat;
                     }
                     break;
             }
 
-            //Check if == seatsNumber, else Algorithm
-            int restVotes = (int)seatsNumber - _Math.Round(results.Sum(x => x[2]));
+            // Seats short of or beyond seatsNumber after rounding down are settled by the remainders.
+            int restSeats = seatsNumber - _Math.Round(results.Sum(x => x[2]));
             // Vote percent per seat in the proportional pass, e.g. 90% over 45 seats gives 2.0.
             float oneSeat = totalPercentage / remainingSeats;
             List<List<float>> resultsDifference = new List<List<float>>();
 
-            if (restVotes > 0)
+            if (restSeats > 0)
             {
 
                 // Largest remainders first, ties broken by more votes; parties below the threshold
@@ -265,13 +265,13 @@ namespace Politics
                 }
                 // The loop cycles the list again when seats outnumber parties; it stops once the
                 // list is empty, leaving any leftover seats unassigned.
-                while (restVotes > 0 && resultsDifference.Count > 0)
+                while (restSeats > 0 && resultsDifference.Count > 0)
                 {
                     for (int i = 0; i < resultsDifference.Count; i++)
                     {
                         results.First(x => x[0] == resultsDifference[i][0])[2] += 1;
-                        restVotes--;
-                        if (restVotes <= 0)
+                        restSeats--;
+                        if (restSeats <= 0)
                         {
                             break;
                         }
@@ -279,9 +279,9 @@ namespace Politics
                 }
             }
 
-            else if (restVotes < 0)
+            else if (restSeats < 0)
             {
-                restVotes = Mathf.Abs(restVotes);
+                restSeats = Mathf.Abs(restSeats);
                 // When floors overshoot, seats are removed from the smallest remainders and then
                 // the smallest vote counts first.
                 resultsDifference = results.Where(x => x[1] >= threshold).OrderBy(x => x[1] % oneSeat).ThenBy(x => x[1]).ToList();
@@ -289,13 +289,13 @@ namespace Politics
                 {
                     resultsDifference.RemoveAll(x => x[0] == firstParty.ID);
                 }
-                while (restVotes > 0 && resultsDifference.Count > 0)
+                while (restSeats > 0 && resultsDifference.Count > 0)
                 {
                     for (int i = 0; i < resultsDifference.Count; i++)
                     {
                         results.First(x => x[0] == resultsDifference[i][0])[2] -= 1;
-                        restVotes--;
-                        if (restVotes <= 0)
+                        restSeats--;
+                        if (restSeats <= 0)
                         {
                             break;
                         }
@@ -305,9 +305,9 @@ namespace Politics
 
             foreach (_Party p in PartiesSort)
             {
-                _Data vd = new _Data(p);
-                vd.Lawmakers = (int)results.First(x => x[0] == p.ID)[2];
-                Data.Add(vd);
+                _Data data = new _Data(p);
+                data.Lawmakers = (int)results.First(x => x[0] == p.ID)[2];
+                Data.Add(data);
             }
             // Sorted by acronym for display; the seat counts are already fixed.
             Data = Data.OrderBy(x => x.Party.Acronym).ToList();

@@ -29,7 +29,7 @@ namespace Politics
         internal int displayStatus;
 
 
-        internal float YesPercentage { get { return ((float)Yes / (float)Turnout) * 100.0F; } }
+        internal float YesPercentage { get { return ((float)Yes / Turnout) * 100.0F; } }
         internal float NoPercentage { get { return 100.0F - YesPercentage; } }
 
         internal int votersCost { get { return 100; } }
@@ -92,12 +92,12 @@ namespace Politics
             int yes = 1;
             int no = 0;
 
-            List<_Ideology> countryIdeology = Instance.Country.Ideologies.OrderByDescending(x => x.Number).ToList();
+            List<_Ideology> countryIdeologies = Instance.Country.Ideologies.OrderByDescending(x => x.Number).ToList();
 
-            int CountryFirst = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeology[0].ID).Number;
-            int CountrySecond = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeology[1].ID).Number;
-            int CountryThird = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeology[2].ID).Number;
-            int CountryFourth = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeology[3].ID).Number;
+            int CountryFirst = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeologies[0].ID).Number;
+            int CountrySecond = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeologies[1].ID).Number;
+            int CountryThird = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeologies[2].ID).Number;
+            int CountryFourth = Law.Data.Ideologies.FirstOrDefault(x => x.ID == countryIdeologies[3].ID).Number;
             int CountryMain = Law.Data.Ideologies.FirstOrDefault(x => x.ID == Instance.World.mainIdeologyID).Number;
 
             switch (CountryFirst)

@@ -26,7 +26,7 @@ namespace Politics
         protected abstract bool vote_prepare();
         protected abstract void vote_initialize();
         protected abstract int vote_partyAI(_Party p);
-        protected abstract void vote_relations(_Party p, int a);
+        protected abstract void vote_relations(_Party p, int choice);
         protected abstract void vote_lawmaker(_Person p, List<List<int>> partyChoices);
         protected abstract void vote_citizens();
 
@@ -70,8 +70,8 @@ namespace Politics
             foreach (var p in Instance.Country.Parliament.Parties)
                 vote_relations(p, results.First(x => x[0] == p.ID)[1]);
 
-            foreach (var l in Present)
-                vote_lawmaker(l, results);
+            foreach (var lawmaker in Present)
+                vote_lawmaker(lawmaker, results);
 
             Instance.Game.RefreshTurn();
 
@@ -92,9 +92,9 @@ namespace Politics
             // Present lawmakers are shuffled so the animated tally does not follow party blocks.
             List<_Person> randomLawmakers = Present.OrderBy(x => _Random.Value.Next()).ToList();
 
-            foreach (var r in randomLawmakers)
+            foreach (var lawmaker in randomLawmakers)
             {
-                vote_routine_lawmaker(r);
+                vote_routine_lawmaker(lawmaker);
                 Instance.Game.Calendar.currentWindow.currentPage.Refresh();
                 yield return voteTimeRoutine;
             }
@@ -113,11 +113,11 @@ namespace Politics
             {
                 // The step is scaled by frame time so the whole count takes about 3 seconds at any
                 // frame rate. If max is 0, the loop is skipped.
-                float z = (max * 10f / 30f) * Time.deltaTime;
-                vote_routine_citizen(z);
+                float step = (max * 10f / 30f) * Time.deltaTime;
+                vote_routine_citizen(step);
                 Instance.Game.Calendar.currentWindow.currentPage.Refresh();
                 displayTurnout = count / max * Turnout;
-                count += z;
+                count += step;
                 yield return null;
             }
 

@@ -62,28 +62,28 @@ namespace Politics
         /// with budget 120, no money and experience 2 gives 100 * 1.02 * 0.9025, about 92. The
         /// result is never below 5.
         /// </summary>
-        internal static int Price(_Law l, _Person p, int turn)
+        internal static int Price(_Law law, _Person person, int turn)
         {
-            int t = Mathf.Abs(turn - Instance.Turn);
-            int result = l.Data.MoneyCost; float r = 1;
-            if (t > 0)
+            int distance = Mathf.Abs(turn - Instance.Turn);
+            int cost = law.Data.MoneyCost; float factor = 1;
+            if (distance > 0)
             {
-                r *= (float)Math.Pow(0.98f, t);
+                factor *= (float)Math.Pow(0.98f, distance);
             }
             if (!Instance.Data.sandbox)
             {
                 if (Instance.Country.Budget > 0)
                 {
                     // Integer division, so a budget under 50 adds nothing.
-                    r += 0.01f * (Instance.Country.Budget / 50);
+                    factor += 0.01f * (Instance.Country.Budget / 50);
                 }
                 if (Instance.Party.Money > 0)
                 {
-                    r += 0.01f * (Instance.Party.Money / 100);
+                    factor += 0.01f * (Instance.Party.Money / 100);
                 }
             }
-            r *= (float)Math.Pow((float)0.95, Convert.ToSingle(p.Experience.Value));
-            return Math.Max(_Math.Round(result * r), 5);
+            factor *= (float)Math.Pow(0.95f, person.Experience.Value);
+            return Math.Max(_Math.Round(cost * factor), 5);
         }
 
         internal override void Open(int id)
@@ -173,7 +173,7 @@ namespace Politics
         {
             // The lawmaker follows his own party's choice by default. Find assumes that party is
             // present in partyChoices, or the indexing throws.
-            var playerChoice = partyChoices.Find(x => x[0] == p.Party.ID)[1];
+            var choice = partyChoices.Find(x => x[0] == p.Party.ID)[1];
 
             // A one-time override makes the lawmaker follow another party's choice if that party
             // voted. It is cleared whether or not that party voted.
@@ -181,13 +181,13 @@ namespace Politics
             {
                 if (partyChoices.Any(x => x[0] == p.nextVotePartyID))
                 {
-                    playerChoice = partyChoices.Find(x => x[0] == p.nextVotePartyID)[1];
+                    choice = partyChoices.Find(x => x[0] == p.nextVotePartyID)[1];
                 }
 
                 p.nextVotePartyID = 0;
             }
 
-            switch (playerChoice)
+            switch (choice)
             {
                 case 0:
                 case 1:
@@ -225,16 +225,16 @@ namespace Politics
                     // A defector picks one of the other two choices among 0 to 2, never 3.
                     if (_Random.Probability(loyaltyChance))
                     {
-                        switch (playerChoice)
+                        switch (choice)
                         {
                             case 0:
-                                playerChoice = _Random.Choice(new int[] { 1, 2 });
+                                choice = _Random.Choice(new int[] { 1, 2 });
                                 break;
                             case 1:
-                                playerChoice = _Random.Choice(new int[] { 0, 2 });
+                                choice = _Random.Choice(new int[] { 0, 2 });
                                 break;
                             case 2:
-                                playerChoice = _Random.Choice(new int[] { 0, 1 });
+                                choice = _Random.Choice(new int[] { 0, 1 });
                                 break;
                         }
                     }
@@ -243,11 +243,11 @@ namespace Politics
                 default:
                     // The upper bound is treated as exclusive by the Random.Range-style call only
                     // when used with integers, so this picks 0 or 1.
-                    playerChoice = _Random.Range(0, 2);
+                    choice = _Random.Range(0, 2);
                     break;
             }
 
-            Data[playerChoice].Lawmakers.Add(p.ID);
+            Data[choice].Lawmakers.Add(p.ID);
         }
 
         protected override void vote_citizens()
@@ -263,9 +263,9 @@ namespace Politics
         {
             // Each lawmaker must already be in exactly one bucket from vote_lawmaker. Otherwise
             // Find returns null and this throws.
-            var data = Data.Find(x => x.Lawmakers.Any(y => y == p.ID)).Mode;
-            Display(p, data);
-            displayValues[data] += 1;
+            var choice = Data.Find(x => x.Lawmakers.Any(y => y == p.ID)).Mode;
+            Display(p, choice);
+            displayValues[choice] += 1;
         }
 
         protected override void vote_routine_citizen(float time)
@@ -318,9 +318,9 @@ namespace Politics
                             percentage = 0.8f;
                             break;
                     }
-                    var x = (int)_Math.RoundUp((Data[0].Lawmakers.Count + Data[1].Lawmakers.Count) * percentage);
+                    var needed = _Math.RoundUp((Data[0].Lawmakers.Count + Data[1].Lawmakers.Count) * percentage);
 
-                    if (Data[1].Lawmakers.Count > 0 && Data[1].Lawmakers.Count >= x)
+                    if (Data[1].Lawmakers.Count > 0 && Data[1].Lawmakers.Count >= needed)
                     {
                         result = true;
                     }
@@ -487,20 +487,20 @@ namespace Politics
 
             // The law cannot come up for a vote again until the cooldown ends: 30 weeks for
             // ordinary laws and 52 for constitutional ones. Any other type adds an entry of 0.
-            var week = 0;
+            var cooldown = 0;
 
             switch (Law.Data.Type)
             {
                 case _Law._Type.SERVICE:
                 case _Law._Type.TAX:
-                    week = 30;
+                    cooldown = 30;
                     break;
                 case _Law._Type.CONSTITUTIONAL:
-                    week = 52;
+                    cooldown = 52;
                     break;
             }
 
-            Instance.Country.VotesCooldown.Add(new List<int> { Law.ID, week });
+            Instance.Country.VotesCooldown.Add(new List<int> { Law.ID, cooldown });
         }
 
         /// <summary>
@@ -530,13 +530,13 @@ namespace Politics
 
         internal override void DisplayAll()
         {
-            foreach (var i in Data)
+            foreach (var bucket in Data)
             {
                 foreach (var p in Instance.Country.Parliament.Plenary.Lawmakers)
                 {
-                    if (i.Lawmakers.Any(x => x == p.ID))
+                    if (bucket.Lawmakers.Any(x => x == p.ID))
                     {
-                        Display(p, i.Mode);
+                        Display(p, bucket.Mode);
                     }
                 }
             }

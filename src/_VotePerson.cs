@@ -18,20 +18,20 @@ namespace Politics
 
 		internal static int Price(_Person p, int turn)
 		{
-			var a = Math.Abs(turn - Instance.Turn);
-			var b = 10;
-			switch(a)
+			var distance = Math.Abs(turn - Instance.Turn);
+			var price = 10;
+			switch(distance)
 			{
-				case 0: b++; break;
+				case 0: price++; break;
 				case 3:
-				case 4: b--; break;
+				case 4: price--; break;
 				case 5:
-				case 6: b -= 2; break;
+				case 6: price -= 2; break;
 				case 1:
 				case 2: break;
-				default: b -= 3; break;
+				default: price -= 3; break;
 			}
-			return b;
+			return price;
 		}
 		internal override void Open(int id)
 		{
@@ -41,23 +41,23 @@ namespace Politics
 					if(Openend)
 						break;
 
-					var a = Instance.Country.Parliament.Parties;
-					a = a.OrderByDescending(x => x.VotersElection).ThenBy(x => x.Name).ToList();
+					var parties = Instance.Country.Parliament.Parties;
+					parties = parties.OrderByDescending(x => x.VotersElection).ThenBy(x => x.Name).ToList();
 
 					switch(Instance.Country.CheckAmendment(65))
 					{
 						case 28:
-							for(var i = 0 ; i < a.Count ; i++)
+							for(var i = 0 ; i < parties.Count ; i++)
 							{
-								if(a[i].AvailableCandidates().Count > 0)
-									Candidates.Add(a[i].AvailableCandidates()[0]);
+								if(parties[i].AvailableCandidates().Count > 0)
+									Candidates.Add(parties[i].AvailableCandidates()[0]);
 							}
 							break;
 						default:
-							for(var i = 0 ; i < Math.Min(2, a.Count) ; i++)
+							for(var i = 0 ; i < Math.Min(2, parties.Count) ; i++)
 							{
-								if(a[i].AvailableCandidates().Count > 0)
-									Candidates.Add(a[i].AvailableCandidates()[0]);
+								if(parties[i].AvailableCandidates().Count > 0)
+									Candidates.Add(parties[i].AvailableCandidates()[0]);
 							}
 							break;
 					}
@@ -101,21 +101,21 @@ namespace Politics
 		}
 		protected override void vote_initialize()
 		{
-			foreach(var i in Candidates)
+			foreach(var candidate in Candidates)
 			{
-				Data.Add(new _Data(i));
+				Data.Add(new _Data(candidate));
 				displayValues.Add(0);
 			}
 			switch(Instance.Country.CheckAmendment(65))
 			{
 				case 15:
 					var age = Instance.Country.Trends.presidentAge;
-					foreach(var c in Candidates)
+					foreach(var candidate in Candidates)
 					{
-						if(c.Sex == Instance.Country.Trends.presidentSex && Instance.Country.Trends.presidentSexDistance > 3f)
-							c.Party.AddVoters(_Random.Range(0f, 0.8f));
-						if(_Math.Inside(c.Age, age - 5, age + 5))
-							c.Party.AddVoters(_Random.Range(0f, 0.8f));
+						if(candidate.Sex == Instance.Country.Trends.presidentSex && Instance.Country.Trends.presidentSexDistance > 3f)
+							candidate.Party.AddVoters(_Random.Range(0f, 0.8f));
+						if(_Math.Inside(candidate.Age, age - 5, age + 5))
+							candidate.Party.AddVoters(_Random.Range(0f, 0.8f));
 					}
 					break;
 				case 16:
@@ -231,11 +231,11 @@ namespace Politics
 						case 2: values[i] += 3; break;
 					}
 				}
-				var a = Instance.Country.Trends.presidentAge;
-				if(_Math.Inside(Candidates[i].Age, a - 5, a + 5))
+				var age = Instance.Country.Trends.presidentAge;
+				if(_Math.Inside(Candidates[i].Age, age - 5, age + 5))
 				{
 					values[i] += 2;
-					if(_Math.Inside(Candidates[i].Age, a - 3, a + 3))
+					if(_Math.Inside(Candidates[i].Age, age - 3, age + 3))
 						values[i] += 2;
 				}
 				if(Candidates[i] == Instance.Country.Parliament.Government.President)
@@ -250,15 +250,15 @@ namespace Politics
 						values[i] += 1;
 				}
 			}
-			var votersA = _Math.RoundDown(Turnout * 0.8f);
-			var votersB = Turnout - votersA;
-            var factor = (float)votersA / (float)values.Sum();
+			var voters = _Math.RoundDown(Turnout * 0.8f);
+			var undecided = Turnout - voters;
+            var factor = (float)voters / values.Sum();
 			for(var i = 0 ; i < Candidates.Count ; i++)
 			{
-				var a = _Math.Round(values[i] * factor);
-				Data[i].Votes += a;
+				var votes = _Math.Round(values[i] * factor);
+				Data[i].Votes += votes;
 			}
-			for(var i = 0 ; i < votersB ; i++)
+			for(var i = 0 ; i < undecided ; i++)
 				Data.Random().Votes++;
 		}
 		protected override void vote_routine_prepare()
@@ -290,32 +290,32 @@ namespace Politics
 		protected override void vote_results()
 		{
 			Instance.Country.Trends.Set(4);
-			_Person p = null;
-			_Person p2 = null;
+			_Person winner = null;
+			_Person runnerUp = null;
 			if(Data.Count > 1)
 			{
-				var a = Data.OrderByDescending(x => x.Votes).ToList();
-				if(a[0].Votes == a[1].Votes)
+				var ranked = Data.OrderByDescending(x => x.Votes).ToList();
+				if(ranked[0].Votes == ranked[1].Votes)
 				{
 					Mark = new _Icon(17, 3);
 					return;
 				}
-				var b = Instance.Country.Parliament.Government.President;
-				p = a[0].Candidate;
-				p2 = a[1].Candidate;
-				if(b != p)
+				var president = Instance.Country.Parliament.Government.President;
+				winner = ranked[0].Candidate;
+				runnerUp = ranked[1].Candidate;
+				if(president != winner)
 				{
-					p.Party.AddVoters(_Random.Range(1, 2.5f));
-					p2.Party.RemoveVoters(_Random.Range(0.5f, 1.5f));
-					p.Popularity.AddPoints(15);
+					winner.Party.AddVoters(_Random.Range(1, 2.5f));
+					runnerUp.Party.RemoveVoters(_Random.Range(0.5f, 1.5f));
+					winner.Popularity.AddPoints(15);
 				}
-				Instance.Country.Parliament.Government.AddPresident(p);
+				Instance.Country.Parliament.Government.AddPresident(winner);
 				Mark = new _Icon(17, 2);
 			}
 			else if(Data.Count == 1)
 			{
-				p = Data[0].Candidate;
-				Instance.Country.Parliament.Government.AddPresident(p);
+				winner = Data[0].Candidate;
+				Instance.Country.Parliament.Government.AddPresident(winner);
 				Mark = new _Icon(17, 2);
 			}
 			else
@@ -331,11 +331,11 @@ namespace Politics
 		}
 		internal override void DisplayAll()
 		{
-			foreach(var d in Data)
+			foreach(var data in Data)
 			{
-				foreach(var l in Instance.Country.Parliament.Plenary.Lawmakers)
-					if(d.Lawmakers.Any(x => x == l.ID))
-						l.Display(d.Candidate.Party.ColorData.Color);
+				foreach(var lawmaker in Instance.Country.Parliament.Plenary.Lawmakers)
+					if(data.Lawmakers.Any(x => x == lawmaker.ID))
+						lawmaker.Display(data.Candidate.Party.ColorData.Color);
 			}
 		}
 		[Serializable] public class _Data
@@ -345,9 +345,9 @@ namespace Politics
 			internal List<int> Parties;
 			internal int Votes;
 
-			public _Data(_Person p)
+			public _Data(_Person candidate)
 			{
-				Candidate = p;
+				Candidate = candidate;
 				Lawmakers = new List<int>();
 				Parties = new List<int>();
 			}

@@ -15,17 +15,17 @@ namespace Politics
 		{
 			Icon = new _Icon(18, 1);
 			Researches = new List<_Research>();
-			var a = Instance.Country.ActiveAmendment(7, 8);
-            var time = 2;
-			if(a != null)
+			var amendment = Instance.Country.ActiveAmendment(7, 8);
+            var choices = 2;
+			if(amendment != null)
 			{
-				switch(a.ID)
+				switch(amendment.ID)
 				{
-					case 7: time = 2; break;
-					case 8: time = 3; break;
+					case 7: choices = 2; break;
+					case 8: choices = 3; break;
 				}
 			}
-			for(var i = 0 ; i < time ; i++)
+			for(var i = 0 ; i < choices ; i++)
 			{
 				if(Instance.Country.ResearchesAvailable.Count <= i)
 					break;
@@ -50,9 +50,9 @@ namespace Politics
 		protected override void vote_initialize()
 		{
 			Data = new List<_Data>();
-            foreach(var i in Researches)
+            foreach(var research in Researches)
 			{
-				Data.Add(new _Data(i));
+				Data.Add(new _Data(research));
 				displayValues.Add(0);
 			}
 		}
@@ -135,17 +135,17 @@ namespace Politics
 		protected override int vote_routine_value() { return 0; }
 		protected override void vote_results()
 		{
-			var a =  Data.OrderByDescending(x => x.Lawmakers.Count).ToList();
-			if(a.Count > 1)
+			var ranked =  Data.OrderByDescending(x => x.Lawmakers.Count).ToList();
+			if(ranked.Count > 1)
 			{
-				if(a[0].Lawmakers.Count == a[1].Lawmakers.Count)
+				if(ranked[0].Lawmakers.Count == ranked[1].Lawmakers.Count)
 				{
 					Mark = new _Icon(17, 3);
 					Instance.Country.Calendar.Add(new _VoteResearch(), Instance.Turn + 7, _Calendar.Mode.Shift);
 					return;
 				}
 			}
-			Research = new _Research(Lib.Researches[a[0].Research]);
+			Research = new _Research(Lib.Researches[ranked[0].Research]);
 			Instance.Country.ResearchCurrent = Research;
             Mark = new _Icon(17, 2);
 		}
@@ -162,11 +162,11 @@ namespace Politics
 		{
 			if(Data != null)
 			{
-				foreach(var d in Data)
+				foreach(var data in Data)
 				{
-					foreach(var l in Instance.Country.Parliament.Plenary.Lawmakers)
-						if(d.Lawmakers.Any(x => x == l.ID))
-							Display(l, Data.FindIndex(x => x.Research == d.Research));
+					foreach(var lawmaker in Instance.Country.Parliament.Plenary.Lawmakers)
+						if(data.Lawmakers.Any(x => x == lawmaker.ID))
+							Display(lawmaker, Data.FindIndex(x => x.Research == data.Research));
 				}
 			}
 		}
@@ -176,9 +176,9 @@ namespace Politics
 			internal List<int> Lawmakers;
 			internal List<int> Parties;
 
-			public _Data(_Research d)
+			public _Data(_Research research)
 			{
-				Research = d.ID;
+				Research = research.ID;
 				Lawmakers = new List<int>();
 				Parties = new List<int>();
 			}
