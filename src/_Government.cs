@@ -53,28 +53,28 @@ namespace Politics
 		internal void Create()
 		{
 
-			GameObject obj = new GameObject( "Back" );
+			GameObject back = new GameObject( "Back" );
 
-			obj.AddComponent<UnityEngine.UI.Image>().sprite = Parliament.Country.Data.Parliament.PresidentBack;
-			obj.AddComponent<UnityEngine.UI.Outline>().effectColor = _Color.ToColor( "C39773" );
+			back.AddComponent<UnityEngine.UI.Image>().sprite = Parliament.Country.Data.Parliament.PresidentBack;
+			back.AddComponent<UnityEngine.UI.Outline>().effectColor = _Color.ToColor( "C39773" );
 
-			obj.transform.SetParent( Directory, false );
-			obj.GetComponent<UnityEngine.UI.Image>().raycastTarget = false;
+			back.transform.SetParent( Directory, false );
+			back.GetComponent<UnityEngine.UI.Image>().raycastTarget = false;
 			// Back goes last and Front first among siblings, so the chair at index 1 draws between
 			// them.
-			obj.transform.SetAsLastSibling();
-			obj.GetComponent<RectTransform>().sizeDelta = new Vector2( 150, 150 );
-			obj.GetComponent<RectTransform>().localPosition = new Vector3( 0, -200, 0 );
+			back.transform.SetAsLastSibling();
+			back.GetComponent<RectTransform>().sizeDelta = new Vector2( 150, 150 );
+			back.GetComponent<RectTransform>().localPosition = new Vector3( 0, -200, 0 );
 
-			GameObject obj2 = new GameObject( "Front" );
+			GameObject front = new GameObject( "Front" );
 
-			obj2.AddComponent<UnityEngine.UI.Image>().sprite = Parliament.Country.Data.Parliament.PresidentFront;
-			obj2.AddComponent<UnityEngine.UI.Outline>().effectColor = _Color.ToColor( "C39C7D" );
-			obj2.transform.SetParent( Directory, false );
-			obj2.GetComponent<UnityEngine.UI.Image>().raycastTarget = false;
-			obj2.transform.SetAsFirstSibling();
-			obj2.GetComponent<RectTransform>().sizeDelta = new Vector2( 150, 150 );
-			obj2.GetComponent<RectTransform>().localPosition = new Vector3( 0, -200, 0 );
+			front.AddComponent<UnityEngine.UI.Image>().sprite = Parliament.Country.Data.Parliament.PresidentFront;
+			front.AddComponent<UnityEngine.UI.Outline>().effectColor = _Color.ToColor( "C39C7D" );
+			front.transform.SetParent( Directory, false );
+			front.GetComponent<UnityEngine.UI.Image>().raycastTarget = false;
+			front.transform.SetAsFirstSibling();
+			front.GetComponent<RectTransform>().sizeDelta = new Vector2( 150, 150 );
+			front.GetComponent<RectTransform>().localPosition = new Vector3( 0, -200, 0 );
 
 			Seats[0].Parliament = Parliament;
 			Seats[0].Type = _Seat._Type.President;
@@ -109,8 +109,8 @@ namespace Politics
 					// The ordering key is turns since StartLawmaker, so the lawmaker who started
 					// most recently is taken; they step down to activist so the outgoing president
 					// can take their place.
-					var l = President.Party.Lawmakers.OrderBy( x => Instance.Turn - x.StartLawmaker ).FirstOrDefault();
-					l.Degree = _Person._Degree.Activist;
+					var newest = President.Party.Lawmakers.OrderBy( x => Instance.Turn - x.StartLawmaker ).FirstOrDefault();
+					newest.Degree = _Person._Degree.Activist;
 					President.Degree = _Person._Degree.Lawmaker;
 				}
 

@@ -34,21 +34,21 @@ namespace Politics
             {
                 if (!Openend)
                 {
-                    float count = Media.Followers;
+                    float share = Media.Followers;
 
-                    count += 0.010F * Member.Party.Popularity;
-                    count += 0.005F * Member.Party.Lawmakers.Count;
+                    share += 0.010F * Member.Party.Popularity;
+                    share += 0.005F * Member.Party.Lawmakers.Count;
 
                     switch (Member.Degree)
                     {
                         case _Person._Degree.Activist:
-                            count += 0.010F * Member.Popularity.Value;
+                            share += 0.010F * Member.Popularity.Value;
                             break;
                         case _Person._Degree.Lawmaker:
-                            count += 0.020F * Member.Popularity.Value;
+                            share += 0.020F * Member.Popularity.Value;
                             break;
                         case _Person._Degree.President:
-                            count += 0.03F * Member.Party.Popularity;
+                            share += 0.03F * Member.Party.Popularity;
                             break;
                     }
 
@@ -58,27 +58,27 @@ namespace Politics
                     switch (_Week.Distance(elections.OrderBy(x => _Week.Distance(x, Instance.Country.Calendar.Week)).First(), Instance.Country.Calendar.Week))
                     {
                         case 1:
-                            count += 0.1F;
+                            share += 0.1F;
                             break;
                         case 2:
-                            count += 0.08F;
+                            share += 0.08F;
                             break;
                         case 3:
-                            count += 0.06F;
+                            share += 0.06F;
                             break;
                         case 4:
-                            count += 0.04F;
+                            share += 0.04F;
                             break;
                         case 5:
-                            count += 0.02F;
+                            share += 0.02F;
                             break;
                     }
 
-                    count = Mathf.Clamp(count, 0.0F, 1.0F);
+                    share = Mathf.Clamp(share, 0.0F, 1.0F);
 
                     List<_Citizen> citizens = Instance.Country.TurnoutInterviewCitizens.OrderRandom().ToList();
 
-                    int max = _Math.RoundDown(Instance.Country.TurnoutInterviewCitizens.Count * count);
+                    int max = _Math.RoundDown(Instance.Country.TurnoutInterviewCitizens.Count * share);
 
                     for (int i = 0; i < max; i++)
                     {
@@ -91,7 +91,7 @@ namespace Politics
         }
 
 
-        internal static int Price(_Media d, _Person p, int turn)
+        internal static int Price(_Media media, _Person p, int turn)
         {
             int distance = Math.Abs(turn - Instance.Turn);
 
@@ -100,27 +100,27 @@ namespace Politics
             switch (distance)
             {
                 case 0:
-                    price += d.Money + 2;
+                    price += media.Money + 2;
                     break;
                 case 1:
                 case 2:
-                    price += d.Money;
+                    price += media.Money;
                     break;
                 case 3:
                 case 4:
-                    price += d.Money - 2;
+                    price += media.Money - 2;
                     break;
                 case 5:
                 case 6:
-                    price += d.Money - 4;
+                    price += media.Money - 4;
                     break;
                 default:
-                    price += d.Money - 7;
+                    price += media.Money - 7;
                     break;
             }
 
             price -= p.Popularity.Value * 2;
-            price *= d.Popularity;
+            price *= media.Popularity;
 
             return _Math.RoundUp(Math.Max(5.0F, price));
         }

@@ -268,62 +268,62 @@ namespace Politics
     /// </summary>
     internal static float CalcVoters(_Mission m)
     {
-      float v = 0f;
+      float voters = 0f;
 
       switch (m.ID)
       {
-        // Missions with no case keep v at zero and log a warning, so every multiplier after the
+        // Missions with no case keep voters at zero and log a warning, so every multiplier after the
         // switch leaves them at zero.
-        case 13: v = _Random.Range(2f, 3.5f); break;
+        case 13: voters = _Random.Range(2f, 3.5f); break;
 
         // Соответствие статьям ~ 0,5 (очень мало), 0,8 (мало), 1,2 (в меру), 1,7 (много), 2,2 (очень много)
-        case 3: switch ((int)_Math.Switch(m.Settings.Difference, m.Settings.Step, m.Settings.Step * 2, m.Settings.Step * 3, m.Settings.Step * 4, m.Settings.Step * 5)) {
-          case 2: v = 0.8f; break;
-          case 3: v = 1.2f; break;
-          case 4: v = 1.7f; break;
-          case 5: v = 2.2f; break;
-          default: v = 0.5f; break;
+        case 3: switch (_Math.Switch(m.Settings.Difference, m.Settings.Step, m.Settings.Step * 2, m.Settings.Step * 3, m.Settings.Step * 4, m.Settings.Step * 5)) {
+          case 2: voters = 0.8f; break;
+          case 3: voters = 1.2f; break;
+          case 4: voters = 1.7f; break;
+          case 5: voters = 2.2f; break;
+          default: voters = 0.5f; break;
         } break;
 
         // Соответствие намерениям ~ 1, 2, 3, 4, 5
         case 4: switch (m.Settings.Difference) {
-          case 2: v = 2f; break;
-          case 3: v = 3f; break;
-          case 4: v = 4f; break;
-          case 5: v = 5f; break;
-          default: v = 1f; break;
+          case 2: voters = 2f; break;
+          case 3: voters = 3f; break;
+          case 4: voters = 4f; break;
+          case 5: voters = 5f; break;
+          default: voters = 1f; break;
         } break;
 
-        case 5 : v = _Random.Range(1f, 1.8f); break;
-        case 24: v = _Random.Range(1.5f, 2f); break;
-        case 27: v = _Random.Range(1f, 2f); break;
+        case 5 : voters = _Random.Range(1f, 1.8f); break;
+        case 24: voters = _Random.Range(1.5f, 2f); break;
+        case 27: voters = _Random.Range(1f, 2f); break;
 
-        // Corruption thresholds 30 to 70 pick a band; a band index outside 0 to 4 leaves v at
+        // Corruption thresholds 30 to 70 pick a band; a band index outside 0 to 4 leaves voters at
         // zero.
-        case 28: switch ((int)_Math.Switch(Instance.Country.Corruption, 30f, 40f, 50f, 60f, 70f)) {
-          case 0: v = _Random.Range(0.5f, 1f); break;
-          case 1: v = _Random.Range(1f, 1.5f); break;
-          case 2: v = _Random.Range(1.5f, 2f); break;
-          case 3: v = _Random.Range(2f, 3f); break;
-          case 4: v = _Random.Range(2f, 4f); break;
+        case 28: switch (_Math.Switch(Instance.Country.Corruption, 30f, 40f, 50f, 60f, 70f)) {
+          case 0: voters = _Random.Range(0.5f, 1f); break;
+          case 1: voters = _Random.Range(1f, 1.5f); break;
+          case 2: voters = _Random.Range(1.5f, 2f); break;
+          case 3: voters = _Random.Range(2f, 3f); break;
+          case 4: voters = _Random.Range(2f, 4f); break;
         } break;
 
-        case 14: v = _Random.Range(0.8f, 1.5f); break;
+        case 14: voters = _Random.Range(0.8f, 1.5f); break;
 
         case 15:
           try
           {
             _Party p = Instance.Country.Parties.First(x => x.ID == m.Settings.Data[0]);
-            v = _Random.Range(p.Voters * 0.01f, p.Voters * 0.03f);
+            voters = _Random.Range(p.Voters * 0.01f, p.Voters * 0.03f);
             // Scandals above 1 scale the amount up; with 2 scandals the drain is tripled.
-            if (p.Scandals > 1f) v *= 1f + p.Scandals;
+            if (p.Scandals > 1f) voters *= 1f + p.Scandals;
             switch (Instance.Country.PartiesActive.Count)
             {
-              case 2: v *= 0.5f; break;
-              case 3: v *= 0.8f; break;
+              case 2: voters *= 0.5f; break;
+              case 3: voters *= 0.8f; break;
             }
-            p.RemoveVoters(v);
-            // Any failure in a case, such as no party with a matching ID, is logged, and v keeps
+            p.RemoveVoters(voters);
+            // Any failure in a case, such as no party with a matching ID, is logged, and voters keeps
             // whatever value it had when the failure happened.
             Instance.Country.RelationsParties.Set(Instance.Party, p, _Random.Range(-3, -4));
           }
@@ -348,8 +348,8 @@ namespace Politics
           try
           {
             _Party p = Instance.Country.Parties.First(x => x.ID == m.Settings.Data[0]);
-            v = _Random.Range(p.Voters * 0.01f, p.Voters * 0.03f);
-            p.AddVoters(v);
+            voters = _Random.Range(p.Voters * 0.01f, p.Voters * 0.03f);
+            p.AddVoters(voters);
             Instance.Country.RelationsParties.Set(Instance.Party, p, _Random.Range(3, 4));
           }
           catch (Exception e) { Log.ERROR(45, e); }
@@ -358,14 +358,14 @@ namespace Politics
         case 19:
           try
           {
-            if (Instance.Country.RankIdeologies.Count > 1 && Instance.Country.RankIdeologies[0].ID == m.Settings.Data[0]) v = _Random.Range(0.3f, 0.8f);
-            if (Instance.Country.RankIdeologies.Count > 1 && Instance.Country.RankIdeologies[1].ID == m.Settings.Data[0]) v = _Random.Range(0.2f, 0.6f);
-            if (Instance.Country.RankIdeologies.Count > 2 && Instance.Country.RankIdeologies[2].ID == m.Settings.Data[0]) v = _Random.Range(0.1f, 0.4f);
+            if (Instance.Country.RankIdeologies.Count > 1 && Instance.Country.RankIdeologies[0].ID == m.Settings.Data[0]) voters = _Random.Range(0.3f, 0.8f);
+            if (Instance.Country.RankIdeologies.Count > 1 && Instance.Country.RankIdeologies[1].ID == m.Settings.Data[0]) voters = _Random.Range(0.2f, 0.6f);
+            if (Instance.Country.RankIdeologies.Count > 2 && Instance.Country.RankIdeologies[2].ID == m.Settings.Data[0]) voters = _Random.Range(0.1f, 0.4f);
 
             // A share of 3 to 8 percent of the population is rounded up into a head count;
             // citizens without the ideology are converted until that count is reached.
-            int n = _Math.RoundUp(Instance.Country.Population * _Random.Range(0.03f, 0.08f));
-            Instance.Country.Citizens.Where(x => x.ideologyID != (int)m.Settings.Data[0]).Take(n).ToList().ForEach(x => x.ideologyID = (int)m.Settings.Data[0]);
+            int count = _Math.RoundUp(Instance.Country.Population * _Random.Range(0.03f, 0.08f));
+            Instance.Country.Citizens.Where(x => x.ideologyID != (int)m.Settings.Data[0]).Take(count).ToList().ForEach(x => x.ideologyID = (int)m.Settings.Data[0]);
             Instance.Country.SetDemands();
             Instance.Game.Country.RefreshFocused();
           }
@@ -385,18 +385,18 @@ namespace Politics
               case 3: Instance.Party.RemoveVoters(0.7f); break;
             }
 
-            int n = _Math.RoundUp(Instance.Country.Population * _Random.Range(0.03f, 0.08f));
-            List<_Ideology> l = Instance.Country.Ideologies.FindAll(x => x.ID != m.Settings.Data[0]);
-            // Here only 5 citizens are moved to a random other ideology; n is computed but not
-            // used.
-            Instance.Country.Citizens.Where(x => x.ideologyID == m.Settings.Data[0]).Take(5).ToList().ForEach(x => x.ideologyID = l.Random().ID);
+            int count = _Math.RoundUp(Instance.Country.Population * _Random.Range(0.03f, 0.08f));
+            List<_Ideology> others = Instance.Country.Ideologies.FindAll(x => x.ID != m.Settings.Data[0]);
+            // Here only 5 citizens are moved to a random other ideology; the count is computed but
+            // not used.
+            Instance.Country.Citizens.Where(x => x.ideologyID == m.Settings.Data[0]).Take(5).ToList().ForEach(x => x.ideologyID = others.Random().ID);
             Instance.Country.SetDemands();
             Instance.Game.Country.RefreshFocused();
           }
           catch (Exception e) { Log.ERROR(30, e); }
           break;
 
-        case 23: v = _Random.Range(0.5f, 2f); break;
+        case 23: voters = _Random.Range(0.5f, 2f); break;
 
         case 25:
           try
@@ -428,32 +428,32 @@ namespace Politics
       // Easier difficulty levels raise the reward; any level not listed gets the same 0.9 as M5.
       switch(Instance.Difficulty.Main)
       {
-        case _Difficulty._Main.M1: v *= 1.05f; break;
-        case _Difficulty._Main.M2: v *= 1.02f; break;
-        case _Difficulty._Main.M3: v *= 1f; break;
-        case _Difficulty._Main.M4: v *= 0.95f; break;
-        case _Difficulty._Main.M5: v *= 0.9f; break;
-        default: v *= 0.9f; break;
+        case _Difficulty._Main.M1: voters *= 1.05f; break;
+        case _Difficulty._Main.M2: voters *= 1.02f; break;
+        case _Difficulty._Main.M3: voters *= 1f; break;
+        case _Difficulty._Main.M4: voters *= 0.95f; break;
+        case _Difficulty._Main.M5: voters *= 0.9f; break;
+        default: voters *= 0.9f; break;
       }
 
       // Interviews from the last 80 turns reduce the reward by 0.8 for each active mission and for
       // each mission with the same ID; two such matches give 0.64.
-      List<_Mission> l1 = Instance.Party.Country.Calendar.GetElements<_Interview>(Instance.Turn - 80, Instance.Turn - 1)
+      List<_Mission> interviewMissions = Instance.Party.Country.Calendar.GetElements<_Interview>(Instance.Turn - 80, Instance.Turn - 1)
         .Select(x => x.Mission).ToList();
 
       // Если есть одинаковые, то множитель 0.8
       // Если есть другие активные, то множитель 0.8
-      for (int i = 0; i < l1.Count(x => x.Status == _Mission._Status.Active); i++) v *= 0.8f;
-      for (int i = 0; i < l1.Count(x => x.ID == m.ID); i++) v *= 0.8f;
+      for (int i = 0; i < interviewMissions.Count(x => x.Status == _Mission._Status.Active); i++) voters *= 0.8f;
+      for (int i = 0; i < interviewMissions.Count(x => x.ID == m.ID); i++) voters *= 0.8f;
 
-      return v;
+      return voters;
     }
 
     // Отслеживание изменений для завершения/провала
     internal static void OnTurn()
     {
       // This list stays empty here, so the loop at the end adds nothing.
-      List<_MissionData> l = new List<_MissionData>();
+      List<_MissionData> toAdd = new List<_MissionData>();
 
       // Complete changes a mission's status while this loop runs over MissionsActive, which only
       // works if MissionsActive builds a fresh collection.
@@ -536,7 +536,7 @@ namespace Politics
         }
       }
 
-      foreach (_MissionData d in l)
+      foreach (_MissionData d in toAdd)
         Add(d.ID, true);
     }
 
@@ -707,13 +707,13 @@ namespace Politics
           switch (ID)
           {
             case 16:
-              string[] m = Language.Missions[ID].Elements[0].Split('|');
+              string[] variants = Language.Missions[ID].Elements[0].Split('|');
 
-              string s;
+              string name;
               switch (countryID)
               {
-                case 2: s = m[2]; break;
-                case 15: s = m[2]; break;
+                case 2: name = variants[2]; break;
+                case 15: name = variants[2]; break;
 
                 case 1:
                 case 3:
@@ -722,16 +722,16 @@ namespace Politics
                 case 7:
                 case 16:
                 case 17:
-                  s = m[1]; break;
+                  name = variants[1]; break;
 
-                default: s = m[0]; break;
+                default: name = variants[0]; break;
               }
 
               // The text is trimmed by one space at each end; an empty variant throws and falls to
               // the catch, which returns an empty string.
-              if (s[0] == ' ') s = s.Remove(0, 1);
-              if (s.Last() == ' ') s = s.Remove(s.Count() - 1);
-              return s;
+              if (name[0] == ' ') name = name.Remove(0, 1);
+              if (name.Last() == ' ') name = name.Remove(name.Count() - 1);
+              return name;
           }
         }
 

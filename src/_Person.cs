@@ -132,7 +132,7 @@ namespace Politics {
 			get {
 				// Younger people cost more. At age 30 with all three levels at 2 this is
 				// 35+10+10+10 = 65.
-				return (int)((100f-(float)Age) * 0.5f + (Popularity.Value*5f) + (Loyalty.Value*5f) + (Experience.Value*5f));
+				return (int)((100f-Age) * 0.5f + (Popularity.Value*5f) + (Loyalty.Value*5f) + (Experience.Value*5f));
 			}
 		}
 		internal int CostMission {
@@ -149,7 +149,7 @@ namespace Politics {
 			get {
 				// BusyWeeks is the prison sentence, so the release cost grows by 5 for every 15
 				// weeks. A 45-week sentence costs 10+15 = 25.
-				return 10 + Mathf.Max(0, (int)((float)BusyWeeks/15f*5f));
+				return 10 + Mathf.Max(0, (int)(BusyWeeks/15f*5f));
 			}
 		}
 		internal int CostVote {
@@ -211,8 +211,8 @@ namespace Politics {
 				var number = 0;
 				// Only lawmakers who are not busy count, which matches the set that BuyPartyVote
 				// redirects.
-				foreach (var x in Party.Lawmakers.Where(x => x.Busy == 0)) {
-					number += x.CostVote;
+				foreach (var lawmaker in Party.Lawmakers.Where(x => x.Busy == 0)) {
+					number += lawmaker.CostVote;
 				}
 				return (int)(number * 0.8f);
 			}
@@ -504,8 +504,7 @@ namespace Politics {
 			Degree = _Degree.Activist;
 			partyID = Instance.Party.ID;
 			Instance.Party.RemoveMoney(CostHire);
-			var voters = 0;
-			voters = Popularity.Value*2;
+			var voters = Popularity.Value*2;
 			Instance.Party.AddVoters(_Random.Range(0, voters * 0.1f));
 			Instance.Party.Members.Add(this);
 			Instance.Country.AvailableCitizens.Remove(this);
@@ -636,8 +635,8 @@ namespace Politics {
 			p.RemoveBlack(CostPartyVote, () => {
 				Loyalty.RemovePoints(2);
 				Instance.Country.AddCorruption(3);
-				foreach (var x in Party.Lawmakers.Where(x => x.Busy == 0))
-					x.nextVotePartyID = p.ID;
+				foreach (var lawmaker in Party.Lawmakers.Where(x => x.Busy == 0))
+					lawmaker.nextVotePartyID = p.ID;
 				Party.Country.Parliament.RefreshPanel();
 				Instance.Save();
 			});
@@ -755,7 +754,7 @@ namespace Politics {
 				number++;
 			// The chance of prison grows by 10% for each scandal and is capped at 100%, so a tenth
 			// scandal always ends in prison.
-			if (_Random.Probability(Mathf.Min(0.1f * (float)Scandals, 1))) {
+			if (_Random.Probability(Mathf.Min(0.1f * Scandals, 1))) {
 				number++;
 				Prison(_Random.Range(20, 60));
 				_Message.Add(14, ID);
@@ -865,23 +864,23 @@ namespace Politics {
 			if (Busy > 0) {
 				switch (Busy) {
 					case 1:
-						foreach (var year in Instance.Country.Calendar.GetNextWeeks().Where(x => x.Element is _Interview)) {
-							if (!year.Element.Checked && ((_Interview)year.Element).Member.ID == ID) {
-								var index = year.ID;
-								year.Element = null;
+						foreach (var week in Instance.Country.Calendar.GetNextWeeks().Where(x => x.Element is _Interview)) {
+							if (!week.Element.Checked && ((_Interview)week.Element).Member.ID == ID) {
+								var index = week.ID;
+								week.Element = null;
 								Instance.Game.Calendar.Simple.Refresh(index);
 							}
 						}
 						break;
 					case 2:
 					case 3:
-						foreach (var year in Instance.Country.Calendar.GetNextWeeks().Where(x => x.Element is _VoteLaw)) {
+						foreach (var week in Instance.Country.Calendar.GetNextWeeks().Where(x => x.Element is _VoteLaw)) {
 							// Only votes in future turns are cancelled, so this week's vote
 							// stands.
-							if (year.Turn > Instance.Turn)
-								if (((_VoteLaw)year.Element).Person.ID == ID) {
-									var index = year.ID;
-									year.Element = null;
+							if (week.Turn > Instance.Turn)
+								if (((_VoteLaw)week.Element).Person.ID == ID) {
+									var index = week.ID;
+									week.Element = null;
 									Instance.Game.Calendar.Simple.Refresh(index);
 								}
 						}
@@ -905,11 +904,11 @@ namespace Politics {
 				Seat.Refresh();
 			}
 		}
-		internal void Display(Color c) {
+		internal void Display(Color color) {
 			if (Degree == _Degree.Lawmaker) {
 				if (Seat != null) {
 					Seat.Panel.Vote.sprite = Instance.Country.Data.Parliament.Vote;
-					Seat.Panel.Vote.color = c;
+					Seat.Panel.Vote.color = color;
 				}
 			}
 		}
