@@ -317,10 +317,10 @@ namespace Politics
                 /// </summary>
                 public Law() { }
 
-                public Law(string n, string d)
+                public Law(string name, string description)
                 {
-                    Name = n;
-                    Description = d;
+                    Name = name;
+                    Description = description;
                 }
             }
 
@@ -341,9 +341,9 @@ namespace Politics
 
                 public Event() { }
 
-                public Event(string n, string[] descriptions)
+                public Event(string name, string[] descriptions)
                 {
-                    Name = n;
+                    Name = name;
                     Descriptions = descriptions;
                 }
             }
@@ -483,34 +483,33 @@ namespace Politics
             }
 
             // Throws a null reference if the stored ID matches no language in Lib.
-            var l = Languages.Find(x => x.ID == Settings.Data.Language);
-            var c = l.File.text;
+            var language = Languages.Find(x => x.ID == Settings.Data.Language);
+            var text = language.File.text;
 
             // An empty file keeps the current Data, so the English defaults remain.
-            if (c.ToString() != "")
-                Data = Deserialize(c) as _Data;
-            Current = l;
+            if (text != "")
+                Data = Deserialize(text) as _Data;
+            Current = language;
             // Records the language name in crash reports to help reproduce text-related crashes.
             UnityEngine.CrashReportHandler.CrashReportHandler.SetUserMetadata("settings_language", Lib.Languages.First(x => x.ID == Settings.Data.Language).Name);
 
         }
 
-        public static object Deserialize(string s)
+        public static object Deserialize(string xml)
         {
             // Expects the whole document to be a _Data root and throws InvalidOperationException
             // on malformed XML.
             XmlSerializer serializer = new XmlSerializer(typeof(_Data));
-            MemoryStream stream = new MemoryStream(StringToUTF8ByteArray(s));
+            MemoryStream stream = new MemoryStream(StringToUTF8ByteArray(xml));
             return serializer.Deserialize(stream);
         }
 
-        public static byte[] StringToUTF8ByteArray(string pXmlString)
+        public static byte[] StringToUTF8ByteArray(string text)
         {
             // UTF8Encoding without arguments writes no byte order mark, so the stream starts with
             // the XML itself.
             UTF8Encoding encoding = new UTF8Encoding();
-            Byte[] byteArray = encoding.GetBytes(pXmlString);
-            return byteArray;
+            return encoding.GetBytes(text);
         }
     }
 
