@@ -38,32 +38,32 @@ namespace Politics {
 		internal List<_Country> RankHappiness => Countries.OrderByDescending(x => Instance.Country == x ? x.Happiness : x.AI.Happiness).ToList();
 		internal List<List<_Country>> RankParameters { get {
 				var result = new List<List<_Country>>();
-				foreach (var j in Instance.Country.Parameters)
-					result.Add(Countries.OrderByDescending(x => Instance.Country != x ? x.AI.Parameters.First(y => y[0] == j.ID)[1] : x.Parameters.First(y => y.ID == j.ID).Supply).ToList());
+				foreach (var parameter in Instance.Country.Parameters)
+					result.Add(Countries.OrderByDescending(x => Instance.Country != x ? x.AI.Parameters.First(y => y[0] == parameter.ID)[1] : x.Parameters.First(y => y.ID == parameter.ID).Supply).ToList());
 				return result;
 		} }
 		internal List<int> RankParametersValue { get {
 				var result = new List<int>();
 				// Indexes by parameterID - 1, which assumes parameter IDs start at 1 and match
 				// their position in Instance.Country.Parameters.
-				foreach (var j in RankParameters[parameterID - 1])
-					result.Add(j == Instance.Country ? j.Parameters.First(x => x.ID == parameterID).Supply : j.AI.Parameters.First(x => x[0] == parameterID)[1]);
+				foreach (var country in RankParameters[parameterID - 1])
+					result.Add(country == Instance.Country ? country.Parameters.First(x => x.ID == parameterID).Supply : country.AI.Parameters.First(x => x[0] == parameterID)[1]);
 				return result;
 		} }
 		
 		internal List<_Party> Parties {
 			get {
 				var result = new List<_Party>();
-				foreach (var i in Countries)
-					result.AddRange(i.Parties);
+				foreach (var country in Countries)
+					result.AddRange(country.Parties);
 				return result;
 			}
 		}
 		internal List<_Party> PartiesActive {
 			get {
 				var result = new List<_Party>();
-				foreach (var i in Countries)
-					result.AddRange(i.PartiesActive);
+				foreach (var country in Countries)
+					result.AddRange(country.PartiesActive);
 				return result;
 			}
 		}
@@ -76,23 +76,23 @@ namespace Politics {
 			Instance.Game.refreshActive = false;
 			MainIdeology = new List<int>() { Lib.Ideologies.Random().ID };
 			Organizations = new List<_Organisation>();
-			foreach (var i in Lib.Organizations)
-				Organizations.Add(new _Organisation(i));
+			foreach (var organisation in Lib.Organizations)
+				Organizations.Add(new _Organisation(organisation));
 
 			var countriesData = new List<_CountryData>();
-			foreach (var i in Lib.Countries.Values) {
+			foreach (var data in Lib.Countries.Values) {
 				// Regions are included only when the player picked that region.
-				if (i.Type == _CountryData._Type.Country)
-					countriesData.Add(i);
-				else if (i.Type == _CountryData._Type.Region && Instance.Data.CountryID == i.ID)
-					countriesData.Add(i);
+				if (data.Type == _CountryData._Type.Country)
+					countriesData.Add(data);
+				else if (data.Type == _CountryData._Type.Region && Instance.Data.CountryID == data.ID)
+					countriesData.Add(data);
 			}
 
 			Countries = new List<_Country>();
-			foreach (var i in countriesData) {
-				var o = new _Country(i);
-				Countries.Add(o);
-				o.Initialize();
+			foreach (var data in countriesData) {
+				var country = new _Country(data);
+				Countries.Add(country);
+				country.Initialize();
 			}
 
 			parameterID = Instance.Country.ParametersActive.RandomOrDefault().ID;
@@ -105,15 +105,15 @@ namespace Politics {
 		}
 		internal void Load() {
 			Trends.Initialize(this);
-			foreach (var i in Countries)
-				i.Load();
-			foreach (var i in Organizations) {
+			foreach (var country in Countries)
+				country.Load();
+			foreach (var organisation in Organizations) {
 				// Deserialized organisations can hold null arrays; empty arrays spare later code a
 				// null check.
-				if (i.Like == null)
-					i.Like = new int[] { };
-				if (i.Dislike == null)
-					i.Dislike = new int[] { };
+				if (organisation.Like == null)
+					organisation.Like = new int[] { };
+				if (organisation.Dislike == null)
+					organisation.Dislike = new int[] { };
 			}
 			CrashReportHandler.SetUserMetadata("savegame_buildorigin", Instance.Data.BuildOrigin.ToString());
 		}
@@ -172,8 +172,8 @@ namespace Politics {
 			Instance.Game.TurnButton.interactable = false;
 
 			Trends.EndWeek();
-			foreach (var i in Countries)
-				i.EndWeek();
+			foreach (var country in Countries)
+				country.EndWeek();
 			// Turn has already advanced, so week 1 here means a new year has just begun.
 			if (Instance.Week == 1)
 				EndYear();
@@ -209,12 +209,12 @@ namespace Politics {
 				if (Instance.Turn >= 10000)
 					_Achievement.Complete(9);
 
-				var props = 0;
+				var hostile = 0;
 				for (int i = 0; i < Instance.Party.Competitors.Count; i++)
 					if (Instance.Country.RelationsParties.Value(Instance.Party, Instance.Party.Competitors[i]) < -15)
-						props++;
-				// With no competitors, props and Count are both 0 and the achievement completes.
-				if (props == Instance.Party.Competitors.Count)
+						hostile++;
+				// With no competitors, hostile and Count are both 0 and the achievement completes.
+				if (hostile == Instance.Party.Competitors.Count)
 					_Achievement.Complete(15);
 
 				if (Instance.Country.LifeExpectancy >= 85)
@@ -280,8 +280,8 @@ namespace Politics {
 		}
 
 		void EndYear() {
-			foreach (var i in Countries)
-				i.EndYear();
+			foreach (var country in Countries)
+				country.EndYear();
 
 			// The new leading ideology always differs from the previous one.
 			MainIdeology.Add(Lib.Ideologies.Where(x => x.ID != MainIdeology.Last()).RandomOrDefault().ID);
@@ -306,14 +306,14 @@ namespace Politics {
 				RankPopulationChange[i].Points++;
 
 			// Every country tied with the top value of the yearly parameter scores a point.
-			var val = RankParametersValue[0];
+			var top = RankParametersValue[0];
 			for (int i = 0; i < Countries.Count; i++)
-				if (RankParametersValue[i] == val) RankParameters[parameterID - 1][i].Points++;
+				if (RankParametersValue[i] == top) RankParameters[parameterID - 1][i].Points++;
 		}
 		void EndYearYearbook() {
 			Instance.Country.AddYearbook();
-			foreach (var i in Instance.Country.Competitors)
-				i.AddYearbookAI();
+			foreach (var competitor in Instance.Country.Competitors)
+				competitor.AddYearbookAI();
 
 			// The finished year's yearbook is released before the next one is opened.
 			Yearbooks.Last().Release();
@@ -358,22 +358,22 @@ namespace Politics {
 
 			internal Dictionary<int, _Trend> Elements;
 
-			public _Trends(_World w) {
-				Initialize(w);
+			public _Trends(_World world) {
+				Initialize(world);
 				Elements = new Dictionary<int, _Trend>();
-				foreach(var i in List)
-					Elements.Add(i.Key, new _Trend(i.Key));
+				foreach(var entry in List)
+					Elements.Add(entry.Key, new _Trend(entry.Key));
 				// The first hint check comes between 30 and 80 weeks into the game.
 				Elements[1].Cooldown = _Random.Range(30, 80);
 			}
-			internal void Initialize(_World w) {
-				World = w;
+			internal void Initialize(_World world) {
+				World = world;
 				List = new Dictionary<int, _TrendFunc>() { { 1,set_hints } };
 			}
 			internal void EndWeek() {
-				foreach(var i in Elements) {
-					if (i.Value.EndWeek()) {
-						Set(i.Key);
+				foreach(var entry in Elements) {
+					if (entry.Value.EndWeek()) {
+						Set(entry.Key);
 					}
 				}
 			}
@@ -383,10 +383,9 @@ namespace Politics {
 			void set_hints(_Trend trend) {
 				// Only a 10% chance per expiry. When no hint is shown, the cooldown is not reset.
 				if(_Random.Probability(0.1f)) {
-					List<_Hint> list;
-					list = Lib.Hints.Where(x => !Settings.Data.Hints.Any(y => y == x.Key)).Select(x => x.Value).ToList();
-					if (list.Count > 0) {
-						_Hint.Add(list.Random().ID);
+					List<_Hint> hints = Lib.Hints.Where(x => !Settings.Data.Hints.Any(y => y == x.Key)).Select(x => x.Value).ToList();
+					if (hints.Count > 0) {
+						_Hint.Add(hints.Random().ID);
 						if (_Random.Probability(0.8f))
 							trend.Cooldown = _Random.Range(50, 150);
 						else
