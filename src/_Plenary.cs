@@ -144,7 +144,7 @@ public class _Plenary
         Rows = new List<GameObject>();
 
         GameObject board;
-        int lawmaker;
+        int index;
 
         // Each layout's rows * columns must match SeatNumber for the same ID; a larger product
         // would index past the end of Seats.
@@ -157,9 +157,9 @@ public class _Plenary
                 Data.rowOffset = 40f;
                 Data.rowSize = 600;
                 Data.columns = 7;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 86.5f;
-                Data.plenaryOffest = new Vector2(0f, 0f);
+                Data.plenaryOffset = new Vector2(0f, 0f);
                 Data.lawmakerSize = 1.05f;
                 break;
             case 2:
@@ -168,9 +168,9 @@ public class _Plenary
                 Data.rowOffset = 25f;
                 Data.rowSize = 600;
                 Data.columns = 7;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 86.5f;
-                Data.plenaryOffest = new Vector2(0f, 0f);
+                Data.plenaryOffset = new Vector2(0f, 0f);
                 Data.lawmakerSize = 1f;
                 break;
             case 3:
@@ -179,9 +179,9 @@ public class _Plenary
                 Data.rowOffset = 25f;
                 Data.rowSize = 600;
                 Data.columns = 8;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 74f;
-                Data.plenaryOffest = new Vector2(0f, 0f);
+                Data.plenaryOffset = new Vector2(0f, 0f);
                 Data.lawmakerSize = 1f;
                 break;
             case 4:
@@ -190,9 +190,9 @@ public class _Plenary
                 Data.rowOffset = 40f;
                 Data.rowSize = 600;
                 Data.columns = 6;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 104f;
-                Data.plenaryOffest = new Vector2(0f, 0f);
+                Data.plenaryOffset = new Vector2(0f, 0f);
                 Data.lawmakerSize = 1.2f;
                 break;
             case 14:
@@ -201,9 +201,9 @@ public class _Plenary
                 Data.rowOffset = 0f;
                 Data.rowSize = 550;
                 Data.columns = 5;
-                Data.columsOffset = -220f;
+                Data.columnsOffset = -220f;
                 Data.columnsDistance = 110f;
-                Data.plenaryOffest = new Vector2(0f, -20f);
+                Data.plenaryOffset = new Vector2(0f, -20f);
                 Data.lawmakerSize = 1.05f;
                 break;
             case 47:
@@ -212,9 +212,9 @@ public class _Plenary
                 Data.rowOffset = 22f;
                 Data.rowSize = 600;
                 Data.columns = 8;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 74f;
-                Data.plenaryOffest = new Vector2(0f, -60f);
+                Data.plenaryOffset = new Vector2(0f, -60f);
                 Data.lawmakerSize = 0.95f;
                 break;
             case 48:
@@ -223,9 +223,9 @@ public class _Plenary
                 Data.rowOffset = 0f;
                 Data.rowSize = 550;
                 Data.columns = 5;
-                Data.columsOffset = -220f;
+                Data.columnsOffset = -220f;
                 Data.columnsDistance = 110f;
-                Data.plenaryOffest = new Vector2(0f, 0f);
+                Data.plenaryOffset = new Vector2(0f, 0f);
                 Data.lawmakerSize = 1.05f;
                 break;
             case 49:
@@ -234,9 +234,9 @@ public class _Plenary
                 Data.rowOffset = 40f;
                 Data.rowSize = 600;
                 Data.columns = 6;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 104f;
-                Data.plenaryOffest = new Vector2(0f, -80f);
+                Data.plenaryOffset = new Vector2(0f, -80f);
                 Data.lawmakerSize = 1.0f;
                 break;
             case 50:
@@ -245,9 +245,9 @@ public class _Plenary
                 Data.rowOffset = 22f;
                 Data.rowSize = 650;
                 Data.columns = 9;
-                Data.columsOffset = -280f;
+                Data.columnsOffset = -280f;
                 Data.columnsDistance = 70f;
-                Data.plenaryOffest = new Vector2(0f, -60f);
+                Data.plenaryOffset = new Vector2(0f, -60f);
                 Data.lawmakerSize = 0.95f;
                 break;
             default:
@@ -256,9 +256,9 @@ public class _Plenary
                 Data.rowOffset = 40f;
                 Data.rowSize = 600;
                 Data.columns = 7;
-                Data.columsOffset = -260f;
+                Data.columnsOffset = -260f;
                 Data.columnsDistance = 86.5f;
-                Data.plenaryOffest = new Vector2(0f, 0f);
+                Data.plenaryOffset = new Vector2(0f, 0f);
                 Data.lawmakerSize = 1.05f;
                 break;
             #endregion
@@ -311,37 +311,37 @@ public class _Plenary
         }
 
         // Generate plenary seats (Chairs)
-        lawmaker = 0;
+        index = 0;
         // Seats are numbered column by column, bottom row first: ID = column * rows + row. _Seat's
         // neighbour lookups depend on this order.
         for(int i = 0; i < Data.columns; ++i)
         {
             for(int j = 0; j < Data.rows; ++j)
             {
-                Seats[lawmaker].ID = lawmaker;
-                Seats[lawmaker].Parliament = Parliament;
-                Seats[lawmaker].Type = _Seat._Type.Lawmaker;
+                Seats[index].ID = index;
+                Seats[index].Parliament = Parliament;
+                Seats[index].Type = _Seat._Type.Lawmaker;
 
                 // The chair sits at index 1, between the back board (0) and the front board, so
                 // the front hides its lower part.
-                Seats[lawmaker].Chair = UnityEngine.Object.Instantiate(Instance.Game.Seat, Rows[j].transform, false);
-                Seats[lawmaker].Chair.Seat = Seats[lawmaker];
-                Seats[lawmaker].Chair.transform.localPosition = new Vector3(Data.columsOffset + i * Data.columnsDistance, Data.rowOffset + 50 + (Data.rowDistance * j), 0f);
-                Seats[lawmaker].Chair.transform.SetSiblingIndex(1);
+                Seats[index].Chair = UnityEngine.Object.Instantiate(Instance.Game.Seat, Rows[j].transform, false);
+                Seats[index].Chair.Seat = Seats[index];
+                Seats[index].Chair.transform.localPosition = new Vector3(Data.columnsOffset + i * Data.columnsDistance, Data.rowOffset + 50 + (Data.rowDistance * j), 0f);
+                Seats[index].Chair.transform.SetSiblingIndex(1);
 
-                Seats[lawmaker].Panel = UnityEngine.Object.Instantiate(Instance.Game.Panel, Rows[j].transform, false);
+                Seats[index].Panel = UnityEngine.Object.Instantiate(Instance.Game.Panel, Rows[j].transform, false);
                 // The panel sits 38 units below its chair and is moved last so it draws above the
                 // front board.
-                Seats[lawmaker].Panel.transform.localPosition = new Vector3(Data.columsOffset + i * Data.columnsDistance, Data.rowOffset + 12 + (Data.rowDistance * j), 0f);
-                Seats[lawmaker].Panel.transform.SetParent(Rows[j].transform, false);
-                Seats[lawmaker].Panel.transform.SetAsLastSibling();
+                Seats[index].Panel.transform.localPosition = new Vector3(Data.columnsOffset + i * Data.columnsDistance, Data.rowOffset + 12 + (Data.rowDistance * j), 0f);
+                Seats[index].Panel.transform.SetParent(Rows[j].transform, false);
+                Seats[index].Panel.transform.SetAsLastSibling();
 
-                ++lawmaker;
+                ++index;
             }
         }
 
         // Move directory DOWN
-        Instance.Game.PlenaryDirectory.anchoredPosition = Data.plenaryOffest;
+        Instance.Game.PlenaryDirectory.anchoredPosition = Data.plenaryOffset;
     }
 
     /// <summary>
@@ -438,9 +438,9 @@ public class _Plenary
         internal float rowOffset;
         internal int rowSize;
         internal int columns;
-        internal float columsOffset;
+        internal float columnsOffset;
         internal float columnsDistance;
-        internal Vector2 plenaryOffest;
+        internal Vector2 plenaryOffset;
         internal float lawmakerSize;
     }
 }
