@@ -11,18 +11,18 @@ namespace Politics
 		internal int Turn;
 		[NonSerialized] internal IEnumerator Routine;
 
-		internal static void Add(_Alert a)
+		internal static void Add(_Alert alert)
 		{
-			a.Turn = Instance.Turn;
-			if(!Instance.Party.Alerts.Contains(a))
+			alert.Turn = Instance.Turn;
+			if(!Instance.Party.Alerts.Contains(alert))
 			{
-				Instance.Party.Alerts.Insert(0, a);
-				a.Routine = Instance.Game.Alerts.Move(a);
-				Main.Engine.StartCoroutine(a.Routine);
+				Instance.Party.Alerts.Insert(0, alert);
+				alert.Routine = Instance.Game.Alerts.Move(alert);
+				Main.Engine.StartCoroutine(alert.Routine);
 			}
 			else
 			{
-				Instance.Game.Alerts.Refresh(a);
+				Instance.Game.Alerts.Refresh(alert);
 			}
 		}
 	}

@@ -17,15 +17,15 @@ namespace Politics
         /// Zero gives the neutral sprite, and positive and negative get their own; the other
         /// helpers treat zero as positive.
         /// </summary>
-        internal static Sprite Happiness(float a) { return a == 0 ? UI.Sprite(2, 1) : a > 0 ? UI.Sprite(2, 0) : UI.Sprite(2, 2); }
-        internal static Sprite Budget(float a) { return a >= 0 ? UI.Sprite(1, 0) : UI.Sprite(1, 1); }
-        internal static Sprite Research(float a) { return a >= 0 ? UI.Sprite(18, 1) : UI.Sprite(18, 2); }
-        internal static Sprite Money(float a) { return a >= 0 ? UI.Sprite(14, 2) : UI.Sprite(14, 4); }
+        internal static Sprite Happiness(float value) { return value == 0 ? UI.Sprite(2, 1) : value > 0 ? UI.Sprite(2, 0) : UI.Sprite(2, 2); }
+        internal static Sprite Budget(float value) { return value >= 0 ? UI.Sprite(1, 0) : UI.Sprite(1, 1); }
+        internal static Sprite Research(float value) { return value >= 0 ? UI.Sprite(18, 1) : UI.Sprite(18, 2); }
+        internal static Sprite Money(float value) { return value >= 0 ? UI.Sprite(14, 2) : UI.Sprite(14, 4); }
 
-        public _Icon(int a, int b)
+        public _Icon(int id, int position)
         {
-            ID = a;
-            Position = b;
+            ID = id;
+            Position = position;
         }
     }
 }

@@ -22,12 +22,12 @@ namespace Politics
 
         public int GetCategory()
         {
-            var l = new List<string>();
+            var parts = new List<string>();
             var name = Name.Replace("$", "");
-            l.AddRange(name.Split('.'));
+            parts.AddRange(name.Split('.'));
             // Takes the number before the first dot after removing "$"; a name without a numeric
             // part throws a FormatException.
-            return int.Parse(l[0]);
+            return int.Parse(parts[0]);
         }
 
         public void Set()

@@ -13,7 +13,7 @@ namespace Politics
         /// Share of the whole population as a percentage, e.g. 250 of 1000 gives 25; a population
         /// of zero gives infinity or NaN.
         /// </summary>
-        internal float Percent { get { return (float)Number / (float)Instance.Country.Population * 100; } }
+        internal float Percent { get { return (float)Number / Instance.Country.Population * 100; } }
         public int ID;
 
         public _Ideology(int number, _IdeologyData data)

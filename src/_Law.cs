@@ -59,8 +59,7 @@ namespace Politics
             // Only laws that have amendment records get one; a law with none keeps an empty list.
             if (Lib.Amendments.Count(x => x.Law.ID == ID) > 0)
             {
-                var amendments = new List<_AmendmentData>();
-                amendments = Lib.Amendments.Where(x => x.Law.ID == ID).OrderBy(x => x.Order).ToList();
+                var amendments = Lib.Amendments.Where(x => x.Law.ID == ID).OrderBy(x => x.Order).ToList();
 
                 // For a law already in the constitution that has more than one amendment, the
                 // amendment the country already holds is dropped, so the random pick yields a

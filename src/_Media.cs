@@ -23,7 +23,7 @@ namespace Politics
         {
             get
             {
-                int b = Data.Popularity switch
+                int cost = Data.Popularity switch
                 {
                     _MediaData._Popularity.Local => 20,
                     _MediaData._Popularity.Regional => 40,
@@ -32,9 +32,9 @@ namespace Politics
                     _ => 20,
                 };
                 // At zero activeness the multiplier is 0.5, halving the cost.
-                float a = 0.5f + (Instance.Country.Activeness * 0.01f);
+                float multiplier = 0.5f + (Instance.Country.Activeness * 0.01f);
 
-                return _Math.RoundUp(b * a);
+                return _Math.RoundUp(cost * multiplier);
             }
         }
 		
@@ -42,7 +42,7 @@ namespace Politics
         {
             get
             {
-                float b = Data.Popularity switch
+                float followers = Data.Popularity switch
                 {
                     _MediaData._Popularity.Local => 0.1f,
                     _MediaData._Popularity.Regional => 0.2f,
@@ -59,17 +59,17 @@ namespace Politics
                     switch (Instance.Party.RankIdeologies.FindIndex(x => x.ID == Ideology))
                     {
                         case 0:
-                            b += 0.2f;
+                            followers += 0.2f;
                             break;
                         case 1:
-                            b += 0.1f;
+                            followers += 0.1f;
                             break;
                     }
                 }
 
                 // Popularity starts at 1, so a fresh regional outlet with the top-ranked ideology
                 // yields 0.4.
-                return b * Popularity;
+                return followers * Popularity;
             }
         }
 

@@ -18,9 +18,9 @@ namespace Politics
         /// </summary>
         internal static void Add(int id, params int[] idData)
         {
-            var _ = new _Message(id) { Data = new List<int>(idData) };
-            Instance.Party.Messages.Add(_);
-            _Alert.Add(_);
+            var message = new _Message(id) { Data = new List<int>(idData) };
+            Instance.Party.Messages.Add(message);
+            _Alert.Add(message);
         }
     }
 }

@@ -23,13 +23,13 @@ namespace Politics
     /// <summary>
     /// The copy shares the Like and Dislike arrays with the source rather than cloning them.
     /// </summary>
-    internal _Organisation(_Organisation d)
+    internal _Organisation(_Organisation source)
     {
-      ID = d.ID;
+      ID = source.ID;
 
-      Type = d.Type;
-      Like = d.Like;
-      Dislike = d.Dislike;
+      Type = source.Type;
+      Like = source.Like;
+      Dislike = source.Dislike;
 
       // Each copy gets one random ideology and one person from a random country, so two copies of
       // the same source can differ.
