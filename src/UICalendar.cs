@@ -99,9 +99,9 @@ namespace Politics
 			currentWindow.Open(SelectedWeek, reopening);
 
 			var instanceRect = _Vector.ToScreenSpace(currentWindow.Transform);
-			float x = instanceRect.width / 2;
-			float y = instanceRect.height / 2;
-			float ySize = _Vector.ToScreenSpace(Simple.Transform).position.y + y + _Vector.ToScreenSpace(Simple.Elements.Last().GetComponent<RectTransform>()).height / 2;
+			float halfWidth = instanceRect.width / 2;
+			float halfHeight = instanceRect.height / 2;
+			float windowY = _Vector.ToScreenSpace(Simple.Transform).position.y + halfHeight + _Vector.ToScreenSpace(Simple.Elements.Last().GetComponent<RectTransform>()).height / 2;
 			
 			float pos;
 			switch(UI.Mode)
@@ -113,20 +113,20 @@ namespace Politics
 					if(Simple.Elements.Any(delegate(UICalendarElement Element){return Element.Week.ID == week.ID;}))
 						pos = Simple.Elements.Find(Element => Element.Week.ID == week.ID).GetComponent<RectTransform>().position.x;
 					else if(week.ID < Simple.FirstWeek.ID)
-						pos = x;
+						pos = halfWidth;
 					else 
-						pos = UI.width - x;
+						pos = UI.width - halfWidth;
 				break;
 			}
 
 			// Keeps the window fully on screen by holding its centre at least half its width away
 			// from either edge.
-			if(pos < x)
-				currentWindow.Transform.position = new Vector2 (x, ySize);
-			else if(pos > UI.width - x)
-				currentWindow.Transform.position = new Vector2 (UI.width - x, ySize);
+			if(pos < halfWidth)
+				currentWindow.Transform.position = new Vector2 (halfWidth, windowY);
+			else if(pos > UI.width - halfWidth)
+				currentWindow.Transform.position = new Vector2 (UI.width - halfWidth, windowY);
 			else
-				currentWindow.Transform.position = new Vector2 (pos, ySize);
+				currentWindow.Transform.position = new Vector2 (pos, windowY);
 		}
 
 		public void EditYear()
@@ -138,15 +138,14 @@ namespace Politics
 		{
 			// Years before the first one jump to the first, and years after the current one jump
 			// to the current.
-			if(int.TryParse(Year.text,out int Value))
+			if(int.TryParse(Year.text,out int year))
 			{
-				int temp = int.Parse(Year.text);
-				if(temp < Instance.Country.Calendar.Years[0].Date)
+				if(year < Instance.Country.Calendar.Years[0].Date)
 					SelectedYear = Instance.Country.Calendar.Years[0];
-				else if(temp > Instance.Country.Calendar.Year.Date)
+				else if(year > Instance.Country.Calendar.Year.Date)
 					SelectedYear = Instance.Country.Calendar.Year;
 				else
-					SelectedYear = Instance.Country.Calendar.Years.Find(x => x.Date == int.Parse(Year.text));
+					SelectedYear = Instance.Country.Calendar.Years.Find(x => x.Date == year);
 			}
 			RefreshAlways();
 		}

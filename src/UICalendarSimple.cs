@@ -120,12 +120,12 @@ namespace Politics
             Elements = new List<UICalendarElement>();
             // Week numbers are 1-based and list indices 0-based.
             int first = Instance.Week - 1;
-            if (Instance.Week + elementNumbers - 1 <= 52)
+            if (Instance.Week + elementNumbers - 1 <= _Year.WeekNumber)
             {
-                for (int i = Instance.Week + elementNumbers - 1, j = first; j < i; j++)
+                for (int end = Instance.Week + elementNumbers - 1, index = first; index < end; index++)
                 {
                     UICalendarElement element = Instantiate(Element, Directory, false);
-                    element.Week = Weeks[j];
+                    element.Week = Weeks[index];
                     element.Size(normalSize, elementFontSize);
                     element.Initialize();
                     Elements.Add(element);
@@ -133,10 +133,10 @@ namespace Politics
             }
             else
             {
-                for (int i = 52 - elementNumbers, j = 52; i < j; i++)
+                for (int index = _Year.WeekNumber - elementNumbers, end = _Year.WeekNumber; index < end; index++)
                 {
                     UICalendarElement element = Instantiate(Element, Directory, false);
-                    element.Week = Weeks[i];
+                    element.Week = Weeks[index];
                     element.Size(normalSize, elementFontSize);
                     element.Initialize();
                     Elements.Add(element);
@@ -187,7 +187,7 @@ namespace Politics
             // While weeks remain past the window, the spare tile is appended at the end. The strip
             // slides left by one big tile while the next tile grows, and the old first tile then
             // becomes the spare.
-            if (Instance.Week + elementNumbers - 1 <= 52)
+            if (Instance.Week + elementNumbers - 1 <= _Year.WeekNumber)
             {
                 Elements[0].Refresh();
                 poolElement.transform.SetParent(Directory);
@@ -219,17 +219,17 @@ namespace Politics
             }
             // Near year end the strip is fixed, so only the sizes move: the tile at pos grows and
             // the one before it shrinks. Example: with 11 tiles and week 45, pos = 45 - 42 = 3.
-            int pos = Instance.Week - (52 - elementNumbers + 1);
+            int pos = Instance.Week - (_Year.WeekNumber - elementNumbers + 1);
             Elements[pos - 1].Refresh();
             startHeight = Elements[pos].Layout.preferredHeight;
-            float startHeight2 = Elements[pos - 1].Layout.preferredHeight;
+            float previousStartHeight = Elements[pos - 1].Layout.preferredHeight;
             while (progress < 1f)
             {
                 yield return null;
                 progress += Time.smoothDeltaTime * speed;
                 float t = UI.Function(progress);
                 Elements[pos].Size(Mathf.Lerp(startHeight, bigSize, t), elementFontSize);
-                Elements[pos - 1].Size(Mathf.Lerp(startHeight2, normalSize, t), elementFontSize);
+                Elements[pos - 1].Size(Mathf.Lerp(previousStartHeight, normalSize, t), elementFontSize);
             }
             Elements[pos].Size(bigSize, elementFontSize);
             Elements[pos - 1].Size(normalSize, elementFontSize);
