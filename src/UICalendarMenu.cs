@@ -48,9 +48,8 @@ namespace Politics
 
             // Writing and repealing both need a sponsor, so both are disabled when the party has
             // no lawmakers.
-            bool none = Instance.Party.Lawmakers.Count <= 0;
             RemoveButton.interactable = Instance.Party.Lawmakers.Count > 0;
-            WriteButton.interactable = !none;
+            WriteButton.interactable = Instance.Party.Lawmakers.Count > 0;
             
             // With law 112 active a party without a president cannot give interviews.
             if (Instance.Country.LawsActive.Any(y => y.ID == 112) && Instance.Party.President == null)
