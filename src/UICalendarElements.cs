@@ -274,10 +274,10 @@ namespace Politics
                     ViewMediaName.text = Interview.Media.Data.NameDisplay;
                     ViewMediaIcon.sprite = Interview.Media.Data.Sprite;
                     Mission.SetActive(true);
-                    // On the second page the calendar's confirm button checks Requirements2 and
-                    // runs Confirm2.
-                    Window.Calendar.SelectedRequirements = Requirements2;
-                    Window.Calendar.SelectedConfirm = Confirm2;
+                    // On the second page the calendar's confirm button checks RequirementsMission
+                    // and runs ConfirmMission.
+                    Window.Calendar.SelectedRequirements = RequirementsMission;
+                    Window.Calendar.SelectedConfirm = ConfirmMission;
                     if (prepareMission != null)
                     {
                         // Every optional target field is hidden first, and then only the one that
@@ -642,7 +642,7 @@ namespace Politics
             return false;
         }
 
-        internal bool Requirements2()
+        internal bool RequirementsMission()
         {
             if (prepareMission != null)
             {
@@ -693,7 +693,7 @@ namespace Politics
             preparePerson.Refresh();
         }
 
-        internal void Confirm2()
+        internal void ConfirmMission()
         {
             Interview.Checked = true;
             Interview.Mission = prepareMission;
