@@ -57,7 +57,7 @@ namespace Politics
                 case 4:
                     Vertical.SetActive(true);
 
-                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n.gameObject);
+                    if (PersonEntries != null) foreach (var entry in PersonEntries) Destroy(entry.gameObject);
                     PersonEntries = new List<UICalendarPersonElement>();
 
                     if (VotePerson.Candidates.Count > 0)
@@ -79,8 +79,8 @@ namespace Politics
                                     // The loop index is copied into a local so each button's
                                     // closure keeps its own candidate. Capturing i directly would
                                     // make every button vote for the last candidate.
-                                    int j = i;
-                                    personEntry.Vote.Button.onClick.AddListener(() => Vote(j));
+                                    int candidateIndex = i;
+                                    personEntry.Vote.Button.onClick.AddListener(() => Vote(candidateIndex));
 
                                     // Inverted party colours darken the icon and count by 20%
                                     // toward black. Other colours take a 20% tint of the party
@@ -173,14 +173,14 @@ namespace Politics
                 case 3:
                     Vertical.SetActive(true);
 
-                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n.gameObject);
+                    if (PersonEntries != null) foreach (var entry in PersonEntries) Destroy(entry.gameObject);
 
                     // Page 3 lists party leaders only when the most recent past election exists
                     // and has been checked. Otherwise it just opens further down with no rows.
-                    var presidentElement = Instance.Country.Calendar.GetPastElements<_Election>(VotePerson.Turn);
+                    var pastElections = Instance.Country.Calendar.GetPastElements<_Election>(VotePerson.Turn);
                     President.SetActive(true);
 
-                    if (presidentElement.Count > 0 && presidentElement[0].Checked)
+                    if (pastElections.Count > 0 && pastElections[0].Checked)
                     {
                         Window.openEnd = new Vector2(0, -200);
                         PersonEntries = new List<UICalendarPersonElement>();
@@ -278,10 +278,10 @@ namespace Politics
             if (!VotePerson.Checked && VotePerson.Candidates.Count > n)
             {
                 VotePerson.vote_begin(n);
-                foreach (var i in PersonEntries)
+                foreach (var entry in PersonEntries)
                 {
-                    i.Vote.Icon.gameObject.SetActive(false);
-                    i.Vote.Count.gameObject.SetActive(true);
+                    entry.Vote.Icon.gameObject.SetActive(false);
+                    entry.Vote.Count.gameObject.SetActive(true);
                 }
             }
         }

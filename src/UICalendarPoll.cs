@@ -47,9 +47,9 @@ namespace Politics
         /// Refresh runs before RefreshLanguage so that the objects for the poll type are already
         /// active when their labels are filled in.
         /// </summary>
-        internal void Initialize(_Poll e)
+        internal void Initialize(_Poll poll)
         {
-            Poll = e;
+            Poll = poll;
             Refresh();
             RefreshLanguage();
         }
@@ -77,7 +77,7 @@ namespace Politics
                     Prepare.SetActive(false);
                     View.SetActive(true);
 
-                    if (Elements != null) foreach (var i in Elements) Destroy(i.gameObject);
+                    if (Elements != null) foreach (var element in Elements) Destroy(element.gameObject);
 
                     switch (Poll.ID)
                     {
@@ -86,24 +86,22 @@ namespace Politics
                             // Each intData row holds a party ID at index 0, followed by one value
                             // per ideology in ascending ideology ID order. Element.Values and
                             // Sprites need at least as many slots as there are ideologies.
-                            foreach (var i in Poll.intData)
+                            foreach (var row in Poll.intData)
                             {
                                 var element = Instantiate(ElementPrefab, viewDirectory, false);
                                 // Find returns null for a party ID that is not in Country.Parties,
                                 // and reading it then throws.
-                                element.PartyIcon.sprite = Instance.Country.Parties.Find(x => x.ID == i[0]).ColorData.Party;
-                                element.Acronym.text = Instance.Country.Parties.Find(x => x.ID == i[0]).Acronym;
+                                element.PartyIcon.sprite = Instance.Country.Parties.Find(x => x.ID == row[0]).ColorData.Party;
+                                element.Acronym.text = Instance.Country.Parties.Find(x => x.ID == row[0]).Acronym;
 
-                                var n = 0;
-                                var z = 0;
-                                foreach (var j in Instance.Country.Ideologies.OrderBy(x => x.ID))
+                                var column = 0;
+                                foreach (var ideology in Instance.Country.Ideologies.OrderBy(x => x.ID))
                                 {
-                                    element.Values[z].gameObject.SetActive(true);
-                                    element.Values[z].text = i[n + 1].ToString();
-                                    element.Sprites[z].gameObject.SetActive(true);
-                                    element.Sprites[z].sprite = j.Data.Sprite;
-                                    z++;
-                                    n += 1;
+                                    element.Values[column].gameObject.SetActive(true);
+                                    element.Values[column].text = row[column + 1].ToString();
+                                    element.Sprites[column].gameObject.SetActive(true);
+                                    element.Sprites[column].sprite = ideology.Data.Sprite;
+                                    column++;
                                 }
 
                                 Elements.Add(element);
@@ -202,10 +200,10 @@ namespace Politics
         {
             var list = Instantiate(Lib.Prefab.List, Window.Transform, false);
             list.Open(Window);
-            foreach (var i in Instance.Country.Polls)
+            foreach (var pollData in Instance.Country.Polls)
             {
                 var box = Instantiate(Lib.Prefab.PollBox, list.Directory, false);
-                box.Poll = i;
+                box.Poll = pollData;
                 box.RefreshStart();
                 // Choosing a poll moves its box into the prepare slot and replaces any previous
                 // choice. The button's raycast is turned off so the moved box can no longer be

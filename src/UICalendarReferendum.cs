@@ -231,8 +231,7 @@ namespace Politics
                         // automatically.
                         if (Element.Mode == _Law._Mode.Write && Instance.Country.AvailableAmendments(prepareLaw).Count > 0)
                         {
-                            var am = Instance.Country.AvailableAmendments(prepareLaw)[0];
-                            prepareLaw.Amendments.Add(am);
+                            prepareLaw.Amendments.Add(Instance.Country.AvailableAmendments(prepareLaw)[0]);
                         }
                         box.transform.SetParent(LawBox, false);
                         box.Button.targetGraphic.raycastTarget = false;
