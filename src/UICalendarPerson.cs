@@ -228,12 +228,12 @@ namespace Politics
                     case 16:
                     case 28:
                         Turnout.SetActive(true);
-                        // sum feeds the percentages and sumMax scales the bars, so the leading
+                        // sum feeds the percentages and topVotes scales the bars, so the leading
                         // candidate always fills the full 380 units. For example, with 300 votes
                         // against a top of 600, the bar is 190 units long. If every candidate has
                         // zero votes, the divisions here give NaN or infinity.
                         var sum = VotePerson.Data.Sum(x => x.Votes);
-                        var sumMax = VotePerson.Data.OrderByDescending(x => x.Votes).FirstOrDefault().Votes;
+                        var topVotes = VotePerson.Data.OrderByDescending(x => x.Votes).FirstOrDefault().Votes;
                         float barMax = 380;
 
                         switch (VotePerson.displayStatus)
@@ -245,7 +245,7 @@ namespace Politics
                                 for (int i = 0; i < VotePerson.Candidates.Count; i++)
                                 {
                                     PersonEntries[i].Bar.Value.text = VotePerson.displayValues[i].ToString("F0");
-                                    PersonEntries[i].Bar.Set(VotePerson.displayValues[i] / sumMax * barMax);
+                                    PersonEntries[i].Bar.Set(VotePerson.displayValues[i] / topVotes * barMax);
                                 }
                                 break;
                             case 1:
@@ -259,7 +259,7 @@ namespace Politics
                                     PersonEntries[i].Bar.Value.text = VotePerson.Data[i].Votes.ToString();
                                     PersonEntries[i].Bar.Percentage.gameObject.SetActive(true);
                                     PersonEntries[i].Bar.Percentage.text = "| " + (VotePerson.Data[i].Votes / (float)sum * 100).ToString("F1") + "%";
-                                    PersonEntries[i].Bar.Set(VotePerson.Data[i].Votes / (float)sumMax * barMax);
+                                    PersonEntries[i].Bar.Set(VotePerson.Data[i].Votes / (float)topVotes * barMax);
                                 }
                                 break;
                         }

@@ -136,14 +136,14 @@ namespace Politics
                     float maximum = 200;
                     // Bars are scaled so the larger side fills 200 units. For example, Yes 300 and
                     // No 100 gives bars of 200 and about 67.
-                    float maxSum = Element.Yes >= Element.No ? Element.Yes : Element.No;
+                    float largerSide = Element.Yes >= Element.No ? Element.Yes : Element.No;
                     float sum = Element.Yes + Element.No;
 
-                    Yes.Set(Element.displayVotes[0] / maxSum * maximum);
+                    Yes.Set(Element.displayVotes[0] / largerSide * maximum);
                     Yes.Value.text = Element.displayVotes[0].ToString("F0");
                     Yes.Percentage.text = (Element.displayVotes[0] / sum * 100).ToString("F1") + "%";
 
-                    No.Set(Element.displayVotes[1] / maxSum * maximum);
+                    No.Set(Element.displayVotes[1] / largerSide * maximum);
                     No.Value.text = Element.displayVotes[1].ToString("F0");
                     No.Percentage.text = (Element.displayVotes[1] / sum * 100).ToString("F1") + "%";
                     break;
@@ -161,11 +161,11 @@ namespace Politics
                     }
 
                     var referendumMax = 200;
-                    float referendumSum = Element.Yes >= Element.No ? Element.Yes : Element.No;
-                    Yes.Set(Element.Yes / referendumSum * referendumMax);
+                    float referendumLargerSide = Element.Yes >= Element.No ? Element.Yes : Element.No;
+                    Yes.Set(Element.Yes / referendumLargerSide * referendumMax);
                     Yes.Value.text = Element.Yes.ToString();
                     Yes.Percentage.text = Element.YesPercentage.ToString("F1") + "%";
-                    No.Set(Element.No / referendumSum * referendumMax);
+                    No.Set(Element.No / referendumLargerSide * referendumMax);
                     No.Value.text = Element.No.ToString();
                     No.Percentage.text = Element.NoPercentage.ToString("F1") + "%";
                     break;
