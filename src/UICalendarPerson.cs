@@ -57,7 +57,7 @@ namespace Politics
                 case 4:
                     Vertical.SetActive(true);
 
-                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n.gameObject);
+                    if (PersonEntries != null) foreach (var entry in PersonEntries) Destroy(entry.gameObject);
                     PersonEntries = new List<UICalendarPersonElement>();
 
                     if (VotePerson.Candidates.Count > 0)
@@ -79,8 +79,8 @@ namespace Politics
                                     // The loop index is copied into a local so each button's
                                     // closure keeps its own candidate. Capturing i directly would
                                     // make every button vote for the last candidate.
-                                    int j = i;
-                                    personEntry.Vote.Button.onClick.AddListener(() => Vote(j));
+                                    int candidateIndex = i;
+                                    personEntry.Vote.Button.onClick.AddListener(() => Vote(candidateIndex));
 
                                     // Inverted party colours darken the icon and count by 20%
                                     // toward black. Other colours take a 20% tint of the party
@@ -173,14 +173,14 @@ namespace Politics
                 case 3:
                     Vertical.SetActive(true);
 
-                    if (PersonEntries != null) foreach (var n in PersonEntries) Destroy(n.gameObject);
+                    if (PersonEntries != null) foreach (var entry in PersonEntries) Destroy(entry.gameObject);
 
                     // Page 3 lists party leaders only when the most recent past election exists
                     // and has been checked. Otherwise it just opens further down with no rows.
-                    var presidentElement = Instance.Country.Calendar.GetPastElements<_Election>(VotePerson.Turn);
+                    var pastElections = Instance.Country.Calendar.GetPastElements<_Election>(VotePerson.Turn);
                     President.SetActive(true);
 
-                    if (presidentElement.Count > 0 && presidentElement[0].Checked)
+                    if (pastElections.Count > 0 && pastElections[0].Checked)
                     {
                         Window.openEnd = new Vector2(0, -200);
                         PersonEntries = new List<UICalendarPersonElement>();
@@ -228,12 +228,12 @@ namespace Politics
                     case 16:
                     case 28:
                         Turnout.SetActive(true);
-                        // sum feeds the percentages and sumMax scales the bars, so the leading
+                        // sum feeds the percentages and topVotes scales the bars, so the leading
                         // candidate always fills the full 380 units. For example, with 300 votes
                         // against a top of 600, the bar is 190 units long. If every candidate has
                         // zero votes, the divisions here give NaN or infinity.
                         var sum = VotePerson.Data.Sum(x => x.Votes);
-                        var sumMax = VotePerson.Data.OrderByDescending(x => x.Votes).FirstOrDefault().Votes;
+                        var topVotes = VotePerson.Data.OrderByDescending(x => x.Votes).FirstOrDefault().Votes;
                         float barMax = 380;
 
                         switch (VotePerson.displayStatus)
@@ -245,7 +245,7 @@ namespace Politics
                                 for (int i = 0; i < VotePerson.Candidates.Count; i++)
                                 {
                                     PersonEntries[i].Bar.Value.text = VotePerson.displayValues[i].ToString("F0");
-                                    PersonEntries[i].Bar.Set(VotePerson.displayValues[i] / sumMax * barMax);
+                                    PersonEntries[i].Bar.Set(VotePerson.displayValues[i] / topVotes * barMax);
                                 }
                                 break;
                             case 1:
@@ -259,7 +259,7 @@ namespace Politics
                                     PersonEntries[i].Bar.Value.text = VotePerson.Data[i].Votes.ToString();
                                     PersonEntries[i].Bar.Percentage.gameObject.SetActive(true);
                                     PersonEntries[i].Bar.Percentage.text = "| " + (VotePerson.Data[i].Votes / (float)sum * 100).ToString("F1") + "%";
-                                    PersonEntries[i].Bar.Set(VotePerson.Data[i].Votes / (float)sumMax * barMax);
+                                    PersonEntries[i].Bar.Set(VotePerson.Data[i].Votes / (float)topVotes * barMax);
                                 }
                                 break;
                         }
@@ -278,10 +278,10 @@ namespace Politics
             if (!VotePerson.Checked && VotePerson.Candidates.Count > n)
             {
                 VotePerson.vote_begin(n);
-                foreach (var i in PersonEntries)
+                foreach (var entry in PersonEntries)
                 {
-                    i.Vote.Icon.gameObject.SetActive(false);
-                    i.Vote.Count.gameObject.SetActive(true);
+                    entry.Vote.Icon.gameObject.SetActive(false);
+                    entry.Vote.Count.gameObject.SetActive(true);
                 }
             }
         }
